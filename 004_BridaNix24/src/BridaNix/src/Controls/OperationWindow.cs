@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using Elsalix.VelveTia.Utilities;
+
+namespace Elsalix.BridaNix.Controls
+{
+    /// <summary>
+    /// Public Class OperationWindow : Inherited from [BaseWindow].
+    /// Note: using OperationWindow will block user to interact with other windows of the same application (in VelveTia) as well as interacting with child windows.
+    /// Be sure to call Close() when exiting an operation, otherwise the UI of the application will be blocked unconditionally.
+    /// </summary>
+    public class OperationWindow : BaseWindow
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public OperationWindow()
+        {
+            this.WindowType = WINDOW_TYPE.Operation;
+        }
+    }
+}

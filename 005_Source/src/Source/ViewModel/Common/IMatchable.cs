@@ -1,0 +1,7 @@
+namespace Elsalix.Rooster.ViewModel.Common
+{
+	public interface IMatchable
+	{
+		bool IsMatch(object compareTo);
+	}
+}

@@ -1,0 +1,8 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum ACTIVE_WORKSPACE
+	{
+		Hardware = 1,
+		Processing
+	}
+}

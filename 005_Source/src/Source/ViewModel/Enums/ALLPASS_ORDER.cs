@@ -1,0 +1,8 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum ALLPASS_ORDER
+	{
+		FIRST = 0,
+		SECOND
+	}
+}

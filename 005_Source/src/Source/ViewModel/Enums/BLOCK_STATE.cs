@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum BLOCK_STATE
+	{
+		DEFAULT = 0,
+		MUTED,
+		BYPASSED
+	}
+}

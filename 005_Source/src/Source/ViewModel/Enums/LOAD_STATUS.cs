@@ -1,0 +1,30 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum LOAD_STATUS
+	{
+		UnableToLoad = -1,
+		Done = 0,
+		MUnloading,
+		MUpdating,
+		MReadingDevices,
+		MReadingBlocks,
+		MReadingWires,
+		MReadingLinks,
+		MReadingPresetGroups,
+		MReadingPresets,
+		MReadingPaging,
+		MSettingMutes,
+
+		Unloading = 11,
+		OpeningDatabase,
+		CreatingQueries,
+		CreatingBlocks,
+		CreatingDevices,
+		CreatingPaging,
+		CreatingLinks,
+		CreatingPresets,
+		InitializingParameters,
+
+		Saving = 100,
+	}
+}

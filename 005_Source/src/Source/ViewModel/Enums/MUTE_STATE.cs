@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum MUTE_STATE
+	{
+		Default = 0,
+		Muted,
+		Unmuted
+	}
+}

@@ -1,0 +1,10 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum PINK_SWEPT_COMMANDS
+	{
+		START = 1,
+		STOP,
+		PAUSE,
+		RESUME,
+	}
+}

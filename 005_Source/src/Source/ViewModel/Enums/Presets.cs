@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum PRESET_TYPE
+	{
+		Toggle=0,
+		Selector,
+		Command
+	}
+}

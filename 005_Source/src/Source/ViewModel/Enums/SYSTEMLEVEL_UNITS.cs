@@ -1,0 +1,29 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum SYSTEMLEVEL_UNITS
+	{
+		DEFAULT = 0,
+
+		DB,
+		DBFS,
+		DBR,
+		HZ,
+		KHZ,
+		OCT,
+		USEC,
+		MSEC,
+		SEC,
+		MIN,
+		DBPERSEC,
+		NTO1,
+		TEMP_F,
+		TEMP_C,
+		DIST_IN,
+		DIST_FT,
+		DIST_CM,
+		DIST_M,
+		RATIO,
+		PERCENT,
+		NONE
+	}
+}

@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum TITLE_NAME_STATE
+	{
+		DEFAULT = 0,
+		SHOW_EXPAND_BUTTON,
+		PLAIN,
+	}
+}

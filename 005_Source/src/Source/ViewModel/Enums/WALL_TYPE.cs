@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Enums
+{
+	public enum WALL_TYPE
+	{
+		DEFAULT = 0,
+		FIXED,
+		MOVEABLE
+	}
+}

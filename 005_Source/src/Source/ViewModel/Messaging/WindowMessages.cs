@@ -1,0 +1,9 @@
+namespace Elsalix.Rooster.ViewModel.Messaging
+{
+	public enum BUSY_ACTION
+	{
+		StartBusy = 1,
+		StopBusy,
+		ResetBusy
+	}
+}

@@ -1,0 +1,8 @@
+namespace Elsalix.Rooster.ViewModel.Utility
+{
+	public enum LevelOverrideMode
+	{
+		WHEN_GREATER = 0,
+		WHEN_LESS
+	}
+}

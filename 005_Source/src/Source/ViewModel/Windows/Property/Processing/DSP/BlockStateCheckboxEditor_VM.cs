@@ -1,0 +1,17 @@
+using Elsalix.Rooster.Resources;
+using Elsalix.Rooster.ViewModel.Common;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
+
+using Model = Elsalix.Rooster.Model;
+using ViewModel = Elsalix.Rooster.ViewModel;
+
+namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
+{
+	/// <summary>
+	/// BLOCK_STATE_CHECKBOX_TYPE specifies how the block state checkboxes work
+	/// </summary>
+	public enum BLOCK_STATE_CHECKBOX_TYPE
+	{
+		NONE = 0, BYPASS, BYPASSALL, MUTE, MUTE_LINKABLE, MUTEALL, MUTEALL_LINKABLE
+	}
+}

@@ -1,0 +1,40 @@
+#region ----- Using Directives -----
+
+using Elsalix.Rooster.ViewModel;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
+using Elsalix.BridaNix.Controls;
+
+#endregion
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
+{
+    /// <summary>
+    /// Logic for MeterWindow.xaml
+    /// </summary>
+    public partial class MeterWindow
+    {
+        #region Constructor
+        
+        /// <summary>
+        /// Default Contructor.
+        /// </summary>
+        public MeterWindow(BaseDSPBlockProperty_VM baseDSPBlockPropertyVM)
+            : base(baseDSPBlockPropertyVM)
+        {
+            InitializeComponent();
+        }
+        #endregion
+
+        public override void ModeChanging(WINDOW_MODE windowMode)
+        {
+            // Only Enable meters if the host is connected.
+            if (VMLocator.MainStatic.IsHostConnected == false) return;
+            // Grab the View Model.
+            var viewModel = this.DataContext as MeterProperty_VM;
+            // Enable or disable based on the window mode.
+            if (viewModel != null)
+                viewModel.EnableMeters((windowMode == WINDOW_MODE.OPERATE));
+
+        }
+    } // END class
+} // END namespace

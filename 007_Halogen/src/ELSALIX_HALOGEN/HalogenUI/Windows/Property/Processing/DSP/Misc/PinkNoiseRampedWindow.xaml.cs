@@ -1,0 +1,44 @@
+#region ----- Using Directives -----
+
+using Elsalix.Rooster.ViewModel;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
+using Elsalix.BridaNix.Controls;
+
+#endregion
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
+{
+    /// <summary>
+    /// Logic for PinkNoiseRampedWindow.xaml
+    /// </summary>
+    public partial class PinkNoiseRampedWindow
+    {
+        #region Constructor
+        
+        /// <summary>
+        /// Default Contructor.
+        /// </summary>
+        public PinkNoiseRampedWindow(BaseDSPBlockProperty_VM baseDSPBlockPropertyVM)
+            : base(baseDSPBlockPropertyVM)
+        {
+            InitializeComponent();
+            _pinkNoiseRampedVM = _viewModelBase as PinkNoiseRampedProperty_VM;
+        }
+        #endregion
+        public override void ModeChanging(WINDOW_MODE windowMode)
+        {
+            // Only Enable meters if the host is connected.
+            if (VMLocator.MainStatic.IsHostConnected == false) return;
+            // Grab the View Model.
+            var viewModel = DataContext as PinkNoiseRampedProperty_VM;
+            // Enable or disable based on the window mode.
+            if (viewModel != null)
+                viewModel.EnableMeters((windowMode == WINDOW_MODE.OPERATE));
+
+        }
+
+        #region --- Members ---
+        PinkNoiseRampedProperty_VM _pinkNoiseRampedVM;
+        #endregion
+    } // END class
+} // END namespace

@@ -1,0 +1,5 @@
+using System.Windows.Controls;
+
+namespace Elsalix.Rooster.View.UserControls.GraphControls
+{
+}

@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using Elsalix.BridaNix.Controls;
+using Elsalix.Rooster.View.UserControls.Property;
+
+namespace Elsalix.Rooster.View.Windows.Property.Framework
+{
+    public partial class ConfigSettingsWindow : PropertyWindow
+    {
+        public ConfigSettingsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using Elsalix.BridaNix.Converters;
+using System.Windows;
+using Elsalix.Rooster.View.Enums;
+using Elsalix.Rooster.ViewModel.Enums;
+using System.Globalization;
+
+namespace Elsalix.Rooster.View.Converters
+{
+    public class DeviceStatusUiLevelConverter : ValueConverterBase<DeviceStatusUiLevelConverter>
+    {
+        public DeviceStatusUiLevelConverter() : base() { }
+
+        public override object DoConvert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            DEVICE_STATUS_UI_LEVEL ret = DEVICE_STATUS_UI_LEVEL.OK;
+            if (value != null)
+            {
+                DEVICE_STATUS status = (value != DependencyProperty.UnsetValue ? (DEVICE_STATUS)value : DEVICE_STATUS.UNINITIALIZED);
+                if ((status & DEVICE_STATUS.FAILURE) == DEVICE_STATUS.FAILURE)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.RADTXLOCK) == DEVICE_STATUS.RADTXLOCK)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.RADRXLOCK) == DEVICE_STATUS.RADRXLOCK)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.REMOTEMAXPWR) == DEVICE_STATUS.REMOTEMAXPWR)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.MAXPWR) == DEVICE_STATUS.MAXPWR)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.HOST_COM_TIMEOUT) == DEVICE_STATUS.HOST_COM_TIMEOUT)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.FW_MISMATCH) == DEVICE_STATUS.FW_MISMATCH)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.ERROR;
+                }
+                else if ((status & DEVICE_STATUS.CFG_MISSMATCH) == DEVICE_STATUS.CFG_MISSMATCH)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.WARNING;
+                }
+                else if ((status & DEVICE_STATUS.PARTIAL) == DEVICE_STATUS.PARTIAL)
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.WARNING;
+                }
+                else
+                {
+                    ret = DEVICE_STATUS_UI_LEVEL.OK;
+                }
+            }
+            return ret;
+        }
+    }
+}

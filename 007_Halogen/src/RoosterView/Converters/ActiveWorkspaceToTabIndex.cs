@@ -1,0 +1,69 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Elsalix.BridaNix.Converters;
+using System.Globalization;
+
+using Elsalix.Rooster.ViewModel.Enums;
+
+namespace Elsalix.Rooster.View.Converters
+{
+	// Value Converter Classes
+	public class ActiveWorkspaceToTabIndex : ValueConverterBase<ActiveWorkspaceToTabIndex>
+	{
+		// What is does:  converts active workspace to a tab index
+		// Input Type: ACTIVE_WORKSPACE
+		// Output Type: int
+
+		public override object DoConvert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			int result = 0;
+
+			ACTIVE_WORKSPACE workspace = (ACTIVE_WORKSPACE)value;
+			switch (workspace)
+			{
+				case ACTIVE_WORKSPACE.FILE_MGR:
+					{
+						result = 0;
+						break;
+					}
+				case ACTIVE_WORKSPACE.STATUS:
+					{
+						result = 1;
+						break;
+					}
+				default:
+					{
+						result = 0;
+						break;
+					}
+			}
+			return result;
+		}
+
+		public override object DoConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+		{
+			ACTIVE_WORKSPACE result = ACTIVE_WORKSPACE.FILE_MGR;
+			int workspace = (int)value;
+			switch (workspace)
+			{
+				case 0:
+					{
+						result = ACTIVE_WORKSPACE.FILE_MGR;
+						break;
+					}
+				case 1:
+					{
+						result = ACTIVE_WORKSPACE.STATUS;
+						break;
+					}
+				default:
+					{
+						result = ACTIVE_WORKSPACE.FILE_MGR;
+						break;
+					}
+			}
+			return result;
+		}
+	}
+}

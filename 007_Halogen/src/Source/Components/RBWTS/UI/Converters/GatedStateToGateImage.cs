@@ -1,0 +1,27 @@
+namespace Elsalix.Rooster.View.Converters
+{
+   using System;
+   using System.Globalization;
+   using System.Windows.Media;
+   using Elsalix.BridaNix.Converters;
+   using Elsalix.VelveTia.Utilities;
+
+   internal class GatedStateToGateImage : MultiValueConverterBase<GatedStateToGateImage>
+   {
+      public override object DoConvert(object[] value, Type targetType, object parameter, CultureInfo culture)
+      {
+         ImageSource imageSource = (ImageSource)RH.Get("RFUI.Image.LED_Off");
+         if (base.AreValuesValid)
+         {
+            bool isGated = (bool)value[0];
+            bool isEnabled = (bool)value[1];
+
+            if (isEnabled && isGated)
+            {
+               imageSource = (ImageSource)RH.Get("RFUI.Image.LED_Amber");
+            }
+         }
+         return imageSource;
+      }
+   }
+}

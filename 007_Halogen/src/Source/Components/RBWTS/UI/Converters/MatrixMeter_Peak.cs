@@ -1,0 +1,38 @@
+namespace Elsalix.Rooster.View.Converters
+{
+   using System;
+   using System.Globalization;
+   using System.Windows;
+   using Elsalix.BridaNix.Converters;
+
+   /// <summary>
+   /// MatrixMeter_Peak - Based off the StandardMeter_Peak.
+   /// This class converts meter information into a Thickness equivalent.  The thickness
+   /// indication is in the form of a Margin, so that the width and height of the meter indication
+   /// does not affect the Margin calculations.
+   /// </summary>
+   internal class MatrixMeter_Peak : MultiValueConverterBase<MatrixMeter_Peak>
+   {
+      public override object DoConvert(object[] value, Type targetType, object parameter, CultureInfo culture)
+      {
+         double marginValue = 0;
+         if (base.AreValuesValid)
+         {
+            double meterValue = (double)value[0];
+            double meterRange = (double)value[1];
+            bool isMeterValid = (bool)value[2];
+
+            double meterIndication = 0;
+            if (isMeterValid && meterValue >= -60)
+            {
+               meterIndication = 1 + (meterValue / 60);
+               meterIndication = meterIndication > 1 ? 1 : meterIndication;
+            }
+
+            marginValue = (meterRange * meterIndication - 1);
+         }
+
+         return new Thickness(marginValue, 0, 0, 0);
+      }
+   }
+}

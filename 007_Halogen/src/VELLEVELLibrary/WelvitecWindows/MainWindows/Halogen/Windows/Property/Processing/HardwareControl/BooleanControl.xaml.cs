@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl;
+using Elsalix.Rooster.ViewModel.HardwareWorkspace;
+using Elsalix.Rooster.ViewModel.ConfigUtilities;
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.HardwareControl
+{
+    public partial class BooleanControl : UserControl
+    {
+        #region Constructor
+        public BooleanControl()
+        {
+            InitializeComponent();
+        }
+        #endregion //Constructor
+    }
+}

@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl;
+using Elsalix.Rooster.ViewModel.HardwareWorkspace;
+using Elsalix.Rooster.ViewModel.ConfigUtilities;
+
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.HardwareControl
+{
+    public partial class DynamicSelectorControl : UserControl
+    {
+        #region Constructor
+        public DynamicSelectorControl()
+        {
+            InitializeComponent();
+        }
+        #endregion //Constructor
+    }
+}

@@ -1,0 +1,73 @@
+using System.Windows;
+using System.Windows.Controls;
+using Elsalix.BridaNix.Controls;
+using Elsalix.BridaNix.Utilities;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
+{
+    /// <summary>
+    /// Interaction logic for AllLinksWindow.xaml
+    /// </summary>
+    public partial class AllLinksWindow : PropertyWindow
+    {
+        public AllLinksWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void _listviewLevel_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0)
+            {
+                LevelLinkProperty_VM levelLinkVM = e.AddedItems[0] as LevelLinkProperty_VM;
+                this._listviewLevelLinks.ScrollIntoView(levelLinkVM);
+            }
+        }
+        private void _listviewBoolean_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0)
+            {
+                BooleanLinkProperty_VM lv = e.AddedItems[0] as BooleanLinkProperty_VM;
+                this._listviewBooleanLinks.ScrollIntoView(lv);
+            }
+        }
+        private void _listviewCommand_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0)
+            {
+                CommandLinkProperty_VM lv = e.AddedItems[0] as CommandLinkProperty_VM;
+                this._listviewCommandLinks.ScrollIntoView(lv);
+            }
+        }
+        private void _listviewSelect_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0)
+            {
+                SelectorLinkProperty_VM selectorVM = e.AddedItems[0] as SelectorLinkProperty_VM;
+                this._listviewSelectLinks.ScrollIntoView(selectorVM);
+            }
+        }
+
+        private void _listviewLevelLinks_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            _listviewColumnLevelName.Width = ControlHelper.ResizeListView(_listviewLevelLinks, _listviewColumnLevelName, 30);
+
+        }
+
+        private void _listviewSelectLinks_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            _listviewColumnSelectName.Width = ControlHelper.ResizeListView(_listviewSelectLinks, _listviewColumnSelectName, 30);
+        }
+
+        private void _listviewBooleanLinks_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
+        {
+            _listviewColumnBooleanName.Width = ControlHelper.ResizeListView(_listviewBooleanLinks, _listviewColumnBooleanName, 30);
+        }
+
+        private void _listviewCommandLinks_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
+        {
+            _listviewColumnCommandName.Width = ControlHelper.ResizeListView(_listviewCommandLinks, _listviewColumnCommandName, 30);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using ProtoBuf;
+
+namespace Elsalix.common.messages.hostcontrol {
+  [Serializable]
+  [ProtoContract(Name=@"Locate")]
+  public class Locate : IExtensible {
+    private IExtension extensionObject;
+    IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+      { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}
