@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using ProtoBuf;
 
 using Elsalix.common.messages.discovery;
-using Elsalix.common.helpers;
     
 namespace Elsalix.NorteVik
 {

@@ -27,7 +27,15 @@ namespace Elsalix.VelveTia.Utilities
 			Info,
 			Minor,
 			Major,
-			Fatal
+			Fatal,
+			Information = Info,
+			INFORMATION = Info,
+			WARNING = Minor,
+			MINOR = Minor,
+			Error = Major,
+			ERROR = Major,
+			Critical = Fatal,
+			CRITITCAL = Fatal
 		}
 
 		private Cause _cause;
