@@ -51,9 +51,9 @@ namespace Elsalix.Rooster.Data
             }
 
             //fire event
-            if (readPresetsHandler != null)
+            if (ReadPresetsEvent != null)
             {
-                readPresetsHandler(resultsArray);
+                ReadPresetsEvent(resultsArray);
             }
         }
 
@@ -84,9 +84,9 @@ namespace Elsalix.Rooster.Data
             }
 
             //fire event
-            if (readPresetGroupsHandler != null)
+            if (ReadPresetGroupsEvent != null)
             {
-                readPresetGroupsHandler(resultsArray);
+                ReadPresetGroupsEvent(resultsArray);
             }
         }
 

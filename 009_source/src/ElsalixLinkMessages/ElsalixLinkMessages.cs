@@ -63,7 +63,11 @@ namespace Elsalix.common.messages.model {
             [global::ProtoBuf.ProtoEnum(Name = @"Update", Value = 2)]
             Update = 2,
             [global::ProtoBuf.ProtoEnum(Name = @"Delete", Value = 3)]
-            Delete = 3
+            Delete = 3,
+            [global::ProtoBuf.ProtoEnum(Name = @"ADD", Value = 1)]
+            ADD = 1,
+            [global::ProtoBuf.ProtoEnum(Name = @"NEW", Value = 1)]
+            NEW = 1
         }
 
         private global::ProtoBuf.IExtension extensionObject;
@@ -210,7 +214,11 @@ namespace Elsalix.common.messages.model {
             [global::ProtoBuf.ProtoEnum(Name = @"Update", Value = 2)]
             Update = 2,
             [global::ProtoBuf.ProtoEnum(Name = @"Delete", Value = 3)]
-            Delete = 3
+            Delete = 3,
+            [global::ProtoBuf.ProtoEnum(Name = @"ADD", Value = 1)]
+            ADD = 1,
+            [global::ProtoBuf.ProtoEnum(Name = @"NEW", Value = 1)]
+            NEW = 1
         }
 
         private global::ProtoBuf.IExtension extensionObject;

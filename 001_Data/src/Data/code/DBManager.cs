@@ -571,9 +571,9 @@ namespace Elsalix.Rooster.Data
                 this.ReadPagingZone(ref block);
                 this.ReadPagingSource(ref block);
 
-                if (e != null)
+                if (ReadBlockEvent != null)
                 {
-                    e(block);
+                    ReadBlockEvent(block);
                 }
             }
         }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Data.SQLite;
 
 using Elsalix.common.messages;
-using Elsalix.common.network;
 using Elsalix.common.messages.peripheral;
 using Elsalix.common.messages.model;
 

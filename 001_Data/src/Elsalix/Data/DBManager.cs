@@ -231,11 +231,6 @@ namespace Elsalix.Rooster.Data
 
         }
 
-        private static string EscapeSqlText(string text)
-        {
-            return text == null ? null : text.Replace("'", "''");
-        }
-        
         #region RoomCombination and RoomProcessor methods
 
         public RoomCombination CreateRoomCombination(
@@ -561,9 +556,9 @@ namespace Elsalix.Rooster.Data
                     wire.Y2 = Convert.ToDouble(dr["Y2"]);
                 }
 
-                if (f != null)
+                if (ReadWireEvent != null)
                 {
-                    f(wire);
+                    ReadWireEvent(wire);
                 }          
             }
         }

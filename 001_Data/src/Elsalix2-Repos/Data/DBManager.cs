@@ -327,7 +327,7 @@ namespace Elsalix.Rooster.Data {
             UInt32 cpIndex = getNextIndex("ControlParameter");
 
             //set all the controls to the new values
-            for (Int32 conCount = 0; conCount < dcMsg.controls.Length; conCount++)
+            for (Int32 conCount = 0; conCount < dcMsg.controls.Count; conCount++)
             {
                 Elsalix.common.messages.model.Device.Control thisCon = dcMsg.controls[conCount];
 
@@ -571,12 +571,6 @@ namespace Elsalix.Rooster.Data {
             CreateChildBlocks(ref newBlock, ref newBlock, -1);
 
             return newBlock;
-        }
-
-        //Doubles single quotes so text can be placed inside a quoted SQL literal
-        private static string EscapeSqlText(string text)
-        {
-            return text == null ? null : text.Replace("'", "''");
         }
 
     }    

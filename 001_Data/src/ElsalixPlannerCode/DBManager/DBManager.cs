@@ -389,9 +389,9 @@ namespace Elsalix.Rooster.Data
                 links.Add(link);
             }
 
-			if(g != null)
+			if(ReadLinksEvent != null)
 			{
-				g(links);
+				ReadLinksEvent(links);
 			}
         }
 
@@ -683,9 +683,5 @@ namespace Elsalix.Rooster.Data
             return query;
         }
 
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -6,12 +6,9 @@ using System.IO;
 using System.Threading;
 
 using Elsalix.common.messages.model;
-using Elsalix.VelveTia.Environment;
 using Elsalix.VelveTia.Utilities;
 
 using System.Data.SQLite;
-using Elsalix.VelveTia.Directory;
-using Elsalix.ISMessenger;
 
 #endregion
 

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.Text.RegularExpressions;
 using Elsalix.common.messages;
-using Elsalix.common.messages.serializers;
 using Elsalix.common.messages.model;
 using Elsalix.common.messages.peripheral;
 using Elsalix.VelveTia.Utilities;
@@ -190,9 +189,9 @@ namespace Elsalix.Rooster.Data
             // Read the device controls
             ReadDeviceControls(deviceID, device.deviceControls);
 
-            if (d != null)
+            if (ReadDeviceEvent != null)
             {
-                d.Invoke(device);
+                ReadDeviceEvent.Invoke(device);
             }
 
             foreach (Device.Port port in device.ports)
@@ -353,7 +352,7 @@ namespace Elsalix.Rooster.Data
                 {
                     switch (peripheralParameter.parameter.type)
                     {
-                        case PeripheralParameter.ParameterType.BOOLEAN:
+                        case PeripheralParameter.ParameterType.Boolean:
 
                             string boolString = Convert.ToString(row[2]);
                             if (boolString == "1" || boolString.ToLower() == "true")
@@ -365,7 +364,7 @@ namespace Elsalix.Rooster.Data
                                 peripheralParameter.parameter.booleanValue = false;
                             }
                             break;
-                        case PeripheralParameter.ParameterType.INTEGER:
+                        case PeripheralParameter.ParameterType.Integer:
                             try
                             {
                                 peripheralParameter.parameter.integerValue = Convert.ToInt32(row[2]);
@@ -375,10 +374,10 @@ namespace Elsalix.Rooster.Data
                                 Logger.log(ElsalixException.Severity.ERROR, COMPONENT, CLASSNAME, "ReadPeripheralParameters", "", e.Message);
                             }
                             break;
-                        case PeripheralParameter.ParameterType.FLOAT:
+                        case PeripheralParameter.ParameterType.Float:
                             peripheralParameter.parameter.floatValue = Convert.ToSingle(row[2]);
                             break;
-                        case PeripheralParameter.ParameterType.STRING:
+                        case PeripheralParameter.ParameterType.String:
                             peripheralParameter.parameter.stringValue = Convert.ToString(row[2]);
                             break;
                     }
@@ -389,16 +388,16 @@ namespace Elsalix.Rooster.Data
                 {
                     switch (peripheralParameter.parameter.type)
                     {
-                        case PeripheralParameter.ParameterType.BOOLEAN:
+                        case PeripheralParameter.ParameterType.Boolean:
                             peripheralParameter.defaultValue.booleanValue = Convert.ToBoolean(row[6]);
                             break;
-                        case PeripheralParameter.ParameterType.INTEGER:
+                        case PeripheralParameter.ParameterType.Integer:
                             peripheralParameter.defaultValue.integerValue = Convert.ToInt32(row[6]);
                             break;
-                        case PeripheralParameter.ParameterType.FLOAT:
+                        case PeripheralParameter.ParameterType.Float:
                             peripheralParameter.defaultValue.floatValue = Convert.ToSingle(row[6]);
                             break;
-                        case PeripheralParameter.ParameterType.STRING:
+                        case PeripheralParameter.ParameterType.String:
                             peripheralParameter.defaultValue.stringValue = Convert.ToString(row[6]);
                             break;
                     }
@@ -598,16 +597,16 @@ AND cpt.ControlParameterTypeID = cp.ControlParameterTypeID;";
 
                 switch (peripheralParameter.parameter.type)
                 {
-                    case PeripheralParameter.ParameterType.BOOLEAN:
+                    case PeripheralParameter.ParameterType.Boolean:
                         value = peripheralParameter.parameter.booleanValue.ToString();
                         break;
-                    case PeripheralParameter.ParameterType.INTEGER:
+                    case PeripheralParameter.ParameterType.Integer:
                         value = peripheralParameter.parameter.integerValue.ToString();
                         break;
-                    case PeripheralParameter.ParameterType.FLOAT:
+                    case PeripheralParameter.ParameterType.Float:
                         value = peripheralParameter.parameter.floatValue.ToString();
                         break;
-                    case PeripheralParameter.ParameterType.STRING:
+                    case PeripheralParameter.ParameterType.String:
                         value = peripheralParameter.parameter.stringValue.ToString();
                         break;
                 }
@@ -642,10 +641,5 @@ AND cpt.ControlParameterTypeID = cp.ControlParameterTypeID;";
             return sql;
         }
 
-        // Doubles single quotes so text can be placed inside an SQL string literal
-        private static string EscapeSqlText(string text)
-        {
-            return text == null ? "" : text.Replace("'", "''");
-        }
     }
 }

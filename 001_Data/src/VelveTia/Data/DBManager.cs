@@ -1,16 +1,11 @@
 using System;
 using System.Linq;
 using System.Data;
-using Elsalix.common.util;
 using Elsalix.common.messages.model;
 using System.ComponentModel;
 using System;
 using System.Data.SQLite;
-using Elsalix.common.frame.message;
 using Elsalix.common.messages;
-using Elsalix.common.messages.datatype;
-using Elsalix.common.frame.message.content;
-using Elsalix.common.messages.common;
 using System.Text.RegularExpressions;
 
 namespace Elsalix.Rooster.Data
@@ -466,7 +461,7 @@ namespace Elsalix.Rooster.Data
 
             string cleanName = Regex.Replace(originalBlock.name, @" [(]\d+[)]", "");
 
-            block.name = UniquifyBlockName(cleanName, blockName: true, uniquenessID: block.uniquenessID);
+            block.name = UniquifyBlockName(cleanName, autoAppendSuffix: true, uniquenessID: block.uniquenessID);
 
             block.X = originalBlock.X;
             block.Y = originalBlock.Y;

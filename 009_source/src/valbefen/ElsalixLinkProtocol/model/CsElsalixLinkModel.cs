@@ -538,6 +538,15 @@ namespace Elsalix.common.messages.model
             
             [global::ProtoBuf.ProtoEnumAttribute(Name="Delete", Value=3)]
             Delete = 3,
+            
+            [global::ProtoBuf.ProtoEnumAttribute(Name="ADD", Value=1)]
+            ADD = 1,
+            
+            [global::ProtoBuf.ProtoEnumAttribute(Name="NEW", Value=1)]
+            NEW = 1,
+            
+            [global::ProtoBuf.ProtoEnumAttribute(Name="create", Value=1)]
+            create = 1,
         }
         
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -769,6 +778,12 @@ namespace Elsalix.common.messages.model
 
             [global::ProtoBuf.ProtoEnumAttribute(Name = "Delete", Value = 3)]
             Delete = 3,
+
+            [global::ProtoBuf.ProtoEnumAttribute(Name = "ADD", Value = 1)]
+            ADD = 1,
+
+            [global::ProtoBuf.ProtoEnumAttribute(Name = "NEW", Value = 1)]
+            NEW = 1,
         }
 
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -4,7 +4,7 @@ using System.IO;
 using System.Data;
 using System.Data.SQLite;
 using Elsalix.common.messages.model;
-using Elsalix.common.messages.model.Device;
+using static Elsalix.common.messages.model.Device;
 using Elsalix.VelveTia.Utilities;
 
 namespace Elsalix.Rooster.Data
@@ -12,11 +12,6 @@ namespace Elsalix.Rooster.Data
     public partial class DBManager
     {
         #region PagingStation
-
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         public PagingSource CreatePagingStation(PagingSource psMsg)
         {
@@ -161,9 +156,9 @@ namespace Elsalix.Rooster.Data
             ArrayList pagingScenarios = ReadPagingScenarios();
             ArrayList pagingStationScenarios = ReadPagingStationScenarios();
 
-            if (j != null)
+            if (ReadPagingDataEvent != null)
             {
-                j(pagingScenarios, pagingStationScenarios);
+                ReadPagingDataEvent(pagingScenarios, pagingStationScenarios);
             }
         }
 
@@ -568,9 +563,9 @@ namespace Elsalix.Rooster.Data
 
             _exeMutex.ReleaseMutex();
 
-            if (k != null)
+            if (WriteEvent != null)
             {
-                k();
+                WriteEvent();
             }
 
             return ret;
@@ -625,9 +620,9 @@ namespace Elsalix.Rooster.Data
 
             _exeMutex.ReleaseMutex();
 
-            if (k != null)
+            if (WriteEvent != null)
             {
-                k();
+                WriteEvent();
             }
 
             return ret;
@@ -687,9 +682,9 @@ namespace Elsalix.Rooster.Data
 
             _exeMutex.ReleaseMutex();
 
-            if (k != null)
+            if (WriteEvent != null)
             {
-                k();
+                WriteEvent();
             }
 
             return ret;
@@ -739,9 +734,9 @@ namespace Elsalix.Rooster.Data
 
             _exeMutex.ReleaseMutex();
 
-            if (k != null)
+            if (WriteEvent != null)
             {
-                k();
+                WriteEvent();
             }
 
             return ret;
@@ -790,9 +785,9 @@ namespace Elsalix.Rooster.Data
 
             _exeMutex.ReleaseMutex();
 
-            if (k != null)
+            if (WriteEvent != null)
             {
-                k();
+                WriteEvent();
             }
 
             return ret;
