@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Elsalix.VelveTia.Utilities
 {
@@ -7,6 +8,31 @@ namespace Elsalix.VelveTia.Utilities
 	/// </summary>
 	public class SH
 	{
+		#region String Table
+
+		// The program's strings by key; the application fills it when it starts
+		private static readonly Dictionary<string, string> _strings = new Dictionary<string, string>();
+
+		public static Dictionary<string, string> Strings
+		{
+			get { return _strings; }
+		}
+
+		public static string Get(string key)
+		{
+			string text;
+			if (_strings.TryGetValue(key, out text))
+				return text;
+			return key;
+		}
+
+		public static string Format(string format, params object[] args)
+		{
+			return string.Format(format, args);
+		}
+
+		#endregion
+
 		public static string AppendOnNewLine(string text, string line)
 		{
 			if (string.IsNullOrEmpty(text))

@@ -1,0 +1,31 @@
+using Elsalix.VelveTia.Utilities;
+using Xunit;
+
+namespace Program.Tests
+{
+    public class StringTableTests
+    {
+        [Fact]
+        public void FormatStringFromTableIsFilled()
+        {
+            SH.Strings["String.Test.DeviceAtIPNotFound_Prompt"] = "No device found at {0}";
+
+            Assert.Equal("No device found at 169.254.1.2", SH.Format(SH.Get("String.Test.DeviceAtIPNotFound_Prompt"), "169.254.1.2"));
+        }
+
+        [Fact]
+        public void KeyBuiltFromFormatStringIsLookedUp()
+        {
+            SH.Strings["String.Test.Family_Format"] = "String.Test.Family.{0}";
+            SH.Strings["String.Test.Family.RAD"] = "Remote Audio Devices";
+
+            Assert.Equal("Remote Audio Devices", SH.Get(SH.Format(SH.Get("String.Test.Family_Format"), "RAD")));
+        }
+
+        [Fact]
+        public void MissingKeyGivesTheKey()
+        {
+            Assert.Equal("String.Test.NotInTable", SH.Get("String.Test.NotInTable"));
+        }
+    }
+}
