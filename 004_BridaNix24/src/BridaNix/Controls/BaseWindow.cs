@@ -130,6 +130,12 @@ namespace Elsalix.BridaNix.Controls
         }
         #endregion
 
+        static BaseWindow()
+        {
+            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(BaseWindow),
+                new FrameworkPropertyMetadata(typeof(BaseWindow)));
+        }
+
         protected BaseWindow()
         {
             Closing += new CancelEventHandler(BaseWindow_Closing);
