@@ -228,7 +228,7 @@ namespace Elsalix.NorteVik
 
                 HostDiscoveryMessage dMessage = Serializer.Deserialize<HostDiscoveryMessage>(m);
 
-                if (dMessage.messageType != HostDiscoveryMessage.MessageType.broadcastAnnouncement)
+                if (dMessage.messageType != HostDiscoveryMessage.MessageType.BroadcastAnnouncement)
                 {
                     NorteVikrary.log(false, "RoosterDetector.processResponse: Something other than a HAL Broadcast received from {0} on UDP Port 4994.", source.Address.ToString());
                     return;
