@@ -1,0 +1,182 @@
+// The device's discovery part: BroadcastAnnouncement datagrams to UDP 4994 of the announce address every second,
+// and the TCP 4994 server (ConnectionRequest -> HostRecord, Rename -> new name and HostRecord, Locate/Delocate echoed).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ProtoBuf;
+using Elsalix.common.messages;
+using Elsalix.common.messages.discovery;
+
+namespace RoosterDevice
+{
+    class DiscoveryService
+    {
+        #region Private Members
+
+        private const int _port = 4994;
+
+        private string _mac;
+        private string _name;
+        private int _model;
+        private IPAddress _address;
+        private IPAddress _announceAddress;
+        private TcpListener _listener;
+        private UdpClient _udpClient;
+        private Timer _announceTimer;
+        private List<TcpClient> _clients = new List<TcpClient>();
+
+        #endregion
+
+        internal DiscoveryService(string mac, string name, int model, IPAddress address, IPAddress announceAddress)
+        {
+            _mac = mac;
+            _name = name;
+            _model = model;
+            _address = address;
+            _announceAddress = announceAddress;
+        }
+
+        internal void Start()
+        {
+            _listener = new TcpListener(_address, _port);
+            _listener.Start();
+            Thread acceptThread = new Thread(acceptClients);
+            acceptThread.IsBackground = true;
+            acceptThread.Start();
+
+            _udpClient = new UdpClient(new IPEndPoint(_address, 0));
+            _announceTimer = new Timer(announce, null, 0, 1000);
+        }
+
+        internal void Stop()
+        {
+            _announceTimer.Dispose();
+            _udpClient.Close();
+            _listener.Stop();
+            lock (_clients)
+            {
+                foreach (TcpClient client in _clients)
+                {
+                    client.Close();
+                }
+            }
+        }
+
+        #region Private methods
+
+        private void announce(object state)
+        {
+            try
+            {
+                HostDiscoveryMessage msg = new HostDiscoveryMessage();
+                msg.messageType = HostDiscoveryMessage.MessageType.BroadcastAnnouncement;
+                msg.broadcastAnnouncement = new BroadcastAnnouncement();
+                msg.broadcastAnnouncement.mac = _mac;
+                MemoryStream m = new MemoryStream();
+                Serializer.Serialize(m, msg);
+                _udpClient.Send(m.ToArray(), (int)m.Length, new IPEndPoint(_announceAddress, _port));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("announce: " + e.Message);
+            }
+        }
+
+        private void acceptClients()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = _listener.AcceptTcpClient();
+                    lock (_clients)
+                    {
+                        _clients.Add(client);
+                    }
+                    Thread clientThread = new Thread(serveClient);
+                    clientThread.IsBackground = true;
+                    clientThread.Start(client);
+                }
+            }
+            catch (SocketException)
+            {
+                // the listener was stopped
+            }
+        }
+
+        private void serveClient(object state)
+        {
+            TcpClient client = (TcpClient)state;
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                Envelope env;
+                while ((env = Serializer.DeserializeWithLengthPrefix<Envelope>(stream, PrefixStyle.Base128)) != null)
+                {
+                    if (env.messageType != Envelope.MessageType.Discovery || env.discoveryMessage == null)
+                    {
+                        continue;
+                    }
+                    HostDiscoveryMessage request = env.discoveryMessage;
+                    Console.WriteLine("received " + request.messageType);
+                    switch (request.messageType)
+                    {
+                        case HostDiscoveryMessage.MessageType.ConnectionRequest:
+                            send(stream, hostRecord());
+                            break;
+                        case HostDiscoveryMessage.MessageType.Rename:
+                            _name = request.rename.displayName;
+                            send(stream, hostRecord());
+                            break;
+                        case HostDiscoveryMessage.MessageType.Locate:
+                        case HostDiscoveryMessage.MessageType.Delocate:
+                            HostDiscoveryMessage echo = new HostDiscoveryMessage();
+                            echo.messageType = request.messageType;
+                            send(stream, echo);
+                            break;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("connection: " + e.Message);
+            }
+            lock (_clients)
+            {
+                _clients.Remove(client);
+            }
+            client.Close();
+        }
+
+        private HostDiscoveryMessage hostRecord()
+        {
+            HostDiscoveryMessage msg = new HostDiscoveryMessage();
+            msg.messageType = HostDiscoveryMessage.MessageType.HostRecord;
+            msg.hostRecord = new HostRecord();
+            msg.hostRecord.mac = _mac;
+            msg.hostRecord.llAddress = _address.ToString();
+            msg.hostRecord.hostModel = _model;
+            msg.hostRecord.displayName = _name;
+            msg.hostRecord.version = new Elsalix.common.messages.discovery.Version();
+            msg.hostRecord.version.major = 1;
+            msg.hostRecord.version.minor = 0;
+            msg.hostRecord.version.revision = 0;
+            msg.hostRecord.version.build = 1;
+            return msg;
+        }
+
+        private void send(NetworkStream stream, HostDiscoveryMessage msg)
+        {
+            Envelope env = new Envelope();
+            env.command = Envelope.Command.WriteResponse;
+            env.messageType = Envelope.MessageType.Discovery;
+            env.discoveryMessage = msg;
+            Serializer.SerializeWithLengthPrefix(stream, env, PrefixStyle.Base128);
+        }
+
+        #endregion
+    }
+}
