@@ -183,7 +183,11 @@ namespace Elsalix.common.messages.hostcontrol
 					[global::ProtoBuf.ProtoEnum(Name=@"Delocate", Value=14)]
 					Delocate = 14,
 					[global::ProtoBuf.ProtoEnum(Name=@"CommLED", Value=15)]
-					CommLED = 15
+					CommLED = 15,
+					[global::ProtoBuf.ProtoEnum(Name=@"subscribe", Value=6)]
+					subscribe = 6,
+					[global::ProtoBuf.ProtoEnum(Name=@"routerLEDControl", Value=15)]
+					routerLEDControl = 15
 			}
 	}
 	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"HealthStatus")]
@@ -368,7 +372,9 @@ namespace Elsalix.common.messages.hostcontrol
 					[global::ProtoBuf.ProtoEnum(Name=@"Subscribe", Value=0)]
 					Subscribe = 0,
 					[global::ProtoBuf.ProtoEnum(Name=@"Unsubscribe", Value=1)]
-					Unsubscribe = 1
+					Unsubscribe = 1,
+					[global::ProtoBuf.ProtoEnum(Name=@"otherDevice", Value=2)]
+					otherDevice = 2
 			}
 	}
 	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"Subscriptions")]

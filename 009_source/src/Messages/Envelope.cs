@@ -129,7 +129,11 @@ namespace Elsalix.common.messages
             [global::ProtoBuf.ProtoEnum(Name=@"ReadResponse", Value=2)]
             ReadResponse = 2,
             [global::ProtoBuf.ProtoEnum(Name=@"ReadRequest", Value=3)]
-            ReadRequest = 3
+            ReadRequest = 3,
+            [global::ProtoBuf.ProtoEnum(Name=@"SENDOPSMESSAGE", Value=1)]
+            SENDOPSMESSAGE = 1,
+            [global::ProtoBuf.ProtoEnum(Name=@"request", Value=1)]
+            request = 1
         }
 
         [global::ProtoBuf.ProtoContract(Name = @"EnvelopeException")]
@@ -161,7 +165,21 @@ namespace Elsalix.common.messages
             [global::ProtoBuf.ProtoEnum(Name=@"Dspfarm", Value=6)]
             Dspfarm = 6,
             [global::ProtoBuf.ProtoEnum(Name=@"Ops", Value=7)]
-            Ops = 7
+            Ops = 7,
+            [global::ProtoBuf.ProtoEnum(Name=@"keepAlive", Value=8)]
+            keepAlive = 8,
+            [global::ProtoBuf.ProtoEnum(Name=@"discovery", Value=0)]
+            discovery = 0,
+            [global::ProtoBuf.ProtoEnum(Name=@"hostControl", Value=1)]
+            hostControl = 1,
+            [global::ProtoBuf.ProtoEnum(Name=@"peripheral", Value=4)]
+            peripheral = 4,
+            [global::ProtoBuf.ProtoEnum(Name=@"exception", Value=5)]
+            exception = 5,
+            [global::ProtoBuf.ProtoEnum(Name=@"ops", Value=7)]
+            ops = 7,
+            [global::ProtoBuf.ProtoEnum(Name=@"opsMsg", Value=7)]
+            opsMsg = 7
         }
         #endregion
     }

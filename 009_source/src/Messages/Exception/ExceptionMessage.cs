@@ -153,7 +153,9 @@ namespace Elsalix.common.messages.exception
         {
             
             [global::ProtoBuf.ProtoEnum(Name=@"Exception", Value=0)]
-            Exception = 0
+            Exception = 0,
+            [global::ProtoBuf.ProtoEnum(Name=@"standard", Value=0)]
+            standard = 0
         }
   
     }

@@ -17,6 +17,8 @@ namespace Elsalix.common.messages.exception
         Fatal = 3,
         [global::ProtoBuf.ProtoEnum(Name = @"Unknown", Value = 4)]
         Unknown = 4,
+        [global::ProtoBuf.ProtoEnum(Name = @"Error", Value = 5)]
+        Error = 5,
     }
 
 }

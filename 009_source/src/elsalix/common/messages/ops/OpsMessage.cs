@@ -11,7 +11,7 @@ namespace Elsalix.common.messages.ops {
 	[global::ProtoBuf.ProtoContractAttribute(Name=@"OpsMessage")]
 	public class OpsMessage : global::ProtoBuf.IExtensible {
 		private OpsMessage.MessageType _messageType;
-		private uint _refId;
+		private uint? _refId;
 		
 		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.SyncUpdate> _syncUpdates = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.SyncUpdate>();
 		
@@ -27,6 +27,11 @@ namespace Elsalix.common.messages.ops {
 		private global::Elsalix.common.messages.ops.Configuration _config = null;
 		private global::Elsalix.common.messages.ops.RouteTableUpdate _routeTableUpdate = null;
 		private global::Elsalix.common.messages.ops.Debug _debug = null;
+		
+		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.PresetGroup> _presetGroups = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.PresetGroup>();
+		
+		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Paging> _paging = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Paging>();
+		private global::Elsalix.common.messages.routing.DeviceSwap _deviceswap = null;
 		/// <summary>Default Constructor</summary>
 		public OpsMessage() { }
 		
@@ -53,7 +58,45 @@ namespace Elsalix.common.messages.ops {
 			[global::ProtoBuf.ProtoEnumAttribute(Name=@"RouteTableUpdate", Value=8)]
 			RouteTableUpdate = 8,
 			[global::ProtoBuf.ProtoEnumAttribute(Name=@"Debug", Value=9)]
-			Debug = 9
+			Debug = 9,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"PresetGroup", Value=10)]
+			PresetGroup = 10,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"Paging", Value=11)]
+			Paging = 11,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"Swap", Value=12)]
+			Swap = 12,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"Complete", Value=13)]
+			Complete = 13,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"syncUpdate", Value=0)]
+			syncUpdate = 0,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"syncStates", Value=0)]
+			syncStates = 0,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"preset", Value=1)]
+			preset = 1,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"link", Value=2)]
+			link = 2,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"LinkControl", Value=2)]
+			LinkControl = 2,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"device", Value=3)]
+			device = 3,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"deviceControl", Value=3)]
+			deviceControl = 3,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"peripheral", Value=4)]
+			peripheral = 4,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"blockControl", Value=5)]
+			blockControl = 5,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"routeTableUpdate", Value=8)]
+			routeTableUpdate = 8,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"routeTable", Value=8)]
+			routeTable = 8,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"presetGroup", Value=10)]
+			presetGroup = 10,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"pagingSystemControl", Value=11)]
+			pagingSystemControl = 11,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"swap", Value=12)]
+			swap = 12,
+			[global::ProtoBuf.ProtoEnumAttribute(Name=@"complete", Value=13)]
+			complete = 13
 		}
 		
 		[global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, Name=@"messageType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
@@ -63,12 +106,20 @@ namespace Elsalix.common.messages.ops {
 			set { _messageType = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"refId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-		[global::System.ComponentModel.DefaultValue(default(uint))]
 		public uint refId
 		{
-			get { return _refId; }
+			get { return _refId ?? default(uint); }
 			set { _refId = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool refIdSpecified
+		{
+			get { return _refId != null; }
+			set { if (value == (_refId == null)) _refId = value ? this.refId : (uint?)null; }
+		}
+		private bool ShouldSerializerefId() { return refIdSpecified; }
+		private void ResetrefId() { refIdSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(3, Name=@"syncUpdates", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.SyncUpdate> syncUpdates
 		{
@@ -126,6 +177,25 @@ namespace Elsalix.common.messages.ops {
 			get { return _debug; }
 			set { _debug = value; }
 		}
+		[global::ProtoBuf.ProtoMemberAttribute(12, Name=@"presetGroups", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.PresetGroup> presetGroups
+		{
+			get { return _presetGroups; }
+		}
+		
+		[global::ProtoBuf.ProtoMemberAttribute(13, Name=@"paging", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Paging> paging
+		{
+			get { return _paging; }
+		}
+		
+		[global::ProtoBuf.ProtoMemberAttribute(14, IsRequired = false, Name=@"deviceswap", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue(null)]
+		public global::Elsalix.common.messages.routing.DeviceSwap deviceswap
+		{
+			get { return _deviceswap; }
+			set { _deviceswap = value; }
+		}
 		#endregion
 		
 		private global::ProtoBuf.IExtension extensionObject;
@@ -158,8 +228,8 @@ namespace Elsalix.common.messages.ops {
 	public class Preset : global::ProtoBuf.IExtensible {
 		private Preset.Action _action;
 		private uint _presetId;
-		private string _sql = "";
-		private bool _value;
+		private string _sql;
+		private bool? _value;
 		/// <summary>Default Constructor</summary>
 		public Preset() { }
 		#region Publicly exposed
@@ -185,19 +255,35 @@ namespace Elsalix.common.messages.ops {
 			set { _presetId = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue("")]
 		public string sql
 		{
-			get { return _sql; }
+			get { return _sql ?? ""; }
 			set { _sql = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool sqlSpecified
+		{
+			get { return _sql != null; }
+			set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+		}
+		private bool ShouldSerializesql() { return sqlSpecified; }
+		private void Resetsql() { sqlSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool value
 		{
-			get { return _value; }
+			get { return _value ?? default(bool); }
 			set { _value = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool valueSpecified
+		{
+			get { return _value != null; }
+			set { if (value == (_value == null)) _value = value ? this.value : (bool?)null; }
+		}
+		private bool ShouldSerializevalue() { return valueSpecified; }
+		private void Resetvalue() { valueSpecified = false; }
 		#endregion
 		
 		private global::ProtoBuf.IExtension extensionObject;
@@ -210,8 +296,8 @@ namespace Elsalix.common.messages.ops {
 	public class Link : global::ProtoBuf.IExtensible {
 		private Link.Action _action;
 		private uint _linkId;
-		private string _sql = "";
-		private float _value;
+		private string _sql;
+		private float? _value;
 		/// <summary>Default Constructor</summary>
 		public Link() { }
 		#region Publicly exposed
@@ -237,19 +323,35 @@ namespace Elsalix.common.messages.ops {
 			set { _linkId = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue("")]
 		public string sql
 		{
-			get { return _sql; }
+			get { return _sql ?? ""; }
 			set { _sql = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool sqlSpecified
+		{
+			get { return _sql != null; }
+			set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+		}
+		private bool ShouldSerializesql() { return sqlSpecified; }
+		private void Resetsql() { sqlSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
-		[global::System.ComponentModel.DefaultValue(default(float))]
 		public float value
 		{
-			get { return _value; }
+			get { return _value ?? default(float); }
 			set { _value = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool valueSpecified
+		{
+			get { return _value != null; }
+			set { if (value == (_value == null)) _value = value ? this.value : (float?)null; }
+		}
+		private bool ShouldSerializevalue() { return valueSpecified; }
+		private void Resetvalue() { valueSpecified = false; }
 		#endregion
 		
 		private global::ProtoBuf.IExtension extensionObject;
@@ -262,7 +364,7 @@ namespace Elsalix.common.messages.ops {
 	public class Device : global::ProtoBuf.IExtensible {
 		private Device.Action _action;
 		private uint _deviceId;
-		private string _sql = "";
+		private string _sql;
 		
 		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Device.Control> _controls = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Device.Control>();
 		
@@ -293,12 +395,20 @@ namespace Elsalix.common.messages.ops {
 			set { _deviceId = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue("")]
 		public string sql
 		{
-			get { return _sql; }
+			get { return _sql ?? ""; }
 			set { _sql = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool sqlSpecified
+		{
+			get { return _sql != null; }
+			set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+		}
+		private bool ShouldSerializesql() { return sqlSpecified; }
+		private void Resetsql() { sqlSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(4, Name=@"controls", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Device.Control> controls
 		{
@@ -405,7 +515,7 @@ namespace Elsalix.common.messages.ops {
 		private Peripheral.Action _action;
 		private uint _peripheralId;
 		private global::Elsalix.common.messages.peripheral.PeripheralAddress _address = null;
-		private string _sql = "";
+		private string _sql;
 		
 		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Peripheral.Parameter> _parameters = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Peripheral.Parameter>();
 		
@@ -442,12 +552,20 @@ namespace Elsalix.common.messages.ops {
 			set { _address = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue("")]
 		public string sql
 		{
-			get { return _sql; }
+			get { return _sql ?? ""; }
 			set { _sql = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool sqlSpecified
+		{
+			get { return _sql != null; }
+			set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+		}
+		private bool ShouldSerializesql() { return sqlSpecified; }
+		private void Resetsql() { sqlSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(5, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Peripheral.Parameter> parameters
 		{
@@ -463,26 +581,42 @@ namespace Elsalix.common.messages.ops {
 		[global::System.SerializableAttribute()]
 		[global::ProtoBuf.ProtoContractAttribute(Name=@"Parameter")]
 		public class Parameter : global::ProtoBuf.IExtensible {
-			private uint _peripheralParameterId;
-			private string _sql = "";
+			private uint? _peripheralParameterId;
+			private string _sql;
 			private global::Elsalix.common.messages.peripheral.PeripheralParameter _parameter = null;
 			/// <summary>Default Constructor</summary>
 			public Parameter() { }
 			#region Publicly exposed
 			[global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"peripheralParameterId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-			[global::System.ComponentModel.DefaultValue(default(uint))]
 			public uint peripheralParameterId
 			{
-				get { return _peripheralParameterId; }
+				get { return _peripheralParameterId ?? default(uint); }
 				set { _peripheralParameterId = value; }
 			}
+			[global::System.Xml.Serialization.XmlIgnore]
+			[global::System.ComponentModel.Browsable(false)]
+			public bool peripheralParameterIdSpecified
+			{
+				get { return _peripheralParameterId != null; }
+				set { if (value == (_peripheralParameterId == null)) _peripheralParameterId = value ? this.peripheralParameterId : (uint?)null; }
+			}
+			private bool ShouldSerializeperipheralParameterId() { return peripheralParameterIdSpecified; }
+			private void ResetperipheralParameterId() { peripheralParameterIdSpecified = false; }
 			[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-			[global::System.ComponentModel.DefaultValue("")]
 			public string sql
 			{
-				get { return _sql; }
+				get { return _sql ?? ""; }
 				set { _sql = value; }
 			}
+			[global::System.Xml.Serialization.XmlIgnore]
+			[global::System.ComponentModel.Browsable(false)]
+			public bool sqlSpecified
+			{
+				get { return _sql != null; }
+				set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+			}
+			private bool ShouldSerializesql() { return sqlSpecified; }
+			private void Resetsql() { sqlSpecified = false; }
 			[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"parameter", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			[global::System.ComponentModel.DefaultValue(null)]
 			public global::Elsalix.common.messages.peripheral.PeripheralParameter parameter
@@ -504,7 +638,7 @@ namespace Elsalix.common.messages.ops {
 	public class Block : global::ProtoBuf.IExtensible {
 		private Block.Action _action;
 		private uint _blockId;
-		private string _sql = "";
+		private string _sql;
 		
 		private readonly global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Block.Parameter> _parameters = new global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Block.Parameter>();
 		
@@ -533,12 +667,20 @@ namespace Elsalix.common.messages.ops {
 			set { _blockId = value; }
 		}
 		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-		[global::System.ComponentModel.DefaultValue("")]
 		public string sql
 		{
-			get { return _sql; }
+			get { return _sql ?? ""; }
 			set { _sql = value; }
 		}
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool sqlSpecified
+		{
+			get { return _sql != null; }
+			set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+		}
+		private bool ShouldSerializesql() { return sqlSpecified; }
+		private void Resetsql() { sqlSpecified = false; }
 		[global::ProtoBuf.ProtoMemberAttribute(4, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::Elsalix.common.messages.ops.Block.Parameter> parameters
 		{
@@ -555,8 +697,8 @@ namespace Elsalix.common.messages.ops {
 		[global::ProtoBuf.ProtoContractAttribute(Name=@"Parameter")]
 		public class Parameter : global::ProtoBuf.IExtensible {
 			private uint _parameterId;
-			private string _sql = "";
-			private float _value;
+			private string _sql;
+			private float? _value;
 			/// <summary>Default Constructor</summary>
 			public Parameter() { }
 			#region Publicly exposed
@@ -567,19 +709,35 @@ namespace Elsalix.common.messages.ops {
 				set { _parameterId = value; }
 			}
 			[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"sql", DataFormat = global::ProtoBuf.DataFormat.Default)]
-			[global::System.ComponentModel.DefaultValue("")]
 			public string sql
 			{
-				get { return _sql; }
+				get { return _sql ?? ""; }
 				set { _sql = value; }
 			}
+			[global::System.Xml.Serialization.XmlIgnore]
+			[global::System.ComponentModel.Browsable(false)]
+			public bool sqlSpecified
+			{
+				get { return _sql != null; }
+				set { if (value == (_sql == null)) _sql = value ? this.sql : (string)null; }
+			}
+			private bool ShouldSerializesql() { return sqlSpecified; }
+			private void Resetsql() { sqlSpecified = false; }
 			[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
-			[global::System.ComponentModel.DefaultValue(default(float))]
 			public float value
 			{
-				get { return _value; }
+				get { return _value ?? default(float); }
 				set { _value = value; }
 			}
+			[global::System.Xml.Serialization.XmlIgnore]
+			[global::System.ComponentModel.Browsable(false)]
+			public bool valueSpecified
+			{
+				get { return _value != null; }
+				set { if (value == (_value == null)) _value = value ? this.value : (float?)null; }
+			}
+			private bool ShouldSerializevalue() { return valueSpecified; }
+			private void Resetvalue() { valueSpecified = false; }
 			#endregion
 			
 			private global::ProtoBuf.IExtension extensionObject;
