@@ -26,6 +26,7 @@ namespace Elsalix.Rooster.Comm
         private const int _synchRequestTimeout = 10000;
 
         private const int _queueTimeout = 100;
+        private const int _threadExitTimeout = 500;
 
 
         private TcpClient _client;
@@ -85,13 +86,13 @@ namespace Elsalix.Rooster.Comm
             }
 
             //forces the message queue processor to exit. It will never unblock otherwise.
-            if (_queueThread != null && _queueThread.IsAlive)
+            if (_queueThread != null && !_queueThread.Join(_threadExitTimeout))
             {
                 _queueThread.Abort();
             }
 
             //abort the thread so it will exit
-            if (_msgReceiveThread != null && _msgReceiveThread.IsAlive)
+            if (_msgReceiveThread != null && !_msgReceiveThread.Join(_threadExitTimeout))
             {
                 _msgReceiveThread.Abort();
             }

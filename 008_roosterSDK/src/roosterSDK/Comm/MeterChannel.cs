@@ -39,6 +39,7 @@ namespace Elsalix.Rooster.Comm
         private static int _controlPort = 4992;
         private static int _dataPort = 4995;
         private static int _refID = 0;
+        private static int _threadExitTimeout = 500;
         private static TcpClient _c, _client, _dataClient;
         private static IPEndPoint _e;
         private static NetworkStream _stream, _s, _dataStream;
@@ -79,11 +80,17 @@ namespace Elsalix.Rooster.Comm
                 {
                     _isConnected = false;
                     _dataStream.Close();
-                    _dataReceiveThread.Abort();
+                    if (!_dataReceiveThread.Join(_threadExitTimeout))
+                    {
+                        _dataReceiveThread.Abort();
+                    }
                     _dataClient.Client.Close();
                     _dataClient.Close();
                     _stream.Close();
-                    _msgReceiveThread.Abort();
+                    if (!_msgReceiveThread.Join(_threadExitTimeout))
+                    {
+                        _msgReceiveThread.Abort();
+                    }
                     _client.Client.Close();
                     _client.Close();
                 }
