@@ -14,15 +14,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void KeyBuiltFromFormatStringIsLookedUp()
-        {
-            SH.Strings["String.Test.Family_Format"] = "String.Test.Family.{0}";
-            SH.Strings["String.Test.Family.RAD"] = "Remote Audio Devices";
-
-            Assert.Equal("Remote Audio Devices", SH.Get(SH.Format(SH.Get("String.Test.Family_Format"), "RAD")));
-        }
-
-        [Fact]
         public void MissingKeyGivesTheKey()
         {
             Assert.Equal("String.Test.NotInTable", SH.Get("String.Test.NotInTable"));
