@@ -39,7 +39,7 @@ namespace Program.Tests
             Message m = Message.FromBytes(p.ToArray());
 
             Assert.Equal(3, m.AnswerEntries);
-            Assert.Equal(new[] { Elsalix.common.messages.discovery.Type.PTR, Elsalix.common.messages.discovery.Type.SRV, Elsalix.common.messages.discovery.Type.TXT },
+            Assert.Equal(new[] { Elsalix.NorteVik.Type.PTR, Elsalix.NorteVik.Type.SRV, Elsalix.NorteVik.Type.TXT },
                 new[] { m.Answers[0].Type, m.Answers[1].Type, m.Answers[2].Type });
             Assert.Equal(new[] { "HAL1", "_mongoose", "_tcp", "local" }, ((Ptr)m.Answers[0].ResponseData).DomainName);
             Assert.Equal("HAL1", ((Srv)m.Answers[1].ResponseData).Target[0]);

@@ -1,4 +1,6 @@
 // A resource record of the answer section of a DNS message.
+using Type = Elsalix.NorteVik.Type;
+
 namespace Elsalix.common.messages.discovery
 {
     public class Answer

@@ -136,14 +136,14 @@ namespace Elsalix.NorteVik
                             ResponseData rd = answer.ResponseData;
                             switch (answer.Type)
                             {
-                                case Elsalix.common.messages.discovery.Type.PTR:
+                                case Elsalix.NorteVik.Type.PTR:
                                     if (((Ptr)rd).DomainName.Contains("_mongoose") && ((Ptr)rd).DomainName.Contains("_tcp") == true)
                                         MongeeseFound = true;
                                     break;
-                                case Elsalix.common.messages.discovery.Type.TXT:
+                                case Elsalix.NorteVik.Type.TXT:
                                     if (((Txt)rd).Properties.Count > 0 && ((Txt)rd).Properties.ContainsKey("MAC")) hRecord.mac = ((Txt)rd).Properties["MAC"];
                                     break;
-                                case Elsalix.common.messages.discovery.Type.SRV:
+                                case Elsalix.NorteVik.Type.SRV:
                                     hRecord.displayName = ((Srv)rd).Target[0];
                                     break;
                             }
