@@ -12,14 +12,6 @@ namespace Program.Tests
 {
     public class BroadcastReceiverTests
     {
-        private static string repoRoot()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Program.sln")))
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            return dir;
-        }
-
         private static byte[] message(HostDiscoveryMessage m)
         {
             MemoryStream stream = new MemoryStream();
@@ -30,7 +22,7 @@ namespace Program.Tests
         [Fact]
         public void PrintsTheMacOfEachAnnouncementOnly()
         {
-            string exe = Path.Combine(repoRoot(), "006_thBroadcastReceiver", "bin", "Debug", "thBroadcastReceiver.exe");
+            string exe = DiscoveryRun.ProjectOutput("006_thBroadcastReceiver", "thBroadcastReceiver.exe");
             // thBroadcastReceiver waits for a key in its console: run it in one (script gives it a terminal)
             ProcessStartInfo info = new ProcessStartInfo("script", "-qfc \"mono " + exe + "\" /dev/null");
             info.UseShellExecute = false;
@@ -50,12 +42,14 @@ namespace Program.Tests
                 announcement.broadcastAnnouncement = new BroadcastAnnouncement();
                 announcement.broadcastAnnouncement.mac = "00:0e:f1:aa:bb:cc";
 
+                byte[] otherBytes = message(other);
+                byte[] announcementBytes = message(announcement);
                 using (UdpClient sender = new UdpClient())
                 {
                     for (int i = 0; i < 50 && !output.ToString().Contains("Broadcast message"); i++)
                     {
-                        sender.Send(message(other), message(other).Length, "127.0.0.1", 4994);
-                        sender.Send(message(announcement), message(announcement).Length, "127.0.0.1", 4994);
+                        sender.Send(otherBytes, otherBytes.Length, "127.0.0.1", 4994);
+                        sender.Send(announcementBytes, announcementBytes.Length, "127.0.0.1", 4994);
                         Thread.Sleep(200);
                     }
                 }
