@@ -42,10 +42,7 @@ namespace RoosterDevice
         internal void Start()
         {
             _listener = new TcpListener(_address, _port);
-            _listener.Start();
-            Thread acceptThread = new Thread(acceptClients);
-            acceptThread.IsBackground = true;
-            acceptThread.Start();
+            Connections.Start(_listener, _clients, serveClient);
 
             _udpClient = new UdpClient(new IPEndPoint(_address, 0));
             _announceTimer = new Timer(announce, null, 0, 1000);
@@ -55,14 +52,7 @@ namespace RoosterDevice
         {
             _announceTimer.Dispose();
             _udpClient.Close();
-            _listener.Stop();
-            lock (_clients)
-            {
-                foreach (TcpClient client in _clients)
-                {
-                    client.Close();
-                }
-            }
+            Connections.Stop(_listener, _clients);
         }
 
         #region Private methods
@@ -85,31 +75,8 @@ namespace RoosterDevice
             }
         }
 
-        private void acceptClients()
+        private void serveClient(TcpClient client)
         {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = _listener.AcceptTcpClient();
-                    lock (_clients)
-                    {
-                        _clients.Add(client);
-                    }
-                    Thread clientThread = new Thread(serveClient);
-                    clientThread.IsBackground = true;
-                    clientThread.Start(client);
-                }
-            }
-            catch (SocketException)
-            {
-                // the listener was stopped
-            }
-        }
-
-        private void serveClient(object state)
-        {
-            TcpClient client = (TcpClient)state;
             try
             {
                 NetworkStream stream = client.GetStream();

@@ -32,57 +32,30 @@ namespace RoosterDevice
         {
             _running = true;
             _controlListener = new TcpListener(address, CONTROL_PORT);
-            _controlListener.Start();
+            Connections.Start(_controlListener, _clients, client => Serve(client, ServeControl));
             _dataListener = new TcpListener(address, DATA_PORT);
-            _dataListener.Start();
-            new Thread(() => Accept(_controlListener, ServeControl)) { IsBackground = true }.Start();
-            new Thread(() => Accept(_dataListener, ServeData)) { IsBackground = true }.Start();
+            Connections.Start(_dataListener, _clients, client => Serve(client, ServeData));
         }
 
         public void Stop()
         {
             _running = false;
-            _controlListener.Stop();
-            _dataListener.Stop();
-            lock (_lock)
-            {
-                foreach (var client in _clients)
-                {
-                    client.Close();
-                }
-                _clients.Clear();
-            }
+            Connections.Stop(_controlListener, _clients);
+            Connections.Stop(_dataListener, _clients);
         }
         #endregion
 
         #region Connection handling
-        private void Accept(TcpListener listener, Action<NetworkStream> serve)
+        private void Serve(TcpClient client, Action<NetworkStream> serve)
         {
             try
             {
-                while (true)
-                {
-                    TcpClient client = listener.AcceptTcpClient();
-                    lock (_lock)
-                    {
-                        _clients.Add(client);
-                    }
-                    new Thread(() =>
-                    {
-                        try
-                        {
-                            serve(client.GetStream());
-                        }
-                        catch (Exception)
-                        {
-                        }
-                        client.Close();
-                    }) { IsBackground = true }.Start();
-                }
+                serve(client.GetStream());
             }
             catch (Exception)
             {
             }
+            client.Close();
         }
 
         private void ServeControl(NetworkStream stream)

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Elsalix.common.messages;
 using Elsalix.common.messages.ops;
 using ProtoBuf;
@@ -34,20 +33,14 @@ namespace RoosterDevice
         public void Start(IPAddress address)
         {
             _listener = new TcpListener(address, OPS_PORT);
-            _listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            Connections.Start(_listener, _clients, Serve);
         }
 
         public void Stop()
         {
-            _listener.Stop();
+            Connections.Stop(_listener, _clients);
             lock (_lock)
             {
-                foreach (var client in _clients)
-                {
-                    client.Close();
-                }
-                _clients.Clear();
                 _subscribers.Clear();
             }
         }
@@ -89,25 +82,6 @@ namespace RoosterDevice
         #endregion
 
         #region Connection handling
-        private void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = _listener.AcceptTcpClient();
-                    lock (_lock)
-                    {
-                        _clients.Add(client);
-                    }
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
         private void Serve(TcpClient client)
         {
             NetworkStream stream = client.GetStream();
@@ -136,6 +110,9 @@ namespace RoosterDevice
             lock (_lock)
             {
                 _subscribers.Remove(stream);
+            }
+            lock (_clients)
+            {
                 _clients.Remove(client);
             }
             client.Close();
