@@ -112,6 +112,7 @@ INSERT INTO PeripheralParameterType VALUES
     (6, 5, 65025, NULL, NULL, NULL, NULL, 1, 'Peripheral ID', 0, 0, 0, 0), (7, 5, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 0, 0, 0, 0),
     (8, 5, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 0, 0, 0, 0), (9, 5, 69632, NULL, NULL, NULL, NULL, 1, 'Configured Model', 1, 0, 1, 1),
     (10, 5, 4352, NULL, 0, NULL, NULL, 0, 'LED Enable', 1, 0, 1, 1),
+    (11, 5, 4353, NULL, 1, 1, 8, 1, 'LED Intensity', 1, 0, 1, 1), (12, 5, 4354, NULL, 0, NULL, NULL, 0, 'LED Off At Min', 1, 0, 1, 1),
     (106, 2, 4352, NULL, 0, NULL, NULL, 0, 'Phantom Power 1', 1, 0, 1, 1), (107, 2, 4353, NULL, 0, NULL, NULL, 0, 'Phantom Power 2', 1, 0, 1, 1),
     (407, 4, 4352, NULL, 0, NULL, NULL, 0, 'Power Enable', 1, 0, 1, 1),
     (706, 6, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (707, 6, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
@@ -121,14 +122,18 @@ INSERT INTO PeripheralParameterType VALUES
     (910, 1, 12288, NULL, 255, 0, 255, 1, 'RX Stream 0', 1, 0, 1, 1), (911, 1, 12289, NULL, 255, 0, 255, 1, 'RX Stream 1', 1, 0, 1, 1),
     (1005, 8, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1006, 8, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1007, 8, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
+    (1008, 8, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1009, 8, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1010, 8, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1105, 9, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1106, 9, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1107, 9, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
+    (1108, 9, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1109, 9, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1110, 9, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1205, 10, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1206, 10, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1207, 10, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
+    (1208, 10, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1209, 10, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1210, 10, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1405, 11, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1406, 11, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1407, 11, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
     (1605, 12, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 0, 0, 0, 0), (1606, 12, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 0, 0, 0, 0),
-    (1607, 12, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1);
+    (1607, 12, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
+    (1608, 12, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1609, 12, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1610, 12, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1);
 
 -- device controls
 INSERT INTO ControlType VALUES (1, 'Toggle'), (2, 'Command'), (3, 'Selector'), (4, 'Level');

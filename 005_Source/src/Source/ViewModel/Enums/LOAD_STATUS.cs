@@ -2,6 +2,7 @@ namespace Elsalix.Rooster.ViewModel.Enums
 {
 	public enum LOAD_STATUS
 	{
+		Unset = -2,
 		UnableToLoad = -1,
 		Done = 0,
 		MUnloading,

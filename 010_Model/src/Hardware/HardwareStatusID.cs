@@ -1,0 +1,12 @@
+namespace Elsalix.Rooster.Model
+{
+    /// <summary>
+    /// Hardware state of a HAL
+    /// </summary>
+    public enum HardwareStatusID
+    {
+        NonApplicable = 0,
+        DeviceConnected,
+        RemoteFWUpdateActive
+    }
+}

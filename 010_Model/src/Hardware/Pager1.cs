@@ -1,0 +1,15 @@
+using MSG = Elsalix.common.messages.model;
+
+namespace Elsalix.Rooster.Model
+{
+    /// <summary>
+    /// The paging station PAGER1 on a RAD port
+    /// </summary>
+    public class Pager1 : Device
+    {
+        internal Pager1(ConfigManager configManager, MSG.Device message)
+            : base(configManager, message)
+        {
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections.ObjectModel;
+using Elsalix.VelveTia.MVVM;
+
+namespace Elsalix.Rooster.Model
+{
+    /// <summary>
+    /// A HAL on the network: its name, identity and addresses
+    /// </summary>
+    public class Host : ObservableObject
+    {
+        #region Private Members
+
+        private string _name = string.Empty;
+        private string _hostName = string.Empty;
+        private string _mac = string.Empty;
+        private string _serialNumber = string.Empty;
+        private string _version = string.Empty;
+        private string _notes = string.Empty;
+
+        #endregion
+
+        public Host()
+            : base(false)
+        {
+            Addresses = new ObservableCollection<string>();
+            StaticAddresses = new ObservableCollection<string>();
+        }
+
+        #region Public Properties
+
+        public string Name
+        {
+            get { return _name; }
+            set { _name = value; RaisePropertyChanged("Name"); }
+        }
+
+        public string HostName
+        {
+            get { return _hostName; }
+            set { _hostName = value; RaisePropertyChanged("HostName"); }
+        }
+
+        public string MAC
+        {
+            get { return _mac; }
+            set { _mac = value; RaisePropertyChanged("MAC"); }
+        }
+
+        public string SerialNumber
+        {
+            get { return _serialNumber; }
+            set { _serialNumber = value; RaisePropertyChanged("SerialNumber"); }
+        }
+
+        public string Version
+        {
+            get { return _version; }
+            set { _version = value; RaisePropertyChanged("Version"); }
+        }
+
+        public string Notes
+        {
+            get { return _notes; }
+            set { _notes = value; RaisePropertyChanged("Notes"); }
+        }
+
+        public ObservableCollection<string> Addresses { get; private set; }
+
+        public ObservableCollection<string> StaticAddresses { get; private set; }
+
+        #endregion
+    }
+}
