@@ -1,20 +1,20 @@
 using System.Collections.ObjectModel;
 using Elsalix.VelveTia.MVVM;
+using Elsalix.VelveTia.Utilities;
 
 namespace Elsalix.Rooster.Model
 {
     /// <summary>
     /// A HAL on the network: its name, identity and addresses
     /// </summary>
-    public class Host : ObservableObject
+    public class Host : ObservableRenamable
     {
         #region Private Members
 
-        private string _name = string.Empty;
         private string _hostName = string.Empty;
         private string _mac = string.Empty;
         private string _serialNumber = string.Empty;
-        private string _version = string.Empty;
+        private ElsalixVersion _version;
         private string _notes = string.Empty;
 
         #endregion
@@ -27,12 +27,6 @@ namespace Elsalix.Rooster.Model
         }
 
         #region Public Properties
-
-        public string Name
-        {
-            get { return _name; }
-            set { _name = value; RaisePropertyChanged("Name"); }
-        }
 
         public string HostName
         {
@@ -52,7 +46,7 @@ namespace Elsalix.Rooster.Model
             set { _serialNumber = value; RaisePropertyChanged("SerialNumber"); }
         }
 
-        public string Version
+        public ElsalixVersion Version
         {
             get { return _version; }
             set { _version = value; RaisePropertyChanged("Version"); }

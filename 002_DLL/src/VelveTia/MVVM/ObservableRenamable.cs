@@ -1,12 +1,13 @@
 using System;
 using System.Text.RegularExpressions;
+using Elsalix.VelveTia.Interfaces;
 
 namespace Elsalix.VelveTia.MVVM
 {
     /// <summary>
     /// Observable object with a name that can be changed and checked
     /// </summary>
-    public abstract class ObservableRenamable : ObservableObject
+    public abstract class ObservableRenamable : ObservableObject, IRenamable
     {
         #region Private Members
 
