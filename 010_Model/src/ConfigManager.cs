@@ -402,6 +402,8 @@ namespace Elsalix.Rooster.Model
             _isReading = true;
             _dbManager.OnReadConfig += dbManager_OnReadConfig;
             _dbManager.OnReadDevice += dbManager_OnReadDevice;
+            _dbManager.OnReadBlock += dbManager_OnReadBlock;
+            _dbManager.OnReadWire += dbManager_OnReadWire;
             _dbManager.OnError += dbManager_OnError;
             try
             {
@@ -420,6 +422,7 @@ namespace Elsalix.Rooster.Model
             RaisePropertyChanged("MeterPeakHold");
             RaisePropertyChanged("InputExpCount");
             ConfiguredHost = _configuredHost;
+            DSPManager.Read(_dbManager.ReadDSPProperties());
             return true;
         }
 
@@ -453,6 +456,7 @@ namespace Elsalix.Rooster.Model
         {
             if (ConfigFileState == ConfigFileStatus.AppOpen || ConfigFileState == ConfigFileStatus.Loaded)
                 ConfigFileState = ConfigFileStatus.AppClosed;
+            clearProcessing();
             _devicePorts.Clear();
             _configuredHost = null;
             if (_dbManager != null)

@@ -231,6 +231,8 @@ namespace Elsalix.Rooster.Model
         {
             foreach (DevicePort port in DevicePorts)
                 port.RemoveDevice();
+            foreach (AudioPort audioPort in AudioPorts.Where(a => a.LinkedNode != null))
+                audioPort.LinkedNode.ParentBlock.Delete();
             _configManager.Write(db => { db.DeleteDevice(_message); return _message.sql; });
             _configManager.RemoveDevice(this);
             RaiseObjectDeleted();

@@ -1,0 +1,15 @@
+using MSG = Elsalix.common.messages.model;
+
+namespace Elsalix.Rooster.Model
+{
+    /// <summary>
+    /// The distributed program bus block, of which a configuration holds at most one
+    /// </summary>
+    public class BlockDistributedProgramBus : Block
+    {
+        internal BlockDistributedProgramBus(ConfigManager configManager, MSG.Block message, Block parentBlock)
+            : base(configManager, message, parentBlock)
+        {
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System.Linq;
+using Elsalix.VelveTia.Enums;
+using Elsalix.VelveTia.MVVM;
+using Elsalix.VelveTia.Utilities;
+using MSG = Elsalix.common.messages.model;
+
+namespace Elsalix.Rooster.Model
+{
+    /// <summary>
+    /// A wire on the processing workspace from an output node to an input node, drawn between two grid points
+    /// </summary>
+    public class Wire : ObservableObject
+    {
+        private const string COMPONENT = "Model";
+        private const string CLASSNAME = "Wire";
+
+        private readonly ConfigManager _configManager;
+        private MSG.Wire _message;
+
+        /// <summary>
+        /// Draws a new wire; its ends connect to the nodes at those grid points
+        /// </summary>
+        public Wire(ConfigManager configManager, double x1, double y1, double x2, double y2)
+            : base(false)
+        {
+            _configManager = configManager;
+            End1 = new EndPoint(this, x1, y1);
+            End2 = new EndPoint(this, x2, y2);
+            End1.Node = configManager.FindNode(x1, y1);
+            End2.Node = configManager.FindNode(x2, y2);
+            Node output = new[] { End1.Node, End2.Node }.FirstOrDefault(n => n != null && n.Direction == AudioDirection.OUTPUT);
+            Node input = new[] { End1.Node, End2.Node }.FirstOrDefault(n => n != null && n.Direction == AudioDirection.INPUT);
+            Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Wire", "", x1 + "," + y1 + " - " + x2 + "," + y2);
+            configManager.Write(db =>
+            {
+                _message = db.CreateWire(input == null ? 0 : input.NodeID, output == null ? 0 : output.NodeID, x1, y1, x2, y2);
+                _message.valid = isValid(input, output);
+                db.ExecuteSQL("UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";");
+                return _message.sql;
+            });
+            configManager.Wires.Add(this);
+        }
+
+        /// <summary>
+        /// A wire read from the configuration file
+        /// </summary>
+        internal Wire(ConfigManager configManager, MSG.Wire message)
+            : base(false)
+        {
+            _configManager = configManager;
+            _message = message;
+            End1 = new EndPoint(this, message.X1, message.Y1);
+            End2 = new EndPoint(this, message.X2, message.Y2);
+            End1.Node = configManager.FindNode(message.X1, message.Y1);
+            End2.Node = configManager.FindNode(message.X2, message.Y2);
+        }
+
+        #region Public Properties
+
+        public EndPoint End1 { get; private set; }
+        public EndPoint End2 { get; private set; }
+
+        /// <summary>
+        /// The wire joins an output node to an input node that has no other wire
+        /// </summary>
+        public bool Valid
+        {
+            get { return _message != null && _message.valid; }
+        }
+
+        public bool Visible
+        {
+            get { return _message == null || _message.visible; }
+        }
+
+        #endregion
+
+        public void Delete()
+        {
+            _configManager.Write(db => db.DeleteWire(_message));
+            End1.Node = null;
+            End2.Node = null;
+            _configManager.Wires.Remove(this);
+            RaiseObjectDeleted();
+        }
+
+        /// <summary>
+        /// Moves the wire's ends; an end that leaves its node is no longer connected
+        /// </summary>
+        internal void EndsMoved()
+        {
+            foreach (EndPoint end in new[] { End1, End2 })
+            {
+                if (end.Node != null && (end.Node.X != end.X || end.Node.Y != end.Y))
+                    end.Node = null;
+            }
+            _message.X1 = End1.X;
+            _message.Y1 = End1.Y;
+            _message.X2 = End2.X;
+            _message.Y2 = End2.Y;
+            _configManager.Write(db => db.UpdateWire(_message));
+        }
+
+        private bool isValid(Node input, Node output)
+        {
+            return input != null && output != null && input.ParentBlock != output.ParentBlock &&
+                !_configManager.Wires.Any(w => w != this && w.Valid && (w.End1.Node == input || w.End2.Node == input));
+        }
+    }
+}
