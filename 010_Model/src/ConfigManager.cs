@@ -404,6 +404,10 @@ namespace Elsalix.Rooster.Model
             _dbManager.OnReadDevice += dbManager_OnReadDevice;
             _dbManager.OnReadBlock += dbManager_OnReadBlock;
             _dbManager.OnReadWire += dbManager_OnReadWire;
+            _dbManager.OnReadLinks += links => readLinks(links);
+            _dbManager.OnReadPresetGroups += presetGroups => readPresetGroups(presetGroups);
+            _dbManager.OnReadPresets += presets => readPresets(presets);
+            _dbManager.OnReadPagingData += (scenarios, stationScenarios) => readPagingData(scenarios, stationScenarios);
             _dbManager.OnError += dbManager_OnError;
             try
             {
@@ -420,6 +424,8 @@ namespace Elsalix.Rooster.Model
             RaisePropertyChanged("Notes");
             RaisePropertyChanged("BootBehavior");
             RaisePropertyChanged("MeterPeakHold");
+            readCompletePresets();
+            readCompletePaging();
             RaisePropertyChanged("InputExpCount");
             ConfiguredHost = _configuredHost;
             DSPManager.Read(_dbManager.ReadDSPProperties());
@@ -447,6 +453,20 @@ namespace Elsalix.Rooster.Model
             }
         }
 
+        /// <summary>
+        /// The links, presets, preset selectors and paging of a file being read, and the end of the read, for the parts
+        /// of the model that keep them (links and presets; paging, room combining and the program bus); clear* lets them drop
+        /// what they hold when the configuration closes
+        /// </summary>
+        partial void readLinks(System.Collections.ArrayList links);
+        partial void readPresetGroups(System.Collections.ArrayList presetGroups);
+        partial void readPresets(System.Collections.ArrayList presets);
+        partial void readPagingData(System.Collections.ArrayList scenarios, System.Collections.ArrayList stationScenarios);
+        partial void readCompletePresets();
+        partial void readCompletePaging();
+        partial void clearPresets();
+        partial void clearPaging();
+
         private void dbManager_OnError(ElsalixException exception)
         {
             _readError = exception;
@@ -456,6 +476,8 @@ namespace Elsalix.Rooster.Model
         {
             if (ConfigFileState == ConfigFileStatus.AppOpen || ConfigFileState == ConfigFileStatus.Loaded)
                 ConfigFileState = ConfigFileStatus.AppClosed;
+            clearPresets();
+            clearPaging();
             clearProcessing();
             _devicePorts.Clear();
             _configuredHost = null;

@@ -8,7 +8,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// One control of a device: a relay, a logic input or a remote's button, selector or level
     /// </summary>
-    public class Control : ObservableRenamable
+    public partial class Control : ObservableRenamable
     {
         private readonly ConfigManager _configManager;
         private readonly ControlList _controlList;

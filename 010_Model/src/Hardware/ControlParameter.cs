@@ -9,7 +9,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A value of a control (its label, enable or value), kept in the device peripheral parameter it is mapped to
     /// </summary>
-    public class ControlParameter : ObservableObject
+    public partial class ControlParameter : ObservableObject
     {
         private readonly ConfigManager _configManager;
         private readonly MSG.Device.ControlParameter _message;

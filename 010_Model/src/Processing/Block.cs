@@ -10,7 +10,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A DSP block on the processing workspace: its nodes, parameters and meters as the catalogue makes its type
     /// </summary>
-    public class Block : ObservableRenamable
+    public partial class Block : ObservableRenamable
     {
         #region Constants
 
@@ -76,6 +76,11 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         internal static Block Create(ConfigManager configManager, MSG.Block message, Block parentBlock)
         {
+            Block block = null;
+            createPagingBlock(configManager, message, parentBlock, ref block);
+            createRoomBlock(configManager, message, parentBlock, ref block);
+            if (block != null)
+                return block;
             switch (message.blockTypeId)
             {
                 case 3:
@@ -88,6 +93,12 @@ namespace Elsalix.Rooster.Model
                 return new BlockSimpleDeviceLink(configManager, message, parentBlock);
             return new Block(configManager, message, parentBlock);
         }
+
+        /// <summary>
+        /// The paging blocks (stations, zones) and the room-combining blocks are made by their own parts of the model
+        /// </summary>
+        static partial void createPagingBlock(ConfigManager configManager, MSG.Block message, Block parentBlock, ref Block block);
+        static partial void createRoomBlock(ConfigManager configManager, MSG.Block message, Block parentBlock, ref Block block);
 
         #endregion
 

@@ -8,7 +8,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A DSP parameter of a block: its value kept within its range, as a boxed float the view models convert
     /// </summary>
-    public class Parameter : ObservableObject
+    public partial class Parameter : ObservableObject
     {
         #region Constants
 
