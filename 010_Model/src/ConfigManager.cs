@@ -321,9 +321,14 @@ namespace Elsalix.Rooster.Model
         {
             if (_dbManager == null || _isReading)
                 return;
-            change(_dbManager);
+            sendToHost(change(_dbManager));
             IsDirty = true;
         }
+
+        /// <summary>
+        /// While connected, the HAL keeps its copy of the configuration in step with the SQL of each change
+        /// </summary>
+        partial void sendToHost(string sql);
 
         internal void RaiseException(ElsalixException exception)
         {
