@@ -321,7 +321,8 @@ namespace Elsalix.Rooster.Model
         {
             if (_dbManager == null || _isReading)
                 return;
-            sendToHost(change(_dbManager));
+            string sql = change(_dbManager);
+            sendToHost(sql);
             IsDirty = true;
         }
 
