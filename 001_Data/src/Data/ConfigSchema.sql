@@ -155,7 +155,7 @@ INSERT INTO BlockType VALUES (1, 1, 1, 1, 'Analog Input', NULL), (2, 2, 2, 2, 'A
     (59, 1, 1, 59, 'Mic Input', NULL), (60, 1, 1, 60, 'Mic Input', NULL), (61, 1, 1, 61, 'Mic Input', NULL), (62, 1, 1, 62, 'Mic Input', NULL),
     (63, 1, 1, 63, 'Mic Input', NULL), (64, 1, 1, 64, 'Mic Input', NULL), (65, 1, 1, 65, 'Mic Input', NULL), (82, 1, 1, 82, 'Pager', NULL),
     (83, 1, 1, 83, 'Pager Mic Input', 82);
-INSERT INTO NodeType VALUES (1, 1, 1, 1), (2, 2, 1, 1), (12, 1, 0, 1), (13, 2, 0, 1);
+INSERT INTO NodeType VALUES (1, 1, 1, 1), (2, 2, 1, 1), (12, 1, 0, 1), (13, 2, 0, 1), (11, 1, 1, 0);
 INSERT INTO BlockNodeMap VALUES (1, 2, 1, 1, 1, 'Out'), (2, 1, 1, 1, 1, 'In'), (6, 2, 1, 1, 1, 'Out'), (37, 2, 1, 1, 1, 'Out'),
     (39, 2, 1, 1, 1, 'Out'), (40, 2, 1, 1, 1, 'Out'), (41, 2, 1, 1, 1, 'Out'), (42, 2, 1, 1, 1, 'Out'), (43, 2, 1, 1, 1, 'Out'),
     (44, 2, 1, 1, 1, 'Out'), (45, 2, 1, 1, 1, 'Out'), (38, 2, 1, 1, 1, 'Out'), (46, 2, 1, 1, 1, 'Out'), (47, 2, 1, 1, 1, 'Out'),
@@ -558,3 +558,60 @@ INSERT INTO Scene VALUES (34, 34), (35, 35), (36, 36);
 INSERT INTO SceneValue VALUES (34, 3401, '0', 'False'), (35, 3501, '0', 'False'), (35, 3502, '-40', 'False'), (35, 3503, '100', 'False'),
     (35, 3504, '10000', 'False'), (35, 3505, '1', 'False'), (35, 3506, '2', 'False'), (35, 3507, '0', 'False'), (35, 3508, '0', 'False'),
     (35, 3509, '0', 'False'), (36, 3601, '0', 'False');
+
+-- mixer block types (family 7): mixer, matrix mixer, gain-sharing automixer and automatrix mixer (BlockMixer, BlockAutomixer).
+-- Parameters are all ECM (ParameterIndexTypeID 2), GroupingRuleID 1; Grouping says whose they are (DBManager.CreateMixerNodeParms):
+-- 0 the block's (Priority Level, ECM index 3), 7 one per input (Mute), 1/8 one per output (Level/Mute: MixerOutput_VM's 0/1),
+-- 10/11/12 one per crosspoint (Level/Enable/Priority: Crosspoint_VM's 0/1/2). CreateBlock puts one of each into the block's one
+-- group (the only group with a Grouping 0 row), the model makes the other first nodes' parameters, and every node added gets
+-- a group of its own (its mute or output parameters and its crosspoints with the nodes already there).
+-- Meters: GroupingRuleID 1 one per input (MeterIndex 0-15), 2 one per output (MeterIndex 16-31).
+-- NodeType 11 is DBManager's AUTOMIXER_PIN (input, port-linked, not visible): the two pins of a cascade input of an automixer
+-- (DBManager.CreateCascadingAutomixerNodes). Its BlockNodeMap row makes no node at CreateBlock; it lets the pins be read back.
+INSERT INTO BlockType VALUES (66, 7, 3, 66, 'Mixer', NULL), (67, 7, 3, 67, 'Matrix Mixer', NULL),
+    (68, 7, 3, 68, 'Gain-Sharing Automixer', NULL), (69, 7, 3, 69, 'Gain-Sharing Automatrix Mixer', NULL);
+INSERT INTO BlockNodeMap VALUES (66, 12, 2, 2, 16, 'In'), (66, 12, 2, 2, 16, 'In'), (66, 13, 1, 1, 1, 'Out'),
+    (67, 12, 2, 2, 16, 'In'), (67, 12, 2, 2, 16, 'In'), (67, 13, 2, 2, 16, 'Out'), (67, 13, 2, 2, 16, 'Out'),
+    (68, 12, 2, 2, 16, 'In'), (68, 12, 2, 2, 16, 'In'), (68, 13, 1, 1, 1, 'Out'), (68, 11, 1, 2, 2, 'Cascade'),
+    (69, 12, 2, 2, 16, 'In'), (69, 12, 2, 2, 16, 'In'), (69, 13, 2, 2, 16, 'Out'), (69, 13, 2, 2, 16, 'Out'), (69, 11, 1, 2, 2, 'Cascade');
+INSERT INTO ParameterType VALUES (6601, 66, 0, 2, 1, 10, 'Crosspoint Level', '-100', '12', 1, 4, 2, 2, 1, 0), (6602, 66, 1, 2, 1, 11, 'Crosspoint Enable', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6603, 66, 2, 2, 1, 12, 'Crosspoint Priority', '0', '1', 0, 1, 0, 0, 0, 0), (6604, 66, 0, 2, 1, 1, 'Output Level', '-100', '12', 1, 4, 2, 2, 1, 0),
+    (6605, 66, 1, 2, 1, 8, 'Output Mute', '0', '1', 1, 1, 0, 0, 0, 0), (6606, 66, 0, 2, 1, 7, 'Input Mute', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6607, 66, 3, 2, 1, 0, 'Priority Level', '-100', '0', 1, 4, 2, 2, 1, 0), (6701, 67, 0, 2, 1, 10, 'Crosspoint Level', '-100', '12', 1, 4, 2, 2, 1, 0),
+    (6702, 67, 1, 2, 1, 11, 'Crosspoint Enable', '0', '1', 1, 1, 0, 0, 0, 0), (6703, 67, 2, 2, 1, 12, 'Crosspoint Priority', '0', '1', 0, 1, 0, 0, 0, 0),
+    (6704, 67, 0, 2, 1, 1, 'Output Level', '-100', '12', 1, 4, 2, 2, 1, 0), (6705, 67, 1, 2, 1, 8, 'Output Mute', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6706, 67, 0, 2, 1, 7, 'Input Mute', '0', '1', 1, 1, 0, 0, 0, 0), (6707, 67, 3, 2, 1, 0, 'Priority Level', '-100', '0', 1, 4, 2, 2, 1, 0),
+    (6801, 68, 0, 2, 1, 10, 'Crosspoint Level', '-100', '12', 1, 4, 2, 2, 1, 0), (6802, 68, 1, 2, 1, 11, 'Crosspoint Enable', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6803, 68, 2, 2, 1, 12, 'Crosspoint Priority', '0', '1', 0, 1, 0, 0, 0, 0), (6804, 68, 0, 2, 1, 1, 'Output Level', '-100', '12', 1, 4, 2, 2, 1, 0),
+    (6805, 68, 1, 2, 1, 8, 'Output Mute', '0', '1', 1, 1, 0, 0, 0, 0), (6806, 68, 0, 2, 1, 7, 'Input Mute', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6807, 68, 3, 2, 1, 0, 'Priority Level', '-100', '0', 1, 4, 2, 2, 1, 0), (6901, 69, 0, 2, 1, 10, 'Crosspoint Level', '-100', '12', 1, 4, 2, 2, 1, 0),
+    (6902, 69, 1, 2, 1, 11, 'Crosspoint Enable', '0', '1', 1, 1, 0, 0, 0, 0), (6903, 69, 2, 2, 1, 12, 'Crosspoint Priority', '0', '1', 0, 1, 0, 0, 0, 0),
+    (6904, 69, 0, 2, 1, 1, 'Output Level', '-100', '12', 1, 4, 2, 2, 1, 0), (6905, 69, 1, 2, 1, 8, 'Output Mute', '0', '1', 1, 1, 0, 0, 0, 0),
+    (6906, 69, 0, 2, 1, 7, 'Input Mute', '0', '1', 1, 1, 0, 0, 0, 0), (6907, 69, 3, 2, 1, 0, 'Priority Level', '-100', '0', 1, 4, 2, 2, 1, 0);
+INSERT INTO Scene VALUES (66, 66), (67, 67), (68, 68), (69, 69);
+INSERT INTO SceneValue VALUES (66, 6601, '0', 'True'), (66, 6602, '1', 'False'), (66, 6603, '0', 'False'), (66, 6604, '0', 'True'), (66, 6605, '0', 'False'),
+    (66, 6606, '0', 'False'), (66, 6607, '-20', 'False'), (67, 6701, '0', 'True'), (67, 6702, '0', 'False'), (67, 6703, '0', 'False'),
+    (67, 6704, '0', 'True'), (67, 6705, '0', 'False'), (67, 6706, '0', 'False'), (67, 6707, '-20', 'False'), (68, 6801, '0', 'True'),
+    (68, 6802, '1', 'False'), (68, 6803, '0', 'False'), (68, 6804, '0', 'True'), (68, 6805, '0', 'False'), (68, 6806, '0', 'False'),
+    (68, 6807, '-20', 'False'), (69, 6901, '0', 'True'), (69, 6902, '0', 'False'), (69, 6903, '0', 'False'), (69, 6904, '0', 'True'),
+    (69, 6905, '0', 'False'), (69, 6906, '0', 'False'), (69, 6907, '-20', 'False');
+INSERT INTO MeterType VALUES (6601, 66, 1, 0, 'Input 1', 0), (6602, 66, 1, 0, 'Input 2', 1), (6603, 66, 1, 0, 'Input 3', 2), (6604, 66, 1, 0, 'Input 4', 3), (6605, 66, 1, 0, 'Input 5', 4),
+    (6606, 66, 1, 0, 'Input 6', 5), (6607, 66, 1, 0, 'Input 7', 6), (6608, 66, 1, 0, 'Input 8', 7), (6609, 66, 1, 0, 'Input 9', 8), (6610, 66, 1, 0, 'Input 10', 9),
+    (6611, 66, 1, 0, 'Input 11', 10), (6612, 66, 1, 0, 'Input 12', 11), (6613, 66, 1, 0, 'Input 13', 12), (6614, 66, 1, 0, 'Input 14', 13), (6615, 66, 1, 0, 'Input 15', 14),
+    (6616, 66, 1, 0, 'Input 16', 15), (6617, 66, 2, 0, 'Output', 16), (6701, 67, 1, 0, 'Input 1', 0), (6702, 67, 1, 0, 'Input 2', 1), (6703, 67, 1, 0, 'Input 3', 2),
+    (6704, 67, 1, 0, 'Input 4', 3), (6705, 67, 1, 0, 'Input 5', 4), (6706, 67, 1, 0, 'Input 6', 5), (6707, 67, 1, 0, 'Input 7', 6), (6708, 67, 1, 0, 'Input 8', 7),
+    (6709, 67, 1, 0, 'Input 9', 8), (6710, 67, 1, 0, 'Input 10', 9), (6711, 67, 1, 0, 'Input 11', 10), (6712, 67, 1, 0, 'Input 12', 11), (6713, 67, 1, 0, 'Input 13', 12),
+    (6714, 67, 1, 0, 'Input 14', 13), (6715, 67, 1, 0, 'Input 15', 14), (6716, 67, 1, 0, 'Input 16', 15), (6717, 67, 2, 0, 'Output 1', 16), (6718, 67, 2, 0, 'Output 2', 17),
+    (6719, 67, 2, 0, 'Output 3', 18), (6720, 67, 2, 0, 'Output 4', 19), (6721, 67, 2, 0, 'Output 5', 20), (6722, 67, 2, 0, 'Output 6', 21), (6723, 67, 2, 0, 'Output 7', 22),
+    (6724, 67, 2, 0, 'Output 8', 23), (6725, 67, 2, 0, 'Output 9', 24), (6726, 67, 2, 0, 'Output 10', 25), (6727, 67, 2, 0, 'Output 11', 26), (6728, 67, 2, 0, 'Output 12', 27),
+    (6729, 67, 2, 0, 'Output 13', 28), (6730, 67, 2, 0, 'Output 14', 29), (6731, 67, 2, 0, 'Output 15', 30), (6732, 67, 2, 0, 'Output 16', 31), (6801, 68, 1, 0, 'Input 1', 0),
+    (6802, 68, 1, 0, 'Input 2', 1), (6803, 68, 1, 0, 'Input 3', 2), (6804, 68, 1, 0, 'Input 4', 3), (6805, 68, 1, 0, 'Input 5', 4), (6806, 68, 1, 0, 'Input 6', 5),
+    (6807, 68, 1, 0, 'Input 7', 6), (6808, 68, 1, 0, 'Input 8', 7), (6809, 68, 1, 0, 'Input 9', 8), (6810, 68, 1, 0, 'Input 10', 9), (6811, 68, 1, 0, 'Input 11', 10),
+    (6812, 68, 1, 0, 'Input 12', 11), (6813, 68, 1, 0, 'Input 13', 12), (6814, 68, 1, 0, 'Input 14', 13), (6815, 68, 1, 0, 'Input 15', 14), (6816, 68, 1, 0, 'Input 16', 15),
+    (6817, 68, 2, 0, 'Output', 16), (6901, 69, 1, 0, 'Input 1', 0), (6902, 69, 1, 0, 'Input 2', 1), (6903, 69, 1, 0, 'Input 3', 2), (6904, 69, 1, 0, 'Input 4', 3),
+    (6905, 69, 1, 0, 'Input 5', 4), (6906, 69, 1, 0, 'Input 6', 5), (6907, 69, 1, 0, 'Input 7', 6), (6908, 69, 1, 0, 'Input 8', 7), (6909, 69, 1, 0, 'Input 9', 8),
+    (6910, 69, 1, 0, 'Input 10', 9), (6911, 69, 1, 0, 'Input 11', 10), (6912, 69, 1, 0, 'Input 12', 11), (6913, 69, 1, 0, 'Input 13', 12), (6914, 69, 1, 0, 'Input 14', 13),
+    (6915, 69, 1, 0, 'Input 15', 14), (6916, 69, 1, 0, 'Input 16', 15), (6917, 69, 2, 0, 'Output 1', 16), (6918, 69, 2, 0, 'Output 2', 17), (6919, 69, 2, 0, 'Output 3', 18),
+    (6920, 69, 2, 0, 'Output 4', 19), (6921, 69, 2, 0, 'Output 5', 20), (6922, 69, 2, 0, 'Output 6', 21), (6923, 69, 2, 0, 'Output 7', 22), (6924, 69, 2, 0, 'Output 8', 23),
+    (6925, 69, 2, 0, 'Output 9', 24), (6926, 69, 2, 0, 'Output 10', 25), (6927, 69, 2, 0, 'Output 11', 26), (6928, 69, 2, 0, 'Output 12', 27), (6929, 69, 2, 0, 'Output 13', 28),
+    (6930, 69, 2, 0, 'Output 14', 29), (6931, 69, 2, 0, 'Output 15', 30), (6932, 69, 2, 0, 'Output 16', 31);

@@ -88,6 +88,11 @@ namespace Elsalix.Rooster.Model
                     return new BlockMultiBand(configManager, message, parentBlock);
                 case 73:
                     return new BlockDistributedProgramBus(configManager, message, parentBlock);
+                case 66:
+                case 67:
+                case 68:
+                case 69:
+                    return BlockMixer.CreateMixer(configManager, message, parentBlock);
             }
             if (message.BType == 1 || message.BType == BTYPE_OUTPUT)
                 return new BlockSimpleDeviceLink(configManager, message, parentBlock);
