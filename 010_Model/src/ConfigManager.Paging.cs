@@ -25,18 +25,6 @@ namespace Elsalix.Rooster.Model
 
         #endregion
 
-        #region Internal Members
-
-        /// <summary>
-        /// The model is being built from a file; nothing is written meanwhile
-        /// </summary>
-        internal bool IsReadingConfig
-        {
-            get { return _isReading; }
-        }
-
-        #endregion
-
         #region Private Methods
 
         partial void readPagingData(ArrayList scenarios, ArrayList stationScenarios)

@@ -27,7 +27,7 @@ namespace Elsalix.Rooster.Model
             switch (message.blockTypeId)
             {
                 case PAGING_STATION:
-                    if (message.pagingSource == null && !configManager.IsReadingConfig && !configManager.PagingManager.CanAddStation)
+                    if (message.pagingSource == null && !configManager.IsReading && !configManager.PagingManager.CanAddStation)
                         refuseStation(configManager, message);
                     block = new BlockPagingSource(configManager, message, parentBlock);
                     break;

@@ -29,7 +29,7 @@ namespace Elsalix.Rooster.Model
             : base(configManager, message, parentBlock)
         {
             /* A new block comes with one band; the file of a read one holds them all. */
-            if (Bands.Count == 1 && !configManager.IsReadingConfig)
+            if (Bands.Count == 1 && !configManager.IsReading)
             {
                 Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "BlockPagingStationPEQ", Name, BAND_FREQUENCIES.Length + " bands");
                 for (int band = Bands.Count; band < BAND_FREQUENCIES.Length; band++)

@@ -91,7 +91,7 @@ namespace Elsalix.Rooster.Model
             applySelection();
             OnObjectDeleted += block_OnObjectDeleted;
             /* A new or copied block: its file rows have a combination without processors. */
-            if (!configManager.IsReadingConfig)
+            if (!configManager.IsReading)
                 UpdateCombinations();
         }
 
