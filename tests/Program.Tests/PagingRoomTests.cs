@@ -209,6 +209,26 @@ namespace Program.Tests
             Assert.Equal(32, reopened.Blocks.Count);
             reopened.Dispose();
         }
+
+        [Fact]
+        public void APagerPagesThroughItsOwnStation()
+        {
+            DevicePort port = _cm.ConfiguredHost.DevicePorts.First(p => p.DevicePortTypeID == 1);
+            port.SetDeviceModel(501);
+            BlockPager pager = Assert.IsType<BlockPager>(Block.CreateIOBlock(_cm, port.ConfiguredDevice.AudioPorts[0], 2, 2, "", 10));
+
+            Assert.Equal(83u, pager.ChildBlocks[0].BlockTypeID);
+            BlockPagingSource station = Assert.IsType<BlockPagingSource>(pager.ChildBlocks[1]);
+            Assert.Equal(3, station.ChildBlocks.Count);
+            Assert.Same(station.Station, pager.Station);
+            Assert.Contains(pager.Station, _cm.PagingManager.Stations);
+
+            ConfigManager reopened = Reopen(_cm);
+            BlockPager read = (BlockPager)reopened.Blocks.Single();
+            Assert.Equal(2, read.ChildBlocks.Count);
+            Assert.Contains(read.Station, reopened.PagingManager.Stations);
+            reopened.Dispose();
+        }
         #endregion
 
         #region room combining

@@ -90,11 +90,11 @@ INSERT INTO DevicePortMap VALUES (1, 1, 4, 1), (1, 3, 1, 0), (2, 1, 8, 1), (2, 3
     (4, 1, 4, 1), (4, 3, 1, 0), (5, 1, 4, 1), (5, 3, 1, 0), (6, 1, 8, 1), (6, 3, 1, 0), (7, 1, 8, 1), (7, 3, 1, 0);
 
 -- audio ports (AudioDirectionID: 1 input, 2 output) and the I/O block types they create
-INSERT INTO AudioPortType VALUES (1, 1, 1, 'Analog Input'), (2, 2, 2, 'Analog Output'), (3, 1, 9, 'Mic Input'), (4, 1, 6, 'Line Input'), (5, 2, 7, 'Line Output');
+INSERT INTO AudioPortType VALUES (1, 1, 1, 'Analog Input'), (2, 2, 2, 'Analog Output'), (3, 1, 9, 'Mic Input'), (4, 1, 6, 'Line Input'), (5, 2, 7, 'Line Output'), (6, 1, 82, 'Pager Input');
 INSERT INTO DeviceAudioPortMap VALUES (1, 1, 4, 1), (1, 2, 4, 1), (2, 1, 8, 1), (2, 2, 8, 1), (3, 1, 8, 1), (3, 2, 8, 1),
     (9, 3, 1, 2), (10, 3, 1, 1), (10, 4, 1, 1), (11, 4, 1, 2), (12, 4, 1, 2), (13, 4, 1, 2), (28, 4, 1, 2), (14, 4, 1, 2), (15, 4, 1, 2),
     (16, 4, 1, 2), (17, 4, 1, 2), (18, 4, 1, 2), (19, 4, 1, 2), (20, 4, 1, 2), (21, 4, 1, 2), (23, 4, 1, 2), (24, 4, 1, 2),
-    (25, 5, 1, 2), (26, 5, 1, 2), (27, 3, 1, 1);
+    (25, 5, 1, 2), (26, 5, 1, 2), (27, 6, 1, 1);
 
 -- peripherals (AddressRuleID: 1 no address, 2 base, 3 parent net and base node, 4 parent net and node)
 INSERT INTO PeripheralParamGroup VALUES (1, 'Dice'), (2, 'HAL MB'), (4, 'EXP1 MB'), (5, 'SBR'), (6, 'AM1'), (7, 'AM2'), (8, 'DR1'), (9, 'DR2'), (10, 'DR3'), (11, 'PAGER1'), (12, 'DR4');

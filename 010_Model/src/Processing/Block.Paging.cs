@@ -17,6 +17,7 @@ namespace Elsalix.Rooster.Model
         private const uint PAGING_STATION_PEQ = 78;
         private const uint ZONE_PROCESSOR_PAGING_ZONE = 81;
         private const uint ROOM_PROCESSOR_PAGING_ZONE = 90;
+        private const uint PAGER = 82;
 
         #endregion
 
@@ -42,6 +43,9 @@ namespace Elsalix.Rooster.Model
                     break;
                 case PAGING_STATION_PEQ:
                     block = new BlockPagingStationPEQ(configManager, message, parentBlock);
+                    break;
+                case PAGER:
+                    block = new BlockPager(configManager, message, parentBlock);
                     break;
             }
         }
