@@ -10,7 +10,6 @@ using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Managers;
 using Elsalix.Rooster.ViewModel.Messaging;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Configure;
 using Elsalix.Rooster.ViewModel.Utility;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine

@@ -1,7 +1,9 @@
 namespace Elsalix.Rooster.ViewModel.Utility
 {
     using System;
-    using System.Drawing;
+    using Color = PdfSharp.Drawing.XColors;
+    using Point = PdfSharp.Drawing.XPoint;
+    using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
     using System.IO;
     using Enums;
     using HardwareWorkspace;
@@ -104,7 +106,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
                 case LABEL_COLOR.Ivory:
                     _labelTextBrush = new XSolidBrush(Color.Black);
                     _labelBackgroundPen = new XPen(XColor.FromName("black"));
-                    _labelBackgroundBrush = new XSolidBrush(Color.FromArgb(0xF9, 0xF4, 0xDC));
+                    _labelBackgroundBrush = new XSolidBrush(XColor.FromArgb(0xF9, 0xF4, 0xDC));
                     break;
             }
         }
@@ -191,7 +193,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
         /// <param name="radVM"></param>
         private void WriteRADLabels(Rad_VM radVM)
         {
-            if (radVM != null && radVM.Model != RAD_MODEL.None && radVM.HasLabels)
+            if (radVM != null && radVM.Model != DEVICE_MODEL.NONE && radVM.HasLabels)
             {
                 // calculate how many rows to write for RAD
                 int remainder;
@@ -288,7 +290,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
             var stringSize = _gfx.MeasureString(channelName, labelFont);
             while (stringSize.Width > width - 3 && labelFont.Size > 1)
             {
-                labelFont = new XFont(_baseFont.FontFamily.ToString(), labelFont.Size - 1, _baseFont.Style);
+                labelFont = new XFont(_baseFont.FontFamily.Name, labelFont.Size - 1, _baseFont.Style);
                 stringSize = _gfx.MeasureString(channelName, labelFont);
             }
 
@@ -314,7 +316,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
             var stringSize = _gfx.MeasureString(deviceName, deviceLabelFont);
             while (stringSize.Width > width && deviceLabelFont.Size > 0)
             {
-                deviceLabelFont = new XFont(_headerFont.FontFamily.ToString(), deviceLabelFont.Size - 1, _headerFont.Style);
+                deviceLabelFont = new XFont(_headerFont.FontFamily.Name, deviceLabelFont.Size - 1, _headerFont.Style);
                 stringSize = _gfx.MeasureString(deviceName, deviceLabelFont);
             }
 
@@ -322,7 +324,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
             stringSize = _gfx.MeasureString(portNumber, portFont);
             while (stringSize.Width > width && portFont.Size > 0)
             {
-                portFont = new XFont(_headerFont.FontFamily.ToString(), portFont.Size - 1, _headerFont.Style);
+                portFont = new XFont(_headerFont.FontFamily.Name, portFont.Size - 1, _headerFont.Style);
                 stringSize = _gfx.MeasureString(portNumber, portFont);
             }
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.ViewModel.Business;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging;

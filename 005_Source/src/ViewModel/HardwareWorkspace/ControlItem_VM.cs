@@ -6,7 +6,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
-using Elsalix.VelveTia.IO;
 using Common = Elsalix.VelveTia.Utilities;
 using Elsalix.VelveTia.MVVM;
 

@@ -3,7 +3,6 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
     using GalaSoft.MvvmLight;
     using Elsalix.Rooster.Model;
     using Elsalix.Rooster.ViewModel.Enums;
-    using Elsalix.Rooster.ViewModel.Messages;
 
     using Elsalix.VelveTia.MVVM;
     using Elsalix.VelveTia.Utilities;

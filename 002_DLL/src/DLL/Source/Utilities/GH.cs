@@ -19,13 +19,20 @@ namespace Elsalix.VelveTia.Utilities
 		public const OOPS OOPS_SHOW = OOPS.Show | OOPS.Log | OOPS.Output | OOPS.Break | OOPS.Event;
 		public const OOPS OOPS_SHOWANDNEW = OOPS.Show | OOPS.Log | OOPS.Output | OOPS.Break | OOPS.Event | OOPS.NewConfig;
 		public const OOPS OOPS_SHOWANDCLOSE = OOPS.Show | OOPS.Log | OOPS.Output | OOPS.Break | OOPS.Event | OOPS.Close;
+		// oops options of the reflection helpers (together: OOPS_SILENT) and of argument checks
+		public const OOPS BF_SystemNET = OOPS.Log;
+		public const OOPS BF_SystemPublic = OOPS.Output;
+		public const OOPS BF_Instance = OOPS.Break;
+		public const OOPS BF_DeclaredOnly = OOPS.Event;
+		public const OOPS ARG_ERROR = OOPS_SILENT;
+		public const OOPS ARG_EXCEPTION = OOPS_SHOW;
 
 		public delegate void OopsCalledHandler(OOPS oops);
 		public static event OopsCalledHandler OopsCalled;
 
 		#region Oops!
 		public static void Oops(string Component, string Class, string Method,
-								string info, Exception exception, OOPS oops)
+								string info, Exception exception = null, OOPS oops = OOPS_SHOW)
 		{
 			handleOops(oops, Component, Class, Method, info, exception);
 		}

@@ -10,6 +10,15 @@ namespace Elsalix.VelveTia.Utilities
 		TooLong,
 		BadExtension,
 		InvalidChars,
-		NotFound
+		NotFound,
+		// the names the callers use
+		OK = Ok,
+		Success = Ok,
+		Valid = Ok,
+		PATH_EMPTY = Empty,
+		PATH_TOO_LONG = TooLong,
+		PATH_BAD_EXTENSION = BadExtension,
+		PATH_INVALID_CHARACTERS = InvalidChars,
+		PATH_NOT_FOUND = NotFound
 	}
 }

@@ -7,9 +7,9 @@ namespace Elsalix.VelveTia.Utilities
 	/// <summary>
 	/// ProjectHelper class
 	/// </summary>
-	public class PH
+	public static class PH
 	{
-		public static PATH_CHECK_RESULT IsValidFilePath (string fileName, int maxLength, string extension, bool checkExists)
+		public static PATH_CHECK_RESULT IsValidFilePath (this string fileName, int maxLength, string extension, bool checkExists)
 		{
 			PATH_CHECK_RESULT result = PATH_CHECK_RESULT.Ok;
 			if (string.IsNullOrEmpty (fileName))

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.ViewModel.Business;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Messaging;
@@ -131,7 +130,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
         {
             // Create a new messaging payload that contains the new all presets property VM
             MessagingPayload messagePayload = new MessagingPayload() { DataContext = RoomPresetsVM };
-            VMLocator.MainStatic.PropertyWinMessenger.Send(messagePayload, Messenger.MessengerMessageTypes.AllPresetsWindow);
+            VMLocator.MainStatic.PropertyWinMessenger.Send(messagePayload, PropertyWinMessenger.MSG_WIN_PROPERTY_PROCESSING_PRESETS_ALL);
         }
 
         private bool canShowRoomPresetsDialog()

@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight;
 using Elsalix.VelveTia.MVVM;
 using Enums = Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Utility;
-using Elsalix.Rooster.ViewModel.WorkSpaces;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

@@ -3,7 +3,6 @@ using Model = Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.VelveTia.MVVM;
 using Enums = Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.WorkSpaces;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

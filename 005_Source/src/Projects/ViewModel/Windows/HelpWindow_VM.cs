@@ -1,7 +1,5 @@
 using GalaSoft.MvvmLight;
 
-using Elsalix.Rooster.ViewModel.AppWorkspace;
-using Elsalix.Rooster.ViewModel.Hardware;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.BridaNix.Controls;
 using System.Windows;

@@ -1,13 +1,10 @@
 using GalaSoft.MvvmLight;
 
-using Elsalix.Rooster.ViewModel.AppWorkspace;
-using Elsalix.Rooster.ViewModel.Hardware;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.BridaNix.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.Rooster.ViewModel.Messaging;
-using Elsalix.Rooster.ViewModel.Help;
 namespace Elsalix.Rooster.ViewModel.Windows
 {
     public class OperationViewModelBase : ViewModelBase

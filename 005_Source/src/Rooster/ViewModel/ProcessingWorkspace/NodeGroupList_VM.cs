@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using GalaSoft.MvvmLight;
 
-using Elsalix.VelveTia.Log;
 
 using Elsalix.Rooster.Model;
 

@@ -36,7 +36,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
             _parentListVM = nodeGroupListVM;
 
             NodeGroupType = Enums.NODE_GROUP_TYPE.InternalChannles;
-            Nodes = new ObservableCollection<Node_VM>();
+            Nodes = new NodeCollection_VM();
 
             CanAddNodes = false;
             CanRemoveNodes = false;
@@ -73,7 +73,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
                     CanRemoveNodes = n.AllowRemove && !n.IsCountFixedByLink;
                 });
             
-            Nodes = new ObservableCollection<Node_VM>();
+            Nodes = new NodeCollection_VM();
 
             populateNodeGroup();
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows;
-using Elsalix.Rooster.ViewModel.Commands;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;

@@ -20,5 +20,6 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		DR1, DR2, DR3, DR4,
 		LogicIn,	//Logic Input Device, Software Only
 		RelayOut,	//Relay Output Device, Software Only
+		NONE = DEFAULT,	//No device (an empty port): the model of the port's placeholder device
 	}
 }

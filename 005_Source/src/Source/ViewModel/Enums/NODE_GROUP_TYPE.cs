@@ -6,6 +6,7 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		DistributedProgramBusChannels,
 		PagingChannels,
 		InternalChannles,
-        CascadeAutoMixer
+        CascadeAutoMixer,
+        None
 	}
 }

@@ -6,6 +6,7 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		NORMAL,
 		DRAG_SOURCE,
 		DROP_TARGET_VALID,
-		DROP_TARGET_HOVER
+		DROP_TARGET_HOVER,
+		DROP_TARGET_INVALID
 	}
 }

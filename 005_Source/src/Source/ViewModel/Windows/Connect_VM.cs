@@ -1,11 +1,6 @@
 #region Using Directives
 
-using Framework.Settings;
-using PssInterface;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.Model.Enums;
-using Elsalix.Rooster.Model.LoadSave;
-using Elsalix.Rooster.Model.Parameters.Systemwide;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;

@@ -10,7 +10,6 @@ using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.BridaNix.DnD;
 using Elsalix.BridaNix.Utilities;
-using Elsalix.Rooster.Model.DeviceErrorChecking;
 using Elsalix.Rooster.ViewModel.Messaging;
 using System.Windows.Controls;
 

@@ -11,7 +11,6 @@ using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.BridaNix.DnD;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.ViewModel.Command;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;

@@ -3,7 +3,6 @@ using System;
 using GalaSoft.MvvmLight;
 
 using Elsalix.Rooster.ViewModel.Common;
-using Elsalix.Rooster.ViewModel.MixWindow;
 
 namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors
 {

@@ -4,7 +4,6 @@ using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Utility;
-using Elsalix.Rooster.ViewModel.Tool._Base;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property
 {

@@ -84,7 +84,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging
             {
                 GH.Oops("Model", "Scenario", 
                     "IncrementPriority", "", e, 
-                    (OOPS)(Level.Error | Cause.Oops | Show.Code | Type.Exception));
+                    OOPS.Default);
             }
         }
         /// <summary>
@@ -121,7 +121,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging
             {
                 GH.Oops("Model", "Scenario", 
                     "DecrementPriority", "", e, 
-                    (OOPS)(Level.Error | Cause.Oops | Show.Code | Type.Exception));
+                    OOPS.Default);
             }
         }
         /// <summary>

@@ -13,7 +13,6 @@ using GalaSoft.MvvmLight.Command;
 
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
-using Elsalix.Rooster.ViewModel.Controls;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Managers;
 using Elsalix.Rooster.ViewModel.Messaging;

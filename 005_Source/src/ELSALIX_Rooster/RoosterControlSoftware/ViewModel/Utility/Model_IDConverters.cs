@@ -223,7 +223,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
             return model;
         }
 
-        public static FAMILY_TYPE GetFamilyFromModelId(uint id)
+        public static FAMILY_TYPE GetFamilyFromModelId(this uint id)
         {
             FAMILY_TYPE family = FAMILY_TYPE.DEFAULT;
             switch (id)
@@ -479,7 +479,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
             return type;
         }
 
-        public static uint GetControlTypeIdFromControlType(CONTROL_TYPE controlType)
+        public static uint GetControlTypeIdFromControlType(this CONTROL_TYPE controlType)
         {
             uint id = 0;
             switch (controlType)

@@ -4,10 +4,8 @@ using Model = Elsalix.Rooster.Model;
 using ViewModel = Elsalix.Rooster.ViewModel;
 using Interfaces = Elsalix.Rooster.ViewModel.Interfaces;
 using MVVM = Elsalix.VelveTia.MVVM;
-using GHSmall = Elsalix.VelveTia.Utilities.GH.Small;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using UIUtilities = Elsalix.VelveTia.Utilities.UIUtilities;
 using WPFThreadingHelper = Elsalix.VelveTia.Utilities.WPFThreadingHelper;
 
 

@@ -6,13 +6,10 @@ using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using UIUtilities = Elsalix.VelveTia.Utilities.UIUtilities;
-using MargeUtility = Elsalix.VelveTia.Utilities.Utility;
 using Model = Elsalix.Rooster.Model;
 using ViewModel = Elsalix.Rooster.ViewModel;
 using Interfaces = Elsalix.Rooster.ViewModel.Interfaces;
 using MVVM = Elsalix.VelveTia.MVVM;
-using GHSmall = Elsalix.VelveTia.Utilities.GH.Small;
 using WPFThreadingHelper = Elsalix.VelveTia.Utilities.WPFThreadingHelper;
 
 namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Presets

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Model = Elsalix.Rooster.Model;
 using Enums = Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.WorkSpaces;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

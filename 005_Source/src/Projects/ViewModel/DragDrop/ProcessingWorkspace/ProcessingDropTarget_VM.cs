@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using GalaSoft.MvvmLight;
 using Elsalix.BridaNix.DnD;
-using Elsalix.BridaNix.Controls.PropertyGridTypes;
 using Elsalix.Rooster.ViewModel.Messaging;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;

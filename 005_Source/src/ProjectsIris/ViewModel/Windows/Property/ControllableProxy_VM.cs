@@ -13,8 +13,6 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property
 {
     public interface IControllableVM
     {
-        Controllable_VM CoreVM { get; }
-
         CONTROL_TYPE ControlType { get; }
         CONTROL_STATE ControlState { get; set; }
         bool IsReadOnly { get; set; }

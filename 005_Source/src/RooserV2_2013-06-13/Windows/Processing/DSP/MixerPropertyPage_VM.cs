@@ -4,7 +4,6 @@ using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine;
-using Elsalix.Rooster.Model.Processing;
 using Elsalix.Rooster.ViewModel.Enums;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP {

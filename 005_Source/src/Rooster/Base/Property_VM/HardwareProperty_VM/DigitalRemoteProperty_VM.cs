@@ -8,7 +8,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 
 using Elsalix.VelveTia.MVVM;
-using Elsalix.VelveTia.Primitives.ViewModel;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;

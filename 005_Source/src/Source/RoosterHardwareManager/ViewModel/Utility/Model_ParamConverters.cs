@@ -4,7 +4,7 @@ using System;
 
 namespace Elsalix.Rooster.ViewModel.Utility
 {
-    class Model_ParamConverters
+    static class Model_ParamConverters
     {
         #region ECM VALUE CONVERSIONS
 
@@ -40,12 +40,12 @@ namespace Elsalix.Rooster.ViewModel.Utility
             return (Convert.ToInt32(mValue));
         }
 
-        public static Object Float_ToECM(float vmValue)
+        public static Object Float_ToECM(this float vmValue)
         {
             return (vmValue);
         }
 
-        public static float Float_FromECM(Object mValue)
+        public static float Float_FromECM(this Object mValue)
         {
             return (Convert.ToSingle(mValue));
         }

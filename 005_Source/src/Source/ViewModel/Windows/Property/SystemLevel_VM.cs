@@ -1,4 +1,3 @@
-using Elsalix.Rooster.Model.Parameters.Systemwide;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Interfaces;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;

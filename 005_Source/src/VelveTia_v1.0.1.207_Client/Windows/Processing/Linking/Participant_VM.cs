@@ -5,7 +5,6 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking {
   using Model;
   using Elsalix.VelveTia.MVVM;
   using Elsalix.VelveTia.Utilities;
-  using Elsalix.Rooster.Model.Processing;
   using Elsalix.Rooster.ViewModel.Windows.Property;
   using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
   using GalaSoft.MvvmLight.Command;

@@ -5,13 +5,13 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.PluginCode;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.VelveTia.Utilities;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {
+	using ViewModel = Elsalix.Rooster.ViewModel.Windows.Property;
 	public class AllPassFilterProperty_VM : ViewModelBase
 	{
 		#region Constants

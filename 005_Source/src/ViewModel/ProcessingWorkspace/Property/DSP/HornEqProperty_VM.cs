@@ -3,7 +3,6 @@ using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.VelveTia.Utilities;
-using Elsalix.Rooster.PluginCode;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

@@ -1,11 +1,11 @@
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.PluginCode;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.VelveTia.Utilities;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {
+	using ViewModel = Elsalix.Rooster.ViewModel.Windows.Property;
 	public class LimiterProperty_VM : BaseDSPBlockProperty_VM
 	{
 		#region Constants

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using Elsalix.VelveTia;
-using Elsalix.Rooster.Model.CAP;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.VelveTia.MVVM;
 using System.IO;
-using Elsalix.BridaNix.Windows;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.BridaNix.Prompts;

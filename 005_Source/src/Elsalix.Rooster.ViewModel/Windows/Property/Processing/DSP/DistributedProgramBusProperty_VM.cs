@@ -4,8 +4,7 @@ using System.Collections.ObjectModel;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.GainLevel;
-using Elsalix.Rooster.ViewModel.Common.Meters;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;
 

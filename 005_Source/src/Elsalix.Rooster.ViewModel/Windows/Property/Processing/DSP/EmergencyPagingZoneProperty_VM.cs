@@ -2,9 +2,8 @@ using Elsalix.Rooster.Model;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.GainLevel;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Paging;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Common;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging;
 

@@ -2,8 +2,6 @@ using System.Collections.ObjectModel;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.GainLevel;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Selectors;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;
 

@@ -1,11 +1,7 @@
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.GainLevel;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Selectors;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Paging;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Paging.PagingZone;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Common;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Paging;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;

@@ -1,5 +1,4 @@
 using Elsalix.VelveTia.MVVM;
-using Elsalix.Rooster.Model.Parameters;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 

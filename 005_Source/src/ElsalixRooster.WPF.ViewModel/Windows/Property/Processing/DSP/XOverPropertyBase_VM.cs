@@ -1,11 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 using Elsalix.VelveTia.MVVM;
-using Elsalix.Rooster.Model.ControlBlocks;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 
-using ControlParameter = Elsalix.Rooster.Model.Parameters.ControlParameter;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

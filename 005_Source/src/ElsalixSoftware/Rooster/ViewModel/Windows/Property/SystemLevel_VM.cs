@@ -45,7 +45,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property
         #region Constructor
         public SystemLevel_VM(Parameter parameter,
             SYSTEMLEVEL_UNITS baseUnits,
-            uint displayPrecision,
+            uint displayPrecision = 0,
             SYSTEMLEVEL_UNITS smallestUnits = SYSTEMLEVEL_UNITS.DEFAULT,
             SYSTEMLEVEL_UNITS largestUnits = SYSTEMLEVEL_UNITS.DEFAULT,
             SystemLevelOffsetMode offsetMode = SystemLevelOffsetMode.NORMAL,

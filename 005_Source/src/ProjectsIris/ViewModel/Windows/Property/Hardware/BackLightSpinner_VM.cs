@@ -9,7 +9,6 @@ using Elsalix.VelveTia;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.BridaNix.DnD;
-using Elsalix.BridaNix.Controls.PropertyGridTypes;
 
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Interfaces;

@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using Elsalix.VelveTia;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.Model.Proxies;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;

@@ -6,7 +6,6 @@ using ViewModel = Elsalix.Rooster.ViewModel;
 
 #region Using Directives
 
-using Elsalix.Rooster.Resources;
 
 #endregion
 

@@ -11,15 +11,11 @@ using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Utilities;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Nodes;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;
-using Elsalix.Rooster.ViewModel.MixWindow;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 
 using Elsalix.VelveTia.Utilities;
-using ECMINeutralBlock = Elsalix.Rooster.Model.ECMBlockExtractor.ECMINeutralBlock;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

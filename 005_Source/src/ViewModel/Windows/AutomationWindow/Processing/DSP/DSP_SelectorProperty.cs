@@ -10,15 +10,11 @@ using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Utilities;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Nodes;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;
-using Elsalix.Rooster.ViewModel.MixWindow;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 
 using Elsalix.VelveTia.Utilities;
-using ECMINeutralBlock = Elsalix.Rooster.Model.ECMBlockExtractor.ECMINeutralBlock;
 using Elsalix.Rooster.ViewModel.Enums;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP

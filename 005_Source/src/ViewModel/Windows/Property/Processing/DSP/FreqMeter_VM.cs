@@ -3,7 +3,6 @@ using Elsalix.Rooster.ViewModel.Managers;
 using Elsalix.Rooster.ViewModel.Utility;
 using GalaSoft.MvvmLight;
 using Elsalix.VelveTia.MVVM;
-using Elsalix.VelveTia.Value;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

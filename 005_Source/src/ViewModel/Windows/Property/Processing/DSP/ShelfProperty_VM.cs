@@ -8,9 +8,6 @@ using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.Utility;
-using Elsalix.Rooster.ViewModel.ViewAccess;
-using Elsalix.Rooster.ViewModel.Tool._Base;
-using Elsalix.Rooster.ViewModel.ProcessingXml.StateReferenceXml;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 {

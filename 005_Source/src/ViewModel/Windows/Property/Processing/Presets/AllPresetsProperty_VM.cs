@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.VMLocators;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.Model;

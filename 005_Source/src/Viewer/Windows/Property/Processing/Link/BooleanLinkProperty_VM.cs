@@ -1,6 +1,5 @@
 using System;
 
-using Elsalix.BridaNix.Interfaces;
 using Elsalix.BridaNix.Utilities;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking

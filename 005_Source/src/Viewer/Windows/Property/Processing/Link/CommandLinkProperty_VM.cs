@@ -1,4 +1,3 @@
-using Elsalix.BridaNix.Interfaces;
 using Elsalix.BridaNix.Utilities;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking

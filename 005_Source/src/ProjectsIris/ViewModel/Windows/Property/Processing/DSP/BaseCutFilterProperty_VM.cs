@@ -12,7 +12,6 @@ using Elsalix.VelveTia.MVVM;
 
 using Elsalix.Rooster.ViewModel.Interfaces;
 using Elsalix.BridaNix.DnD;
-using Elsalix.BridaNix.Controls.PropertyGridTypes;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.ViewModel.Messaging;
 

@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
-using Elsalix.Rooster.Model.Utility;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking
 {
@@ -36,7 +35,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking
 #endregion
 
 
-            HelpTopicID = (uint)VelveTia.Utilities.HELPTAGTYPES.PROC_LINKREFERENCERS_PROPERTY_VM;
+            HelpTopicID = Constants.HelpConstants.CSHID_REFERENCE_UI_LINKSDIALOGBOX;
         }
 
         #region Methods

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.ViewModel.AudioSrcDst;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 

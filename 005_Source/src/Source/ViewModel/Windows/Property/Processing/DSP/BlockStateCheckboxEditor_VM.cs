@@ -1,4 +1,3 @@
-using Elsalix.Rooster.Resources;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
 

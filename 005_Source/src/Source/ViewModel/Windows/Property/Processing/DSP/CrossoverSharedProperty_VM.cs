@@ -1,10 +1,5 @@
 using Elsalix.Rooster.Model;
-using Elsalix.Rooster.Model.Interfaces.Parameters.Filters;
-using Elsalix.Rooster.Model.Parameters.Blocks.Filter;
-using Elsalix.Rooster.Resources;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Windows.Processing.DSP;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Filters;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
 
 using Model = Elsalix.Rooster.Model;

@@ -1,5 +1,4 @@
 using System;
-using Elsalix.Rooster.Model.Parameters;
 using Elsalix.Rooster.ViewModel.Enums;
 
 using MDL = Elsalix.Rooster.Model;

@@ -4,15 +4,12 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.Model;
-using Elsalix.VelveTia.Value;
 using Elsalix.Rooster.ViewModel.Common;
 using Elsalix.Rooster.ViewModel.Managers;
 using Elsalix.Rooster.ViewModel.Messaging;
-using Elsalix.Rooster.ViewModel.Main;
 using Elsalix.Rooster.ViewModel.Interfaces;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Selection;
 using Elsalix.VelveTia.Utilities;
 using System.Windows;
 

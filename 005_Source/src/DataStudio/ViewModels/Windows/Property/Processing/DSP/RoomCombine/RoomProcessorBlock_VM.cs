@@ -5,8 +5,6 @@ using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Selectors;
-using Elsalix.Rooster.ViewModel.Windows.Property.Interfaces;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.BaseBlockProperty;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
 {

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Preferences.Colors;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
 {

@@ -1,7 +1,6 @@
 using System;
 using GalaSoft.MvvmLight;
 using System.Windows;
-using Elsalix.Rooster.ViewModel.Windows.Property.Block.StopAcapulco;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Utility;
 

@@ -3,11 +3,9 @@ using System.Windows;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using Elsalix.Rooster.ViewModel.Utility;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.RoomCombineUtility;
 using Elsalix.Rooster.ViewModel.Enums;
 using GalaSoft.MvvmLight.Messaging;
 using Elsalix.Rooster.ViewModel.Messaging;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.RoomCombineUtility.Dragging;
 using Elsalix.VelveTia.MVVM;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
