@@ -302,6 +302,7 @@ namespace Elsalix.Rooster.Model
 
         public void Dispose()
         {
+            Disconnect(DisconnectCause.UserRequested);
             closeConfig();
         }
 

@@ -11,6 +11,8 @@ namespace RoosterDevice
     {
         internal static void Start(TcpListener listener, List<TcpClient> clients, Action<TcpClient> serve)
         {
+            // a rebooted device binds its ports again while its old connections linger
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             new Thread(() => accept(listener, clients, serve)) { IsBackground = true }.Start();
         }

@@ -1,5 +1,6 @@
 // The device's discovery part: BroadcastAnnouncement datagrams to UDP 4994 of the announce address every second,
 // and the TCP 4994 server (ConnectionRequest -> HostRecord, Rename -> new name and HostRecord, Locate/Delocate echoed).
+// When the device's state changes (lock, addresses, health, name) it sends the new HostRecord to its clients.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,11 +19,10 @@ namespace RoosterDevice
 
         private const int _port = 4994;
 
-        private string _mac;
-        private string _name;
-        private int _model;
+        private DeviceState _state;
         private IPAddress _address;
         private IPAddress _announceAddress;
+        private readonly object _writeLock = new object();
         private TcpListener _listener;
         private UdpClient _udpClient;
         private Timer _announceTimer;
@@ -30,13 +30,12 @@ namespace RoosterDevice
 
         #endregion
 
-        internal DiscoveryService(string mac, string name, int model, IPAddress address, IPAddress announceAddress)
+        internal DiscoveryService(DeviceState state, IPAddress announceAddress)
         {
-            _mac = mac;
-            _name = name;
-            _model = model;
-            _address = address;
+            _state = state;
+            _address = state.Address;
             _announceAddress = announceAddress;
+            _state.Changed += sendHostRecords;
         }
 
         internal void Start()
@@ -64,7 +63,7 @@ namespace RoosterDevice
                 HostDiscoveryMessage msg = new HostDiscoveryMessage();
                 msg.messageType = HostDiscoveryMessage.MessageType.BroadcastAnnouncement;
                 msg.broadcastAnnouncement = new BroadcastAnnouncement();
-                msg.broadcastAnnouncement.mac = _mac;
+                msg.broadcastAnnouncement.mac = _state.Mac;
                 MemoryStream m = new MemoryStream();
                 Serializer.Serialize(m, msg);
                 _udpClient.Send(m.ToArray(), (int)m.Length, new IPEndPoint(_announceAddress, _port));
@@ -95,8 +94,7 @@ namespace RoosterDevice
                             send(stream, hostRecord());
                             break;
                         case HostDiscoveryMessage.MessageType.Rename:
-                            _name = request.rename.displayName;
-                            send(stream, hostRecord());
+                            _state.Rename(request.rename.displayName);
                             break;
                         case HostDiscoveryMessage.MessageType.Locate:
                         case HostDiscoveryMessage.MessageType.Delocate:
@@ -122,17 +120,28 @@ namespace RoosterDevice
         {
             HostDiscoveryMessage msg = new HostDiscoveryMessage();
             msg.messageType = HostDiscoveryMessage.MessageType.HostRecord;
-            msg.hostRecord = new HostRecord();
-            msg.hostRecord.mac = _mac;
-            msg.hostRecord.llAddress = _address.ToString();
-            msg.hostRecord.hostModel = _model;
-            msg.hostRecord.displayName = _name;
-            msg.hostRecord.version = new Elsalix.common.messages.discovery.Version();
-            msg.hostRecord.version.major = 1;
-            msg.hostRecord.version.minor = 0;
-            msg.hostRecord.version.revision = 0;
-            msg.hostRecord.version.build = 1;
+            msg.hostRecord = _state.HostRecord();
             return msg;
+        }
+
+        private void sendHostRecords()
+        {
+            List<TcpClient> clients;
+            lock (_clients)
+            {
+                clients = new List<TcpClient>(_clients);
+            }
+            foreach (TcpClient client in clients)
+            {
+                try
+                {
+                    send(client.GetStream(), hostRecord());
+                }
+                catch (Exception)
+                {
+                    // the client is going away
+                }
+            }
         }
 
         private void send(NetworkStream stream, HostDiscoveryMessage msg)
@@ -141,7 +150,10 @@ namespace RoosterDevice
             env.command = Envelope.Command.WriteResponse;
             env.messageType = Envelope.MessageType.Discovery;
             env.discoveryMessage = msg;
-            Serializer.SerializeWithLengthPrefix(stream, env, PrefixStyle.Base128);
+            lock (_writeLock)
+            {
+                Serializer.SerializeWithLengthPrefix(stream, env, PrefixStyle.Base128);
+            }
         }
 
         #endregion

@@ -1,6 +1,6 @@
 // Stand-in for a Rooster device's meter ports (Base128 length prefixes): TCP 4992 answers each
 // MeterEnableSetup with a MeterEnableResponse; TCP 4995 streams MeterData for the enabled meters
-// with the refId of the last setup.
+// with the refId of the last setup: three values per meter (level, peak, peak decay).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -92,6 +92,8 @@ namespace RoosterDevice
                         var meter = new MeterData.Meter();
                         meter.meterId = meterId;
                         meter.values.Add(level);
+                        meter.values.Add(level + 3f);
+                        meter.values.Add(level + 1f);
                         data.meterData.Add(meter);
                     }
                 }

@@ -1,13 +1,26 @@
 // Stand-in for a Rooster HAL device (hardware, not served by any registry), for runs and tests under Mono.
 // Arguments: <mac> <name> <model> <own address> <announce address>; it serves discovery (UDP/TCP 4994),
 // Ops (TCP 4993) and meters (TCP 4992/4995) on its own address, until stdin closes or a line starting with 'q'.
+// "set <blockId> <parameterId> <value>" on stdin changes a parameter as the device would by itself (a panel, a
+// control); a reboot (asked for, or after a firmware update) closes every connection and serves again a second later.
 using System;
+using System.Globalization;
 using System.Net;
+using System.Threading;
 
 namespace RoosterDevice
 {
     class Program
     {
+        private const int REBOOT_TIME = 1000;
+
+        private static readonly object _lock = new object();
+        private static DiscoveryService _discovery;
+        private static OpsService _ops;
+        private static MeterService _meters;
+        private static DeviceState _state;
+        private static IPAddress _address;
+
         static void Main(string[] args)
         {
             if (args.Length != 5)
@@ -16,23 +29,62 @@ namespace RoosterDevice
                 return;
             }
 
-            IPAddress address = IPAddress.Parse(args[3]);
-            DiscoveryService discovery = new DiscoveryService(args[0], args[1], Convert.ToInt32(args[2]), address, IPAddress.Parse(args[4]));
-            discovery.Start();
-            OpsService ops = new OpsService();
-            ops.Start(address);
-            MeterService meters = new MeterService();
-            meters.Start(address);
+            _address = IPAddress.Parse(args[3]);
+            _state = new DeviceState(args[0], args[1], Convert.ToInt32(args[2]), _address);
+            ConfigStore store = new ConfigStore();
+            _discovery = new DiscoveryService(_state, IPAddress.Parse(args[4]));
+            _ops = new OpsService(_state, store);
+            _ops.RebootRequested += () => new Thread(reboot) { IsBackground = true }.Start();
+            _meters = new MeterService();
+            start();
             Console.WriteLine("Rooster device " + args[0] + " running at " + args[3]);
 
             string line;
             while ((line = Console.ReadLine()) != null && !line.StartsWith("q"))
             {
+                string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                uint blockId, parameterId;
+                float value;
+                if (words.Length == 4 && words[0] == "set" && uint.TryParse(words[1], out blockId) && uint.TryParse(words[2], out parameterId) &&
+                    float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                {
+                    _ops.ChangeBlockParameter(blockId, parameterId, value);
+                    Console.WriteLine("parameter " + parameterId + " set to " + value.ToString(CultureInfo.InvariantCulture));
+                }
             }
 
-            meters.Stop();
-            ops.Stop();
-            discovery.Stop();
+            lock (_lock)
+            {
+                stop();
+            }
+            store.Dispose();
+        }
+
+        private static void start()
+        {
+            _discovery.Start();
+            _ops.Start(_address);
+            _meters.Start(_address);
+        }
+
+        private static void stop()
+        {
+            _meters.Stop();
+            _ops.Stop();
+            _discovery.Stop();
+        }
+
+        private static void reboot()
+        {
+            lock (_lock)
+            {
+                Console.WriteLine("rebooting");
+                stop();
+                _state.Reset();
+                Thread.Sleep(REBOOT_TIME);
+                start();
+                Console.WriteLine("Rooster device " + _state.Mac + " running again at " + _address);
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ using Xunit;
 
 namespace Program.Tests
 {
+    [Collection("ElsalixLink service")]
     public class DiscoveryTests
     {
         [Fact]

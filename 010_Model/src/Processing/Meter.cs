@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using Elsalix.VelveTia.MVVM;
 using MSG = Elsalix.common.messages.model;
 
 namespace Elsalix.Rooster.Model
 {
     /// <summary>
-    /// A meter of a block; its values come from the HAL while the meter is enabled and active
+    /// A meter of a block; its values come from the HAL while the meter is enabled and active: enabling it (or Activate)
+    /// sends the list of enabled meters to the connected HAL, whose acknowledgement makes them active
     /// </summary>
     public class Meter : ObservableObject
     {
@@ -39,6 +41,7 @@ namespace Elsalix.Rooster.Model
                 {
                     _enabled = value;
                     RaisePropertyChanged("Enabled");
+                    ParentBlock.ConfigManager.UpdateActiveMeters();
                 }
             }
         }
@@ -80,14 +83,35 @@ namespace Elsalix.Rooster.Model
         #endregion
 
         /// <summary>
-        /// Asks the HAL for the meter's values while it is enabled
+        /// Asks the HAL again for the values of the enabled meters
         /// </summary>
         public void Activate()
         {
-            Active = _enabled && ParentBlock.ConfigManager.ConnectionState == ConnectionStatus.Connected;
+            ParentBlock.ConfigManager.UpdateActiveMeters();
         }
 
         internal MSG.Meter Message { get; private set; }
+
+        /// <summary>
+        /// The id the HAL's meter messages know the meter by
+        /// </summary>
+        internal uint MeterID
+        {
+            get { return Message.meterId; }
+        }
+
+        /// <summary>
+        /// Takes the HAL's values: level, peak, peak decay
+        /// </summary>
+        internal void SetValues(IList<float> values)
+        {
+            if (values.Count > 0)
+                Meter1DataValue = values[0];
+            if (values.Count > 1)
+                Meter2DataValue = values[1];
+            if (values.Count > 2)
+                Meter3DataValue = values[2];
+        }
 
         internal uint MeterIndex
         {

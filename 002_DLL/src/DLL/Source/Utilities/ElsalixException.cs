@@ -19,7 +19,15 @@ namespace Elsalix.VelveTia.Utilities
 			IllegalRoomCombination,
 			CantAddPresetToSelector,
 			ConfigUpdateFailed,
-			DSPResourcesExceeded
+			DSPResourcesExceeded,
+			ConnectLicenseOwned,
+			ApplyLicenseMissing,
+			ConfigIsUnaccessible,
+			DSPInitFailed,
+			DSPCompileCFGFailed,
+			DeviceNotConnected,
+			RebootHALFailed,
+			ResetHALFailed
 		}
 
 		public enum Severity

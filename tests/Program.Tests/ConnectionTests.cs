@@ -1,0 +1,388 @@
+// The model's network jobs against the ElsalixLink service and the device stand-in: the service runs in one network
+// namespace (the PC's side, 169.254.1.1), the device in another (169.254.1.2), joined by a veth pair; the model's own
+// sockets are opened from a thread that joined the PC's namespace. The tests run alone: the service's pipe
+// ("ElsalixPipe") is one for the whole machine.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Elsalix.Rooster.Model;
+using Elsalix.VelveTia.Enums;
+using Elsalix.VelveTia.Utilities;
+using Xunit;
+
+namespace Program.Tests
+{
+    [CollectionDefinition("ElsalixLink service", DisableParallelization = true)]
+    public class ElsalixLinkServiceCollection
+    {
+    }
+
+    // Namespaces, veth pair and the service, for the tests of the class; each test starts its own device.
+    public class ConnectionFixture : IDisposable
+    {
+        public const string DEVICE_MAC = "00:11:22:33:44:21";
+        public const string DEVICE_ADDRESS = "169.254.1.2";
+
+        public readonly string PcNs, DevNs, Dir;
+        private readonly DiscoveryRun _service;
+
+        public ConnectionFixture()
+        {
+            string id = Process.GetCurrentProcess().Id.ToString();
+            PcNs = "elct" + id + "p";
+            DevNs = "elct" + id + "d";
+            Dir = Path.Combine(Path.GetTempPath(), "elct" + id);
+            Directory.CreateDirectory(Dir);
+            DiscoveryRun.Ip("netns add " + PcNs);
+            DiscoveryRun.Ip("netns add " + DevNs);
+            DiscoveryRun.Ip("link add elct" + id + "a type veth peer name elct" + id + "b");
+            DiscoveryRun.Ip("link set elct" + id + "a netns " + PcNs);
+            DiscoveryRun.Ip("link set elct" + id + "b netns " + DevNs);
+            DiscoveryRun.Ip("-n " + PcNs + " addr add 169.254.1.1/16 dev elct" + id + "a");
+            DiscoveryRun.Ip("-n " + DevNs + " addr add " + DEVICE_ADDRESS + "/16 dev elct" + id + "b");
+            DiscoveryRun.Ip("-n " + PcNs + " link set lo up");
+            DiscoveryRun.Ip("-n " + DevNs + " link set lo up");
+            DiscoveryRun.Ip("-n " + PcNs + " link set elct" + id + "a up");
+            DiscoveryRun.Ip("-n " + DevNs + " link set elct" + id + "b up");
+            _service = new DiscoveryRun(PcNs, DiscoveryRun.ProjectOutput("011_ElsalixLinkService", "ElsalixLinkService.exe"), "\"" + Path.Combine(Dir, "config.xml") + "\"", Dir);
+            if (!_service.WaitFor("running", 20))
+            {
+                string output = _service.Output;
+                Dispose();
+                throw new InvalidOperationException("The ElsalixLink service did not start: " + output);
+            }
+        }
+
+        internal string ServiceOutput
+        {
+            get { return _service.Output; }
+        }
+
+        internal DiscoveryRun StartDevice()
+        {
+            DiscoveryRun device = new DiscoveryRun(DevNs, DiscoveryRun.ProjectOutput(Path.Combine("stubs", "RoosterDevice"), "RoosterDevice.exe"),
+                DEVICE_MAC + " Hal1 301 " + DEVICE_ADDRESS + " 169.254.1.1", Dir);
+            Assert.True(device.WaitFor("running", 20), device.Output);
+            return device;
+        }
+
+        public void Dispose()
+        {
+            if (_service != null)
+            {
+                _service.Dispose();
+            }
+            DiscoveryRun.Ip("netns delete " + PcNs);
+            DiscoveryRun.Ip("netns delete " + DevNs);
+            try
+            {
+                Directory.Delete(Dir, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    [Collection("ElsalixLink service")]
+    public class ConnectionTests : IClassFixture<ConnectionFixture>
+    {
+        private const uint HAL1 = 301, RAD1 = 1, COMPRESSOR = 4, DELAY = 26, RAD_PORT = 1;
+        private readonly ConnectionFixture _net;
+
+        public ConnectionTests(ConnectionFixture net)
+        {
+            _net = net;
+        }
+
+        // Waits up to the given seconds for the condition.
+        private static bool Until(Func<bool> condition, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    return false;
+                }
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+
+        private static Host Listed(HostList list)
+        {
+            Host host = null;
+            Assert.True(Until(() => (host = list.ToList().FirstOrDefault(h => h.MAC == ConnectionFixture.DEVICE_MAC)) != null, 20), "The device is not listed");
+            return host;
+        }
+
+        private static uint ParameterID(string configFile, Block block, Parameter parameter)
+        {
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=\"" + configFile + "\""))
+            {
+                connection.Open();
+                SQLiteCommand command = new SQLiteCommand("SELECT p.ParameterID FROM Parameter p JOIN ParameterGroup g ON g.ParameterGroupID = p.ParameterGroupID " +
+                    "JOIN ParameterType t ON t.ParameterTypeID = p.ParameterTypeID WHERE g.BlockID = " + block.BlockID + " AND t.Name = @name", connection);
+                command.Parameters.AddWithValue("@name", parameter.Name);
+                return Convert.ToUInt32(command.ExecuteScalar());
+            }
+        }
+
+        // The HostList finds the device; Find, Locate, static addresses and DHCP, Reboot and a firmware update.
+        [Fact]
+        public void FindsTheDeviceAndRunsTheHalsOwnOperations()
+        {
+            DiscoveryRun device = _net.StartDevice();
+            try
+            {
+                NetworkNamespace.Run(_net.PcNs, 150, () =>
+                {
+                    ConfigManager cm = new ConfigManager();
+                    HostList list = new HostList(cm);
+                    BlockingCollection<Tuple<ManualAddResult, string>> finds = new BlockingCollection<Tuple<ManualAddResult, string>>();
+                    list.OnFindComplete += (result, address) => finds.Add(Tuple.Create(result, address));
+                    try
+                    {
+                        Assert.True(list.StartListening());
+                        Assert.True(list.Connected);
+                        Host host = Listed(list);
+                        Assert.Equal("Hal1", host.Name);
+                        Assert.Equal(ConnectionFixture.DEVICE_ADDRESS, host.LinkLocalAddress);
+                        Assert.Contains(ConnectionFixture.DEVICE_ADDRESS, host.Addresses);
+                        Assert.Equal(ConnectionStatusID.None, host.ConnectionStatus);
+
+                        Tuple<ManualAddResult, string> found;
+                        list.Find(ConnectionFixture.DEVICE_ADDRESS, 5);
+                        Assert.True(finds.TryTake(out found, 20000));
+                        Assert.Equal(ConnectionFixture.DEVICE_ADDRESS, found.Item2);
+                        Assert.NotEqual(ManualAddResult.IPNoResponseError, found.Item1);
+                        list.Find("169.254.1.99", 3);
+                        Assert.True(finds.TryTake(out found, 20000));
+                        Assert.Equal(Tuple.Create(ManualAddResult.IPNoResponseError, "169.254.1.99"), found);
+                        Assert.Equal(0, list.FindOperationsInProgress);
+
+                        host.Locate = true;
+                        Assert.True(device.WaitFor("received Locate", 10), device.Output);
+                        host.Locate = false;
+                        Assert.True(device.WaitFor("received Delocate", 10), device.Output);
+                        Assert.False(host.Locate);
+
+                        List<Tuple<HostIPError, string>> refused = new List<Tuple<HostIPError, string>>();
+                        host.OnHostIPError += (error, address) => refused.Add(Tuple.Create(error, address));
+                        // the HAL's new HostRecord comes through the service
+                        host.addStaticIP("169.254.7.7");
+                        Assert.True(Until(() => host.StaticAddresses.Contains("169.254.7.7") && host.Addresses.Contains("169.254.7.7"), 10));
+                        host.addStaticIP("255.255.255.255");
+                        Assert.Equal(new[] { Tuple.Create(HostIPError.FailedToAddStaticIP, "255.255.255.255") }, refused);
+                        Assert.DoesNotContain("255.255.255.255", host.StaticAddresses);
+                        host.deleteStaticIP("169.254.7.7");
+                        Assert.True(Until(() => !host.StaticAddresses.Contains("169.254.7.7"), 10));
+                        host.deleteStaticIP("169.254.7.7");
+                        Assert.Equal(HostIPError.FailedToRemoveStaticIP, refused.Last().Item1);
+                        host.DHCPEnabled = true;
+                        Assert.True(Until(() => host.DHCPEnabled, 10));
+                        host.DHCPEnabled = false;
+                        Assert.True(Until(() => !host.DHCPEnabled, 10));
+                        Assert.Equal(2, refused.Count);
+
+                        host.Reboot();
+                        Assert.Equal(ConnectionStatusID.Rebooting, host.ConnectionStatus);
+                        Assert.True(device.WaitFor("rebooting", 10), device.Output);
+                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
+                        Assert.Contains(host, list);
+
+                        string package = Path.Combine(_net.Dir, "HAL-1.0.0.2.pkg");
+                        File.WriteAllBytes(package, Enumerable.Range(0, 100000).Select(i => (byte)i).ToArray());
+                        int build = host.Version.Build;
+                        List<double> progress = new List<double>();
+                        List<string> actions = new List<string>();
+                        host.PropertyChanged += (sender, e) =>
+                        {
+                            if (e.PropertyName == "UpdateProgress")
+                            {
+                                progress.Add(host.UpdateProgress);
+                            }
+                            else if (e.PropertyName == "UpdateAction")
+                            {
+                                actions.Add(host.UpdateAction);
+                            }
+                        };
+                        host.Update(package);
+                        Assert.Equal("HAL-1.0.0.2.pkg", host.UpdatePackage);
+                        Assert.Equal(new[] { "Uploading", "Installing", "Rebooting" }, actions.Distinct().Take(3));
+                        Assert.Equal(100, progress.Last());
+                        Assert.True(progress.Count(p => p > 0 && p < 100) >= 3, string.Join(" ", progress));
+                        Assert.True(host.ConnectionStatus.HasFlag(ConnectionStatusID.Rebooting));
+                        Assert.True(device.WaitFor("firmware installed", 10), device.Output);
+                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
+                        Assert.Equal(build + 1, host.Version.Build);
+                    }
+                    finally
+                    {
+                        list.Dispose();
+                        cm.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+
+        // Apply, GetConfig and Connect; live changes both ways, meters, port status; the lock against a second PC;
+        // Disconnect; Load; and the device going away.
+        [Fact]
+        public void AppliesConnectsFollowsAndLosesTheHal()
+        {
+            DiscoveryRun device = _net.StartDevice();
+            try
+            {
+                NetworkNamespace.Run(_net.PcNs, 180, () =>
+                {
+                    ConfigManager cm = new ConfigManager();
+                    ConfigManager other = new ConfigManager();
+                    HostList list = new HostList(cm);
+                    HostList otherList = new HostList(other);
+                    BlockingCollection<DisconnectCause> disconnects = new BlockingCollection<DisconnectCause>();
+                    cm.OnDisconnect += cause => disconnects.Add(cause);
+                    try
+                    {
+                        cm.New(HAL1);
+                        DevicePort radPort = cm.ConfiguredHost.DevicePorts.First(p => p.DevicePortTypeID == RAD_PORT);
+                        radPort.SetDeviceModel(RAD1);
+                        Block input = Block.CreateIOBlock(cm, radPort.ConfiguredDevice.AudioPorts[0], 2, 2, "", 10);
+                        Block output = Block.CreateIOBlock(cm, cm.ConfiguredHost.AudioPorts.First(a => a.Direction == AudioDirection.OUTPUT), 60, 2, "", 10);
+                        Block compressor = Block.CreateBlock(cm, COMPRESSOR, 20, 2, "", 10);
+                        string[] blocks = cm.Blocks.Select(b => b.Name).ToArray();
+                        Assert.Equal(3, blocks.Length);
+                        Assert.True(list.StartListening());
+                        Host host = Listed(list);
+
+                        // Apply: the HAL holds the configuration, this program its exclusive connection
+                        cm.Apply(host);
+                        Assert.True(device.WaitFor("configuration loaded", 10), device.Output);
+                        Assert.Equal(ConnectionStatus.Connected, cm.ConnectionState);
+                        Assert.Same(host, cm.Host);
+                        Assert.Equal(ConnectionStatusID.LockedLocal, host.ConnectionStatus);
+                        Assert.False(cm.IsTargetAddressDHCP);
+                        Assert.Equal(RAD1, radPort.DetectedDevice.ModelID);
+                        Assert.Equal(DeviceHealth.CONNECTED, radPort.DetectedDevice.Status);
+                        Assert.NotEqual("", radPort.DetectedDevice.SerialNumber);
+                        radPort.DetectedDevice.Locate = true;
+                        Assert.True(device.WaitFor("locate port " + radPort.PortID + " on", 10), device.Output);
+                        Assert.True(radPort.DetectedDevice.Locate);
+
+                        // GetConfig: the HAL's configuration opens as the one applied
+                        string fromHal = Path.Combine(_net.Dir, "fromhal.cfg");
+                        host.GetConfig(fromHal);
+                        ConfigManager opened = new ConfigManager();
+                        Assert.Equal(ConfigFileReturn.NoErrors, opened.Open(fromHal, false));
+                        Assert.Equal(blocks, opened.Blocks.Select(b => b.Name));
+                        Assert.Equal(RAD1, opened.ConfiguredHost.DevicePorts.First(p => p.PortID == radPort.PortID).ConfiguredDevice.ModelID);
+                        opened.Dispose();
+
+                        // a change reaches the HAL; one the HAL makes reaches the model
+                        Parameter threshold = compressor.BlockECMParameters[1];
+                        threshold.RealValue = -20f;
+                        host.GetConfig(fromHal);
+                        opened = new ConfigManager();
+                        Assert.Equal(ConfigFileReturn.NoErrors, opened.Open(fromHal, false));
+                        Assert.Equal(-20f, opened.Blocks.Single(b => b.BlockID == compressor.BlockID).BlockECMParameters[1].RealValue);
+                        opened.Dispose();
+                        device.Send("set " + compressor.BlockID + " " + ParameterID(fromHal, compressor, threshold) + " -30");
+                        Assert.True(Until(() => (float)threshold.RealValue == -30f, 10), "The model has " + threshold.RealValue);
+
+                        // meters
+                        Meter meter = output.BlockMeters[0];
+                        List<double> levels = new List<double>();
+                        meter.PropertyChanged += (sender, e) =>
+                        {
+                            if (e.PropertyName == "Meter1DataValue")
+                            {
+                                lock (levels)
+                                {
+                                    levels.Add(meter.Meter1DataValue);
+                                }
+                            }
+                        };
+                        meter.Enabled = true;
+                        Assert.True(Until(() => { lock (levels) { return meter.Active && levels.Distinct().Count() >= 3; } }, 10), "The meter is not active");
+                        Assert.Equal(meter.Meter1DataValue + 3, meter.Meter2DataValue, 3);
+                        meter.Enabled = false;
+                        Assert.False(meter.Active);
+
+                        // a second PC finds the HAL locked, and gets it once it is free
+                        Assert.True(otherList.StartListening());
+                        Host otherHost = Listed(otherList);
+                        Assert.True(Until(() => otherHost.ConnectionStatus == ConnectionStatusID.LockedRemote, 10), otherHost.ConnectionStatus.ToString());
+                        ElsalixException locked = Assert.Throws<ElsalixException>(() => other.Connect(otherHost));
+                        Assert.Equal(ElsalixException.Cause.CouldNotConnect, locked.cause);
+                        Assert.Equal(ConnectionStatusID.LockedRemote, otherHost.ConnectionStatus);
+                        Assert.Equal(ConnectionStatus.DisconnectPressed, other.ConnectionState);
+
+                        cm.Disconnect(DisconnectCause.UserRequested);
+                        Assert.Equal(DisconnectCause.UserRequested, disconnects.Take());
+                        Assert.Equal(ConnectionStatus.DisconnectPressed, cm.ConnectionState);
+                        Assert.Null(cm.Host);
+                        // records the HAL sent while it was held may still be on their way through the service
+                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 10), host.ConnectionStatus.ToString());
+                        Assert.Null(radPort.DetectedDevice.Status);
+                        Assert.True(Until(() => otherHost.ConnectionStatus == ConnectionStatusID.None, 10), otherHost.ConnectionStatus.ToString());
+
+                        other.Connect(otherHost);
+                        Assert.Equal(ConnectionStatus.Connected, other.ConnectionState);
+                        Assert.Equal(blocks, other.Blocks.Select(b => b.Name));
+                        Assert.Equal(-30f, other.Blocks.Single(b => b.BlockID == compressor.BlockID).BlockECMParameters[1].RealValue);
+                        Assert.Equal(RAD1, other.ConfiguredHost.DevicePorts.First(p => p.PortID == radPort.PortID).DetectedDevice.ModelID);
+                        other.Disconnect(DisconnectCause.UserRequested);
+
+                        // Load a file onto the connected HAL
+                        ConfigManager saved = new ConfigManager();
+                        saved.New(HAL1);
+                        Block.CreateBlock(saved, DELAY, 2, 2, "Loaded delay", 10);
+                        string loadFile = Path.Combine(_net.Dir, "load.cfg");
+                        saved.SaveAs(loadFile, true);
+                        saved.Dispose();
+                        cm.Connect(host);
+                        Assert.Equal(blocks, cm.Blocks.Select(b => b.Name));
+                        Assert.Equal(ConfigFileReturn.NoErrors, cm.Load(loadFile, false));
+                        Assert.Equal(new[] { "Loaded delay" }, cm.Blocks.Select(b => b.Name));
+                        Assert.Equal(ConnectionStatus.Connected, cm.ConnectionState);
+                        host.GetConfig(fromHal);
+                        opened = new ConfigManager();
+                        Assert.Equal(ConfigFileReturn.NoErrors, opened.Open(fromHal, false));
+                        Assert.Equal(new[] { "Loaded delay" }, opened.Blocks.Select(b => b.Name));
+                        opened.Dispose();
+
+                        // the HAL goes away
+                        device.Send("q");
+                        DisconnectCause lost;
+                        Assert.True(disconnects.TryTake(out lost, 15000), "No disconnect");
+                        Assert.Equal(DisconnectCause.ConnectionLost, lost);
+                        Assert.Equal(ConnectionStatus.DisconnectPressed, cm.ConnectionState);
+                    }
+                    finally
+                    {
+                        cm.Disconnect(DisconnectCause.UserRequested);
+                        other.Disconnect(DisconnectCause.UserRequested);
+                        list.Dispose();
+                        otherList.Dispose();
+                        cm.Dispose();
+                        other.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+    }
+}
