@@ -205,6 +205,8 @@ namespace Program.Tests
             second.Remove();
             Assert.Equal(new[] { third, first }, list.ToArray());
             third.ControlTypeID = (uint)ControlType.Command;
+            Assert.Equal(NameValidation.TooLong, third.NameIsValid(new string('x', third.MaxNameLength + 1)));
+            Assert.Equal(NameValidation.InvalidCharacters, third.NameIsValid("Scene<1>"));
             third.Name = "Scene";
             cm.Save();
 
