@@ -48,7 +48,7 @@ namespace Elsalix.Rooster.Model
         private Notes _notes;
         private uint _bootBehavior;
         private uint _meterPeakHold;
-        private LOAD_STATUS _loadStatus = LOAD_STATUS.Unset;
+        private LOAD_STATUS _loadStatus = LOAD_STATUS.Done;
         private LOAD_TYPE _loadType = LOAD_TYPE.None;
         private ConfigFileStatus _configFileState = ConfigFileStatus.None;
         private ConnectionStatus _connectionState = ConnectionStatus.DisconnectPressed;
@@ -68,7 +68,7 @@ namespace Elsalix.Rooster.Model
 
         public static void InitializeLogging()
         {
-            Logger.open(Path.Combine(Path.GetTempPath(), LOG_FILE));
+            Logger.open(Path.Combine(Path.GetTempPath(), LOG_FILE), true, ElsalixException.Severity.Info, 1000);
         }
 
         #endregion

@@ -15,7 +15,7 @@ namespace Elsalix.VelveTia.Utilities
 			if (dispatcher.CheckAccess())
 				action();
 			else
-				dispatcher.Invoke(action);
+				dispatcher.Invoke((Delegate)action);
 		}
 	}
 }
