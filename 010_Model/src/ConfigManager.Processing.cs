@@ -144,11 +144,11 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
-        /// The node of a block at a grid point
+        /// The node of a block at a grid point that a wire can join (an I/O block's port-linked node is joined to its port)
         /// </summary>
         internal Node FindNode(double x, double y)
         {
-            return _blocks.SelectMany(b => b.Nodes.Concat(b.ChildBlocks.SelectMany(c => c.Nodes))).FirstOrDefault(n => n.X == x && n.Y == y);
+            return _blocks.SelectMany(b => b.Nodes.Concat(b.ChildBlocks.SelectMany(c => c.Nodes))).FirstOrDefault(n => !n.PortLink && n.X == x && n.Y == y);
         }
 
         #endregion

@@ -263,8 +263,9 @@ namespace Program.Tests
             AudioPort mic = port.ConfiguredDevice.AudioPorts[0];
             Block block = Block.CreateIOBlock(_cm, mic, 2, 2, "", 10);
 
-            Assert.Same(mic, block.OutputNodeGroups[0][0].AudioPort);
-            Assert.Same(block.OutputNodeGroups[0][0], mic.LinkedNode);
+            Assert.Same(mic, block.InputNodeGroups[0][0].AudioPort);
+            Assert.Same(block.InputNodeGroups[0][0], mic.LinkedNode);
+            Assert.False(block.OutputNodeGroups[0][0].PortLink);
             Assert.Same(port.ConfiguredDevice, block.ParentDevice);
             Assert.Same(block, Block.CreateIOBlock(_cm, mic, 20, 2, "", 10));
 
