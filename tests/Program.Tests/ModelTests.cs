@@ -215,6 +215,14 @@ namespace Program.Tests
             Assert.Equal(4u, read.SelectedModeIndex);
             Assert.Equal(new[] { "Scene", first.Name }, read.Controls[0].Select(c => c.Name).Skip(read.Controls[0].Count - 2));
             Assert.Equal((uint)ControlType.Command, read.Controls[0].Single(c => c.Name == "Scene").ControlTypeID);
+
+            Device clip = ProcessingTests.ClipboardCopy(read.ParentDevice);
+            DevicePort other = Ports(reopened.ConfiguredHost, RAD_PORT)[1];
+            other.Paste(clip);
+            clip.Delete();
+            Assert.Equal(DR2, other.ConfiguredDevice.ModelID);
+            Assert.Equal(read.Controls[0].Select(c => c.ControlTypeID), other.ConfiguredDevice.DeviceControls[0][0].Controls[0].Select(c => c.ControlTypeID));
+            Assert.NotNull(read.ParentDevice.ParentPort.ConfiguredDevice);
             reopened.Dispose();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Elsalix.Rooster.Model;
 using Elsalix.VelveTia.Enums;
 using Xunit;
@@ -48,6 +49,20 @@ namespace Program.Tests
         private static Node Input(Block block)
         {
             return block.InputNodeGroups[0][0];
+        }
+
+        /// <summary>
+        /// What the workspace's clipboard holds: a copy made with BinaryFormatter
+        /// </summary>
+        internal static T ClipboardCopy<T>(T item)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(stream, item);
+                stream.Position = 0;
+                return (T)formatter.Deserialize(stream);
+            }
         }
 
         private Wire Connect(Block from, Block to)
@@ -142,13 +157,20 @@ namespace Program.Tests
             Block delay = Place(DELAY, 20, 2);
             compressor.BlockECMParameters[1].RealValue = -20f;
 
-            Assert.True(Block.CreateBlockFromCopy(_cm, compressor, compressor.X, compressor.Y));
+            Block clip = ClipboardCopy(compressor);
+            clip.Y += 10;
+            Assert.True(Block.CreateBlockFromCopy(_cm, clip, compressor.X, compressor.Y));
+            clip.Delete();
+            Assert.Equal(3, _cm.Blocks.Count);
             Block copy = _cm.Blocks.Last();
             Assert.Equal(COMPRESSOR, copy.BlockTypeID);
+            Assert.Equal(compressor.Y + 10, copy.Y);
             Assert.NotEqual(compressor.Name, copy.Name);
             Assert.Equal(-20f, copy.BlockECMParameters[1].RealValue);
-            _cm.MovePVObjects(new BlockList { copy }, null, null, 0, 10);
             Assert.True(Connect(copy, delay).Valid);
+            Wire wire = ClipboardCopy(_cm.Wires[0]);
+            Assert.Equal(_cm.Wires[0].End2.Y, wire.End2.Y);
+            Assert.False(wire.End2.Connected);
 
             Assert.False(compressor.IsPasteCompatible(delay));
             Block other = Place(COMPRESSOR, 40, 2);

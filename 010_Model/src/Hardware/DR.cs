@@ -8,6 +8,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A digital remote (DR1-DR4): its controls, backlight and timeout
     /// </summary>
+    [System.Serializable]
     public class DR : Device
     {
         internal DR(ConfigManager configManager, MSG.Device message)

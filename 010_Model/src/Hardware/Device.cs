@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.Serialization;
 using Elsalix.common.messages.peripheral;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
@@ -12,7 +13,8 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A device of the configuration: the host or a device on one of its ports, as the catalogue makes its model
     /// </summary>
-    public class Device : ObservableRenamable
+    [Serializable]
+    public class Device : ObservableRenamable, ISerializable
     {
         #region Constants
 
@@ -56,6 +58,20 @@ namespace Elsalix.Rooster.Model
             DeviceControls = new List<List<DeviceControl>>();
             foreach (IGrouping<uint, MSG.Device.DeviceControl> group in message.deviceControls.GroupBy(dc => dc.deviceControlTypeId))
                 DeviceControls.Add(group.Select((dc, i) => new DeviceControl(configManager, this, dc, (uint)i + 1)).ToList());
+        }
+
+        /// <summary>
+        /// A copy of a device for the clipboard, made from its message alone: it is on no port of any configuration
+        /// </summary>
+        protected Device(SerializationInfo info, StreamingContext context)
+            : this(null, (MSG.Device)info.GetValue("Message", typeof(MSG.Device)))
+        {
+        }
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.SetType(typeof(Device));
+            info.AddValue("Message", _message);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The paging station PAGER1 on a RAD port
     /// </summary>
+    [System.Serializable]
     public class Pager1 : Device
     {
         internal Pager1(ConfigManager configManager, MSG.Device message)

@@ -7,6 +7,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A RAD device with its status LED (SBR peripheral)
     /// </summary>
+    [System.Serializable]
     public class SBR : Device
     {
         internal SBR(ConfigManager configManager, MSG.Device message)

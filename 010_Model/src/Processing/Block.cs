@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
@@ -10,7 +12,8 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A DSP block on the processing workspace: its nodes, parameters and meters as the catalogue makes its type
     /// </summary>
-    public partial class Block : ObservableRenamable
+    [Serializable]
+    public partial class Block : ObservableRenamable, ISerializable
     {
         #region Constants
 
@@ -72,10 +75,27 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
+        /// A copy of a block for the clipboard, made from its message alone: it belongs to no configuration, so deleting
+        /// or moving it changes nothing but the copy
+        /// </summary>
+        protected Block(SerializationInfo info, StreamingContext context)
+            : this(null, (MSG.Block)info.GetValue("Message", typeof(MSG.Block)), null)
+        {
+        }
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.SetType(typeof(Block));
+            info.AddValue("Message", Message);
+        }
+
+        /// <summary>
         /// Makes the model object of a block by its block type
         /// </summary>
         internal static Block Create(ConfigManager configManager, MSG.Block message, Block parentBlock)
         {
+            if (configManager == null)
+                return new Block(null, message, parentBlock);
             Block block = null;
             createPagingBlock(configManager, message, parentBlock, ref block);
             createRoomBlock(configManager, message, parentBlock, ref block);
@@ -362,6 +382,8 @@ namespace Elsalix.Rooster.Model
 
         public void Delete()
         {
+            if (_configManager == null)
+                return;
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Delete", Name, "");
             foreach (Block child in ChildBlocks.ToList())
                 child.Delete();
@@ -417,6 +439,8 @@ namespace Elsalix.Rooster.Model
         {
             Message.X += dx;
             Message.Y += dy;
+            if (_configManager == null)
+                return;
             _configManager.Write(db => db.UpdateBlock(Message));
             foreach (Node node in Nodes)
                 node.MoveTo(node.X + dx, node.Y + dy);

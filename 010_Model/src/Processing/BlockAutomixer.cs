@@ -8,6 +8,7 @@ namespace Elsalix.Rooster.Model
     /// A gain-sharing automixer or automatrix mixer: a mixer into which other devices' automixers are cascaded, each cascade
     /// input a node group of two pins linked to the device's mix and amplitude audio ports
     /// </summary>
+    [System.Serializable]
     public class BlockAutomixer : BlockMixer, IAutomixerBlock
     {
         #region Constants

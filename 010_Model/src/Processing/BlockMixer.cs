@@ -10,6 +10,7 @@ namespace Elsalix.Rooster.Model
     /// A mixer or matrix mixer: a mute per input, a level and mute per output and a crosspoint per input and output,
     /// made and removed with the block's nodes
     /// </summary>
+    [System.Serializable]
     public class BlockMixer : Block, IMixerBlock
     {
         #region Constants

@@ -6,6 +6,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The I/O block of a PAGER1's audio port: its mic input and the paging station it pages through, as child blocks
     /// </summary>
+    [System.Serializable]
     public class BlockPager : BlockSimpleDeviceLink, IPagingStationBlock
     {
         private const uint PAGING_STATION = 70;

@@ -5,6 +5,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The paging station block: its level, compressor and EQ child blocks, and the paging station it stands for
     /// </summary>
+    [System.Serializable]
     public class BlockPagingSource : Block, IPagingStationBlock
     {
         #region Constants

@@ -6,6 +6,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The parametric EQ of a paging station: a fixed set of bands between a low cut and a high cut
     /// </summary>
+    [System.Serializable]
     public class BlockPagingStationPEQ : BlockMultiBand
     {
         #region Constants

@@ -7,6 +7,7 @@ namespace Elsalix.Rooster.Model
     /// A paging zone block (a zone, the emergency zone, or the zone of a zone processor or room processor) with the
     /// paging zone it stands for
     /// </summary>
+    [System.Serializable]
     public class BlockPagingZone : Block, IPagingZoneBlock
     {
         #region Constants

@@ -5,6 +5,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// An I/O block linked to a device's audio port, with the signal and overload state the device reports
     /// </summary>
+    [System.Serializable]
     public class BlockSimpleDeviceLink : Block
     {
         private bool _signal;

@@ -6,6 +6,7 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The zone processor: a priority selector, a level and a paging zone in one block; its zones are its zone block's
     /// </summary>
+    [System.Serializable]
     public class BlockZoneProcessor : Block, IPagingZoneBlock
     {
         private readonly PagingZoneList _zones;

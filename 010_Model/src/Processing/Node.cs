@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.Model
             NodeGroup = nodeGroup;
             Message = message;
             EndPoints = new EndPointList();
-            if (message.portLink && message.audioPortID != 0)
+            if (message.portLink && message.audioPortID != 0 && configManager != null)
             {
                 AudioPort = configManager.FindAudioPort(message.audioPortID);
                 if (AudioPort != null)

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Runtime.Serialization;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
@@ -9,7 +11,8 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// A wire on the processing workspace from an output node to an input node, drawn between two grid points
     /// </summary>
-    public class Wire : ObservableObject
+    [Serializable]
+    public class Wire : ObservableObject, ISerializable
     {
         private const string COMPONENT = "Model";
         private const string CLASSNAME = "Wire";
@@ -55,6 +58,24 @@ namespace Elsalix.Rooster.Model
             End2.Node = configManager.FindNode(message.X2, message.Y2);
         }
 
+        /// <summary>
+        /// A copy of a wire for the clipboard: its two ends alone, joined to nothing
+        /// </summary>
+        private Wire(SerializationInfo info, StreamingContext context)
+            : base(false)
+        {
+            End1 = new EndPoint(this, info.GetDouble("X1"), info.GetDouble("Y1"));
+            End2 = new EndPoint(this, info.GetDouble("X2"), info.GetDouble("Y2"));
+        }
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("X1", End1.X);
+            info.AddValue("Y1", End1.Y);
+            info.AddValue("X2", End2.X);
+            info.AddValue("Y2", End2.Y);
+        }
+
         #region Public Properties
 
         public EndPoint End1 { get; private set; }
@@ -77,6 +98,8 @@ namespace Elsalix.Rooster.Model
 
         public void Delete()
         {
+            if (_configManager == null)
+                return;
             _configManager.Write(db => db.DeleteWire(_message));
             End1.Node = null;
             End2.Node = null;

@@ -7,6 +7,7 @@ namespace Elsalix.Rooster.Model
     /// The automixer of a room processor: its first input groups are the automixer inputs of the processor's rooms, the
     /// rest cascade inputs
     /// </summary>
+    [System.Serializable]
     public class BlockRPAutomixer : BlockAutomixer
     {
         internal BlockRPAutomixer(ConfigManager configManager, MSG.Block message, Block parentBlock)

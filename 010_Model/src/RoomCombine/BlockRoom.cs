@@ -12,6 +12,7 @@ namespace Elsalix.Rooster.Model
     /// A room of a room combine processor (base room block): its inputs on the processing workspace, its letter, and
     /// its place in the room layout (X, Y, Width, Height)
     /// </summary>
+    [System.Serializable]
     public class BlockRoom : Block
     {
         #region Constants

@@ -16,6 +16,7 @@ namespace Elsalix.Rooster.Model
     /// walls can join, and the room combinations; opening and closing walls selects the combination, and with it the room
     /// processors that run
     /// </summary>
+    [System.Serializable]
     public class BlockRoomCombine : Block
     {
         #region Constants

@@ -12,6 +12,7 @@ namespace Elsalix.Rooster.Model
     /// A room processor of a room combine processor: the processing of one group of combined rooms (automixer, mixer,
     /// selector, level and paging zone), running while a combination that has it is selected, with presets of its own
     /// </summary>
+    [System.Serializable]
     public class BlockRoomProcessor : Block
     {
         #region Constants

@@ -13,6 +13,7 @@ namespace Elsalix.Rooster.Model
     /// A movable wall of a room combine processor: the rooms it joins when open, its Open parameter, and its place in
     /// the room layout
     /// </summary>
+    [System.Serializable]
     public class BlockWall : Block
     {
         #region Constants
