@@ -1,7 +1,9 @@
 // Stand-in for WPF's System.Windows.Clipboard (PresentationCore, which Mono lacks), written from the
 // view models' calls in the tests' paths: the clipboard of this process, which starts empty; the
-// view models ask it whether a copy of a format is there to paste.
+// view models put a copy of a format there and take it back to paste. A stream put there comes back
+// as a new stream of the same bytes, read from the start, as the system clipboard gives it.
 using System.Collections.Generic;
+using System.IO;
 
 namespace System.Windows
 {
@@ -21,6 +23,37 @@ namespace System.Windows
             {
                 return _data.ContainsKey(format);
             }
+        }
+
+        public static void Clear()
+        {
+            lock (_lock)
+            {
+                _data.Clear();
+            }
+        }
+
+        public static void SetData(string format, object data)
+        {
+            MemoryStream stream = data as MemoryStream;
+            lock (_lock)
+            {
+                _data[format] = stream != null ? stream.ToArray() : data;
+            }
+        }
+
+        public static object GetData(string format)
+        {
+            object data;
+            lock (_lock)
+            {
+                if (!_data.TryGetValue(format, out data))
+                {
+                    return null;
+                }
+            }
+            byte[] bytes = data as byte[];
+            return bytes != null ? new MemoryStream(bytes) : data;
         }
     }
 }

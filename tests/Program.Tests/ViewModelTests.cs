@@ -194,7 +194,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ProcessingDropWireParameterDeleteAndMuteAll()
+        public void ProcessingDropWireParameterCopyPasteDeleteAndMuteAll()
         {
             NewHal1();
             Main.ActivateProcessingWorkspace.Execute(null);
@@ -233,11 +233,24 @@ namespace Program.Tests
             Assert.Equal(-6f, Convert.ToSingle(gain.RealValue));
             Assert.Equal(-6f, levelProperty.Gain.RealValue);
 
+            // copy the Level and paste it: a second Level with the same gain, the original untouched
+            workspace.SelectionManager.SelectItem(levelVM);
+            config.Copy.Execute(null);
+            Assert.True(config.Paste.CanExecute(null));
+            config.Paste.Execute(null);
+            Block pasted = Model.Blocks.Last();
+            Assert.Equal(3, Model.Blocks.Count);
+            Assert.Equal(levelVM.Block.BlockTypeID, pasted.BlockTypeID);
+            Assert.Equal(-6f, Convert.ToSingle(pasted.BlockECMParameters[0].RealValue));
+            Assert.Contains(levelVM.Block, Model.Blocks);
+            Assert.Contains(pasted, workspace.ProcessingItems.OfType<Block_VM>().Select(b => b.Block));
+            workspace.SelectionManager.DeselectAll();
+
             // delete the selected Level block: the block and its wire leave the model and the workspace
             workspace.SelectionManager.SelectItem(levelVM);
             Assert.True(config.Delete.CanExecute(null));
             config.Delete.Execute(null);
-            Assert.Equal(new[] { delayVM.Block }, Model.Blocks.ToArray());
+            Assert.Equal(new[] { delayVM.Block, pasted }, Model.Blocks.ToArray());
             Assert.Empty(Model.Wires);
             Assert.DoesNotContain(levelVM, workspace.ProcessingItems);
             Assert.Empty(workspace.ProcessingItems.OfType<Wire_VM>());
