@@ -6,7 +6,6 @@ using System.Windows.Media;
 using Elsalix.Rooster.ViewModel.Enums;
 using System.Windows;
 using GalaSoft.MvvmLight;
-using Elsalix.BridaNix.Commands;
 using Elsalix.Rooster.ViewModel;
 using System.Windows.Input;
 using Elsalix.BridaNix.Converters;

@@ -32,11 +32,15 @@ namespace Elsalix.Rooster.View
 		/// <param name="e"></param>
 		protected override void OnStartup(StartupEventArgs e)
 		{
+			// The string table, for everything shown from here on
+			StringTable.Load();
+
             try
 			{
 				if (!ApplicationInstanceManager.CreateSingleInstance(Assembly.GetExecutingAssembly().GetName().Name, SingleInstanceCallback))
 				{
-					// Shutdown
+					// Shutdown: the first instance took this command line (no window, no managers: the finally below does not run)
+					Environment.Exit(0);
 					return;
 				}
 			}

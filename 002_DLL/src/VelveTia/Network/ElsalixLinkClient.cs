@@ -73,6 +73,8 @@ namespace Elsalix.VelveTia.Network
             if (OnReconnect != null)
                 OnReconnect -= OnReconnect;
             _keepReading = false;
+            if (_reconnectTimer != null)
+                _reconnectTimer.Dispose();
             if (_stream != null)
             {
                 _stream.Close();
@@ -223,7 +225,8 @@ namespace Elsalix.VelveTia.Network
                     handleManualAddComplete(macMsg);
                     if (OnDisconnect != null)
                         OnDisconnect();
-                    _reconnectTimer = new Timer(reconnect, null, _reconnectTimeout, _reconnectTimeout);
+                    if (_keepReading)
+                        _reconnectTimer = new Timer(reconnect, null, _reconnectTimeout, _reconnectTimeout);
                     break;
                 }
             }

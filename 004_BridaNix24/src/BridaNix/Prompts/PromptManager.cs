@@ -24,6 +24,12 @@ namespace Elsalix.BridaNix.Prompts
             return showNotify(descriptor, true);
         }
 
+        // As ShowPrompt, or ShowPromptUpperLeft when upperLeft
+        public static PROMPT_RESULT ShowPrompt(NotifyPromptDescriptor descriptor, bool upperLeft)
+        {
+            return showNotify(descriptor, upperLeft);
+        }
+
         public static PROMPT_RESULT ShowPrompt(ChoicePromptDescriptor descriptor)
         {
             PROMPT_RESULT result = PROMPT_RESULT.Cancel;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Globalization;
 using Elsalix.BridaNix.Converters;
-using Elsalix.Rooster.ViewModel.ViewModels.Presets;
 
 namespace Elsalix.Rooster.View.Converters
 {

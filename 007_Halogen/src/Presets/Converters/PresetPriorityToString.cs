@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Globalization;
-using Elsalix.Rooster.ViewModel.Messages;
-using Elsalix.Rooster.ViewModel.ViewModels.Presets;
 using Elsalix.BridaNix.Converters;
 using Elsalix.VelveTia.Utilities;
 

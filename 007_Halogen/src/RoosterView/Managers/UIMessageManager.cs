@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Threading;
 
-using Elsalix.Rooster.View.UiControls;
 using Elsalix.Rooster.View.Windows;
 using Elsalix.Rooster.ViewModel.Messaging;
 using Elsalix.VelveTia.Utilities;

@@ -17,7 +17,7 @@ namespace Elsalix.Rooster.View.Converters
 
             if (IsValueValid)
             {
-                if (Convert.ToString(value) == "")
+                if (System.Convert.ToString(value) == "")
                 {
                     return result;
                 }
@@ -102,7 +102,7 @@ namespace Elsalix.Rooster.View.Converters
 
             if (IsValueValid)
             {
-                if (Convert.ToString(value) == "")
+                if (System.Convert.ToString(value) == "")
                 {
                     return result;
                 }

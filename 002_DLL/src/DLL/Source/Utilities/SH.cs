@@ -39,5 +39,11 @@ namespace Elsalix.VelveTia.Utilities
 				return line;
 			return text + Environment.NewLine + line;
 		}
+
+		// As AppendOnNewLine, the line a dashed list item
+		public static string AppendOnNewLine_Dash(string text, string line)
+		{
+			return AppendOnNewLine(text, "- " + line);
+		}
 	}
 }

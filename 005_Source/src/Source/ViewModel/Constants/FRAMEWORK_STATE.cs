@@ -4,6 +4,9 @@ namespace Elsalix.Rooster.ViewModel
 	{
 		Normal = 1,
 		Busy,
-		Popup
+		Popup,
+		// Halogen (007)'s spellings of the values above
+		FFBOOT = Normal,
+		SS_LOGON_WAITING = Busy,
 	}
 }

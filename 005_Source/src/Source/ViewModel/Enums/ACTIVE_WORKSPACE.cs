@@ -3,6 +3,9 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	public enum ACTIVE_WORKSPACE
 	{
 		Hardware = 1,
-		Processing
+		Processing,
+		// Halogen (007)'s spellings of the values above
+		FILE_MGR = Hardware,
+		STATUS = Processing,
 	}
 }

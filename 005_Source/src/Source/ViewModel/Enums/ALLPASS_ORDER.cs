@@ -3,6 +3,8 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	public enum ALLPASS_ORDER
 	{
 		FIRST = 0,
-		SECOND
+		SECOND,
+		// Halogen (007)'s spellings of the values above
+		_1st = FIRST,
 	}
 }

@@ -4,6 +4,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	{
 		DEFAULT = 0,
 		INPUT,
-		OUTPUT
+		OUTPUT,
+		// Halogen (007)'s spellings of the values above
+		Input = INPUT,
+		Output = OUTPUT,
+		CHANNEL_DIRECTION_INPUT = INPUT,
+		CHANNEL_DIRECTION_OUTPUT = OUTPUT,
 	}
 }

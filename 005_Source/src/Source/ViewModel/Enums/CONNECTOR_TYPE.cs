@@ -16,6 +16,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		TRS,
 		TRS_MINI,
 		USB,
-        RCA_MONO
+        RCA_MONO,
+		// Halogen (007)'s spellings of the values above
+		RCA_MONO_TRS = RCA_MONO_WITH_TRSMINI,
+		RCA_WHITE_TRS = RCA_1_WITH_TRSMINI,
+		RCA_RED_TRS = RCA_2_WITH_TRSMINI,
+		USB_B = USB,
 	}
 }

@@ -6,6 +6,12 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		BOOLEAN,
 		COMMAND,
 		LEVEL,
-		SELECTOR
+		SELECTOR,
+		// Halogen (007)'s spellings of the values above
+		Boolean = BOOLEAN,
+		Command = COMMAND,
+		Level = LEVEL,
+		Selector = SELECTOR,
+		SELECT = SELECTOR,
 	}
 }

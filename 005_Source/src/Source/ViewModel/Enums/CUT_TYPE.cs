@@ -3,6 +3,8 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	public enum CUT_TYPE
 	{
 		LOW = 0,
-		HIGH
+		HIGH,
+		// Halogen (007)'s spellings of the values above
+		Low = LOW,
 	}
 }

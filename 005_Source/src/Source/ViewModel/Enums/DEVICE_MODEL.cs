@@ -21,5 +21,18 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		LogicIn,	//Logic Input Device, Software Only
 		RelayOut,	//Relay Output Device, Software Only
 		NONE = DEFAULT,	//No device (an empty port): the model of the port's placeholder device
+		// Values Halogen (007) names that the view models do not produce
+		UNKNOWN = 34,
+		BASIC_ENHANCED = 35,
+		FORTE = 36,
+		// Halogen (007)'s spellings of the values above
+		EMPTY = DEFAULT,
+		MODEL_NONE = DEFAULT,
+		Invalid = DEFAULT,
+		UNDETECTED = DEFAULT,
+		HOST = HAL1,
+		EXP = EXP0,
+		EXP0_BE = EXP0,
+		EXP1_BE = EXP1,
 	}
 }

@@ -33,5 +33,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		/// 18db/oct to 48db/oct
 		/// </summary>
 		BES,
+		// Halogen (007)'s spellings of the values above
+		Off = NONE,
+		First = FIRST,
+		LinkwitzRiley = LR,
+		Butterworth = BW,
+		Bessel = BES,
 	}
 }

@@ -20,5 +20,20 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		PeripheralFailure = 1 << 14,
 		DeviceNotSupported = 1 << 15,
 		DeviceIncompatible = 1 << 16,
+		// Halogen (007)'s spellings of the values above
+		UNKNOWN = Unknown,
+		IDLE = OK,
+		HOST_FW_UPDATE = HostFirmwareUpdate,
+		CONFIGDB_LOAD_FAIL = ConfigDBFailedToLoad,
+		HOST_FAILURE = HostFailure,
+		PERIPHERAL_FW_UPDATE = PeripheralFirmwareUpdate,
+		CONFIG_SUMCHECK_FAIL = ConfigurationMismatch,
+		READER_RX_LOCK_FAILURE = RADRxLockFailure,
+		READER_TX_LOCK_FAILURE = RADTxLockFailure,
+		REMOTE_PORT_POWER_LOW = RemotePortPowerLow,
+		REMOTE_POWER_LOW = RemotePowerLow,
+		PERIPHERAL_FAILURE = PeripheralFailure,
+		DEVICE_NOT_SUPPORTED = DeviceNotSupported,
+		PERIPHERAL_INCOMPATIBLE = DeviceIncompatible,
 	}
 }

@@ -11,6 +11,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		Level = 0,
 		Select,
 		Boolean,
-		Command
+		Command,
+		// Halogen (007)'s spellings of the values above
+		LEVEL = Level,
+		SELECT = Select,
+		BOOLEAN = Boolean,
+		COMMAND = Command,
 	}
 }

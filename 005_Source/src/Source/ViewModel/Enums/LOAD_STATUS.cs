@@ -27,5 +27,9 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		InitializingParameters,
 
 		Saving = 100,
+		// Halogen (007)'s spellings of the values above
+		LOADED = Done,
+		NONE = Unset,
+		UPDATING = MUpdating,
 	}
 }

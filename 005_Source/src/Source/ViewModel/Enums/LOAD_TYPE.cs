@@ -9,6 +9,12 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		New,
 		Connect,
 		Disconnect,
-		Save
+		Save,
+		// Halogen (007)'s spellings of the values above
+		APPLY = Apply,
+		NETWORK = Load,
+		OPEN = Open,
+		CONNECTION = Connect,
+		DISCONNECT = Disconnect,
 	}
 }

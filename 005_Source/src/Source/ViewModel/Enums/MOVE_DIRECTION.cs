@@ -6,6 +6,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		NORTH,
 		EAST,
 		SOUTH,
-		WEST
+		WEST,
+		// Halogen (007)'s spellings of the values above
+		UP = NORTH,
+		RIGHT = EAST,
+		DOWN = SOUTH,
+		LEFT = WEST,
 	}
 }

@@ -6,6 +6,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		LINE,
 		PAGE,
 		HOME,
-		END
+		END,
+		// Halogen (007)'s spellings of the values above
+		BY_PIXEL = LINE,
+		UNIT = LINE,
+		WORKING = HOME,
+		CANVAS = END,
 	}
 }

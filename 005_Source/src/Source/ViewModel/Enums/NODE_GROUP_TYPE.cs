@@ -7,6 +7,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		PagingChannels,
 		InternalChannles,
         CascadeAutoMixer,
-        None
+        None,
+		// Halogen (007)'s spellings of the values above
+		DISTRIBUTED_PROGRAMBUS = DistributedProgramBusChannels,
+		PAGE_GROUP = PagingChannels,
+		CASCADE = CascadeAutoMixer,
+		CASCADE_INPUT_AUDIO_CPU = CascadeAutoMixer,
 	}
 }

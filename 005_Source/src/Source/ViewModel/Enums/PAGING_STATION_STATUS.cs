@@ -5,6 +5,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		None=0,
 		Talk,
 		Overridden,
-		Chiming
+		Chiming,
+		// Halogen (007)'s spellings of the values above
+		NONE = None,
+		TALKING = Talk,
+		OVERRIDDEN = Overridden,
+		CHIMING = Chiming,
 	}
 }

@@ -7,7 +7,16 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		FREQUENCY,
 		TIME,
 		MISC,
-		LINKING
+		LINKING,
+		// Halogen (007)'s spellings of the values above
+		Level = GAIN,
+		DefiningFrequency = FREQUENCY,
+		Filter = FREQUENCY,
+		DefiningTime = TIME,
+		Dynamics = TIME,
+		Miscellaneous = MISC,
+		Advanced = MISC,
+		Linking = LINKING,
 
 	}
 }

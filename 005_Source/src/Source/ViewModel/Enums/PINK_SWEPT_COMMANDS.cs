@@ -6,5 +6,10 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		STOP,
 		PAUSE,
 		RESUME,
+		// Halogen (007)'s spellings of the values above
+		SWEEP_ACTIVE_UP = START,
+		SWEEP_ACTIVE_DN = STOP,
+		SWEEP_PAUSED = PAUSE,
+		SWEEP_CONTINOUS = RESUME,
 	}
 }

@@ -6,6 +6,11 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		LEFT,
 		TOP,
 		RIGHT,
-		BOTTOM
+		BOTTOM,
+		// Halogen (007)'s spellings of the values above
+		Left = LEFT,
+		Top = TOP,
+		Right = RIGHT,
+		Bottom = BOTTOM,
 	}
 }

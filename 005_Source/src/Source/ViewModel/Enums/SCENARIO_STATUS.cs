@@ -5,6 +5,10 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		None=0,
 		Busy,
 		Caution,
-		Ready
+		Ready,
+		// Halogen (007)'s spellings of the values above
+		BUSY = Busy,
+		CAUTION = Caution,
+		READY = Ready,
 	}
 }

@@ -24,6 +24,21 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		DIST_M,
 		RATIO,
 		PERCENT,
-		NONE
+		NONE,
+		// Halogen (007)'s spellings of the values above
+		Utility = DEFAULT,
+		dB = DB,
+		dBFS = DBFS,
+		dBr = DBR,
+		Hz = HZ,
+		kHz = KHZ,
+		oct = OCT,
+		uSec = USEC,
+		mSec = MSEC,
+		Sec = SEC,
+		Min = MIN,
+		dBPerSec = DBPERSEC,
+		NToOne = NTO1,
+		Percent = PERCENT,
 	}
 }

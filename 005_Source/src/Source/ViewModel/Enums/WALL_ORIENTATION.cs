@@ -4,6 +4,8 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	{
 		DEFAULT = 0,
 		HORIZONTAL,
-		VERTICAL
+		VERTICAL,
+		// Halogen (007)'s spellings of the values above
+		NONE = DEFAULT,
 	}
 }

@@ -4,6 +4,10 @@ namespace Elsalix.Rooster.ViewModel.Messaging
 	{
 		StartBusy = 1,
 		StopBusy,
-		ResetBusy
+		ResetBusy,
+		// Halogen (007)'s spellings of the values above
+		START = StartBusy,
+		STOP = StopBusy,
+		STOP_RESET = ResetBusy,
 	}
 }

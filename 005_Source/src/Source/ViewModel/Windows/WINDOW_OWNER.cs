@@ -5,6 +5,9 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property
 		DEFAULT = 0,
 		HARDWARE,
 		PROCESSING,
-		FRAMEWORK
+		FRAMEWORK,
+		// Halogen (007)'s spellings of the values above
+		HarwareWorkspace = HARDWARE,
+		ProcessingWorkspace = PROCESSING,
 	}
 }

@@ -6,7 +6,6 @@ using Elsalix.BridaNix.Controls;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
-using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Blocks;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking

@@ -1,5 +1,5 @@
 using Elsalix.Rooster.ViewModel.Managers;
-using Elsalix.Rooster.ViewModel.VMLocator;
+using static Elsalix.Rooster.ViewModel.VMLocator;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,14 +5,11 @@ using System.Windows.Input;
 using System.Windows.Media.Effects;
 using System.Globalization;
 
-using Elsalix.Communications;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.BridaNix.Windows.Dialog;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property;
-using Elsalix.BridaNix.Server;
 using Elsalix.VelveTia.Utilities;
 
 namespace Elsalix.Rooster.View.UserControls.HardwareControls

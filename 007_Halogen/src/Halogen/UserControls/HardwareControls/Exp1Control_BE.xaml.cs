@@ -3,13 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 
-using Elsalix.Communications;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.BridaNix.Windows.Dialog;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
-using Elsalix.BridaNix.Server;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.View.Enums;
 using Elsalix.Rooster.View.Converters;

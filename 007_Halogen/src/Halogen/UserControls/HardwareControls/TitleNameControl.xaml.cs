@@ -1,4 +1,3 @@
-using BsEngine;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
@@ -7,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Elsalix.Rooster.View.Enums;
 using System.Globalization;
-using Elsalix.BridaNix.Animation;
 using System.Windows.Media.Animation;
 
 namespace Elsalix.Rooster.View.UserControls.HardwareControls

@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using Elsalix.Rooster.ViewModel.Enums;
 
 using Elsalix.Rooster.View.UserControls.CommonControls;
-using Elsalix.Rooster.View.ResourceManagers;
 using Elsalix.Rooster.View.Enums;
 
 namespace Elsalix.Rooster.View.UserControls.HardwareControls

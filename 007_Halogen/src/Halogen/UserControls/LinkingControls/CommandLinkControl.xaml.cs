@@ -4,8 +4,6 @@ using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
 
-using Elsalix.Core;
-using Elsalix.Device.Settings;
 using Elsalix.BridaNix.Utilities;
 
 

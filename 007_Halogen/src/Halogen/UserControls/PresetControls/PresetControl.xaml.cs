@@ -4,12 +4,10 @@ using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Presets;
 
-using Elsalix.Core;
-using Elsalix.Device.Settings;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.BridaNix.Utilities;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Elsalix.Rooster.View.UserControls.PresetControls

@@ -1,4 +1,3 @@
-using BsEngine;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using System.Windows;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
-using Elsalix.Rooster.View.Commands;
 using Elsalix.Rooster.View.UserControls.LinkingControls;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;

@@ -1,4 +1,3 @@
-using BsEngine;
 using GalaSoft.MvvmLight.Messaging;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel;

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using Elsalix.Rooster.ViewModel.SelectorManager;
-using Elsalix.Rooster.View.DragDrop;
 
 namespace Elsalix.Rooster.View.UserControls.SelectorControls
 {

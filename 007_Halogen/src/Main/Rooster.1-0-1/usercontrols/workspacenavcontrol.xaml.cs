@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Elsalix.VelveTia.Types;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.View.Enums;
 using Elsalix.Rooster.ViewModel;

@@ -10,7 +10,6 @@ using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 
-using Elsalix.Rooster.Messages.Workspaces;
 
 namespace Elsalix.Rooster.View.UserControls
 {

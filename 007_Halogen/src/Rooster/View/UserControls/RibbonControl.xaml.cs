@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel;
 
-using Elsalix.Rooster.Messages.Windows;
 using System.Runtime.CompilerServices;
 using Elsalix.Rooster.ViewModel.Enums;
 

@@ -7,7 +7,6 @@ using System.Windows.Markup;
 using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel;
-using Elsalix.Rooster.ViewModel.Helpers;
 using Elsalix.Rooster.ViewModel.Windows;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Interfaces;
@@ -16,9 +15,7 @@ using Elsalix.BridaNix.Utilities;
 using System.Windows.Threading;
 using Elsalix.BridaNix.Controls;
 using System.Net.NetworkInformation;
-using Elsalix.BridaNix.Resources;
 using System.Timers;
-using Elsalix.Rooster.Messages.Windows;
 using Microsoft.Win32;
 
 namespace Elsalix.Rooster.View.Windows

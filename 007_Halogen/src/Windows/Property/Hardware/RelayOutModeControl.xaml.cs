@@ -6,7 +6,6 @@ using Elsalix.Rooster.View.Converters;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;
-using Elsalix.Rooster.View.UserControls.DSPBlocks.Logic;
 using Elsalix.Rooster.View.UserControls.CommonControls;
 
 namespace Elsalix.Rooster.View.Windows.Property.Hardware

@@ -11,7 +11,6 @@ using System.Diagnostics;
 using GalaSoft.MvvmLight;
 using Elsalix.VelveTia;
 using Elsalix.VelveTia.Utilities;
-using Elsalix.VelveTia.Collections;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.BridaNix.Controls.Windows;
 using Elsalix.BridaNix.Utilities;
@@ -21,8 +20,6 @@ using Elsalix.Rooster.ViewModel.Managers;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.Windows;
-using Elsalix.Rooster.ViewModel.Designs;
-using Elsalix.Rooster.Model.Documents;
 
 namespace Elsalix.Rooster.View
 {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Elsalix.BridaNix.Controls;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
 using Elsalix.Rooster.ViewModel;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareProcessing;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using Elsalix.BridaNix.Converters;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia;
-using Elsalix.VelveTia.Constants;
 
 namespace Elsalix.Rooster.View.Converters
 {

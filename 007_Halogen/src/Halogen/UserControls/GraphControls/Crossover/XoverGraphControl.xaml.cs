@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Elsalix.Rooster.Log;
 using Elsalix.Rooster;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.Rooster.ViewModel.Messages;
 
 namespace Elsalix.Rooster.View.UserControls.GraphControls
 {

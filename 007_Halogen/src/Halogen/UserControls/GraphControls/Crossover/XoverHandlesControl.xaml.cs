@@ -2,13 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Elsalix.Rooster.Log;
 using Elsalix.Rooster;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.Rooster.ViewModel.Windows.Dialog;
-using Elsalix.Rooster.ViewModel.Messages;
 
 namespace Elsalix.Rooster.View.UserControls.GraphControls
 {

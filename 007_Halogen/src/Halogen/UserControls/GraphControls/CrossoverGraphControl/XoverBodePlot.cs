@@ -3,7 +3,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
     using System;
     using Elsalix.Rooster.ViewModel.Windows.Property;
     using System.Windows;
-    using Elsalix.VelveTia.Filters;
     using Elsalix.VelveTia.Utilities;
     using Elsalix.Rooster.ViewModel.Enums;
     using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;

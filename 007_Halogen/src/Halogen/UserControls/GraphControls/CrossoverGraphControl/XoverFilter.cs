@@ -6,7 +6,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
     using System.Windows.Ink;
     using System.Windows.Data;
     using System.Windows.Controls;
-    using Elsalix.VelveTia.Filters;
     using Elsalix.Rooster.ViewModel;
     using Elsalix.Rooster.ViewModel.Windows.Property;
     using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;

@@ -10,7 +10,6 @@ using Elsalix.BridaNix.Controls;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
 using System.ComponentModel;
-using Resources = Elsalix.Rooster.ViewModel.Resources;
 using Elsalix.Rooster.ViewModel.Enums;
 
 namespace Elsalix.Rooster.View.UserControls.ProcessingControls

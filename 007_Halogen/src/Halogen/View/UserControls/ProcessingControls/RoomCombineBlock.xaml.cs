@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Resources = Elsalix.Rooster.ViewModel.Resources;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
@@ -13,7 +12,6 @@ using Elsalix.BridaNix.Controls;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.View.Converters;
-using Elsalix.Rooster.ViewModel.NonProcessingControls;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 
 namespace Elsalix.Rooster.View.UserControls.ProcessingControls

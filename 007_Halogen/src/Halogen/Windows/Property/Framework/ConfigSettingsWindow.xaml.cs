@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Elsalix.BridaNix.Controls;
-using Elsalix.Rooster.View.UserControls.Property;
 
 namespace Elsalix.Rooster.View.Windows.Property.Framework
 {

@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.View.Converters
 
 		public override object DoConvert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			int _maxOffset = Convert.ToInt32(value);
+			int _maxOffset = System.Convert.ToInt32(value);
 			if (_maxOffset > 0)
 				return Visibility.Visible;
 			return Visibility.Hidden;

@@ -5,14 +5,10 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.BridaNix.Utilities;
-using Elsalix.BridaNix.ControlClasses;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Utilities;
-using Elsalix.Rooster.ViewModel.ControlClasses;
 using Elsalix.Rooster.ViewModel.Windows;
 using Elsalix.Rooster.ViewModel.Messaging;
-using Elsalix.Rooster.View.Utilities;
 using Elsalix.Rooster.View.Windows;
 
 namespace Elsalix.Rooster.View.Managers

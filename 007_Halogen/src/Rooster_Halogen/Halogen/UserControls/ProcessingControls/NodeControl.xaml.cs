@@ -147,7 +147,7 @@ namespace Elsalix.Rooster.View.UserControls.ProcessingControls
                         {
                             Point p = new Point();
 
-                            if (_nodeVM.AddNode(out p))
+                            if (_nodeVM.AddNode(ref p))
                                 VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.StartWire(_nodeVM, p);
                         }
                         
@@ -186,7 +186,7 @@ namespace Elsalix.Rooster.View.UserControls.ProcessingControls
                         delegate
                         {
                             Point p = new Point();
-                            _nodeVM.AddNode(out p);
+                            _nodeVM.AddNode(ref p);
                         }
                      );
                 }

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Elsalix.Rooster.ViewModel.ControlPanelde.Windows.Tab;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.View.UserControls.Custom;
 using Elsalix.Rooster.View.Enums;
 
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.View.Converters;
 using Elsalix.Rooster.View.Enums;
-using Elsalix.Rooster.View.UserControls.Custom;
 using Elsalix.VelveTia.MVVM;
 
 namespace Elsalix.Rooster.View.UserControls.HardwareControls

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
-using Elsalix.Rooster.ViewModel.VM;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.View.HardwareControls;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.GalaxyBlue;
 using Elsalix.Rooster.View.Converters;
 using Elsalix.Rooster.View.Enums;
 

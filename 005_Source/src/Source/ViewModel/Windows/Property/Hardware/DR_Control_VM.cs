@@ -18,6 +18,11 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Hardware
         Disabled = 0,
         Select = 2,
         ListOfBools = 4,
+        // Halogen (007)'s spellings of the values above
+        PAIR_OF_TOGGLES = Select,
+        SELECT_WITH_MOMENTARIES = ListOfBools,
+        Static = Select,
+        Toggle = ListOfBools,
     }
 
     public enum DR3_CONTROL_MODE
@@ -26,6 +31,13 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Hardware
         LevelAndSelect = 3,
         LevelAndListOfBools = 5,
         ListOfLevels = 24,
+        // Halogen (007)'s spellings of the values above
+        SELECT_WITH_BOOLS = LevelAndSelect,
+        SELECT_WITH_MOMENTARIES = LevelAndListOfBools,
+        QUANTITY = ListOfLevels,
+        Opto = LevelAndSelect,
+        Toggle = LevelAndListOfBools,
+        Pulse = ListOfLevels,
     };
 
     #endregion

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Globalization;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.BridaNix.Converters;
-using Elsalix.BridaNix.Extensions;
 using Elsalix.Rooster.ViewModel.Windows;
 
 namespace Elsalix.Rooster.View.Converters

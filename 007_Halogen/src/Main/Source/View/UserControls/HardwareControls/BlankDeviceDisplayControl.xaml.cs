@@ -10,8 +10,6 @@ using System.Windows.Media.Animation;
 using Elsalix.VelveTia.Utilities;
 using Elsalix.Rooster.View.Enums;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.View.Utilities;
-using Elsalix.Rooster.View.Events;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel;
 

@@ -13,7 +13,6 @@ using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 
 using Elsalix.Rooster.View.Enums;
 using Elsalix.Rooster.View.Converters;
-using Elsalix.Rooster.View.Events;
 using Elsalix.Rooster.View.UserControls.HardwareControls;
 
 #endregion Using Directives

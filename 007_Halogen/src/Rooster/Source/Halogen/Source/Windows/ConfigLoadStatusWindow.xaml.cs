@@ -2,10 +2,8 @@ using System;
 using System.Windows;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.MVVM;
-using Elsalix.Rooster.View.Resources.Utilities;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.VelveTia.Utilities;
-using Elsalix.Rooster.View.LicensedFeatures;
 using Elsalix.BridaNix.Utilities;
 using System.Windows.Threading;
 

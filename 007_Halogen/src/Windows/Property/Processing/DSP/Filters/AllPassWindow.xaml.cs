@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Elsalix.BridaNix.Controls;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.BridaNix.Common;
-using Elsalix.Rooster.Interface;
 using Elsalix.Rooster.View.UserControls.GraphControls;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Elsalix.BridaNix.Controls;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.Rooster.Interface;
 using Elsalix.Rooster.View.UserControls.GraphControls;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP

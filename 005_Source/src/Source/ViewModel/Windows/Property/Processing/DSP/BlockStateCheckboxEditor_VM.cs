@@ -11,6 +11,12 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 	/// </summary>
 	public enum BLOCK_STATE_CHECKBOX_TYPE
 	{
-		NONE = 0, BYPASS, BYPASSALL, MUTE, MUTE_LINKABLE, MUTEALL, MUTEALL_LINKABLE
+		NONE = 0, BYPASS, BYPASSALL, MUTE, MUTE_LINKABLE, MUTEALL, MUTEALL_LINKABLE,
+		// Halogen (007)'s spellings of the values above
+		BYPASS_ALL = BYPASSALL,
+		MUTE_LINE = MUTE,
+		MUTE_MIC = MUTE_LINKABLE,
+		MUTE_ALL_LINE = MUTEALL,
+		MUTE_ALL_MIC = MUTEALL_LINKABLE,
 	}
 }

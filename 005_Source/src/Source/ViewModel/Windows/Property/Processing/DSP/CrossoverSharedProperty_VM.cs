@@ -16,6 +16,12 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 		LOW_MID,
 		MID,
 		HIGH_MID,
-		HIGH
+		HIGH,
+		// Halogen (007)'s spellings of the values above
+		LowBand = LOW,
+		LowMidBand = LOW_MID,
+		MidBand = MID,
+		HighMidBand = HIGH_MID,
+		HighBand = HIGH,
 	}
 }

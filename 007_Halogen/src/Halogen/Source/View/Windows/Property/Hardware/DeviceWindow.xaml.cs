@@ -5,6 +5,7 @@ using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;
+using Elsalix.Rooster.View.UserControls.CommonControls;
 
 namespace Elsalix.Rooster.View.Windows.Property.Hardware
 {

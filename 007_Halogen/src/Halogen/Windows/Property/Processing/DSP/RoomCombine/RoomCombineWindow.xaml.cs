@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Elsalix.BridaNix.Controls;
-using Elsalix.Rooster.ViewModel.VMLocator;
+using static Elsalix.Rooster.ViewModel.VMLocator;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP

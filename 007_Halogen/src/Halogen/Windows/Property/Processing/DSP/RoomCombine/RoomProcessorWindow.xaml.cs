@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using Elsalix.BridaNix.Controls;
-using Elsalix.Rooster.ViewModel.VMLocator;
+using static Elsalix.Rooster.ViewModel.VMLocator;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP

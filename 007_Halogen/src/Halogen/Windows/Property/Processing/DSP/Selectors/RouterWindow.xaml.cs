@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Elsalix.BridaNix.Controls;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.Selectors;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
 {

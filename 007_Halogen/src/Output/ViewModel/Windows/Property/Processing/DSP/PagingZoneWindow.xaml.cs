@@ -5,14 +5,9 @@ using System.Windows.Threading;
 using Elsalix.BridaNix.Controls;
 using Elsalix.Rooster.View.UserControls.CommonControls;
 using Elsalix.Rooster.View.UserControls;
-using Elsalix.Rooster.View.Windows.Mono.Host;
-using Elsalix.Rooster.View.Windows.PopUps.MessageBoxes.System;
-using Elsalix.Rooster.View.Windows.Mono.WizardWindow;
 using Elsalix.Rooster.ViewModel;
-using Elsalix.Rooster.ViewModel.Windows.Mono;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
 using GalaSoft.MvvmLight;
-using Halogen.Extensions;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Elsalix.Rooster.ViewModel;
-using Elsalix.VelveTia.Framework;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 
 #endregion

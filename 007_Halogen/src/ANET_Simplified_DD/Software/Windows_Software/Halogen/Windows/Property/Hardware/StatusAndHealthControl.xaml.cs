@@ -6,8 +6,6 @@ using Elsalix.VelveTia.MVVM;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
-using Elsalix.Rooster.ViewModel.Windows.Edit;
-using Elsalix.Rooster.ViewModel.Persist.XmlFile;
 using System.Windows.Markup;
 using Elsalix.Rooster.View.Converters;
 using Elsalix.VelveTia.Utilities;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
-using Elsalix.Rooster.ViewModel.Windows.SelectableBlockList;
 using Elsalix.BridaNix.Controls;
 
 #endregion

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.General;
-using Elsalix.Rooster.ViewModel.ProjectWorkspace.SoftwareControls;
 using Elsalix.BridaNix.Controls;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.General

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Elsalix.Rooster.ViewModel.ProjectWorkspace.SoftwareControls;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.General; 
 
 using Elsalix.BridaNix.Controls;

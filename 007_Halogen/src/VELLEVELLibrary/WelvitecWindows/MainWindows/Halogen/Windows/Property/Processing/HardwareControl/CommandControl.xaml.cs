@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
-using Elsalix.Rooster.ViewModel.ConfigUtilities;
 
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.HardwareControl

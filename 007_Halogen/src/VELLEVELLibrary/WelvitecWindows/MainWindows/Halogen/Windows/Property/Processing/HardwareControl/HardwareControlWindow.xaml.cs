@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
-using Elsalix.Rooster.ViewModel.ConfigUtilities;
 using Elsalix.Rooster.ViewModel.Enums;
 
 

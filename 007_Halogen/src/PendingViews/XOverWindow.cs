@@ -1,0 +1,21 @@
+using Elsalix.BridaNix.Controls;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
+
+namespace Elsalix.Rooster.View.Windows.Property.Processing.DSP
+{
+    /// <summary>
+    /// Stands in until the views issue: XOverWindow is written nowhere yet. The block's property window, bound to its
+    /// view model, without its controls. Delete this file when the real window builds.
+    /// </summary>
+    public class XOverWindow : DSPPropertyWindow
+    {
+        #region Construction
+
+        public XOverWindow(BaseDSPBlockProperty_VM baseDSPBlockPropertyVM)
+            : base(baseDSPBlockPropertyVM)
+        {
+        }
+
+        #endregion
+    }
+}
