@@ -232,9 +232,6 @@ namespace Program.Tests
         [InlineData(typeof(ACTIVE_ROOMCOMBINE_WORKSPACE), "CASCADE_WORKSPACE", "LayoutAndControl")]
         [InlineData(typeof(ACTIVE_ROOMCOMBINE_WORKSPACE), "PROCESSING_WORKSPACE", "RoomProcessors")]
         [InlineData(typeof(ACTIVE_ROOMCOMBINE_WORKSPACE), "Detail", "RoomProcessors")]
-        // ACTIVE_WORKSPACE
-        [InlineData(typeof(ACTIVE_WORKSPACE), "FILE_MGR", "Hardware")]
-        [InlineData(typeof(ACTIVE_WORKSPACE), "STATUS", "Processing")]
         // ALLPASS_ORDER
         [InlineData(typeof(ALLPASS_ORDER), "_1st", "FIRST")]
         // SEGMENT_ORIENTATION
@@ -323,11 +320,6 @@ namespace Program.Tests
         [InlineData(typeof(NODE_GROUP_TYPE), "PAGE_GROUP", "PagingChannels")]
         [InlineData(typeof(NODE_GROUP_TYPE), "CASCADE", "CascadeAutoMixer")]
         [InlineData(typeof(NODE_GROUP_TYPE), "CASCADE_INPUT_AUDIO_CPU", "CascadeAutoMixer")]
-        // CHANNEL_DIRECTION
-        [InlineData(typeof(CHANNEL_DIRECTION), "Input", "INPUT")]
-        [InlineData(typeof(CHANNEL_DIRECTION), "Output", "OUTPUT")]
-        [InlineData(typeof(CHANNEL_DIRECTION), "CHANNEL_DIRECTION_INPUT", "INPUT")]
-        [InlineData(typeof(CHANNEL_DIRECTION), "CHANNEL_DIRECTION_OUTPUT", "OUTPUT")]
         // CONNECTOR_TYPE
         [InlineData(typeof(CONNECTOR_TYPE), "RCA_MONO_TRS", "RCA_MONO_WITH_TRSMINI")]
         [InlineData(typeof(CONNECTOR_TYPE), "RCA_WHITE_TRS", "RCA_1_WITH_TRSMINI")]
@@ -362,14 +354,6 @@ namespace Program.Tests
         [InlineData(typeof(CONNECTION_STATUS), "UPDATE_NETWORK", "Updating_Firmware")]
         [InlineData(typeof(CONNECTION_STATUS), "CONNECTION_ERROR", "Connection_Error")]
         [InlineData(typeof(CONNECTION_STATUS), "CONNECTION_REBOOTING_LOCKED", "Rebooting")]
-        // UI_DND_HIGHLIGHT_STATE
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "NONE", "DEFAULT")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "ACCEPT_DROP", "DROP_TARGET_VALID")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "CAN_BE_DROPPED", "DROP_TARGET_VALID")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "ACCEPT_DROP_HOVER_ON_THIS", "DROP_TARGET_HOVER")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "DRAG_OVER", "DROP_TARGET_HOVER")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "REJECT_DROP", "DROP_TARGET_INVALID")]
-        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE), "INCOMPATIBLE", "DROP_TARGET_INVALID")]
         // CONTROL_TYPE
         [InlineData(typeof(CONTROL_TYPE), "Boolean", "BOOLEAN")]
         [InlineData(typeof(CONTROL_TYPE), "Command", "COMMAND")]
@@ -403,15 +387,6 @@ namespace Program.Tests
         [InlineData(typeof(PARAMETER_CATEGORY), "Miscellaneous", "MISC")]
         [InlineData(typeof(PARAMETER_CATEGORY), "Advanced", "MISC")]
         [InlineData(typeof(PARAMETER_CATEGORY), "Linking", "LINKING")]
-        // BLOCK_CATEGORY
-        [InlineData(typeof(BLOCK_CATEGORY), "NONE", "DEFAULT")]
-        [InlineData(typeof(BLOCK_CATEGORY), "Input", "INPUT")]
-        [InlineData(typeof(BLOCK_CATEGORY), "Output", "OUTPUT")]
-        [InlineData(typeof(BLOCK_CATEGORY), "DYNAMIC", "DYNAMICS")]
-        [InlineData(typeof(BLOCK_CATEGORY), "FILTER", "FILTERS")]
-        [InlineData(typeof(BLOCK_CATEGORY), "MIXER", "MIXERS")]
-        [InlineData(typeof(BLOCK_CATEGORY), "ROOMCOMBINE", "PAGING_ROOM_COMBINE")]
-        [InlineData(typeof(BLOCK_CATEGORY), "SELECTOR", "SELECTORS")]
         // SYSTEMLEVEL_UNITS
         [InlineData(typeof(SYSTEMLEVEL_UNITS), "Utility", "DEFAULT")]
         [InlineData(typeof(SYSTEMLEVEL_UNITS), "dB", "DB")]
@@ -427,15 +402,6 @@ namespace Program.Tests
         [InlineData(typeof(SYSTEMLEVEL_UNITS), "dBPerSec", "DBPERSEC")]
         [InlineData(typeof(SYSTEMLEVEL_UNITS), "NToOne", "NTO1")]
         [InlineData(typeof(SYSTEMLEVEL_UNITS), "Percent", "PERCENT")]
-        // DEVICE_MODEL
-        [InlineData(typeof(DEVICE_MODEL), "EMPTY", "DEFAULT")]
-        [InlineData(typeof(DEVICE_MODEL), "MODEL_NONE", "DEFAULT")]
-        [InlineData(typeof(DEVICE_MODEL), "Invalid", "DEFAULT")]
-        [InlineData(typeof(DEVICE_MODEL), "UNDETECTED", "DEFAULT")]
-        [InlineData(typeof(DEVICE_MODEL), "HOST", "HAL1")]
-        [InlineData(typeof(DEVICE_MODEL), "EXP", "EXP0")]
-        [InlineData(typeof(DEVICE_MODEL), "EXP0_BE", "EXP0")]
-        [InlineData(typeof(DEVICE_MODEL), "EXP1_BE", "EXP1")]
         // HOST_STATUS
         [InlineData(typeof(HOST_STATUS), "UNKNOWN", "Unknown")]
         [InlineData(typeof(HOST_STATUS), "IDLE", "OK")]
@@ -451,45 +417,6 @@ namespace Program.Tests
         [InlineData(typeof(HOST_STATUS), "PERIPHERAL_FAILURE", "PeripheralFailure")]
         [InlineData(typeof(HOST_STATUS), "DEVICE_NOT_SUPPORTED", "DeviceNotSupported")]
         [InlineData(typeof(HOST_STATUS), "PERIPHERAL_INCOMPATIBLE", "DeviceIncompatible")]
-        // DEVICE_STATUS
-        [InlineData(typeof(DEVICE_STATUS), "OK", "DEFAULT")]
-        [InlineData(typeof(DEVICE_STATUS), "UNINITIALIZED", "DEFAULT")]
-        [InlineData(typeof(DEVICE_STATUS), "FW_UPDATE", "FIRMWARE_UPDATING")]
-        [InlineData(typeof(DEVICE_STATUS), "DEVICE_MISMATCH", "MISMATCH")]
-        [InlineData(typeof(DEVICE_STATUS), "CFG_MISSMATCH", "MISMATCH")]
-        [InlineData(typeof(DEVICE_STATUS), "RADRX_FAIL", "RAD_RX_LOCK_FAIL")]
-        [InlineData(typeof(DEVICE_STATUS), "RADRXLOCK", "RAD_RX_LOCK_FAIL")]
-        [InlineData(typeof(DEVICE_STATUS), "RADTX_FAIL", "RAD_TX_LOCK_FAIL")]
-        [InlineData(typeof(DEVICE_STATUS), "RADTXLOCK", "RAD_TX_LOCK_FAIL")]
-        [InlineData(typeof(DEVICE_STATUS), "MAXPWR", "REMOTE_PORT_POWER_LOW")]
-        [InlineData(typeof(DEVICE_STATUS), "REMOTEMAXPWR", "REMOTE_POWER_LOW")]
-        [InlineData(typeof(DEVICE_STATUS), "DEVICE_INCOMPATIBLE", "INCOMPATIBLE")]
-        [InlineData(typeof(DEVICE_STATUS), "FW_MISMATCH", "INCOMPATIBLE")]
-        [InlineData(typeof(DEVICE_STATUS), "DEVICE_UNSUPPORTED", "UNSUPPORTED")]
-        // FAMILY_TYPE
-        [InlineData(typeof(FAMILY_TYPE), "NONE", "DEFAULT")]
-        [InlineData(typeof(FAMILY_TYPE), "INVALID", "DEFAULT")]
-        [InlineData(typeof(FAMILY_TYPE), "UNDEFINED", "DEFAULT")]
-        [InlineData(typeof(FAMILY_TYPE), "FAMILY_NONE", "DEFAULT")]
-        [InlineData(typeof(FAMILY_TYPE), "ANALOG_IN", "ANALOG_INPUT")]
-        [InlineData(typeof(FAMILY_TYPE), "INPUT", "ANALOG_INPUT")]
-        [InlineData(typeof(FAMILY_TYPE), "ANALOG_OUT", "ANALOG_OUTPUT")]
-        [InlineData(typeof(FAMILY_TYPE), "OUTPUT", "ANALOG_OUTPUT")]
-        [InlineData(typeof(FAMILY_TYPE), "DIGITAL_REMOTE", "DR")]
-        [InlineData(typeof(FAMILY_TYPE), "DANTE_REMOTE", "DR")]
-        [InlineData(typeof(FAMILY_TYPE), "FAMILY_EXP1", "EXP")]
-        [InlineData(typeof(FAMILY_TYPE), "EXPANSION_BASIC_ENCHANCED", "EXP")]
-        [InlineData(typeof(FAMILY_TYPE), "HOST", "HAL")]
-        [InlineData(typeof(FAMILY_TYPE), "LOGIC_IO", "LOGIC")]
-        [InlineData(typeof(FAMILY_TYPE), "LOGIC_IN", "LOGIC")]
-        [InlineData(typeof(FAMILY_TYPE), "RADIO", "RAD")]
-        [InlineData(typeof(FAMILY_TYPE), "Radio", "RAD")]
-        [InlineData(typeof(FAMILY_TYPE), "ELSALIX_ADAPTIVE_DANTE", "RAD")]
-        [InlineData(typeof(FAMILY_TYPE), "RELAY_OUT", "RELAY")]
-        [InlineData(typeof(FAMILY_TYPE), "Xcvr", "DR")]
-        [InlineData(typeof(FAMILY_TYPE), "Cobranet", "EXP")]
-        [InlineData(typeof(FAMILY_TYPE), "Audio", "LOGIC")]
-        [InlineData(typeof(FAMILY_TYPE), "X32psy", "RELAY")]
         // FILTER_TYPE_ORDER
         [InlineData(typeof(FILTER_TYPE_ORDER), "NONE", "OFF")]
         [InlineData(typeof(FILTER_TYPE_ORDER), "_1ST", "FIRST_ORDER")]
@@ -538,73 +465,42 @@ namespace Program.Tests
         [InlineData(typeof(FILTER_TYPE_ORDER), "Linkwitz_Riley", "BES_12")]
         [InlineData(typeof(FILTER_TYPE_ORDER), "LR_Asym", "BES_18")]
         [InlineData(typeof(FILTER_TYPE_ORDER), "LR_Asym2", "BES_24")]
-        // BLOCK_TYPE
-        [InlineData(typeof(BLOCK_TYPE), "Agc", "AGC")]
-        [InlineData(typeof(BLOCK_TYPE), "Compressor", "COMPRESSOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Ducker", "DUCKER")]
-        [InlineData(typeof(BLOCK_TYPE), "Expander", "EXPANDER")]
-        [InlineData(typeof(BLOCK_TYPE), "Gate", "GATE")]
-        [InlineData(typeof(BLOCK_TYPE), "Limiter", "LIMITER")]
-        [InlineData(typeof(BLOCK_TYPE), "Cut", "CUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Shelf", "SHELF")]
-        [InlineData(typeof(BLOCK_TYPE), "ParamEQ", "PARAMETRIC_EQ")]
-        [InlineData(typeof(BLOCK_TYPE), "GraphicEQ", "GRAPHIC_EQ")]
-        [InlineData(typeof(BLOCK_TYPE), "LP24", "XOVER_2WAY_MONO")]
-        [InlineData(typeof(BLOCK_TYPE), "HP24", "XOVER_3WAY_MONO")]
-        [InlineData(typeof(BLOCK_TYPE), "LP48", "XOVER_4WAY_MONO")]
-        [InlineData(typeof(BLOCK_TYPE), "HP48", "XOVER_2WAY_STEREO")]
-        [InlineData(typeof(BLOCK_TYPE), "BP24", "XOVER_3WAY_STEREO")]
-        [InlineData(typeof(BLOCK_TYPE), "BP48", "XOVER_4WAY_STEREO")]
-        [InlineData(typeof(BLOCK_TYPE), "LP12", "ALL_PASS")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_HornEqBow", "CDHORN_EQ")]
-        [InlineData(typeof(BLOCK_TYPE), "Level", "LEVEL")]
-        [InlineData(typeof(BLOCK_TYPE), "DelaySimple", "DELAY_SIMPLE")]
-        [InlineData(typeof(BLOCK_TYPE), "DelayDistance", "DELAY_DISTANCE")]
-        [InlineData(typeof(BLOCK_TYPE), "DelayVideo", "DELAY_VIDEO")]
-        [InlineData(typeof(BLOCK_TYPE), "Meter", "METER")]
-        [InlineData(typeof(BLOCK_TYPE), "PinkNoiseSimple", "NOISE_SIMPLE")]
-        [InlineData(typeof(BLOCK_TYPE), "PinkNoiseRamped", "NOISE_RAMPED")]
-        [InlineData(typeof(BLOCK_TYPE), "PinkNoiseSwept", "NOISE_SWEPT")]
-        [InlineData(typeof(BLOCK_TYPE), "SineWaveSimple", "SINE")]
-        [InlineData(typeof(BLOCK_TYPE), "Mixer", "MIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "MatrixMixer", "MATRIX_MIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "AutoMixer", "GAINSHARE_AUTO_MIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "AutoMatrixMixer", "GAINSHARE_AUTO_MATRIX_MIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_DPB", "DIST_PROG_BUS")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingStation", "PAGING_STATION")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingStationLevel", "PAGING_STATION_LEVEL")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingStationComp", "PAGING_STATION_COMP")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingStationPEQ", "PAGING_STATION_PEQ")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingZone", "PAGING_ZONE")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_EmergencyZoneToPagingZone", "PAGING_ZONE_EMERG")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_ZoneProcessor", "ZONE_PROCESSOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PriorityMuteMixer", "ZONE_PROCESSOR_PRIORITY_SELECTOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingZoneLevel", "ZONE_PROCESSOR_LEVEL")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_EmergencyZone", "ZONE_PROCESSOR_PAGING_ZONE")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_RoomCombine", "ROOM_COMBINE_PROCESSOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_RoomProcessor", "ROOM_PROCESSOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_AutoMixer", "ROOM_PROCESSOR_AUTOMIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingZoneMixerMono", "ROOM_PROCESSOR_MIXER")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_SelectorMono", "ROOM_PROCESSOR_SELECTOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingZoneLevelFixed", "ROOM_PROCESSOR_LEVEL")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PagingZoneLevelFixedMono", "ROOM_PROCESSOR_PAGING_ZONE")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_SelectorStereo", "SELECTOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_PrioritySelectorStereo", "PRIORITY_SELECTOR")]
-        [InlineData(typeof(BLOCK_TYPE), "Paging_RouterMono", "ROUTER")]
-        [InlineData(typeof(BLOCK_TYPE), "HalAnalogInput", "FIXED_ANALOG_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "HalAnalogOutput", "FIXED_ANALOG_OUTPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_DigInput_Proc_1", "RAD_LINE_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_DigInput_Proc_2", "RAD_DIGITAL_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_DigInput_Proc_3", "RAD_MIX_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_DigOutput_Proc_1", "RAD_LINE_OUTPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_DigOutput_Proc_2", "RAD_DIGITAL_OUTPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_AnalogInput", "RAD16_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Radline_MicInput", "RAD_MIC_INPUT")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Remote_Pager1", "PAGER1")]
-        [InlineData(typeof(BLOCK_TYPE), "Test_Remote_Pager2", "PAGER1_MIC_INPUT")]
         public void AliasEqualsTheValueItStandsFor(Type enumType, string alias, string value)
         {
             Assert.Equal(Enum.Parse(enumType, value), Enum.Parse(enumType, alias));
+        }
+
+        // The enums whose names are read as text: block and palette names (Block_Name_Format, Palette_Name_Format),
+        // model and family names and port paths, the model templates ExpansionTemplateSelector finds, the visual
+        // states of the palette, colour bands, drop targets and I/O controls, the device status shown. A value
+        // with two names prints as either of them, so these enums have no second names: 007 spells their values
+        // as 005 does
+        [Theory]
+        [InlineData(typeof(ACTIVE_WORKSPACE))]
+        [InlineData(typeof(BLOCK_CATEGORY))]
+        [InlineData(typeof(BLOCK_TYPE))]
+        [InlineData(typeof(CHANNEL_DIRECTION))]
+        [InlineData(typeof(DEVICE_MODEL))]
+        [InlineData(typeof(DEVICE_STATUS))]
+        [InlineData(typeof(FAMILY_TYPE))]
+        [InlineData(typeof(UI_DND_HIGHLIGHT_STATE))]
+        public void EachNameOfAnEnumReadAsTextPrintsAsItself(Type enumType)
+        {
+            // DEVICE_MODEL.NONE = DEFAULT is 005's own (older than Halogen): that value prints as either name
+            string[] modelNoneNames = { "DEFAULT", "NONE" };
+            var wrong = new System.Collections.Generic.List<string>();
+
+            foreach (string name in Enum.GetNames(enumType))
+            {
+                string printed = Enum.GetName(enumType, Enum.Parse(enumType, name));
+                bool ok = enumType == typeof(DEVICE_MODEL) && Array.IndexOf(modelNoneNames, name) >= 0
+                    ? Array.IndexOf(modelNoneNames, printed) >= 0
+                    : printed == name;
+                if (!ok)
+                    wrong.Add(name + " prints as " + printed);
+            }
+
+            Assert.Empty(wrong);
         }
 
         [Fact]

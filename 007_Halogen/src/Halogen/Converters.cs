@@ -26,12 +26,12 @@ namespace Elsalix.Rooster.View.Converters
             {
                 case BLOCK_CATEGORY.INPUT: result = (Brush)RH.Get("Brush.Processing.Category_Input"); break;
                 case BLOCK_CATEGORY.OUTPUT: result = (Brush)RH.Get("Brush.Processing.Category_Output"); break;
-                case BLOCK_CATEGORY.DYNAMIC: result = (Brush)RH.Get("Brush.Processing.Category_Dynamics"); break;
-                case BLOCK_CATEGORY.FILTER: result = (Brush)RH.Get("Brush.Processing.Category_Filters"); break;
+                case BLOCK_CATEGORY.DYNAMICS: result = (Brush)RH.Get("Brush.Processing.Category_Dynamics"); break;
+                case BLOCK_CATEGORY.FILTERS: result = (Brush)RH.Get("Brush.Processing.Category_Filters"); break;
                 case BLOCK_CATEGORY.MISC: result = (Brush)RH.Get("Brush.Processing.Category_Misc"); break;
-                case BLOCK_CATEGORY.MIXER: result = (Brush)RH.Get("Brush.Processing.Category_Mixers"); break;
-                case BLOCK_CATEGORY.ROOMCOMBINE: result = (Brush)RH.Get("Brush.Processing.Category_RoomCombine"); break;
-                case BLOCK_CATEGORY.SELECTOR: result = (Brush)RH.Get("Brush.Processing.Category_Selectors"); break;
+                case BLOCK_CATEGORY.MIXERS: result = (Brush)RH.Get("Brush.Processing.Category_Mixers"); break;
+                case BLOCK_CATEGORY.PAGING_ROOM_COMBINE: result = (Brush)RH.Get("Brush.Processing.Category_RoomCombine"); break;
+                case BLOCK_CATEGORY.SELECTORS: result = (Brush)RH.Get("Brush.Processing.Category_Selectors"); break;
             }
             return result;
         }

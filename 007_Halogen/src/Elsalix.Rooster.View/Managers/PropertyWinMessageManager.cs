@@ -747,11 +747,11 @@ namespace Elsalix.Rooster.View.Managers
                     window = new HALWindow(baseHardwarePropertyVM);
                     break;
 
-                case FAMILY_TYPE.Radio:
-                case FAMILY_TYPE.Xcvr:
-                case FAMILY_TYPE.Cobranet:
-                case FAMILY_TYPE.Audio:
-                case FAMILY_TYPE.X32psy:
+                case FAMILY_TYPE.RAD:
+                case FAMILY_TYPE.DR:
+                case FAMILY_TYPE.EXP:
+                case FAMILY_TYPE.LOGIC:
+                case FAMILY_TYPE.RELAY:
                     window = new DeviceWindow(baseHardwarePropertyVM);
                     break;
             }
@@ -775,231 +775,231 @@ namespace Elsalix.Rooster.View.Managers
 
             switch (baseDSPBlockPropertyVM.BlockVM.Type)
             {
-                case BLOCK_TYPE.Agc:
+                case BLOCK_TYPE.AGC:
                     window = new AgcWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Compressor:
+                case BLOCK_TYPE.COMPRESSOR:
                     window = new CompressorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Ducker:
+                case BLOCK_TYPE.DUCKER:
                     window = new DuckerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Expander:
+                case BLOCK_TYPE.EXPANDER:
                     window = new ExpanderWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Gate:
+                case BLOCK_TYPE.GATE:
                     window = new GateWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Limiter:
+                case BLOCK_TYPE.LIMITER:
                     window = new LimiterWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Cut:
+                case BLOCK_TYPE.CUT:
                     window = new CutWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Shelf:
+                case BLOCK_TYPE.SHELF:
                     window = new ShelfWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.ParamEQ:
+                case BLOCK_TYPE.PARAMETRIC_EQ:
                     window = new ParametricEQWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.GraphicEQ:
+                case BLOCK_TYPE.GRAPHIC_EQ:
                     window = new GeqWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.LP24:
-                case BLOCK_TYPE.HP24:
-                case BLOCK_TYPE.LP48:
-                case BLOCK_TYPE.HP48:
-                case BLOCK_TYPE.BP24:
-                case BLOCK_TYPE.BP48:
+                case BLOCK_TYPE.XOVER_2WAY_MONO:
+                case BLOCK_TYPE.XOVER_3WAY_MONO:
+                case BLOCK_TYPE.XOVER_4WAY_MONO:
+                case BLOCK_TYPE.XOVER_2WAY_STEREO:
+                case BLOCK_TYPE.XOVER_3WAY_STEREO:
+                case BLOCK_TYPE.XOVER_4WAY_STEREO:
                     window = new XOverWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.LP12:
+                case BLOCK_TYPE.ALL_PASS:
                     window = new AllPassWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_HornEqBow:
+                case BLOCK_TYPE.CDHORN_EQ:
                     window = new HornEqWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Level:
+                case BLOCK_TYPE.LEVEL:
                     window = new LevelWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.DelaySimple:
+                case BLOCK_TYPE.DELAY_SIMPLE:
                     window = new DelaySimpleWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.DelayDistance:
+                case BLOCK_TYPE.DELAY_DISTANCE:
                     window = new DelayDistanceWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.DelayVideo:
+                case BLOCK_TYPE.DELAY_VIDEO:
                     window = new DelayVideoWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Meter:
+                case BLOCK_TYPE.METER:
                     window = new MeterWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.PinkNoiseSimple:
+                case BLOCK_TYPE.NOISE_SIMPLE:
                     window = new PinkNoiseSimpleWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.PinkNoiseRamped:
+                case BLOCK_TYPE.NOISE_RAMPED:
                     window = new PinkNoiseRampedWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.PinkNoiseSwept:
+                case BLOCK_TYPE.NOISE_SWEPT:
                     window = new PinkNoiseSweptWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.SineWaveSimple:
+                case BLOCK_TYPE.SINE:
                     window = new SineWaveSimpleWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Mixer:
+                case BLOCK_TYPE.MIXER:
                     window = new MixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.MatrixMixer:
+                case BLOCK_TYPE.MATRIX_MIXER:
                     window = new MatrixMixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.AutoMixer:
+                case BLOCK_TYPE.GAINSHARE_AUTO_MIXER:
                     window = new AutoMixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.AutoMatrixMixer:
+                case BLOCK_TYPE.GAINSHARE_AUTO_MATRIX_MIXER:
                     window = new AutoMatrixMixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_DPB:
+                case BLOCK_TYPE.DIST_PROG_BUS:
                     window = new DistributedProgramBusWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingStation:
+                case BLOCK_TYPE.PAGING_STATION:
                     window = new PagingStationWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingStationLevel:
+                case BLOCK_TYPE.PAGING_STATION_LEVEL:
                     window = new LevelWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingStationComp:
+                case BLOCK_TYPE.PAGING_STATION_COMP:
                     window = new PagingStationCompWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingStationPEQ:
+                case BLOCK_TYPE.PAGING_STATION_PEQ:
                     window = new PagingStationPEQWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingZone:
+                case BLOCK_TYPE.PAGING_ZONE:
                     window = new PagingZoneWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_ZoneProcessor:
+                case BLOCK_TYPE.ZONE_PROCESSOR:
                     window = new ZoneProcessorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PriorityMuteMixer:
+                case BLOCK_TYPE.ZONE_PROCESSOR_PRIORITY_SELECTOR:
                     window = new PrioritySelectorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_EmergencyZone:
+                case BLOCK_TYPE.ZONE_PROCESSOR_PAGING_ZONE:
                     window = new PagingZoneWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingZoneLevel:
+                case BLOCK_TYPE.ZONE_PROCESSOR_LEVEL:
                     window = new LevelWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_EmergencyZoneToPagingZone:
+                case BLOCK_TYPE.PAGING_ZONE_EMERG:
                     window = new EmergencyPagingZoneWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_RoomCombine:
+                case BLOCK_TYPE.ROOM_COMBINE_PROCESSOR:
                     window = new RoomCombineWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_RoomProcessor:
+                case BLOCK_TYPE.ROOM_PROCESSOR:
                     window = new RoomProcessorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_AutoMixer:
+                case BLOCK_TYPE.ROOM_PROCESSOR_AUTOMIXER:
                     window = new AutoMixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingZoneMixerMono:
+                case BLOCK_TYPE.ROOM_PROCESSOR_MIXER:
                     window = new MixerWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_SelectorMono:
+                case BLOCK_TYPE.ROOM_PROCESSOR_SELECTOR:
                     window = new SelectorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingZoneLevelFixed:
+                case BLOCK_TYPE.ROOM_PROCESSOR_LEVEL:
                     window = new LevelWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PagingZoneLevelFixedMono:
+                case BLOCK_TYPE.ROOM_PROCESSOR_PAGING_ZONE:
                     window = new PagingZoneWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_SelectorStereo:
+                case BLOCK_TYPE.SELECTOR:
                     window = new SelectorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_PrioritySelectorStereo:
+                case BLOCK_TYPE.PRIORITY_SELECTOR:
                     window = new PrioritySelectorWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Paging_RouterMono:
+                case BLOCK_TYPE.ROUTER:
                     window = new RouterWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.HalAnalogInput:
+                case BLOCK_TYPE.FIXED_ANALOG_INPUT:
                     window = new HalAnalogInputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.HalAnalogOutput:
+                case BLOCK_TYPE.FIXED_ANALOG_OUTPUT:
                     window = new HalAnalogOutputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Radline_DigInput_Proc_1:
-                case BLOCK_TYPE.Test_Radline_DigInput_Proc_2:
-                case BLOCK_TYPE.Test_Radline_DigInput_Proc_3:
+                case BLOCK_TYPE.RAD_LINE_INPUT:
+                case BLOCK_TYPE.RAD_DIGITAL_INPUT:
+                case BLOCK_TYPE.RAD_MIX_INPUT:
                     window = new RadLineDigitalInputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Radline_DigOutput_Proc_1:
-                case BLOCK_TYPE.Test_Radline_DigOutput_Proc_2:
+                case BLOCK_TYPE.RAD_LINE_OUTPUT:
+                case BLOCK_TYPE.RAD_DIGITAL_OUTPUT:
                     window = new RadLineDigitalOutputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Radline_AnalogInput:
+                case BLOCK_TYPE.RAD16_INPUT:
                     window = new Rad16InputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Radline_MicInput:
+                case BLOCK_TYPE.RAD_MIC_INPUT:
                     window = new RadMicInputWindow(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Remote_Pager1:
+                case BLOCK_TYPE.PAGER1:
                     window = new Pager1Window(baseDSPBlockPropertyVM);
                     break;
 
-                case BLOCK_TYPE.Test_Remote_Pager2:
+                case BLOCK_TYPE.PAGER1_MIC_INPUT:
                     window = new RadMicInputWindow(baseDSPBlockPropertyVM);
                     break;
             }

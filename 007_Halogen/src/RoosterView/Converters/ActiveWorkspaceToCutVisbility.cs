@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.View.Converters
 		{
 			Visibility result = Visibility.Visible;
 
-			if ((ACTIVE_WORKSPACE)value == ACTIVE_WORKSPACE.FILE_MGR)
+			if ((ACTIVE_WORKSPACE)value == ACTIVE_WORKSPACE.Hardware)
 			{
 				result = Visibility.Collapsed;
 			}

@@ -22,12 +22,12 @@ namespace Elsalix.Rooster.View.Converters
 			ACTIVE_WORKSPACE workspace = (ACTIVE_WORKSPACE)value;
 			switch (workspace)
 			{
-				case ACTIVE_WORKSPACE.FILE_MGR:
+				case ACTIVE_WORKSPACE.Hardware:
 					{
 						result = 0;
 						break;
 					}
-				case ACTIVE_WORKSPACE.STATUS:
+				case ACTIVE_WORKSPACE.Processing:
 					{
 						result = 1;
 						break;
@@ -43,23 +43,23 @@ namespace Elsalix.Rooster.View.Converters
 
 		public override object DoConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			ACTIVE_WORKSPACE result = ACTIVE_WORKSPACE.FILE_MGR;
+			ACTIVE_WORKSPACE result = ACTIVE_WORKSPACE.Hardware;
 			int workspace = (int)value;
 			switch (workspace)
 			{
 				case 0:
 					{
-						result = ACTIVE_WORKSPACE.FILE_MGR;
+						result = ACTIVE_WORKSPACE.Hardware;
 						break;
 					}
 				case 1:
 					{
-						result = ACTIVE_WORKSPACE.STATUS;
+						result = ACTIVE_WORKSPACE.Processing;
 						break;
 					}
 				default:
 					{
-						result = ACTIVE_WORKSPACE.FILE_MGR;
+						result = ACTIVE_WORKSPACE.Hardware;
 						break;
 					}
 			}

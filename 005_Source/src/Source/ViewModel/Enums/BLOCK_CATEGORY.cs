@@ -12,16 +12,7 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		MIXERS,
 		PAGING_ROOM_COMBINE,
 		SELECTORS,
-		LABELS,
-		// Halogen (007)'s spellings of the values above
-		NONE = DEFAULT,
-		Input = INPUT,
-		Output = OUTPUT,
-		DYNAMIC = DYNAMICS,
-		FILTER = FILTERS,
-		MIXER = MIXERS,
-		ROOMCOMBINE = PAGING_ROOM_COMBINE,
-		SELECTOR = SELECTORS,
+		LABELS
 
 	}
 }

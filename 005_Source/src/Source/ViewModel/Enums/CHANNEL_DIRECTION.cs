@@ -4,11 +4,6 @@ namespace Elsalix.Rooster.ViewModel.Enums
 	{
 		DEFAULT = 0,
 		INPUT,
-		OUTPUT,
-		// Halogen (007)'s spellings of the values above
-		Input = INPUT,
-		Output = OUTPUT,
-		CHANNEL_DIRECTION_INPUT = INPUT,
-		CHANNEL_DIRECTION_OUTPUT = OUTPUT,
+		OUTPUT
 	}
 }

@@ -25,14 +25,5 @@ namespace Elsalix.Rooster.ViewModel.Enums
 		UNKNOWN = 34,
 		BASIC_ENHANCED = 35,
 		FORTE = 36,
-		// Halogen (007)'s spellings of the values above
-		EMPTY = DEFAULT,
-		MODEL_NONE = DEFAULT,
-		Invalid = DEFAULT,
-		UNDETECTED = DEFAULT,
-		HOST = HAL1,
-		EXP = EXP0,
-		EXP0_BE = EXP0,
-		EXP1_BE = EXP1,
 	}
 }

@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             "PortFamilyType"                               ,
             typeof (FAMILY_TYPE)                           ,
             typeof (PortViewControl)                       ,
-            new FrameworkPropertyMetadata (FAMILY_TYPE.UNDEFINED, OnPortFamilyTypeChanged)
+            new FrameworkPropertyMetadata (FAMILY_TYPE.DEFAULT, OnPortFamilyTypeChanged)
         );
 
       [Category ("Elsalix")]
@@ -38,7 +38,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         DataTemplateSelector templateSelector = control._itemscontrolPortDevice.ItemTemplateSelector;
         switch (control.PortFamilyType)
         {
-          case FAMILY_TYPE.ANALOG_IN:
+          case FAMILY_TYPE.ANALOG_INPUT:
           {
         control.BarColorBand.BarColor = control.PortFamilyType;
         control.IOText.Text = (string) control.FindResource ("String.Hardware.InputPorts");
@@ -47,7 +47,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             break;
           }
 
-          case FAMILY_TYPE.ANALOG_OUT:
+          case FAMILY_TYPE.ANALOG_OUTPUT:
           {
         control.BarColorBand.BarColor = control.PortFamilyType;
         control.IOText.Text = (string) control.FindResource ("String.Hardware.OutputPorts");
@@ -56,7 +56,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             break;
           }
 
-          case FAMILY_TYPE.DIGITAL_REMOTE:
+          case FAMILY_TYPE.DR:
           {
         control.BarColorBand.BarColor = control.PortFamilyType;
         control.IOText.Text = (string) control.FindResource ("String.Hardware.DigitalRemotePorts");
@@ -65,7 +65,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             break;
           }
 
-          case FAMILY_TYPE.LOGIC_IO:
+          case FAMILY_TYPE.LOGIC:
           {
         control.BarColorBand.BarColor = control.PortFamilyType;
         control.IOText.Text = (string) control.FindResource ("String.Hardware.LogicPorts");
@@ -83,7 +83,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 						break;
 					}
 
-          case FAMILY_TYPE.RELAY_OUT:
+          case FAMILY_TYPE.RELAY:
           {
         control.BarColorBand.BarColor = control.PortFamilyType;
         control.IOText.Text = (string) control.FindResource ("String.Hardware.RelayPorts");

@@ -78,28 +78,28 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
 			switch (port.Family)
 			{
-				case FAMILY_TYPE.ANALOG_IN:
-				case FAMILY_TYPE.ANALOG_OUT:
+				case FAMILY_TYPE.ANALOG_INPUT:
+				case FAMILY_TYPE.ANALOG_OUTPUT:
 			  template = 
           (IsBirdsEyeView == true) ? 
           _analogIOBirdsEyeTemplate :
           _analogIOWorkspaceTemplate;
 			    break;
 
-				case FAMILY_TYPE.DIGITAL_REMOTE:
+				case FAMILY_TYPE.DR:
 				case FAMILY_TYPE.RAD:
 			  template = 
           _deviceTemplate;
 			    break;
 
-				case FAMILY_TYPE.LOGIC_IO:
+				case FAMILY_TYPE.LOGIC:
 			  template = 
           (IsBirdsEyeView == true) ? 
           _logicBirdsEyeTemplate :
           _logicWorkspaceTemplate;
 					break;
 
-        case FAMILY_TYPE.RELAY_OUT:
+        case FAMILY_TYPE.RELAY:
 			  template = 
           (IsBirdsEyeView == true) ? 
           _relayBirdsEyeTemplate :

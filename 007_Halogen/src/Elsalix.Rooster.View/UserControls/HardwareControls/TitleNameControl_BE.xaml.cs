@@ -35,7 +35,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             "FamilyType"                               ,
             typeof (FAMILY_TYPE)                           ,
             typeof (TitleNameControl_BE)                       ,
-            new FrameworkPropertyMetadata (FAMILY_TYPE.UNDEFINED, OnFamilyTypeChanged)
+            new FrameworkPropertyMetadata (FAMILY_TYPE.DEFAULT, OnFamilyTypeChanged)
         );
 
       [System.ComponentModel.DesignerSerializationVisibilityAttribute (System.ComponentModel.DesignerSerializationVisibility.Hidden)]

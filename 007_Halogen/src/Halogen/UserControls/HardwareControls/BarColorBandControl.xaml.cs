@@ -11,7 +11,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
     public static readonly DependencyProperty BarColorProperty =
         DependencyProperty.Register("BarColor", typeof(FAMILY_TYPE), typeof(BarColorBandControl),
-                                    new FrameworkPropertyMetadata(FAMILY_TYPE.NONE, OnBarColorChanged));
+                                    new FrameworkPropertyMetadata(FAMILY_TYPE.DEFAULT, OnBarColorChanged));
 
     public FAMILY_TYPE BarColor
     {

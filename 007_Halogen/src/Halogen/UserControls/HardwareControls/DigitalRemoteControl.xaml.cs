@@ -20,7 +20,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
         public static readonly DependencyProperty HardwareModelProperty =
            DependencyProperty.Register("HardwareModel", typeof(DEVICE_MODEL), typeof(DigitalRemoteControl),
-                          new FrameworkPropertyMetadata(DEVICE_MODEL.EMPTY, OnHardwareModelChanged));
+                          new FrameworkPropertyMetadata(DEVICE_MODEL.DEFAULT, OnHardwareModelChanged));
 
         public DEVICE_MODEL HardwareModel
         {
@@ -66,7 +66,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             if (string.Compare(e.NewValue.ToString(), Enums.DEVICE_STATUS_UI_LEVEL.OK.ToString(), true, System.Globalization.CultureInfo.CurrentCulture) == 0 ||
                 string.Compare(e.NewValue.ToString(), Enums.DEVICE_STATUS_UI_LEVEL.DEFAULT.ToString(), true, System.Globalization.CultureInfo.CurrentCulture) == 0)
                 state = "HIDE";
-            else if (((source as DigitalRemoteControl).DataContext as Port_VM).DetectedDeviceVM.DeviceModel != DEVICE_MODEL.EMPTY)
+            else if (((source as DigitalRemoteControl).DataContext as Port_VM).DetectedDeviceVM.DeviceModel != DEVICE_MODEL.DEFAULT)
                 state = "SHOW";
             VisualStateManager.GoToState(source as DigitalRemoteControl, state, false);
         }

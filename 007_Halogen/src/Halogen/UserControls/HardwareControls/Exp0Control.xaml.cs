@@ -53,7 +53,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             if (string.Compare(e.NewValue.ToString(), Enums.DEVICE_STATUS_UI_LEVEL.OK.ToString(), true, System.Globalization.CultureInfo.CurrentCulture) == 0 ||
                 string.Compare(e.NewValue.ToString(), Enums.DEVICE_STATUS_UI_LEVEL.DEFAULT.ToString(), true, System.Globalization.CultureInfo.CurrentCulture) == 0)
                 state = "HIDE";
-            else if (((source as Exp0Control).DataContext as Port_VM).DetectedDeviceVM.DeviceModel != DEVICE_MODEL.EMPTY)
+            else if (((source as Exp0Control).DataContext as Port_VM).DetectedDeviceVM.DeviceModel != DEVICE_MODEL.DEFAULT)
                 state = "SHOW";
             VisualStateManager.GoToState(source as Exp0Control, state, false);
         }
@@ -102,16 +102,16 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
                 switch (UIDnDHighlightState)
                 {
                     case UI_DND_HIGHLIGHT_STATE.NORMAL:
-                    case UI_DND_HIGHLIGHT_STATE.INCOMPATIBLE:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_INVALID:
 
                         _borderContent.BorderBrush = _brushPanelBorder;
                         _borderContent.Background = _brushPanelBackground;
                         break;
-                    case UI_DND_HIGHLIGHT_STATE.CAN_BE_DROPPED:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_VALID:
                         _borderContent.BorderBrush = _brushPanelBorder_Highlight;
                         _borderContent.Background = _brushPanelBackground;
                         break;
-                    case UI_DND_HIGHLIGHT_STATE.DRAG_OVER:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_HOVER:
                         _borderContent.BorderBrush = _brushPanelBorder_Highlight;
                         _borderContent.Background = _brushPanelBackground_Hover;
                         break;

@@ -56,7 +56,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             InitializeComponent();
 
 
-            this.FamilyType = FAMILY_TYPE.EXPANSION_BASIC_ENCHANCED;
+            this.FamilyType = FAMILY_TYPE.EXP;
 
             HardwareControlHelper.ConfiguredExpDeviceChanged(((portVM.ConfiguredDeviceVM as ExpansionBase_VM).PortVM).ConfiguredDeviceVM, gridExp, true);
 

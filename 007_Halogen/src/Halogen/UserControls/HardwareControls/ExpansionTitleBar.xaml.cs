@@ -29,7 +29,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
         public static readonly DependencyProperty HardwareModelProperty =
             DependencyProperty.Register("HardwareModel", typeof(Elsalix.Rooster.ViewModel.Enums.DEVICE_MODEL), typeof(ExpansionTitleBar),
-                           new FrameworkPropertyMetadata(Elsalix.Rooster.ViewModel.Enums.DEVICE_MODEL.EMPTY, OnHardwareModelChanged));
+                           new FrameworkPropertyMetadata(Elsalix.Rooster.ViewModel.Enums.DEVICE_MODEL.DEFAULT, OnHardwareModelChanged));
 
         public DEVICE_MODEL HardwareModel
         {

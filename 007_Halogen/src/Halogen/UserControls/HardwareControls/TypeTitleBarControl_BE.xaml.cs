@@ -20,7 +20,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
                 propertyType: typeof(FAMILY_TYPE),
                 ownerType: typeof(TypeTitleBarControl_BE),
                 typeMetadata: new FrameworkPropertyMetadata(
-                    FAMILY_TYPE.INPUT,
+                    FAMILY_TYPE.ANALOG_INPUT,
                     OnFamilyTypeChanged));
 
         public FAMILY_TYPE FamilyType

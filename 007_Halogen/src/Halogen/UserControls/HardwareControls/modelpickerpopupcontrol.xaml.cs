@@ -73,7 +73,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             _configuredDeviceFamily = deviceFamily;
             _configuredDeviceModel = deviceModel;
 
-            if ((deviceModel == DEVICE_MODEL.NONE) || (deviceModel == DEVICE_MODEL.UNDETECTED))
+            if ((deviceModel == DEVICE_MODEL.NONE) || (deviceModel == DEVICE_MODEL.DEFAULT))
             {
                 setSelectedNone();
                 setNoneDetailValues();

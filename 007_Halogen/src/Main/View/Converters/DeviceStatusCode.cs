@@ -20,13 +20,13 @@ namespace Elsalix.Rooster.View.Converters {
 	public class ChannelDirectionToBarColor: ValueConverterBase<ChannelDirectionToBarColor> {
 		#region Overrides
 		public override object DoConvert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
-			FAMILY_TYPE color = FAMILY_TYPE.INVALID;
+			FAMILY_TYPE color = FAMILY_TYPE.DEFAULT;
 			switch((CHANNEL_DIRECTION)value) {
-				case CHANNEL_DIRECTION.CHANNEL_DIRECTION_INPUT:
-					color = FAMILY_TYPE.INPUT;
+				case CHANNEL_DIRECTION.INPUT:
+					color = FAMILY_TYPE.ANALOG_INPUT;
 					break;
-				case CHANNEL_DIRECTION.CHANNEL_DIRECTION_OUTPUT:
-					color = FAMILY_TYPE.OUTPUT;
+				case CHANNEL_DIRECTION.OUTPUT:
+					color = FAMILY_TYPE.ANALOG_OUTPUT;
 					break;
 			}
 			return color;
@@ -268,10 +268,10 @@ namespace Elsalix.Rooster.View.Converters {
 		public override object DoConvert(object[] value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
 			int topicId = 1288;
 			DEVICE_MODEL deviceModel = value[0] !=
-				DependencyProperty.UnsetValue ? (DEVICE_MODEL)value[0] : DEVICE_MODEL.Invalid;
+				DependencyProperty.UnsetValue ? (DEVICE_MODEL)value[0] : DEVICE_MODEL.DEFAULT;
 			FAMILY_TYPE iface = value[1] !=
-				DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[1] : FAMILY_TYPE.INVALID;
-			if(deviceModel == DEVICE_MODEL.Invalid) {
+				DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[1] : FAMILY_TYPE.DEFAULT;
+			if(deviceModel == DEVICE_MODEL.DEFAULT) {
 				topicId = 1288;
 			} else {
 				switch(iface) {
@@ -299,8 +299,8 @@ namespace Elsalix.Rooster.View.Converters {
 		public override object DoConvert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
 			int topicId = 1288;
 			DEVICE_MODEL deviceModel = value !=
-				DependencyProperty.UnsetValue ? (DEVICE_MODEL)value : DEVICE_MODEL.Invalid;
-			if(deviceModel == DEVICE_MODEL.Invalid) {
+				DependencyProperty.UnsetValue ? (DEVICE_MODEL)value : DEVICE_MODEL.DEFAULT;
+			if(deviceModel == DEVICE_MODEL.DEFAULT) {
 				topicId = 1288;
 			} else {
 				topicId = 1283;
@@ -320,7 +320,7 @@ namespace Elsalix.Rooster.View.Converters {
 		public override object DoConvert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
 			int topicId;
 			FAMILY_TYPE iface = value !=
-				DependencyProperty.UnsetValue ? (FAMILY_TYPE)value : FAMILY_TYPE.INVALID;
+				DependencyProperty.UnsetValue ? (FAMILY_TYPE)value : FAMILY_TYPE.DEFAULT;
 			switch(iface) {
 				case FAMILY_TYPE.RD6: {
 						topicId = 1291;
@@ -372,10 +372,10 @@ namespace Elsalix.Rooster.View.Converters {
 			string text = string.Empty;
 			if(value[0] != null || value[1] != null) {
 				DEVICE_STATUS status = value[0] !=
-					DependencyProperty.UnsetValue ? (DEVICE_STATUS)value[0] : DEVICE_STATUS.OK;
+					DependencyProperty.UnsetValue ? (DEVICE_STATUS)value[0] : DEVICE_STATUS.DEFAULT;
 				DEVICE_MODEL deviceModel = value[1] !=
-					DependencyProperty.UnsetValue ? (DEVICE_MODEL)value[1] : DEVICE_MODEL.Invalid;
-				if(status == DEVICE_STATUS.OK) {
+					DependencyProperty.UnsetValue ? (DEVICE_MODEL)value[1] : DEVICE_MODEL.DEFAULT;
+				if(status == DEVICE_STATUS.DEFAULT) {
 					text = SH.Get("String.Hardware.Status.OK_Detail");
 				}else{
 					if((status & DEVICE_STATUS.FAILURE) == DEVICE_STATUS.FAILURE) {
@@ -387,26 +387,26 @@ namespace Elsalix.Rooster.View.Converters {
 					if((status & DEVICE_STATUS.REMOTE_PORT_POWER_LOW) == DEVICE_STATUS.REMOTE_PORT_POWER_LOW) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RemotePowerLow_Detail"));
 					}
-					if((status & DEVICE_STATUS.RADRX_FAIL) == DEVICE_STATUS.RADRX_FAIL) {
+					if((status & DEVICE_STATUS.RAD_RX_LOCK_FAIL) == DEVICE_STATUS.RAD_RX_LOCK_FAIL) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RADRxFail_Detail"));
 					}
-					if((status & DEVICE_STATUS.RADTX_FAIL) == DEVICE_STATUS.RADTX_FAIL) {
+					if((status & DEVICE_STATUS.RAD_TX_LOCK_FAIL) == DEVICE_STATUS.RAD_TX_LOCK_FAIL) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RADTxFail_Detail"));
 					}
-					if((status & DEVICE_STATUS.FW_UPDATE) == DEVICE_STATUS.FW_UPDATE) {
+					if((status & DEVICE_STATUS.FIRMWARE_UPDATING) == DEVICE_STATUS.FIRMWARE_UPDATING) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.FirmwareUpdate_Detail"));
 					}
-					if((status & DEVICE_STATUS.DEVICE_MISMATCH) == DEVICE_STATUS.DEVICE_MISMATCH) {
-						if(deviceModel == DEVICE_MODEL.Invalid) {
+					if((status & DEVICE_STATUS.MISMATCH) == DEVICE_STATUS.MISMATCH) {
+						if(deviceModel == DEVICE_MODEL.DEFAULT) {
 							text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.DeviceMismatch_None"));
 						} else {
 							text = SH.AppendOnNewLine_Dash(text, SH.Format(SH.Get("String.Hardware.Status.DeviceMismatch_Detail"), deviceModel));
 						}
 					}
-					if((status & DEVICE_STATUS.DEVICE_INCOMPATIBLE) == DEVICE_STATUS.DEVICE_INCOMPATIBLE) {
+					if((status & DEVICE_STATUS.INCOMPATIBLE) == DEVICE_STATUS.INCOMPATIBLE) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Format(SH.Get("String.Hardware.Status.DeviceIncompatible_Detail"), deviceModel));
 					}
-					if((status & DEVICE_STATUS.DEVICE_UNSUPPORTED) == DEVICE_STATUS.DEVICE_UNSUPPORTED) {
+					if((status & DEVICE_STATUS.UNSUPPORTED) == DEVICE_STATUS.UNSUPPORTED) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Format(SH.Get("String.Hardware.Status.DeviceUnsupported_Detail"), deviceModel));
 					}
 				}
@@ -432,26 +432,26 @@ namespace Elsalix.Rooster.View.Converters {
 			string text = string.Empty;
 			if(value != null) {
 				DEVICE_STATUS status = value !=
-					DependencyProperty.UnsetValue ? (DEVICE_STATUS)value : DEVICE_STATUS.OK;
-				if(status == DEVICE_STATUS.OK) {
+					DependencyProperty.UnsetValue ? (DEVICE_STATUS)value : DEVICE_STATUS.DEFAULT;
+				if(status == DEVICE_STATUS.DEFAULT) {
 					text = SH.Get("String.Hardware.Status.OK");
 				} else if((status & DEVICE_STATUS.FAILURE) == DEVICE_STATUS.FAILURE) {
 					text = SH.Get("String.Hardware.Status.Failure");
-				} else if((status & DEVICE_STATUS.DEVICE_UNSUPPORTED) == DEVICE_STATUS.DEVICE_UNSUPPORTED) {
+				} else if((status & DEVICE_STATUS.UNSUPPORTED) == DEVICE_STATUS.UNSUPPORTED) {
 					text = SH.Get("String.Hardware.Status.DeviceUnsupported");
-				} else if((status & DEVICE_STATUS.DEVICE_INCOMPATIBLE) == DEVICE_STATUS.DEVICE_INCOMPATIBLE) {
+				} else if((status & DEVICE_STATUS.INCOMPATIBLE) == DEVICE_STATUS.INCOMPATIBLE) {
 					text = SH.Get("String.Hardware.Status.DeviceIncompatible");
 				} else if((status & DEVICE_STATUS.REMOTE_POWER_LOW) == DEVICE_STATUS.REMOTE_POWER_LOW) {
 					text = SH.Get("String.Hardware.Status.RemotePowerLow");
 				} else if((status & DEVICE_STATUS.REMOTE_PORT_POWER_LOW) == DEVICE_STATUS.REMOTE_PORT_POWER_LOW) {
 					text = SH.Get("String.Hardware.Status.RemotePortPowerLow");
-				}else if((status & DEVICE_STATUS.RADRX_FAIL) == DEVICE_STATUS.RADRX_FAIL) {
+				}else if((status & DEVICE_STATUS.RAD_RX_LOCK_FAIL) == DEVICE_STATUS.RAD_RX_LOCK_FAIL) {
 					text = SH.Get("String.Hardware.Status.RADRxFail");
-				} else if((status & DEVICE_STATUS.RADTX_FAIL) == DEVICE_STATUS.RADTX_FAIL) {
+				} else if((status & DEVICE_STATUS.RAD_TX_LOCK_FAIL) == DEVICE_STATUS.RAD_TX_LOCK_FAIL) {
 					text = SH.Get("String.Hardware.Status.RADTxFail");
-				} else if((status & DEVICE_STATUS.FW_UPDATE) == DEVICE_STATUS.FW_UPDATE) {
+				} else if((status & DEVICE_STATUS.FIRMWARE_UPDATING) == DEVICE_STATUS.FIRMWARE_UPDATING) {
 					text = SH.Get("String.Hardware.Status.FirmwareUpdate");
-				} else if((status & DEVICE_STATUS.DEVICE_MISMATCH) == DEVICE_STATUS.DEVICE_MISMATCH) {
+				} else if((status & DEVICE_STATUS.MISMATCH) == DEVICE_STATUS.MISMATCH) {
 					text = SH.Get("String.Hardware.Status.DeviceMismatch");
 				}
 			}

@@ -108,8 +108,8 @@ namespace Elsalix.Rooster.View.UserControls
                 Device_VM device = item as Device_VM;
                 switch (device.Model)
                 {
-                    case DEVICE_MODEL.EXP:
-                    case DEVICE_MODEL.HOST:
+                    case DEVICE_MODEL.EXP0:
+                    case DEVICE_MODEL.HAL1:
                         template = TopLevelTemplate;
                         break;
                     default:
@@ -122,7 +122,7 @@ namespace Elsalix.Rooster.View.UserControls
                 PortGroup_VM portGroup = item as PortGroup_VM;
                 switch (portGroup.Family)
                 {
-                    case FAMILY_TYPE.HOST:
+                    case FAMILY_TYPE.HAL:
                     case FAMILY_TYPE.ADAT:
                     case FAMILY_TYPE.NETWORK:
                     case FAMILY_TYPE.SOFTCARD:

@@ -96,8 +96,8 @@ namespace Elsalix.Rooster.View.UserControls
                 Device_VM device = item as Device_VM;
                 switch (device.Model)
                 {
-                    case DEVICE_MODEL.EXP:
-                    case DEVICE_MODEL.HOST:
+                    case DEVICE_MODEL.EXP0:
+                    case DEVICE_MODEL.HAL1:
                         template = TopLevelTemplate;
                         break;
                     default:

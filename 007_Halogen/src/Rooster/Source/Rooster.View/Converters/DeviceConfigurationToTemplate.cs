@@ -18,18 +18,18 @@ namespace Elsalix.Rooster.View.Converters
             ControlTemplate ret = null;
             bool isHeadEnd = (value[0] != DependencyProperty.UnsetValue ? (bool)value[0] : false);
             bool isBirdsEye = (value[1] != DependencyProperty.UnsetValue ? (bool)value[1] : false);
-            FAMILY_TYPE configuredFamily = (value[2] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[2] : FAMILY_TYPE.UNDEFINED);
-            FAMILY_TYPE hostFamily = (value[3] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[3] : FAMILY_TYPE.UNDEFINED);
+            FAMILY_TYPE configuredFamily = (value[2] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[2] : FAMILY_TYPE.DEFAULT);
+            FAMILY_TYPE hostFamily = (value[3] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[3] : FAMILY_TYPE.DEFAULT);
             
             if (isHeadEnd)
             {
                 switch (hostFamily)
                 {
-                    case FAMILY_TYPE.DIGITAL_REMOTE:
+                    case FAMILY_TYPE.DR:
                         ret = (isBirdsEye ? (ControlTemplate)RH.Get("ControlTemplate.BirdsEye.DR") : (ControlTemplate)RH.Get("ControlTemplate.Workspace.DR"));
                         break;
 
-                    case FAMILY_TYPE.RADIO:
+                    case FAMILY_TYPE.RAD:
                         ret = (isBirdsEye ? (ControlTemplate)RH.Get("ControlTemplate.BirdsEye.RAD") : (ControlTemplate)RH.Get("ControlTemplate.Workspace.RAD"));
                         break;
                 }
@@ -38,11 +38,11 @@ namespace Elsalix.Rooster.View.Converters
             { 
                 switch (configuredFamily)
                 {
-                    case FAMILY_TYPE.DIGITAL_REMOTE:
+                    case FAMILY_TYPE.DR:
                         ret = (isBirdsEye ? (ControlTemplate)RH.Get("ControlTemplate.BirdsEye.DRBlank") : (ControlTemplate)RH.Get("ControlTemplate.Workspace.DRBlank"));
                         break;
 
-                    case FAMILY_TYPE.RADIO:
+                    case FAMILY_TYPE.RAD:
                         ret = (isBirdsEye ? (ControlTemplate)RH.Get("ControlTemplate.BirdsEye.RADBlank") : (ControlTemplate)RH.Get("ControlTemplate.Workspace.RADBlank"));
                         break;
                 }

@@ -26,11 +26,11 @@ namespace Elsalix.Rooster.View.Converters
                     ret = SH.Get("String.Hardware.OutputPorts");
                     break;
 
-                case FAMILY_TYPE.RADIO:
+                case FAMILY_TYPE.RAD:
                     ret = SH.Get("String.Hardware.RadPorts");
                     break;
 
-                case FAMILY_TYPE.DIGITAL_REMOTE:
+                case FAMILY_TYPE.DR:
                         ret = SH.Get("String.Hardware.DigitalRemotePorts");
                         break;
 

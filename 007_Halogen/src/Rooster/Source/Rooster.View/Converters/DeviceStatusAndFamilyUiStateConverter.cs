@@ -15,7 +15,7 @@ namespace Elsalix.Rooster.View.Converters
         {
             DEVICE_FAMILY_STATUS_UI_STATE ret = DEVICE_FAMILY_STATUS_UI_STATE.DEFAULT;
             
-            FAMILY_TYPE family = (value[0] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[0] : FAMILY_TYPE.UNDEFINED);
+            FAMILY_TYPE family = (value[0] != DependencyProperty.UnsetValue ? (FAMILY_TYPE)value[0] : FAMILY_TYPE.DEFAULT);
             DEVICE_STATUS_UI_LEVEL uiLevel = (value[1] != DependencyProperty.UnsetValue ? (DEVICE_STATUS_UI_LEVEL)value[1] : DEVICE_STATUS_UI_LEVEL.OK);
 
             switch(family)
@@ -28,7 +28,7 @@ namespace Elsalix.Rooster.View.Converters
                     ret = DEVICE_FAMILY_STATUS_UI_STATE.ANALOG_OUTPUT_OK;
                     break;
 
-                case FAMILY_TYPE.DIGITAL_REMOTE:
+                case FAMILY_TYPE.DR:
                     if (uiLevel == DEVICE_STATUS_UI_LEVEL.ERROR) ret = DEVICE_FAMILY_STATUS_UI_STATE.DR_ERROR;
                     else if (uiLevel == DEVICE_STATUS_UI_LEVEL.WARNING) ret = DEVICE_FAMILY_STATUS_UI_STATE.DR_WARNING;
                     else ret = DEVICE_FAMILY_STATUS_UI_STATE.DR_OK;
@@ -50,7 +50,7 @@ namespace Elsalix.Rooster.View.Converters
                     ret = DEVICE_FAMILY_STATUS_UI_STATE.LOGIC_OK;
                     break;
 
-                case FAMILY_TYPE.RADIO:
+                case FAMILY_TYPE.RAD:
                     if (uiLevel == DEVICE_STATUS_UI_LEVEL.ERROR) ret = DEVICE_FAMILY_STATUS_UI_STATE.RAD_ERROR;
                     else if (uiLevel == DEVICE_STATUS_UI_LEVEL.WARNING) ret = DEVICE_FAMILY_STATUS_UI_STATE.RAD_WARNING;
                     else ret = DEVICE_FAMILY_STATUS_UI_STATE.RAD_OK;

@@ -16,24 +16,24 @@ namespace Elsalix.Rooster.View.Converters
             DEVICE_STATUS_UI_LEVEL ret = DEVICE_STATUS_UI_LEVEL.OK;
             if (value != null)
             {
-                DEVICE_STATUS status = (value != DependencyProperty.UnsetValue ? (DEVICE_STATUS)value : DEVICE_STATUS.UNINITIALIZED);
+                DEVICE_STATUS status = (value != DependencyProperty.UnsetValue ? (DEVICE_STATUS)value : DEVICE_STATUS.DEFAULT);
                 if ((status & DEVICE_STATUS.FAILURE) == DEVICE_STATUS.FAILURE)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.RADTXLOCK) == DEVICE_STATUS.RADTXLOCK)
+                else if ((status & DEVICE_STATUS.RAD_TX_LOCK_FAIL) == DEVICE_STATUS.RAD_TX_LOCK_FAIL)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.RADRXLOCK) == DEVICE_STATUS.RADRXLOCK)
+                else if ((status & DEVICE_STATUS.RAD_RX_LOCK_FAIL) == DEVICE_STATUS.RAD_RX_LOCK_FAIL)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.REMOTEMAXPWR) == DEVICE_STATUS.REMOTEMAXPWR)
+                else if ((status & DEVICE_STATUS.REMOTE_POWER_LOW) == DEVICE_STATUS.REMOTE_POWER_LOW)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.MAXPWR) == DEVICE_STATUS.MAXPWR)
+                else if ((status & DEVICE_STATUS.REMOTE_PORT_POWER_LOW) == DEVICE_STATUS.REMOTE_PORT_POWER_LOW)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
@@ -41,11 +41,11 @@ namespace Elsalix.Rooster.View.Converters
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.FW_MISMATCH) == DEVICE_STATUS.FW_MISMATCH)
+                else if ((status & DEVICE_STATUS.INCOMPATIBLE) == DEVICE_STATUS.INCOMPATIBLE)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.ERROR;
                 }
-                else if ((status & DEVICE_STATUS.CFG_MISSMATCH) == DEVICE_STATUS.CFG_MISSMATCH)
+                else if ((status & DEVICE_STATUS.MISMATCH) == DEVICE_STATUS.MISMATCH)
                 {
                     ret = DEVICE_STATUS_UI_LEVEL.WARNING;
                 }

@@ -78,7 +78,7 @@ namespace Elsalix.Rooster.View.UserControls.ProcessingControls
 						//wire tips to the edge of the block, not in the middle of the node since it doesnt exist yet.
 						double	edgeOffset = 8;
 
-						double pixelEdge = nodeAtHitTest.Direction == CHANNEL_DIRECTION.Input ? edgeOffset : (nodeControl.ActualWidth - edgeOffset);
+						double pixelEdge = nodeAtHitTest.Direction == CHANNEL_DIRECTION.INPUT ? edgeOffset : (nodeControl.ActualWidth - edgeOffset);
 						double pixelCenter = edgeOffset;
 
 						pointJoint = nodeControl.TranslatePoint( new Point( pixelEdge, pixelCenter ), this );
@@ -204,7 +204,7 @@ namespace Elsalix.Rooster.View.UserControls.ProcessingControls
 				if( block != null && VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.WiringStartNode != null
 					&& block != VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.WiringStartNode.NodeGroupVM.BlockVM )
 				{
-					if( VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.WiringStartNode.Direction == CHANNEL_DIRECTION.Output )
+					if( VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.WiringStartNode.Direction == CHANNEL_DIRECTION.OUTPUT )
 					{
 						node_VM = block.GetFirstAvailableInputNode();
 					}

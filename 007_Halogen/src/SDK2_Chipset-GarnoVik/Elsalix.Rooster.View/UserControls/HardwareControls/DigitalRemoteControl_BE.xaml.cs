@@ -17,7 +17,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
         public static readonly DependencyProperty HardwareModelProperty =
             DependencyProperty.Register("HardwareModel", typeof(DEVICE_MODEL), typeof(DigitalRemoteControl_BE),
-            (new FrameworkPropertyMetadata(DEVICE_MODEL.MODEL_NONE, new PropertyChangedCallback(OnHardwareModelChanged))));
+            (new FrameworkPropertyMetadata(DEVICE_MODEL.DEFAULT, new PropertyChangedCallback(OnHardwareModelChanged))));
 
         public static readonly DependencyProperty DeviceStatusProperty =
             DependencyProperty.Register("DeviceStatus", typeof(DEVICE_STATUS_UI_LEVEL), typeof(DigitalRemoteControl_BE),

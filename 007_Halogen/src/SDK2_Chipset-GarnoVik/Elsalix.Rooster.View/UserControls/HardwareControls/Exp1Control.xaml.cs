@@ -28,7 +28,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         {
             InitializeComponent();
 
-            this.FamilyType = FAMILY_TYPE.FAMILY_EXP1;
+            this.FamilyType = FAMILY_TYPE.EXP;
 
             HardwareControlHelper.ConfiguredExpDeviceChanged((portVM.ConfiguredDeviceVM as ExpansionBase_VM).PortVM.ConfiguredDeviceVM, gridExp);
 

@@ -24,7 +24,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         public ExpansionTitleBar_BE()
         {
             InitializeComponent();
-            this.FamilyType = FAMILY_TYPE.FAMILY_EXP1;
+            this.FamilyType = FAMILY_TYPE.EXP;
         }
 
         #endregion

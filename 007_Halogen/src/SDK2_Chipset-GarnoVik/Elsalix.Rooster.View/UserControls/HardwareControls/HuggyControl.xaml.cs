@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
         public static readonly DependencyProperty FamilyTypeProperty =
             DependencyProperty.Register("FamilyType", typeof(FAMILY_TYPE), typeof(HuggyControl_BE),
-            (new FrameworkPropertyMetadata(FAMILY_TYPE.FAMILY_NONE, new PropertyChangedCallback(OnFamilyTypeChanged))));
+            (new FrameworkPropertyMetadata(FAMILY_TYPE.DEFAULT, new PropertyChangedCallback(OnFamilyTypeChanged))));
         #endregion
 
         #region INSTANCE CONSTRUCTORS

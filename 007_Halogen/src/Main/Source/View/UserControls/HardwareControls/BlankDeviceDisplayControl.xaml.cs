@@ -27,7 +27,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         public static readonly DependencyProperty UIDnDHighlightStateProperty =
             DependencyProperty.Register(
                 "UIDnDHighlightState", typeof(UI_DND_HIGHLIGHT_STATE), typeof(BlankDeviceDisplayControl),
-                new FrameworkPropertyMetadata(UI_DND_HIGHLIGHT_STATE.NONE, OnUIDnDHighlightStateChanged));
+                new FrameworkPropertyMetadata(UI_DND_HIGHLIGHT_STATE.DEFAULT, OnUIDnDHighlightStateChanged));
 
         /// <summary> Gets or sets the UI hints on the actions allowed if drag-n-drop occurs</summary>
         public UI_DND_HIGHLIGHT_STATE UIDnDHighlightState
@@ -150,13 +150,13 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             {
                 switch (this.FamilyType)
                 {
-                    case FAMILY_TYPE.DANTE_REMOTE:
+                    case FAMILY_TYPE.DR:
                         _brushPanelBorder = RH.Get("Brush.HardwareDeviceEmptyStroke.DR") as Brush;
                         _brushPanelBackground = RH.Get("Brush.HardwareDeviceEmpty.DR") as Brush;
                         _textblockPrompt.Text = SH.Get("String.Hardware.AddDRHere");
                         break;
 
-                    case FAMILY_TYPE.ELSALIX_ADAPTIVE_DANTE:
+                    case FAMILY_TYPE.RAD:
                         _brushPanelBorder = RH.Get("Brush.HardwareDeviceEmptyStroke.RAD") as Brush;
                         _brushPanelBackground = RH.Get("Brush.HardwareDeviceEmpty.RAD") as Brush;
                         _textblockPrompt.Text = SH.Get("String.Hardware.AddRADHere");
@@ -174,18 +174,18 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             {
                 switch (this.UIDnDHighlightState)
                 {
-                    case UI_DND_HIGHLIGHT_STATE.ACCEPT_DROP:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_VALID:
                         _borderContent.BorderBrush = _brushPanelBorder_Highlight;
                         _borderContent.Background = _brushPanelBackground;
                         break;
 
-                    case UI_DND_HIGHLIGHT_STATE.ACCEPT_DROP_HOVER_ON_THIS:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_HOVER:
                         _borderContent.BorderBrush = _brushPanelBorder_Highlight;
                         _borderContent.Background = _brushPanelBackground_Hover;
                         break;
 
-                    case UI_DND_HIGHLIGHT_STATE.NONE:
-                    case UI_DND_HIGHLIGHT_STATE.REJECT_DROP:
+                    case UI_DND_HIGHLIGHT_STATE.DEFAULT:
+                    case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_INVALID:
                         _borderContent.BorderBrush = _brushPanelBorder;
                         _borderContent.Background = _brushPanelBackground;
                         break;

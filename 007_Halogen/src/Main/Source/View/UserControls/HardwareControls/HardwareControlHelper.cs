@@ -44,7 +44,7 @@ namespace Elsalix.Rooster.View.HardwareControls
             // b/c this handler can be called when switching between port lifetimes this model type can mismatch since we don't have a bevy of bindings on it.
             switch ((deviceVM as Device_VM).Model)
             {
-                case DEVICE_MODEL.EXP0_BE:
+                case DEVICE_MODEL.EXP0:
                     if (isBirdsEye)
                     {
                         var uiDevice = new Exp0Control_BE();
@@ -61,7 +61,7 @@ namespace Elsalix.Rooster.View.HardwareControls
                         gridEXP.Children.Add(uiDevice);
                     }
                     break;
-                case DEVICE_MODEL.EXP1_BE:
+                case DEVICE_MODEL.EXP1:
                     {
                         if (isBirdsEye)
                         {

@@ -82,16 +82,16 @@ namespace Elsalix.Rooster.View.Windows.Property.Hardware
             {
                 addDRSettings();
             }
-            else if (_family == FAMILY_TYPE.LOGIC_IN)
+            else if (_family == FAMILY_TYPE.LOGIC)
             {
                 addSettingsToDialog(new LogicInModeControl());
             }
-            else if (_family == FAMILY_TYPE.RELAY_OUT)
+            else if (_family == FAMILY_TYPE.RELAY)
             {
                 addSettingsToDialog(new RelayOutModeControl());
             }
             // Serial number, if connected
-            if (VMLocator.MainStatic.IsHostConnected && _family != FAMILY_TYPE.LOGIC_IN)
+            if (VMLocator.MainStatic.IsHostConnected && _family != FAMILY_TYPE.LOGIC)
             {
                 addSettingsToDialog(new SerialNumberControl());
             }            
