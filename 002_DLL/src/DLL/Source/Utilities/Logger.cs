@@ -58,6 +58,7 @@ namespace Elsalix.VelveTia.Utilities
 				_filename = filename;
 				_forWriting = forWriting;
 				_minimumSeverity = minimumSeverity;
+				_recordCount = 0;
 
 				if ( MaxRecords > _minRecords )
 					_maxRecords = MaxRecords;

@@ -66,10 +66,10 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         {
             InitializeComponent();
 
-            _brushPanelBorder = RH.Get<Brush>("Brush.HardwareDeviceEmptyStroke.EXP");
-            _brushPanelBackground = RH.Get<Brush>("Brush.HardwareDeviceEmpty.EXP");
-            _brushPanelBorder_Highlight = RH.Get<Brush>("Brush.HardwareDeviceHighlightStroke");
-            _brushPanelBackground_Hover = RH.Get<Brush>("Brush.HardwareDeviceHover");
+            _brushPanelBorder = RH.Get("Brush.HardwareDeviceEmptyStroke.EXP") as Brush;
+            _brushPanelBackground = RH.Get("Brush.HardwareDeviceEmpty.EXP") as Brush;
+            _brushPanelBorder_Highlight = RH.Get("Brush.HardwareDeviceHighlightStroke") as Brush;
+            _brushPanelBackground_Hover = RH.Get("Brush.HardwareDeviceHover") as Brush;
 
             setDnDHighlightState();
 

@@ -21,7 +21,7 @@ namespace Elsalix.Rooster.View.HardwareControls
 {
     internal static class HardwareControlHelper
     {
-        public static void ConfiguredExpDeviceChanged(BaseDevice_VM deviceVM, StackPanel gridEXP, bool isBirdsEye)
+        public static void ConfiguredExpDeviceChanged(BaseDevice_VM deviceVM, StackPanel gridEXP, bool isBirdsEye = false)
         {
             gridEXP.Children.Clear();
 
