@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Reflection;
 using Elsalix.VelveTia.Utilities;
@@ -32,8 +33,10 @@ namespace Elsalix.Rooster.View
 		/// <param name="e"></param>
 		protected override void OnStartup(StartupEventArgs e)
 		{
-			// The string table, for everything shown from here on
+			// The string table, for everything shown from here on (SH.Get, and FindResource for the views that look strings up)
 			StringTable.Load();
+			foreach (KeyValuePair<string, string> text in SH.Strings)
+				Resources[text.Key] = text.Value;
 
             try
 			{
