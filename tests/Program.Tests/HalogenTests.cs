@@ -213,6 +213,32 @@ namespace Program.Tests
 
             Assert.Equal("Halogen", SH.Get("String.App_Product"));
             Assert.Equal("Halogen 1.0.0.0 is available", SH.Format(SH.Get("String.WebCheck_UpdateAvailable_Prompt"), new ElsalixVersion(1, 0, 0, 0)));
+            Assert.Equal("Room A.cfg in C:\\Configs could not be opened.", SH.Format(SH.Get("String.PromptWin.FileOps_FileOpenFailed_PromptDetail"), "Room A.cfg", "C:\\Configs"));
+            Assert.Equal(string.Empty, SH.Get("String.Paging.Station.Status.None"));
+        }
+
+        [Fact]
+        public void ConfigurationFilesAreCfg()
+        {
+            StringTable.Load();
+
+            // without a dot, as PH compares it; the dialogs build "Halogen configuration (*.cfg)|*.cfg" from it
+            Assert.Equal("cfg", SH.Get("String.App_ConfigExt"));
+            Assert.Equal(PATH_CHECK_RESULT.Ok, PH.IsValidFilePath(SH.Get("String.App_TempFileSeed") + "1." + SH.Get("String.App_ConfigExt"), 250, SH.Get("String.App_ConfigExt"), false));
+        }
+
+        [Fact]
+        public void EveryBlockTypeHasAName()
+        {
+            StringTable.Load();
+
+            // Block_VM and the palette look a block's name up by a key built from its type
+            foreach (BLOCK_TYPE type in Enum.GetValues(typeof(BLOCK_TYPE)))
+            {
+                string key = SH.Format(SH.Get("String.Processing.Block_Name_Format"), type.ToString());
+                Assert.NotEqual(key, SH.Get(key));
+            }
+            Assert.Equal("Parametric EQ", SH.Get(SH.Format(SH.Get("String.Processing.Block_Name_Format"), BLOCK_TYPE.PARAMETRIC_EQ.ToString())));
         }
 
         [Fact]
