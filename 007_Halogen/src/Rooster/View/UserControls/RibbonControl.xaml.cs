@@ -133,5 +133,11 @@ namespace Elsalix.Rooster.View.UserControls
                 ShortWidth = e.NewSize.Width < 1200;
             }
         }
+
+        private void buttonExit_Click(object sender, RoutedEventArgs e)
+        {
+            // the main window's Closing prompts to save
+            Application.Current.MainWindow.Close();
+        }
     }
 }
