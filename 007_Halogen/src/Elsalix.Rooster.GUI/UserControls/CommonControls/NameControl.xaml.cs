@@ -1,4 +1,9 @@
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+
+using Elsalix.Rooster.ViewModel.Common;
+using Elsalix.Rooster.ViewModel.Enums;
 
 namespace Elsalix.Rooster.View.UserControls.CommonControls
 {
@@ -7,6 +12,50 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
     public NameControl()
     {
       InitializeComponent();
+    }
+
+    #region Event Handlers
+
+    private void _textboxName_KeyDown(object sender, KeyEventArgs e)
+    {
+      Name_VM vm = DataContext as Name_VM;
+      if (vm == null)
+        return;
+
+      switch (e.Key)
+      {
+        case Key.Return:
+          finalizeName();
+          e.Handled = true;
+          break;
+
+        case Key.Escape:
+          vm.ProposedName = vm.Name;
+          e.Handled = true;
+          break;
+      }
+    }
+
+    private void _textboxName_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+    {
+      finalizeName();
+    }
+
+    #endregion
+
+    private void finalizeName()
+    {
+      Name_VM vm = DataContext as Name_VM;
+      if (vm == null)
+        return;
+
+      if (vm.NameValidationStatus != NAME_VALIDATION_STATUS.OK)
+      {
+        vm.ProposedName = vm.Name;
+        return;
+      }
+
+      vm.Name = vm.ProposedName;
     }
   }
 }

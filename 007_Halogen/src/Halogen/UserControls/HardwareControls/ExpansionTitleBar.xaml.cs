@@ -51,7 +51,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
         private void TypeTitleBarControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            ExpansionBase_VM deviceVM = this.DataContext as ExpansionBase_VM;
+            ExpansionBase_VM deviceVM = (this.DataContext as Port_VM).ConfiguredDeviceVM as ExpansionBase_VM;
             if (deviceVM != null && deviceVM.Model != DEVICE_MODEL.BASIC_ENHANCED)
                 showDeviceProperties();
         }

@@ -108,7 +108,7 @@ namespace Elsalix.Rooster.View.UserControls
                 Device_VM device = item as Device_VM;
                 switch (device.Model)
                 {
-                    case DEVICE_MODEL.EXP0:
+                    case DEVICE_MODEL.EXP1:
                     case DEVICE_MODEL.HAL1:
                         template = TopLevelTemplate;
                         break;
@@ -122,10 +122,10 @@ namespace Elsalix.Rooster.View.UserControls
                 PortGroup_VM portGroup = item as PortGroup_VM;
                 switch (portGroup.Family)
                 {
-                    case FAMILY_TYPE.HAL:
-                    case FAMILY_TYPE.ADAT:
-                    case FAMILY_TYPE.NETWORK:
-                    case FAMILY_TYPE.SOFTCARD:
+                    case FAMILY_TYPE.RAD:
+                    case FAMILY_TYPE.DR:
+                    case FAMILY_TYPE.LOGIC:
+                    case FAMILY_TYPE.RELAY:
                         template = PortGroupTemplate;
                         break;
                     default:

@@ -96,7 +96,7 @@ namespace Elsalix.Rooster.View.UserControls
                 Device_VM device = item as Device_VM;
                 switch (device.Model)
                 {
-                    case DEVICE_MODEL.EXP0:
+                    case DEVICE_MODEL.EXP1:
                     case DEVICE_MODEL.HAL1:
                         template = TopLevelTemplate;
                         break;
@@ -110,9 +110,9 @@ namespace Elsalix.Rooster.View.UserControls
                 PortGroup_VM portGroup = item as PortGroup_VM;
                 switch (portGroup.Family)
                 {
-                    case FAMILY_TYPE.CARD:
-                    case FAMILY_TYPE.NETWORK:
-                    case FAMILY_TYPE.SOFTCARD:
+                    case FAMILY_TYPE.ANALOG_INPUT:
+                    case FAMILY_TYPE.ANALOG_OUTPUT:
+                    case FAMILY_TYPE.RAD:
                         template = PortGroupTemplate;
                         break;
                     default:
