@@ -1,4 +1,6 @@
+using System;
 using System.Windows;
+using System.Windows.Input;
 using Elsalix.BridaNix.Utilities;
 
 namespace Elsalix.BridaNix.DnD
@@ -9,11 +11,20 @@ namespace Elsalix.BridaNix.DnD
     /// </summary>
     public static class DragDrop
     {
+        #region Fields
+
+        private static ElsalixCursorType _preDragCursor;
+        private static UIElement _dragSource;
+        private static Point _dragStartPoint;
+        private static int _mouseDownTime;
+
+        #endregion
+
         #region Attached Properties
 
         public static readonly DependencyProperty IsDragSourceProperty =
             DependencyProperty.RegisterAttached("IsDragSource", typeof(bool), typeof(DragDrop),
-            new UIPropertyMetadata(false, OnIsDragSourceChanged));
+            new PropertyMetadata(false, OnIsDragSourceChanged));
 
         public static bool GetIsDragSource(UIElement target)
         {
@@ -27,7 +38,7 @@ namespace Elsalix.BridaNix.DnD
 
         public static readonly DependencyProperty IsDropTargetProperty =
             DependencyProperty.RegisterAttached("IsDropTarget", typeof(bool), typeof(DragDrop),
-            new UIPropertyMetadata(false, OnIsDropTargetChanged));
+            new PropertyMetadata(false, OnIsDropTargetChanged));
 
         public static bool GetIsDropTarget(UIElement target)
         {
@@ -46,7 +57,7 @@ namespace Elsalix.BridaNix.DnD
         // The application's cursor before a drag: no override
         public static ElsalixCursorType GetPreDragCursor
         {
-            get { return ElsalixCursorType.NULL; }
+            get { return _preDragCursor; }
         }
 
         #endregion
@@ -55,10 +66,199 @@ namespace Elsalix.BridaNix.DnD
 
         private static void OnIsDragSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            UIElement element = (UIElement)d;
+
+            element.MouseLeftButtonDown -= dragSource_MouseLeftButtonDown;
+            element.MouseMove -= dragSource_MouseMove;
+            element.GiveFeedback -= dragSource_GiveFeedback;
+
+            if ((bool)e.NewValue)
+            {
+                element.MouseLeftButtonDown += dragSource_MouseLeftButtonDown;
+                element.MouseMove += dragSource_MouseMove;
+                element.GiveFeedback += dragSource_GiveFeedback;
+            }
         }
 
         private static void OnIsDropTargetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            UIElement element = (UIElement)d;
+
+            element.AllowDrop = (bool)e.NewValue;
+            element.DragEnter -= dropTarget_DragOver;
+            element.DragOver -= dropTarget_DragOver;
+            element.Drop -= dropTarget_Drop;
+            element.DragLeave -= dropTarget_DragLeave;
+
+            if ((bool)e.NewValue)
+            {
+                element.DragEnter += dropTarget_DragOver;
+                element.DragOver += dropTarget_DragOver;
+                element.Drop += dropTarget_Drop;
+                element.DragLeave += dropTarget_DragLeave;
+            }
+        }
+
+        // The innermost drag source under the pressed button takes the press (the event bubbles out to the others)
+        private static void dragSource_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.Timestamp == _mouseDownTime && _dragSource != null)
+            {
+                return;
+            }
+
+            _mouseDownTime = e.Timestamp;
+            _dragSource = (UIElement)sender;
+            _dragStartPoint = e.GetPosition(_dragSource);
+        }
+
+        private static void dragSource_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.LeftButton != MouseButtonState.Pressed)
+            {
+                _dragSource = null;
+            }
+
+            if (sender != _dragSource)
+            {
+                return;
+            }
+
+            Point position = e.GetPosition(_dragSource);
+
+            if (Math.Abs(position.X - _dragStartPoint.X) < SystemParameters.MinimumHorizontalDragDistance &&
+                Math.Abs(position.Y - _dragStartPoint.Y) < SystemParameters.MinimumVerticalDragDistance)
+            {
+                return;
+            }
+
+            _dragSource = null;
+
+            IDragSource dragSource = ((FrameworkElement)sender).DataContext as IDragSource;
+
+            if (dragSource == null)
+            {
+                return;
+            }
+
+            DragSourceInfo dragSourceInfo = new DragSourceInfo();
+            _preDragCursor = CursorHelper.ApplicationCursor;
+            dragSource.StartDrag(dragSourceInfo);
+
+            if (dragSourceInfo.Data != null)
+            {
+                if (dragSourceInfo.CursorType != ElsalixCursorType.NULL)
+                {
+                    CursorHelper.SetOnApplication(dragSourceInfo.CursorType);
+                }
+
+                // the drop targets choose the operation (a palette device starts with none and a port makes it a copy)
+                System.Windows.DragDrop.DoDragDrop((DependencyObject)sender, new DataObject(typeof(DragSourceInfo), dragSourceInfo),
+                    DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link);
+            }
+
+            CursorHelper.SetOnApplication(_preDragCursor);
+            dragSource.EndDrag(dragSourceInfo);
+        }
+
+        // Shows the drag's cursor (put on the application when the drag started) wherever a drop is allowed
+        private static void dragSource_GiveFeedback(object sender, GiveFeedbackEventArgs e)
+        {
+            if (Mouse.OverrideCursor == null || e.Effects == DragDropEffects.None)
+            {
+                return;
+            }
+
+            e.UseDefaultCursors = false;
+            Mouse.SetCursor(Mouse.OverrideCursor);
+            e.Handled = true;
+        }
+
+        private static DropTargetInfo getDropTargetInfo(object sender, DragEventArgs e)
+        {
+            DragSourceInfo dragSourceInfo = e.Data.GetData(typeof(DragSourceInfo)) as DragSourceInfo;
+
+            return new DropTargetInfo()
+            {
+                Data = (dragSourceInfo != null) ? dragSourceInfo.Data : null,
+                DragSourceInfo = dragSourceInfo,
+                DragEventArgs = e,
+                VisualTarget = (UIElement)sender
+            };
+        }
+
+        // What the drop target decided, as the effects of the drag
+        private static void setEffects(DropTargetInfo dropInfo, DragEventArgs e)
+        {
+            e.Effects = DragDropEffects.None;
+
+            if (dropInfo.DragSourceInfo == null)
+            {
+                return;
+            }
+
+            switch (dropInfo.DragSourceInfo.Operation)
+            {
+                case DragDropOp.None:
+                    break;
+
+                case DragDropOp.Copy:
+                case DragDropOp.Add:
+                case DragDropOp.AddPreset:
+                case DragDropOp.Replicate:
+                    e.Effects = DragDropEffects.Copy;
+                    break;
+
+                case DragDropOp.Link:
+                case DragDropOp.Scroll:
+                    e.Effects = DragDropEffects.Link;
+                    break;
+
+                default:
+                    e.Effects = DragDropEffects.Move;
+                    break;
+            }
+        }
+
+        private static void dropTarget_DragOver(object sender, DragEventArgs e)
+        {
+            IDropTarget dropTarget = ((FrameworkElement)sender).DataContext as IDropTarget;
+
+            if (dropTarget == null)
+            {
+                return;
+            }
+
+            DropTargetInfo dropInfo = getDropTargetInfo(sender, e);
+            dropTarget.DragOver(dropInfo);
+            setEffects(dropInfo, e);
+            e.Handled = true;
+        }
+
+        private static void dropTarget_Drop(object sender, DragEventArgs e)
+        {
+            IDropTarget dropTarget = ((FrameworkElement)sender).DataContext as IDropTarget;
+
+            if (dropTarget == null)
+            {
+                return;
+            }
+
+            DropTargetInfo dropInfo = getDropTargetInfo(sender, e);
+            dropTarget.Drop(dropInfo);
+            setEffects(dropInfo, e);
+            e.Handled = true;
+        }
+
+        // Not handled: the drop targets around this one are left too
+        private static void dropTarget_DragLeave(object sender, DragEventArgs e)
+        {
+            IDropTarget dropTarget = ((FrameworkElement)sender).DataContext as IDropTarget;
+
+            if (dropTarget != null)
+            {
+                dropTarget.DragLeave(getDropTargetInfo(sender, e));
+            }
         }
 
         #endregion

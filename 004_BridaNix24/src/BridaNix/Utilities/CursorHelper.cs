@@ -8,6 +8,22 @@ namespace Elsalix.BridaNix.Utilities
     /// </summary>
     public class CursorHelper
     {
+        #region Fields
+
+        private static ElsalixCursorType _applicationCursor;
+
+        #endregion
+
+        #region Properties
+
+        // The cursor last put on the application
+        public static ElsalixCursorType ApplicationCursor
+        {
+            get { return _applicationCursor; }
+        }
+
+        #endregion
+
         #region Methods
 
         public static Cursor GetCursor(ElsalixCursorType cursorType)
@@ -47,6 +63,7 @@ namespace Elsalix.BridaNix.Utilities
 
         public static void SetOnApplication(ElsalixCursorType cursorType)
         {
+            _applicationCursor = cursorType;
             Mouse.OverrideCursor = GetCursor(cursorType);
         }
 
