@@ -63,7 +63,7 @@ namespace Elsalix.Rooster.View.UserControls.PresetControls
         {
             if (e.AddedItems.Count > 0)
             {
-                Preset_VM mpvm = e.AddedItems[0] as Preset_VM;
+                PresetMember_VM mpvm = e.AddedItems[0] as PresetMember_VM;
                 if ( mpvm != null )
                 {
                     _listviewMembers.ScrollIntoView(mpvm);
@@ -75,7 +75,7 @@ namespace Elsalix.Rooster.View.UserControls.PresetControls
         {
             if (e.AddedItems.Count > 0)
             {
-                Preset_VM mpvm = e.AddedItems[0] as Preset_VM;
+                PresetLink_VM mpvm = e.AddedItems[0] as PresetLink_VM;
                 if (mpvm != null)
                 {
                     _listviewLinks.ScrollIntoView(mpvm);

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using Elsalix.BridaNix.Controls;
 using Elsalix.BridaNix.Utilities;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
 
 namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
 {
@@ -20,7 +21,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
         {
             if (e.AddedItems.Count > 0)
             {
-                LevelLinkProperty_VM levelLinkVM = e.AddedItems[0] as LevelLinkProperty_VM;
+                Link_VM levelLinkVM = e.AddedItems[0] as Link_VM;
                 this._listviewLevelLinks.ScrollIntoView(levelLinkVM);
             }
         }
@@ -28,7 +29,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
         {
             if (e.AddedItems.Count > 0)
             {
-                BooleanLinkProperty_VM lv = e.AddedItems[0] as BooleanLinkProperty_VM;
+                Link_VM lv = e.AddedItems[0] as Link_VM;
                 this._listviewBooleanLinks.ScrollIntoView(lv);
             }
         }
@@ -36,7 +37,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
         {
             if (e.AddedItems.Count > 0)
             {
-                CommandLinkProperty_VM lv = e.AddedItems[0] as CommandLinkProperty_VM;
+                Link_VM lv = e.AddedItems[0] as Link_VM;
                 this._listviewCommandLinks.ScrollIntoView(lv);
             }
         }
@@ -44,7 +45,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
         {
             if (e.AddedItems.Count > 0)
             {
-                SelectorLinkProperty_VM selectorVM = e.AddedItems[0] as SelectorLinkProperty_VM;
+                Link_VM selectorVM = e.AddedItems[0] as Link_VM;
                 this._listviewSelectLinks.ScrollIntoView(selectorVM);
             }
         }
