@@ -18,7 +18,7 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
 
     private void _textboxName_KeyDown(object sender, KeyEventArgs e)
     {
-      Name_VM vm = DataContext as Name_VM;
+      Name_VM vm = _textboxName.DataContext as Name_VM;
       if (vm == null)
         return;
 
@@ -45,7 +45,7 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
 
     private void finalizeName()
     {
-      Name_VM vm = DataContext as Name_VM;
+      Name_VM vm = _textboxName.DataContext as Name_VM;
       if (vm == null)
         return;
 

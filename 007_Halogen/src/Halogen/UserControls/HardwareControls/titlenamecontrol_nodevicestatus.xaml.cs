@@ -56,7 +56,6 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
 
       Binding binding = new Binding();
       binding.Source = _deviceVM;
-      binding.Path = new PropertyPath("NameVM");
       BindingOperations.SetBinding(entryControl, FrameworkElement.DataContextProperty, binding);
     }
   }

@@ -43,7 +43,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Hardware
             // Device name and alias, if defined
             if ((_baseHardwarePropertyVM.DeviceVM.PropertySet & DEVICE_PROPERTY.NAME) == DEVICE_PROPERTY.NAME)
             {
-                addSettingsToDialog(new NameControl { DataContext = _baseHardwarePropertyVM.DeviceVM.NameVM });
+                addSettingsToDialog(new NameControl { DataContext = _baseHardwarePropertyVM.DeviceVM });
             }
             // Device locate and alias, if connected
             if ((_baseHardwarePropertyVM.DeviceVM.PropertySet & DEVICE_PROPERTY.LOCATE) == DEVICE_PROPERTY.LOCATE)
@@ -54,7 +54,7 @@ namespace Elsalix.Rooster.View.Windows.Property.Hardware
                 }
                 else
                 {
-                    addSettingsToDialog(new NameControl { DataContext = _baseHardwarePropertyVM.DeviceVM.NameVM });
+                    addSettingsToDialog(new NameControl { DataContext = _baseHardwarePropertyVM.DeviceVM });
                 }
             }
             // Device status and health, if connected
