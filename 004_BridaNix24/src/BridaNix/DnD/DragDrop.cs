@@ -54,7 +54,7 @@ namespace Elsalix.BridaNix.DnD
 
         #region Public Properties
 
-        // The application's cursor before a drag: no override
+        // The application's cursor when the drag started
         public static ElsalixCursorType GetPreDragCursor
         {
             get { return _preDragCursor; }
