@@ -400,10 +400,10 @@ namespace Program.Tests
         [InlineData(typeof(FILTER_TYPE), "Bessel", "BES")]
         // BLOCK_STATE_CHECKBOX_TYPE
         [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "BYPASS_ALL", "BYPASSALL")]
-        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_LINE", "MUTE")]
-        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_MIC", "MUTE_LINKABLE")]
-        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_ALL_LINE", "MUTEALL")]
-        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_ALL_MIC", "MUTEALL_LINKABLE")]
+        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_LINE", "MUTE_LINKABLE")]
+        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_MIC", "MUTE")]
+        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_ALL_LINE", "MUTEALL_LINKABLE")]
+        [InlineData(typeof(BLOCK_STATE_CHECKBOX_TYPE), "MUTE_ALL_MIC", "MUTEALL")]
         // PARAMETER_CATEGORY
         [InlineData(typeof(PARAMETER_CATEGORY), "Level", "GAIN")]
         [InlineData(typeof(PARAMETER_CATEGORY), "DefiningFrequency", "FREQUENCY")]
