@@ -9,6 +9,7 @@ using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.Utilities;
 using HC = Elsalix.common.messages.hostcontrol;
+using MSG = Elsalix.common.messages.model;
 using OPS = Elsalix.common.messages.ops;
 
 namespace Elsalix.Rooster.Model
@@ -16,7 +17,8 @@ namespace Elsalix.Rooster.Model
     /// <summary>
     /// The connection to a HAL: Connect reads the HAL's configuration into the model, Apply and Load send the open one to
     /// it; while connected, the SQL of each change goes to the HAL, values the HAL changes come back, the HAL's port status
-    /// fills the detected devices and the enabled meters get their values
+    /// fills the detected devices and the enabled meters get their values; presets, selectors, links and controls the HAL
+    /// changes come back through DBManager's Sync calls
     /// </summary>
     public partial class ConfigManager
     {
@@ -456,8 +458,22 @@ namespace Elsalix.Rooster.Model
                                 applyHostValue(block.blockId, parameter.parameterId, parameter.value);
                         }
                         break;
+                    case OPS.OpsMessage.MessageType.Preset:
+                        foreach (OPS.Preset preset in message.presets)
+                            applyHostPreset(preset.presetId, _dbManager.SyncPreset(preset.presetId, preset.sql));
+                        break;
+                    case OPS.OpsMessage.MessageType.PresetGroup:
+                        foreach (OPS.PresetGroup group in message.presetGroups)
+                            applyHostSelector(group.presetGroupId, _dbManager.SyncPresetGroup(group.presetGroupId, group.sql));
+                        break;
+                    case OPS.OpsMessage.MessageType.Link:
+                        foreach (OPS.Link link in message.links)
+                            applyHostLink(link, _dbManager.SyncLink(link.linkId, link.sql));
+                        break;
                     case OPS.OpsMessage.MessageType.Device:
                     case OPS.OpsMessage.MessageType.PortStatusRequest:
+                        foreach (OPS.Device.Control control in message.devices.SelectMany(d => d.controls))
+                            applyHostControl(control.controlId, _dbManager.SyncControl(control.controlId, control.sql));
                         applyPortStatus(message.devices);
                         break;
                 }
@@ -474,17 +490,91 @@ namespace Elsalix.Rooster.Model
         private void applyHostValue(uint blockId, uint parameterId, float value)
         {
             Parameter parameter = allBlocks().Where(b => b.BlockID == blockId).SelectMany(b => b.Parameters).FirstOrDefault(p => p.Message.parameterId == parameterId);
-            if (parameter == null)
+            if (parameter != null)
+                fromHost(() => parameter.RealValue = value);
+        }
+
+        /// <summary>
+        /// A preset the HAL turned on or off (its priority) or whose scratchpad it changed
+        /// </summary>
+        private void applyHostPreset(uint presetId, MSG.Preset state)
+        {
+            Preset preset = presetManagers().SelectMany(m => m.AllPresets).FirstOrDefault(p => p.PresetID == presetId);
+            if (preset != null)
+                fromHost(() =>
+                {
+                    preset.Priority = state.priority;
+                    preset.ScratchpadEnabledParameter.Value = state.scratchpadEnabled ? 1 : 0;
+                });
+        }
+
+        /// <summary>
+        /// The preset the HAL chose in a selector (-1: none)
+        /// </summary>
+        private void applyHostSelector(uint presetGroupId, MSG.PresetGroup state)
+        {
+            PresetSelector selector = presetManagers().SelectMany(m => m.PresetSelectors).FirstOrDefault(s => s.PresetGroupID == presetGroupId);
+            if (selector != null)
+                fromHost(() => selector.Select(state.index >= 0 && state.index < selector.Presets.Count ? selector.Presets[state.index] : null));
+        }
+
+        /// <summary>
+        /// A link the HAL turned on or off, and the value it gave it
+        /// </summary>
+        private void applyHostLink(OPS.Link message, MSG.Link state)
+        {
+            Link link = LinkManager.FindLink(message.linkId);
+            if (link == null)
                 return;
+            fromHost(() =>
+            {
+                link.IsActive = state.active;
+                if (!message.valueSpecified)
+                    return;
+                if (link is LevelLink)
+                    ((LevelLink)link).Value = message.value;
+                else if (link is BooleanLink)
+                    ((BooleanLink)link).Value = message.value != 0;
+                else if (link is SelectorLink)
+                    ((SelectorLink)link).Value = (int)message.value;
+            });
+        }
+
+        /// <summary>
+        /// A control the HAL changed: the values of its parameters are read back from the peripheral parameters they are kept in
+        /// </summary>
+        private void applyHostControl(uint controlId, MSG.Device.Control state)
+        {
+            Control control = AllControls().FirstOrDefault(c => c.Message.controlId == controlId);
+            if (control == null)
+                return;
+            fromHost(() =>
+            {
+                foreach (ControlParameter parameter in control.ControlParameters.Where(p => p.PeripheralParameter != null &&
+                    state.controlParameters.Any(s => s.controlParameterId == p.ControlParameterID)).ToList())
+                    parameter.ApplyPresetValue(_dbManager.FastUpdatePeripheralParameter(parameter.PeripheralParameter.peripheralParameterId, string.Empty));
+            });
+        }
+
+        /// <summary>
+        /// Puts a change the HAL made into the model (and the working file) without sending it back
+        /// </summary>
+        private static void fromHost(Action change)
+        {
             _changeFromHost = true;
             try
             {
-                parameter.RealValue = value;
+                change();
             }
             finally
             {
                 _changeFromHost = false;
             }
+        }
+
+        private IEnumerable<PresetManager> presetManagers()
+        {
+            return new[] { PresetManager }.Concat(_roomPresetManagers.Values);
         }
 
         private void applyPortStatus(IEnumerable<OPS.Device> devices)

@@ -29,16 +29,18 @@ namespace RoosterDevice
         private int _clients;
         private bool _dhcpEnabled;
         private uint _health;
-        private uint _build = 1;
+        /* major, minor, revision and build of the firmware it reports */
+        private uint[] _version = { 1, 0, 0, 1 };
 
         #endregion
 
-        public DeviceState(string mac, string name, int model, IPAddress address)
+        public DeviceState(string mac, string name, int model, IPAddress address, uint[] version = null)
         {
             Mac = mac;
             Name = name;
             Model = model;
             Address = address;
+            _version = version ?? _version;
         }
 
         public event Action Changed;
@@ -63,13 +65,13 @@ namespace RoosterDevice
         }
 
         /// <summary>
-        /// A firmware package was installed: the build number goes up
+        /// A firmware package was installed: the device runs firmware 1.0.0 (the program's version) with the next build number
         /// </summary>
         public void NextBuild()
         {
             lock (_lock)
             {
-                _build++;
+                _version = new uint[] { 1, 0, 0, _version[3] + 1 };
             }
         }
 
@@ -241,10 +243,10 @@ namespace RoosterDevice
                 record.displayName = Name;
                 record.hostName = "HAL-" + Mac.Replace(":", "");
                 record.version = new Elsalix.common.messages.discovery.Version();
-                record.version.major = 1;
-                record.version.minor = 0;
-                record.version.revision = 0;
-                record.version.build = _build;
+                record.version.major = _version[0];
+                record.version.minor = _version[1];
+                record.version.revision = _version[2];
+                record.version.build = _version[3];
                 record.staticAddresses.AddRange(_staticAddresses);
                 record.dhcpEnabled = _dhcpEnabled;
                 record.dhcpAddress = "";

@@ -1,6 +1,8 @@
 // Stand-in for a Rooster device's meter ports (Base128 length prefixes): TCP 4992 answers each
 // MeterEnableSetup with a MeterEnableResponse; TCP 4995 streams MeterData for the enabled meters
-// with the refId of the last setup: three values per meter (level, peak, peak decay).
+// with the refId of the last setup: three linear values per meter, as a HAL sends them: the level's power (mean square)
+// and the amplitudes of its peak and peak decay, for a level rising from -60 dB to 0 dB and starting again (peak 3 dB and
+// peak decay 1 dB above it).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -91,9 +93,9 @@ namespace RoosterDevice
                     {
                         var meter = new MeterData.Meter();
                         meter.meterId = meterId;
-                        meter.values.Add(level);
-                        meter.values.Add(level + 3f);
-                        meter.values.Add(level + 1f);
+                        meter.values.Add((float)Math.Pow(10, level / 10));
+                        meter.values.Add((float)Math.Pow(10, (level + 3f) / 20));
+                        meter.values.Add((float)Math.Pow(10, (level + 1f) / 20));
                         data.meterData.Add(meter);
                     }
                 }

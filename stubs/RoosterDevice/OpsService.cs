@@ -1,7 +1,8 @@
 // Stand-in for a Rooster device's Ops service (TCP 4993, 4-byte length-prefixed Envelopes):
 // answers the hostControl subscribe, answers ops requests with the same refIds and keeps the values
 // written so reads return them, ignores Debug (no reply), refuses what it cannot do (UnableToProcess),
-// and sends an unsolicited ops message when a value changes by itself (ChangeBlockParameter).
+// and sends an unsolicited ops message when a value changes by itself (ChangeBlockParameter; and, as when someone uses a
+// wall remote, ChangePreset, ChangeSelector, ChangeLink and ChangeControl, whose SQL it runs and sends with the change).
 // It also runs a configuration (Configuration Unload, SyncUpdate writes, UploadComplete; a SyncUpdate read returns
 // it as SQL), reports the devices on its ports (PortStatusRequest), grants one exclusive connection
 // (OpenExclusiveConnection / CloseExclusiveConnection; the others may read but not write), takes a firmware package
@@ -9,6 +10,7 @@
 // EnableDHCP, DisableDHCP, answered with its HostRecord or refused with an exception carrying the request's refId).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -105,6 +107,84 @@ namespace RoosterDevice
                 _store.WriteParameter(parameterId, value);
             }
             push(opsMessage);
+        }
+
+        /// <summary>
+        /// Turns a preset on (the highest priority among the presets of its room processor, or of the configuration) or off
+        /// </summary>
+        public void ChangePreset(uint presetId, bool on)
+        {
+            var preset = new Elsalix.common.messages.ops.Preset();
+            preset.action = Elsalix.common.messages.ops.Preset.Action.Sync;
+            preset.presetId = presetId;
+            preset.value = on;
+            preset.sql = on
+                ? "UPDATE Preset SET Priority = (SELECT MAX(p.Priority) + 1 FROM Preset p WHERE p.RoomProcessorID = Preset.RoomProcessorID) WHERE PresetID = " + presetId + " AND Priority = 0;"
+                : "UPDATE Preset SET Priority = 0 WHERE PresetID = " + presetId + ";";
+            var opsMessage = new OpsMessage();
+            opsMessage.messageType = OpsMessage.MessageType.Preset;
+            opsMessage.presets.Add(preset);
+            lock (_lock)
+            {
+                _presetValues[presetId] = on;
+            }
+            changeItself(opsMessage, preset.sql, "preset " + presetId + (on ? " on" : " off"));
+        }
+
+        /// <summary>
+        /// Chooses the preset at an index of a preset selector (-1: none)
+        /// </summary>
+        public void ChangeSelector(uint presetGroupId, int index)
+        {
+            var group = new Elsalix.common.messages.ops.PresetGroup();
+            group.action = Elsalix.common.messages.ops.PresetGroup.Action.Sync;
+            group.presetGroupId = presetGroupId;
+            group.sql = "UPDATE PresetGroup SET SelectedIndex = " + index + " WHERE PresetGroupID = " + presetGroupId + ";";
+            var opsMessage = new OpsMessage();
+            opsMessage.messageType = OpsMessage.MessageType.PresetGroup;
+            opsMessage.presetGroups.Add(group);
+            changeItself(opsMessage, group.sql, "selector " + presetGroupId + " set to " + index);
+        }
+
+        /// <summary>
+        /// A remote's control moved a link: the link is on, with the value
+        /// </summary>
+        public void ChangeLink(uint linkId, float value)
+        {
+            var link = new Elsalix.common.messages.ops.Link();
+            link.action = Elsalix.common.messages.ops.Link.Action.Sync;
+            link.linkId = linkId;
+            link.value = value;
+            link.sql = "UPDATE Link SET Active = 'True' WHERE LinkID = " + linkId + ";";
+            var opsMessage = new OpsMessage();
+            opsMessage.messageType = OpsMessage.MessageType.Link;
+            opsMessage.links.Add(link);
+            lock (_lock)
+            {
+                _linkValues[linkId] = value;
+            }
+            changeItself(opsMessage, link.sql, "link " + linkId + " set to " + value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// A control of a device takes a value (kept in the peripheral parameter of the control's value)
+        /// </summary>
+        public void ChangeControl(uint deviceId, uint controlId, string value)
+        {
+            var control = new Elsalix.common.messages.ops.Device.Control();
+            control.controlId = controlId;
+            control.sql = "UPDATE PeripheralParameter SET Value = '" + value.Replace("'", "''") + "' WHERE PeripheralParameterID IN (SELECT cp.PeripheralParameterID " +
+                "FROM ControlParameter cp JOIN Control c ON c.ControlID = cp.ControlID WHERE c.ControlID = " + controlId + " AND cp.ControlParameterTypeID = c.ControlTypeID);";
+            var device = new Elsalix.common.messages.ops.Device { action = Elsalix.common.messages.ops.Device.Action.Sync, deviceId = deviceId };
+            device.controls.Add(control);
+            var opsMessage = new OpsMessage();
+            opsMessage.messageType = OpsMessage.MessageType.Device;
+            opsMessage.devices.Add(device);
+            lock (_lock)
+            {
+                _controlValues[deviceId + "." + controlId] = control.sql;
+            }
+            changeItself(opsMessage, control.sql, "control " + controlId + " set to " + value);
         }
         #endregion
 
@@ -543,6 +623,19 @@ namespace RoosterDevice
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs the SQL of a change the device made by itself on its configuration and tells the subscribers
+        /// </summary>
+        private void changeItself(OpsMessage opsMessage, string sql, string what)
+        {
+            lock (_lock)
+            {
+                _store.Execute(new[] { sql });
+            }
+            push(opsMessage);
+            Console.WriteLine(what);
         }
 
         private void requestReboot()
