@@ -10,7 +10,15 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using Elsalix.BridaNix.Prompts;
 using Elsalix.Rooster.Model;
+using Elsalix.Rooster.ViewModel;
+using Elsalix.Rooster.ViewModel.Messaging;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Presets;
+using Elsalix.Rooster.ViewModel.Windows;
+using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.Utilities;
 using Xunit;
@@ -63,10 +71,10 @@ namespace Program.Tests
             get { return _service.Output; }
         }
 
-        internal DiscoveryRun StartDevice()
+        internal DiscoveryRun StartDevice(string firmwareVersion = "")
         {
             DiscoveryRun device = new DiscoveryRun(DevNs, DiscoveryRun.ProjectOutput(Path.Combine("stubs", "RoosterDevice"), "RoosterDevice.exe"),
-                DEVICE_MAC + " Hal1 301 " + DEVICE_ADDRESS + " 169.254.1.1", Dir);
+                DEVICE_MAC + " Hal1 301 " + DEVICE_ADDRESS + " 169.254.1.1 " + firmwareVersion, Dir);
             Assert.True(device.WaitFor("running", 20), device.Output);
             return device;
         }
@@ -130,6 +138,18 @@ namespace Program.Tests
                 SQLiteCommand command = new SQLiteCommand("SELECT p.ParameterID FROM Parameter p JOIN ParameterGroup g ON g.ParameterGroupID = p.ParameterGroupID " +
                     "JOIN ParameterType t ON t.ParameterTypeID = p.ParameterTypeID WHERE g.BlockID = " + block.BlockID + " AND t.Name = @name", connection);
                 command.Parameters.AddWithValue("@name", parameter.Name);
+                return Convert.ToUInt32(command.ExecuteScalar());
+            }
+        }
+
+        // The ID of the row of a table (Link) by its name.
+        private static uint IDByName(string configFile, string table, string name)
+        {
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=\"" + configFile + "\""))
+            {
+                connection.Open();
+                SQLiteCommand command = new SQLiteCommand("SELECT " + table + "ID FROM " + table + " WHERE Name = @name", connection);
+                command.Parameters.AddWithValue("@name", name);
                 return Convert.ToUInt32(command.ExecuteScalar());
             }
         }
@@ -299,24 +319,30 @@ namespace Program.Tests
                         device.Send("set " + compressor.BlockID + " " + ParameterID(fromHal, compressor, threshold) + " -30");
                         Assert.True(Until(() => (float)threshold.RealValue == -30f, 10), "The model has " + threshold.RealValue);
 
-                        // meters
+                        // meters: the block window's meter shows the HAL's rising level (-60 to 0 dB, peak 3 dB above)
                         Meter meter = output.BlockMeters[0];
+                        meter.Enabled = true;
+                        StandardMeter_VM meterVM = new StandardMeter_VM(meter);
                         List<double> levels = new List<double>();
-                        meter.PropertyChanged += (sender, e) =>
+                        meterVM.PropertyChanged += (sender, e) =>
                         {
-                            if (e.PropertyName == "Meter1DataValue")
+                            if (e.PropertyName == "RMSValue")
                             {
                                 lock (levels)
                                 {
-                                    levels.Add(meter.Meter1DataValue);
+                                    levels.Add(meterVM.RMSValue);
                                 }
                             }
                         };
-                        meter.Enabled = true;
                         Assert.True(Until(() => { lock (levels) { return meter.Active && levels.Distinct().Count() >= 3; } }, 10), "The meter is not active");
-                        Assert.Equal(meter.Meter1DataValue + 3, meter.Meter2DataValue, 3);
+                        lock (levels)
+                        {
+                            Assert.All(levels, level => Assert.InRange(level, -60.01, 0.01));
+                        }
+                        Assert.InRange(meterVM.PeakValue, -57.01, 3.01);
                         meter.Enabled = false;
                         Assert.False(meter.Active);
+                        VMLocator.Dispose();
 
                         // a second PC finds the HAL locked, and gets it once it is free
                         Assert.True(otherList.StartListening());
@@ -381,6 +407,116 @@ namespace Program.Tests
             }
             finally
             {
+                device.Dispose();
+            }
+        }
+
+        // A preset, a selector's choice and a link the HAL changes by itself (a wall remote) reach the model and the view
+        // models, and stay after Disconnect and Save.
+        [Fact]
+        public void TheHalsOwnPresetSelectorAndLinkChangesReachTheModel()
+        {
+            DiscoveryRun device = _net.StartDevice();
+            try
+            {
+                NetworkNamespace.Run(_net.PcNs, 120, () =>
+                {
+                    ConfigManager cm = new ConfigManager();
+                    HostList list = new HostList(cm);
+                    try
+                    {
+                        cm.New(HAL1);
+                        AudioPort[] inputs = cm.ConfiguredHost.AudioPorts.Where(a => a.Direction == AudioDirection.INPUT).ToArray();
+                        Block in0 = Block.CreateIOBlock(cm, inputs[0], 2, 2, "", 10), in1 = Block.CreateIOBlock(cm, inputs[1], 2, 10, "", 10);
+                        Parameter level0 = in0.BlockECMParameters.Single(p => p.Name == "Level"), level1 = in1.BlockECMParameters.Single(p => p.Name == "Level");
+                        LevelLink link = (LevelLink)cm.LinkManager.CreateLink(new List<IControllable> { level0, level1 }, "Gang");
+                        link.IsActive = false;
+                        Preset preset = cm.PresetManager.CreatePreset(PresetType.Boolean, 0, false, false);
+                        PresetSelector selector = cm.PresetManager.CreateSelector();
+                        cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
+                        Preset chosen = cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
+                        Assert.True(list.StartListening());
+                        Host host = Listed(list);
+                        cm.Apply(host);
+                        string fromHal = Path.Combine(_net.Dir, "changes.cfg");
+                        host.GetConfig(fromHal);
+
+                        PresetBoolControl_VM presetVM = new PresetBoolControl_VM(preset.ActiveParameter);
+                        PresetSelectorControl_VM selectorVM = new PresetSelectorControl_VM(null, selector.Parameter);
+                        LevelLink_VM linkVM = new LevelLink_VM(link, 1);
+                        device.Send("preset " + preset.PresetID + " on");
+                        device.Send("selector " + selector.PresetGroupID + " 1");
+                        device.Send("link " + IDByName(fromHal, "Link", "Gang") + " 0.5");
+                        Assert.True(Until(() => presetVM.Value && selectorVM.Value == 1 && linkVM.LinkValue == 0.5f, 10),
+                            presetVM.Value + " " + selectorVM.Value + " " + linkVM.LinkValue + "\n" + device.Output);
+                        Assert.Contains(preset, cm.PresetManager.ActivePresets);
+                        Assert.Contains(chosen, cm.PresetManager.ActivePresets);
+                        Assert.True(link.IsActive);
+                        Assert.Equal(-44f, Convert.ToSingle(level1.RealValue), 1);
+
+                        cm.Disconnect(DisconnectCause.UserRequested);
+                        string saved = Path.Combine(_net.Dir, "changes-saved.cfg");
+                        cm.SaveAs(saved, true);
+                        ConfigManager reopened = new ConfigManager();
+                        Assert.Equal(ConfigFileReturn.NoErrors, reopened.Open(saved, false));
+                        Assert.Contains(preset.PresetID, reopened.PresetManager.ActivePresets.Select(p => p.PresetID));
+                        Assert.Equal(1, reopened.PresetManager.PresetSelectors[selector.PresetGroupID].Parameter.Value);
+                        Assert.True(reopened.LinkManager.LevelLinks.Single().IsActive);
+                        Assert.Equal(-44f, Convert.ToSingle(reopened.Blocks.Single(b => b.BlockID == in1.BlockID).BlockECMParameters.Single(p => p.Name == "Level").RealValue), 1);
+                        reopened.Dispose();
+                    }
+                    finally
+                    {
+                        cm.Disconnect(DisconnectCause.UserRequested);
+                        list.Dispose();
+                        cm.Dispose();
+                        VMLocator.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+
+        // A HAL with older firmware: its entry in the connect window offers Update, which installs the program's package
+        // (Firmware/HAL.pkg beside the program) and brings the HAL to the program's version.
+        [Fact]
+        public void OffersAndRunsTheUpdateOfAHalWithOlderFirmware()
+        {
+            DiscoveryRun device = _net.StartDevice("0.9.0.1");
+            string package = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Firmware", "HAL.pkg");
+            Directory.CreateDirectory(Path.GetDirectoryName(package));
+            File.WriteAllBytes(package, Enumerable.Range(0, 50000).Select(i => (byte)i).ToArray());
+            try
+            {
+                NetworkNamespace.Run(_net.PcNs, 120, () =>
+                {
+                    try
+                    {
+                        ConnectDevice_VM hal = null;
+                        Assert.True(Until(() => (hal = VMLocator.MainStatic.ConnectWindowVM.FoundDevices.ToArray().FirstOrDefault(d => d.MACAddress == ConnectionFixture.DEVICE_MAC)) != null, 20),
+                            "The device is not listed");
+                        Assert.True(Until(() => hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Update, 10), hal.FirmwareButtonState.ToString());
+                        Assert.True(hal.IsFirmwareOpEnabled);
+                        Assert.Equal(new ElsalixVersion(0, 9, 0, 1), hal.HALVersion);
+
+                        VMLocator.MainStatic.PromptWinMessenger.Register<MessagingPayload>(this, "IsItOkToUpdateFirmware", payload => payload.Callback(PROMPT_RESULT.No));
+                        Task.Factory.StartNew(() => hal.FirmwareChange.Execute(null), CancellationToken.None, TaskCreationOptions.None, new NetworkNamespace.Scheduler(_net.PcNs)).Wait();
+                        Assert.True(device.WaitFor("firmware installed", 30), device.Output);
+                        Assert.True(Until(() => hal.HALVersion == new ElsalixVersion(1, 0, 0, 2) && hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Reboot, 30),
+                            hal.HALVersion + " " + hal.FirmwareButtonState + "\n" + device.Output);
+                    }
+                    finally
+                    {
+                        VMLocator.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(package);
                 device.Dispose();
             }
         }
