@@ -516,7 +516,7 @@ namespace Program.Tests
             }
             finally
             {
-                File.Delete(package);
+                Directory.Delete(Path.GetDirectoryName(package), true);
                 device.Dispose();
             }
         }
