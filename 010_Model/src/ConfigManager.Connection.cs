@@ -18,7 +18,8 @@ namespace Elsalix.Rooster.Model
     /// The connection to a HAL: Connect reads the HAL's configuration into the model, Apply and Load send the open one to
     /// it; while connected, the SQL of each change goes to the HAL, values the HAL changes come back, the HAL's port status
     /// fills the detected devices and the enabled meters get their values; presets, selectors, links and controls the HAL
-    /// changes come back through DBManager's Sync calls
+    /// changes come back through DBManager's Sync calls (a control's SQL only reaches the working file: the model keeps its
+    /// control values in no peripheral parameter)
     /// </summary>
     public partial class ConfigManager
     {
@@ -473,7 +474,7 @@ namespace Elsalix.Rooster.Model
                     case OPS.OpsMessage.MessageType.Device:
                     case OPS.OpsMessage.MessageType.PortStatusRequest:
                         foreach (OPS.Device.Control control in message.devices.SelectMany(d => d.controls))
-                            applyHostControl(control.controlId, _dbManager.SyncControl(control.controlId, control.sql));
+                            _dbManager.SyncControl(control.controlId, control.sql);
                         applyPortStatus(message.devices);
                         break;
                 }
@@ -537,22 +538,6 @@ namespace Elsalix.Rooster.Model
                     ((BooleanLink)link).Value = message.value != 0;
                 else if (link is SelectorLink)
                     ((SelectorLink)link).Value = (int)message.value;
-            });
-        }
-
-        /// <summary>
-        /// A control the HAL changed: the values of its parameters are read back from the peripheral parameters they are kept in
-        /// </summary>
-        private void applyHostControl(uint controlId, MSG.Device.Control state)
-        {
-            Control control = AllControls().FirstOrDefault(c => c.Message.controlId == controlId);
-            if (control == null)
-                return;
-            fromHost(() =>
-            {
-                foreach (ControlParameter parameter in control.ControlParameters.Where(p => p.PeripheralParameter != null &&
-                    state.controlParameters.Any(s => s.controlParameterId == p.ControlParameterID)).ToList())
-                    parameter.ApplyPresetValue(_dbManager.FastUpdatePeripheralParameter(parameter.PeripheralParameter.peripheralParameterId, string.Empty));
             });
         }
 
