@@ -122,23 +122,28 @@ INSERT INTO PeripheralParameterType VALUES
     (910, 1, 12288, NULL, 255, 0, 255, 1, 'RX Stream 0', 1, 0, 1, 1), (911, 1, 12289, NULL, 255, 0, 255, 1, 'RX Stream 1', 1, 0, 1, 1),
     (1005, 8, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1006, 8, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1007, 8, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
-    (1008, 8, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1009, 8, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1010, 8, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
+    (1008, 8, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1009, 8, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1010, 8, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1105, 9, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1106, 9, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1107, 9, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
-    (1108, 9, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1109, 9, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1110, 9, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
+    (1108, 9, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1109, 9, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1110, 9, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1205, 10, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1206, 10, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1207, 10, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
-    (1208, 10, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1209, 10, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1210, 10, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
+    (1208, 10, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1209, 10, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1210, 10, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1405, 11, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1406, 11, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1407, 11, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
     (1605, 12, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 0, 0, 0, 0), (1606, 12, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 0, 0, 0, 0),
     (1607, 12, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
-    (1608, 12, 4353, NULL, 0.1, 0, 1, 2, 'Backlight Min', 1, 0, 1, 1), (1609, 12, 4354, NULL, 1, 0, 1, 2, 'Backlight Max', 1, 0, 1, 1), (1610, 12, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1);
+    (1608, 12, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1609, 12, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1610, 12, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1);
+-- the values of the controls (a HAL's relay outputs and logic inputs, a remote's controls): the model joins each control's
+-- value to one of its device's that no other control holds
+WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 34)
+INSERT INTO PeripheralParameterType SELECT 2000 + g * 100 + i, g, 8192 + i, NULL, NULL, NULL, NULL, 3, 'Control Value ' || i, 1, 1, 1, 1
+    FROM n, (SELECT 2 AS g UNION SELECT 8 UNION SELECT 9 UNION SELECT 10 UNION SELECT 12) WHERE g > 2 OR i <= 2;
 
 -- device controls
 INSERT INTO ControlType VALUES (1, 'Toggle'), (2, 'Command'), (3, 'Selector'), (4, 'Level');
 INSERT INTO ControlParameterType VALUES (1, 1, 'BooleanValue', 1), (2, 2, 'CommandValue', 1), (3, 3, 'SelectorValue', 1), (4, 4, 'LevelValue', 1), (5, 0, 'Label', 0), (6, 1, 'Enabled', 1);
-INSERT INTO DeviceControlType VALUES (1, 'Relay Outputs', 0), (2, 'Logic Inputs', 0), (3, 'DR1 Controls', 0), (4, 'DR2 Controls', 0), (5, 'DR3 Controls', 0), (6, 'DR4 Controls', 0);
+INSERT INTO DeviceControlType VALUES (1, 'Relay Outputs', 0), (2, 'Logic Inputs', 0), (3, 'DR1 Controls', 1), (4, 'DR2 Controls', 0), (5, 'DR3 Controls', 0), (6, 'DR4 Controls', 0);
 INSERT INTO DefaultControl VALUES (1, 1), (2, 1), (3, 4), (4, 3), (5, 3), (6, 2);
 INSERT INTO DeviceControlMap VALUES (1, 1, 1, 0, 1), (1, 2, 1, 1, 2), (2, 1, 1, 0, 1), (2, 2, 1, 1, 2), (3, 1, 1, 0, 1), (3, 2, 1, 1, 2),
     (29, 3, 1, 0, 1), (30, 4, 1, 0, 1), (31, 5, 1, 0, 1), (32, 6, 1, 0, 1);

@@ -23,6 +23,9 @@ namespace Elsalix.Rooster.Model
             ParentControl = parentControl;
             PeripheralParameter = parentControl.ParentDevice.PeripheralParameters
                 .FirstOrDefault(p => message.peripheralParameterId != 0 && p.peripheralParameterId == message.peripheralParameterId);
+            /* A control's value is kept in a control value peripheral parameter of its device. */
+            if (PeripheralParameter == null && message.controlParameterTypeId == message.controlTypeId)
+                joinControlValue(parentControl.ParentDevice.FreeControlValue);
             _value = fromString(message.value);
         }
 
@@ -63,6 +66,21 @@ namespace Elsalix.Rooster.Model
                     RaisePropertyChanged("Value");
                 }
             }
+        }
+
+        private void joinControlValue(MSG.Device.PeripheralParameter peripheralParameter)
+        {
+            if (peripheralParameter == null)
+                return;
+            PeripheralParameter = peripheralParameter;
+            _message.peripheralParameterId = peripheralParameter.peripheralParameterId;
+            _configManager.Write(db =>
+            {
+                string sql = "UPDATE ControlParameter SET PeripheralParameterID = " + _message.peripheralParameterId + " WHERE ControlParameterID = " + _message.controlParameterId + ";" +
+                    "UPDATE PeripheralParameter SET Value = NULL WHERE PeripheralParameterID = " + _message.peripheralParameterId + ";";
+                db.ExecuteSQL(sql);
+                return sql;
+            });
         }
 
         private object fromString(string value)

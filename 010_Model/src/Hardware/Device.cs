@@ -21,6 +21,11 @@ namespace Elsalix.Rooster.Model
         private const string COMPONENT = "Model";
         private const string CLASSNAME = "Device";
 
+        /// <summary>
+        /// The catalogue's name of the peripheral parameters that keep the values of the device's controls
+        /// </summary>
+        private const string CONTROL_VALUE = "Control Value";
+
         #endregion
 
         #region Public Delegates
@@ -187,6 +192,18 @@ namespace Elsalix.Rooster.Model
         internal IEnumerable<MSG.Device.PeripheralParameter> PeripheralParameters
         {
             get { return _message.peripherals.SelectMany(p => p.parameters); }
+        }
+
+        /// <summary>
+        /// The first of the device's control value peripheral parameters that no control's value is joined to
+        /// </summary>
+        internal MSG.Device.PeripheralParameter FreeControlValue
+        {
+            get
+            {
+                List<uint> joined = _message.deviceControls.SelectMany(dc => dc.controls).SelectMany(c => c.controlParameters).Select(cp => cp.peripheralParameterId).ToList();
+                return PeripheralParameters.FirstOrDefault(p => p.name.StartsWith(CONTROL_VALUE) && !joined.Contains(p.peripheralParameterId));
+            }
         }
 
         /// <summary>

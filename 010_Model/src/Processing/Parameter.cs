@@ -6,13 +6,15 @@ using MSG = Elsalix.common.messages.model;
 namespace Elsalix.Rooster.Model
 {
     /// <summary>
-    /// A DSP parameter of a block: its value kept within its range, as a boxed float the view models convert
+    /// A DSP parameter of a block: its value kept within its range, boxed as its data type names (an ECM value as a float) as the view models convert it
     /// </summary>
     public partial class Parameter : ObservableObject
     {
         #region Constants
 
         private const uint TAPER_LOG = 1;
+        private const uint DATA_TYPE_BOOLEAN = 0;
+        private const uint DATA_TYPE_INTEGER = 1;
 
         #endregion
 
@@ -49,7 +51,14 @@ namespace Elsalix.Rooster.Model
 
         public object RealValue
         {
-            get { return toFloat(Message.value); }
+            get
+            {
+                if (!IsECM && Message.dataTypeID == DATA_TYPE_BOOLEAN)
+                    return toFloat(Message.value) != 0;
+                if (!IsECM && Message.dataTypeID == DATA_TYPE_INTEGER)
+                    return (int)toFloat(Message.value);
+                return toFloat(Message.value);
+            }
             set { setValue(clamp(Convert.ToSingle(value, CultureInfo.InvariantCulture))); }
         }
 

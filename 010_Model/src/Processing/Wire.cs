@@ -29,6 +29,7 @@ namespace Elsalix.Rooster.Model
             _configManager = configManager;
             End1 = new EndPoint(this, x1, y1);
             End2 = new EndPoint(this, x2, y2);
+            configManager.Wires.Add(this);
             End1.Node = configManager.FindNode(x1, y1);
             End2.Node = configManager.FindNode(x2, y2);
             Node output = new[] { End1.Node, End2.Node }.FirstOrDefault(n => n != null && n.Direction == AudioDirection.OUTPUT);
@@ -41,7 +42,7 @@ namespace Elsalix.Rooster.Model
                 db.ExecuteSQL("UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";");
                 return _message.sql;
             });
-            configManager.Wires.Add(this);
+            RaisePropertyChanged("Valid");
         }
 
         /// <summary>

@@ -69,6 +69,7 @@ namespace Elsalix.Rooster.Model
         private readonly ObservableCollection<RoomCombination> _roomCombinations = new ObservableCollection<RoomCombination>();
         private readonly Dictionary<int, RoomCombination> _wallCombinations = new Dictionary<int, RoomCombination>();
         private Parameter _selector;
+        private bool _movingWalls;
 
         #endregion
 
@@ -244,7 +245,8 @@ namespace Elsalix.Rooster.Model
         internal void WallOpenChanged(BlockWall wall)
         {
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "WallOpenChanged", wall.Name, wall.IsOpen ? "Open" : "Closed");
-            followWalls();
+            if (!_movingWalls)
+                followWalls();
         }
 
         internal void RoomDeleted(BlockRoom room)
@@ -387,13 +389,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         private void followWalls()
         {
-            int wallValue = 0;
-            List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
-            for (int wall = 0; wall < walls.Count; wall++)
-            {
-                if (walls[wall].IsOpen)
-                    wallValue |= 1 << wall;
-            }
+            int wallValue = wallsValue();
             RoomCombination combination;
             if (_selector != null && _wallCombinations.TryGetValue(wallValue, out combination))
             {
@@ -402,6 +398,37 @@ namespace Elsalix.Rooster.Model
                     _selector.RealValue = index;
             }
             applySelection();
+        }
+
+        /// <summary>
+        /// The wall value of the walls as they stand (bit n: wall n open)
+        /// </summary>
+        private int wallsValue()
+        {
+            List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
+            return Enumerable.Range(0, walls.Count).Where(wall => walls[wall].IsOpen).Sum(wall => 1 << wall);
+        }
+
+        /// <summary>
+        /// Opens and closes the walls as the selected combination joins the rooms, unless they make it already
+        /// </summary>
+        private void moveWalls()
+        {
+            int index = (int)Convert.ToSingle(_selector.RealValue, CultureInfo.InvariantCulture);
+            RoomCombination combination;
+            if (index < 0 || index >= _roomCombinations.Count || (_wallCombinations.TryGetValue(wallsValue(), out combination) && combination == _roomCombinations[index]))
+                return;
+            int wallValue = _wallCombinations.Where(w => w.Value == _roomCombinations[index]).Select(w => w.Key).DefaultIfEmpty(-1).Min();
+            if (wallValue < 0)
+                return;
+            List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
+            _movingWalls = true;
+            for (int wall = 0; wall < walls.Count; wall++)
+            {
+                if (walls[wall].OpenParameter != null)
+                    walls[wall].OpenParameter.RealValue = (wallValue & (1 << wall)) != 0 ? 1f : 0f;
+            }
+            _movingWalls = false;
         }
 
         /// <summary>
@@ -467,7 +494,10 @@ namespace Elsalix.Rooster.Model
         private void selector_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "RealValue")
+            {
+                moveWalls();
                 applySelection();
+            }
         }
 
         private void block_OnObjectDeleted(object sender)

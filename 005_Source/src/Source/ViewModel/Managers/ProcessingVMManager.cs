@@ -287,6 +287,9 @@ namespace Elsalix.Rooster.ViewModel.Managers
                 case BLOCK_TYPE.ROOM_PROCESSOR:
                     blockVM.PropertyVM = new RoomProcessorProperty_VM(blockVM);
                     break;
+                case BLOCK_TYPE.BASE_ROOM:
+                    blockVM.PropertyVM = new BaseDSPBlockProperty_VM(blockVM);
+                    break;
 
                 case BLOCK_TYPE.PAGING_ZONE_EMERG:
                     blockVM.PropertyVM = new EmergencyPagingZoneProperty_VM(blockVM);
