@@ -269,10 +269,10 @@ namespace Program.Tests
             Assert.Equal(Rooms(A, B, C, A | B, B | C, A | B | C).OrderBy(r => r), roomCombine.RoomProcessors.Select(p => p.RoomID).OrderBy(r => r));
             Assert.Equal(new[] { "A | B | C", "AB | C", "A | BC", "ABC" }, roomCombine.RoomCombinations.Select(c => c.Name));
             Assert.Equal(Rooms(A, B, C), ActiveProcessors(roomCombine));
-            Assert.Equal(0f, roomCombine.RoomCombinationSelectorParameter.RealValue);
+            Assert.Equal(0, roomCombine.RoomCombinationSelectorParameter.RealValue);
 
             Open(ab, true);
-            Assert.Equal(1f, roomCombine.RoomCombinationSelectorParameter.RealValue);
+            Assert.Equal(1, roomCombine.RoomCombinationSelectorParameter.RealValue);
             Assert.Equal(Rooms(A | B, C), ActiveProcessors(roomCombine));
             Assert.Equal(Rooms(A | B, A | B, C), roomCombine.Rooms.Select(r => r.RoomCombinationID));
             Open(bc, true);
@@ -311,6 +311,23 @@ namespace Program.Tests
             Open(read.Walls[1], false);
             Assert.Equal(Rooms(A, B, C), ActiveProcessors(read));
             Assert.Equal(6, reopened.PagingManager.Zones.Count);
+            reopened.Dispose();
+        }
+
+        [Fact]
+        public void TheChosenCombinationMovesTheWallsAndIsKept()
+        {
+            BlockRoomCombine roomCombine = (BlockRoomCombine)Place(ROOM_COMBINE, 2, 2);
+            roomCombine.AddRoom();
+            BlockWall wall = roomCombine.AddWall(2, 100, 200, 0, ROOM_ID.ROOM_A | ROOM_ID.ROOM_B);
+            roomCombine.RoomCombinationSelectorParameter.RealValue = 1;
+            Assert.Equal(1f, wall.OpenParameter.RealValue);
+
+            // the room combiner's view model works the combinations out again when it is made
+            ConfigManager reopened = Reopen(_cm);
+            BlockRoomCombine read = (BlockRoomCombine)reopened.Blocks.Single();
+            read.UpdateCombinations();
+            Assert.Equal(1, read.RoomCombinationSelectorParameter.RealValue);
             reopened.Dispose();
         }
 

@@ -18,6 +18,7 @@ using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.Rooster.ViewModel.Windows.Property.Framework;
 using Elsalix.Rooster.ViewModel.Windows.Property.Hardware;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP;
+using Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Linking;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Paging;
 using Elsalix.Rooster.ViewModel.Windows.Property.Processing.Presets;
@@ -194,6 +195,39 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADr1ShowsItsLevelControl()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR1);
+            DigitalRemote_VM remote = Assert.IsType<DigitalRemote_VM>(hal.Rads[0].ConfiguredDeviceVM);
+            Assert.Equal(CONTROL_TYPE.LEVEL, Assert.Single(remote.ControlItemList).Type);
+        }
+
+        [Fact]
+        public void RemoteAndLogicInputControlItemsFollowTheirModelValues()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR1);
+            ControlItem_VM level = ((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).ControlItemList[0];
+            level.RealValue = 0.5f;
+            Assert.Equal(0.5f, level.Control.Value.Value);
+
+            ControlItem_VM logic = ((LogicRelayIO_VM)hal.Logics[0].ConfiguredDeviceVM).ControlItemList[0];
+            logic.Control.Value.Value = true;
+            Assert.True(logic.BooleanValue);
+        }
+
+        [Fact]
+        public void ADr3ShowsItsDefaultBacklightRange()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR3);
+            DR3Property_VM dr = Assert.IsType<DR3Property_VM>(((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM);
+            Assert.Equal(1, dr.BacklightMin);
+            Assert.Equal(10, dr.BacklightMax);
+        }
+
+        [Fact]
         public void ProcessingDropWireParameterCopyPasteDeleteAndMuteAll()
         {
             NewHal1();
@@ -266,6 +300,39 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void BlocksWithBooleanAndIntegerParametersReachTheCanvasAndReopen()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
+            DragOnto(workspace, Palette(BLOCK_TYPE.CUT), 200, 100, BLOCK_TYPE.CUT);
+            DragOnto(workspace, Palette(BLOCK_TYPE.DELAY_VIDEO), 600, 100, BLOCK_TYPE.DELAY_VIDEO);
+            DragOnto(workspace, Palette(BLOCK_TYPE.PAGING_STATION), 200, 400, BLOCK_TYPE.PAGING_STATION);
+
+            SaveAsAndOpen("Typed.cfg");
+            Assert.Equal(3, Model.Blocks.Count);
+            Assert.Equal(Model.Blocks, VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.ProcessingItems.OfType<Block_VM>().Select(b => b.Block));
+        }
+
+        [Fact]
+        public void ANewWireJoinsTheNodesItsBlocksMoveWith()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
+            Block_VM first = DragOnto(workspace, Palette(BLOCK_TYPE.LEVEL), 200, 100, BLOCK_TYPE.LEVEL);
+            Block_VM second = DragOnto(workspace, Palette(BLOCK_TYPE.LEVEL), 600, 100, BLOCK_TYPE.LEVEL);
+            workspace.StartWire(first.OutputNodes[0]);
+            workspace.WiringEndNode = second.InputNodes[0];
+            workspace.EndWire(new Point(0, 0));
+
+            workspace.SelectionManager.DeselectAll();
+            EndPointList ends = new EndPointList();
+            second.GetEndPointsForMove(ends);
+            Assert.Same(Model.Wires.Single().End2, Assert.Single(ends));
+        }
+
+        [Fact]
         public void PresetsSelectorsLevelLinkAndPagingScenario()
         {
             NewHal1();
@@ -323,6 +390,19 @@ namespace Program.Tests
             Assert.Equal(scenarios + 1, Model.PagingManager.Scenarios.Count);
             Assert.Equal(scenarios + 1, paging.ScenarioCollectionVM.ItemVMs.Count);
             Assert.Empty(_oopses);
+        }
+
+        [Fact]
+        public void ARenamedRoomKeepsItsName()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
+            RoomCombineBlock_VM combine = (RoomCombineBlock_VM)DragOnto(workspace, Palette(BLOCK_TYPE.ROOM_COMBINE_PROCESSOR), 200, 100, BLOCK_TYPE.ROOM_COMBINE_PROCESSOR);
+            combine.BaseRooms[0].NameVM.Name = "Ballroom";
+
+            SaveAsAndOpen("Rooms.cfg");
+            Assert.Equal("Ballroom", Model.Blocks.OfType<BlockRoomCombine>().Single().Rooms[0].Name);
         }
 
         [Fact]
@@ -490,6 +570,23 @@ namespace Program.Tests
             {
                 return File.ReadAllBytes(Path.Combine(FOLDER, faceName + ".ttf"));
             }
+        }
+
+        private static ProcessingPalette_HostProcessing_Block_VM Palette(BLOCK_TYPE type)
+        {
+            return VMLocator.ConfigurationStatic.ProcessingPalette_HostProcessingVM.BlockCategories.SelectMany(c => c.Blocks).Single(b => b.Type == type);
+        }
+
+        // Saves the configuration under that name and opens it again, through the file dialogs' answers.
+        private void SaveAsAndOpen(string name)
+        {
+            string file = Path.Combine(_dir, name);
+            Listen(Main.CommonWinMessenger, "Save Configuration As Window", p => p.Callback(file));
+            Listen(Main.CommonWinMessenger, "Open Configuration Window", p => p.Callback(file));
+            Main.SaveAs.Execute(null);
+            Main.New.Execute(null);
+            Main.Open.Execute(null);
+            Assert.Equal(file, Model.Filename);
         }
 
         // Drags a palette item onto the processing workspace as the view's drag and drop does: the
