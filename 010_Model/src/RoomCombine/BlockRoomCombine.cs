@@ -415,19 +415,13 @@ namespace Elsalix.Rooster.Model
         private void moveWalls()
         {
             int index = (int)Convert.ToSingle(_selector.RealValue, CultureInfo.InvariantCulture);
-            RoomCombination combination;
-            if (index < 0 || index >= _roomCombinations.Count || (_wallCombinations.TryGetValue(wallsValue(), out combination) && combination == _roomCombinations[index]))
-                return;
-            int wallValue = _wallCombinations.Where(w => w.Value == _roomCombinations[index]).Select(w => w.Key).DefaultIfEmpty(-1).Min();
-            if (wallValue < 0)
+            List<int> wallValues = _wallCombinations.Where(w => _roomCombinations.IndexOf(w.Value) == index).Select(w => w.Key).ToList();
+            if (wallValues.Count == 0 || wallValues.Contains(wallsValue()))
                 return;
             List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
             _movingWalls = true;
             for (int wall = 0; wall < walls.Count; wall++)
-            {
-                if (walls[wall].OpenParameter != null)
-                    walls[wall].OpenParameter.RealValue = (wallValue & (1 << wall)) != 0 ? 1f : 0f;
-            }
+                walls[wall].OpenParameter.RealValue = (wallValues.Min() & (1 << wall)) != 0 ? 1f : 0f;
             _movingWalls = false;
         }
 
