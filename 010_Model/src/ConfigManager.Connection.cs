@@ -18,8 +18,7 @@ namespace Elsalix.Rooster.Model
     /// The connection to a HAL: Connect reads the HAL's configuration into the model, Apply and Load send the open one to
     /// it; while connected, the SQL of each change goes to the HAL, values the HAL changes come back, the HAL's port status
     /// fills the detected devices and the enabled meters get their values; presets, selectors, links and controls the HAL
-    /// changes come back through DBManager's Sync calls (a control's SQL only reaches the working file: the model keeps its
-    /// control values in no peripheral parameter)
+    /// changes come back through DBManager's Sync calls
     /// </summary>
     public partial class ConfigManager
     {
@@ -474,7 +473,7 @@ namespace Elsalix.Rooster.Model
                     case OPS.OpsMessage.MessageType.Device:
                     case OPS.OpsMessage.MessageType.PortStatusRequest:
                         foreach (OPS.Device.Control control in message.devices.SelectMany(d => d.controls))
-                            _dbManager.SyncControl(control.controlId, control.sql);
+                            applyHostControl(_dbManager.SyncControl(control.controlId, control.sql), control.sql);
                         applyPortStatus(message.devices);
                         break;
                 }
@@ -517,6 +516,19 @@ namespace Elsalix.Rooster.Model
             PresetSelector selector = presetManagers().SelectMany(m => m.PresetSelectors).FirstOrDefault(s => s.PresetGroupID == presetGroupId);
             if (selector != null)
                 fromHost(() => selector.Select(state.index >= 0 && state.index < selector.Presets.Count ? selector.Presets[state.index] : null));
+        }
+
+        /// <summary>
+        /// A control's value the HAL changed (a wall remote), read back from the peripheral parameter that keeps it
+        /// </summary>
+        private void applyHostControl(MSG.Device.Control state, string sql)
+        {
+            ControlParameter parameter = AllControls().Select(c => c.Value).FirstOrDefault(cp => cp.PeripheralParameter != null &&
+                state.controlParameters.Any(s => s.controlParameterId == cp.ControlParameterID));
+            if (parameter == null)
+                return;
+            string value = _dbManager.FastUpdatePeripheralParameter(parameter.PeripheralParameter.peripheralParameterId, sql);
+            fromHost(() => parameter.ValueText = value);
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using Elsalix.BridaNix.Prompts;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel;
+using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel.Messaging;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Presets;
@@ -411,10 +412,10 @@ namespace Program.Tests
             }
         }
 
-        // A preset, a selector's choice and a link the HAL changes by itself (a wall remote) reach the model and the view
-        // models, and stay after Disconnect and Save.
+        // A preset, a selector's choice, a link and a control the HAL changes by itself (a wall remote) reach the model and the
+        // view models, and stay after Disconnect and Save.
         [Fact]
-        public void TheHalsOwnPresetSelectorAndLinkChangesReachTheModel()
+        public void TheHalsOwnPresetSelectorLinkAndControlChangesReachTheModel()
         {
             DiscoveryRun device = _net.StartDevice();
             try
@@ -435,6 +436,7 @@ namespace Program.Tests
                         PresetSelector selector = cm.PresetManager.CreateSelector();
                         cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
                         Preset chosen = cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
+                        Control logic = cm.ConfiguredHost.DeviceControls.SelectMany(l => l).SelectMany(dc => dc.Controls).SelectMany(c => c).First(c => c.Value.PeripheralParameter != null);
                         Assert.True(list.StartListening());
                         Host host = Listed(list);
                         cm.Apply(host);
@@ -444,11 +446,13 @@ namespace Program.Tests
                         PresetBoolControl_VM presetVM = new PresetBoolControl_VM(preset.ActiveParameter);
                         PresetSelectorControl_VM selectorVM = new PresetSelectorControl_VM(null, selector.Parameter);
                         LevelLink_VM linkVM = new LevelLink_VM(link, 1);
+                        ControlItem_VM logicVM = new ControlItem_VM(logic, null);
                         device.Send("preset " + preset.PresetID + " on");
                         device.Send("selector " + selector.PresetGroupID + " 1");
                         device.Send("link " + IDByName(fromHal, "Link", "Gang") + " 0.5");
-                        Assert.True(Until(() => presetVM.Value && selectorVM.Value == 1 && linkVM.LinkValue == 0.5f, 10),
-                            presetVM.Value + " " + selectorVM.Value + " " + linkVM.LinkValue + "\n" + device.Output);
+                        device.Send("control " + cm.ConfiguredHost.DeviceID + " " + IDByName(fromHal, "Control", logic.Name) + " 1");
+                        Assert.True(Until(() => presetVM.Value && selectorVM.Value == 1 && linkVM.LinkValue == 0.5f && logicVM.BooleanValue, 10),
+                            presetVM.Value + " " + selectorVM.Value + " " + linkVM.LinkValue + " " + logicVM.BooleanValue + "\n" + device.Output);
                         Assert.Contains(preset, cm.PresetManager.ActivePresets);
                         Assert.Contains(chosen, cm.PresetManager.ActivePresets);
                         Assert.True(link.IsActive);
@@ -462,6 +466,7 @@ namespace Program.Tests
                         Assert.Contains(preset.PresetID, reopened.PresetManager.ActivePresets.Select(p => p.PresetID));
                         Assert.Equal(1, reopened.PresetManager.PresetSelectors[selector.PresetGroupID].Parameter.Value);
                         Assert.True(reopened.LinkManager.LevelLinks.Single().IsActive);
+                        Assert.Equal(true, reopened.ConfiguredHost.DeviceControls.SelectMany(l => l).SelectMany(dc => dc.Controls).SelectMany(c => c).Single(c => c.Name == logic.Name).Value.Value);
                         Assert.Equal(-44f, Convert.ToSingle(reopened.Blocks.Single(b => b.BlockID == in1.BlockID).BlockECMParameters.Single(p => p.Name == "Level").RealValue), 1);
                         reopened.Dispose();
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Elsalix.Rooster.Data;
 using Elsalix.VelveTia.MVVM;
 using MSG = Elsalix.common.messages.model;
 
@@ -35,6 +36,14 @@ namespace Elsalix.Rooster.Model
         /// The device peripheral parameter the value is kept in; null where the control has none
         /// </summary>
         public MSG.Device.PeripheralParameter PeripheralParameter { get; private set; }
+
+        /// <summary>
+        /// The value as the peripheral parameter keeps it
+        /// </summary>
+        internal string ValueText
+        {
+            set { Value = fromString(value); }
+        }
 
         public bool IsReadOnly
         {
@@ -74,13 +83,18 @@ namespace Elsalix.Rooster.Model
                 return;
             PeripheralParameter = peripheralParameter;
             _message.peripheralParameterId = peripheralParameter.peripheralParameterId;
-            _configManager.Write(db =>
+            Func<DBManager, string> join = db =>
             {
                 string sql = "UPDATE ControlParameter SET PeripheralParameterID = " + _message.peripheralParameterId + " WHERE ControlParameterID = " + _message.controlParameterId + ";" +
                     "UPDATE PeripheralParameter SET Value = NULL WHERE PeripheralParameterID = " + _message.peripheralParameterId + ";";
                 db.ExecuteSQL(sql);
                 return sql;
-            });
+            };
+            /* A control read from the file is joined in the file too, so the HAL it is applied to keeps its value there */
+            if (_configManager.IsReading)
+                join(_configManager.DB);
+            else
+                _configManager.Write(join);
         }
 
         private object fromString(string value)
