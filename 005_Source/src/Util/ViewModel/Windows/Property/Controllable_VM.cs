@@ -16,7 +16,7 @@ using Elsalix.Rooster.ViewModel.Interfaces;
 
 namespace Elsalix.Rooster.ViewModel.Windows.Property
 {
-    public class Controllable_VM : GalaSoft.MvvmLight.ViewModelBase, IControllableVM, IDragDropBehavior
+    public class Controllable_VM : GalaSoft.MvvmLight.ViewModelBase, IControllableVM, IDragSource, IDropTarget, IDragDropBehavior
     {
         #region Fields
         private IControllable _iControllable;

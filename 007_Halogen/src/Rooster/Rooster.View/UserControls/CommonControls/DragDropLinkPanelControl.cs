@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Elsalix.BridaNix.DnD;
-using Elsalix.Rooster.ViewModel.Windows.Property;
 
 namespace Elsalix.Rooster.View.UserControls.CommonControls
 {
@@ -22,20 +20,6 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
             Background = Brushes.Transparent;
             Elsalix.BridaNix.DnD.DragDrop.SetIsDragSource(this, true);
             Elsalix.BridaNix.DnD.DragDrop.SetIsDropTarget(this, true);
-            DataContextChanged += DragDropLinkPanelControl_DataContextChanged;
-        }
-
-        #endregion
-
-        #region Event Handlers
-
-        // A parameter's Controllable_VM (a node selector, a wall's Open) drags and takes links through its proxy
-        private void DragDropLinkPanelControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
-        {
-            if (e.NewValue is Controllable_VM && !(e.NewValue is IDragSource))
-            {
-                DataContext = new ControllableProxy_VM((Controllable_VM)e.NewValue);
-            }
         }
 
         #endregion
