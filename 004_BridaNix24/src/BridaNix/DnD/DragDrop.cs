@@ -222,20 +222,16 @@ namespace Elsalix.BridaNix.DnD
 
         private static void dropTarget_DragOver(object sender, DragEventArgs e)
         {
-            IDropTarget dropTarget = ((FrameworkElement)sender).DataContext as IDropTarget;
-
-            if (dropTarget == null)
-            {
-                return;
-            }
-
-            DropTargetInfo dropInfo = getDropTargetInfo(sender, e);
-            dropTarget.DragOver(dropInfo);
-            setEffects(dropInfo, e);
-            e.Handled = true;
+            handToDropTarget(sender, e, (dropTarget, dropInfo) => dropTarget.DragOver(dropInfo));
         }
 
         private static void dropTarget_Drop(object sender, DragEventArgs e)
+        {
+            handToDropTarget(sender, e, (dropTarget, dropInfo) => dropTarget.Drop(dropInfo));
+        }
+
+        // The innermost drop target takes the drag: the effects follow what its view model decided
+        private static void handToDropTarget(object sender, DragEventArgs e, Action<IDropTarget, DropTargetInfo> call)
         {
             IDropTarget dropTarget = ((FrameworkElement)sender).DataContext as IDropTarget;
 
@@ -245,7 +241,7 @@ namespace Elsalix.BridaNix.DnD
             }
 
             DropTargetInfo dropInfo = getDropTargetInfo(sender, e);
-            dropTarget.Drop(dropInfo);
+            call(dropTarget, dropInfo);
             setEffects(dropInfo, e);
             e.Handled = true;
         }
