@@ -131,15 +131,19 @@ namespace RoosterDevice
             {
                 clients = new List<TcpClient>(_clients);
             }
-            foreach (TcpClient client in clients)
+            // the state is read under the write lock, so the last record a client gets is the latest state
+            lock (_writeLock)
             {
-                try
+                foreach (TcpClient client in clients)
                 {
-                    send(client.GetStream(), hostRecord());
-                }
-                catch (Exception)
-                {
-                    // the client is going away
+                    try
+                    {
+                        send(client.GetStream(), hostRecord());
+                    }
+                    catch (Exception)
+                    {
+                        // the client is going away
+                    }
                 }
             }
         }
