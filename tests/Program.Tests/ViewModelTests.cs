@@ -341,10 +341,11 @@ namespace Program.Tests
             ProcessingWorkspace_VM workspace = config.ProcessingWorkspaceVM;
             PresetManager presets = Model.PresetManager;
 
-            // the all-presets window: a toggle preset, then a selector with a preset of its own
+            // the all-presets window (Ctrl+D: its key binding has no parameter): a toggle preset, then a selector with a preset of its own
             List<MessagingPayload> presetWindows = Listen(Main.PropertyWinMessenger, "All Presets Window");
-            workspace.ShowAllPresetsWindow.Execute(workspace.AllPresetsWindowVM);
+            workspace.ShowAllPresetsWindow.Execute(null);
             AllPresetsProperty_VM allPresets = Assert.IsType<AllPresetsProperty_VM>(Assert.Single(presetWindows).DataContext);
+            Assert.Same(workspace.AllPresetsWindowVM, allPresets);
             int toggles = presets.BooleanPresets.Count;
             allPresets.SelectedPresetType = (int)PRESET_TYPE.Toggle;
             allPresets.AddPresetCommand.Execute(null);

@@ -110,7 +110,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
         void doShowAllPresetsWindow(BaseProperty_VM basePropertyVM)
         {
             MessagingPayload winMessage = new MessagingPayload();
-            winMessage.DataContext = basePropertyVM;
+            winMessage.DataContext = basePropertyVM ?? AllPresetsWindowVM;
             VMLocator.MainStatic.PropertyWinMessenger.Send<MessagingPayload>(winMessage, "All Presets Window");
         }
 
