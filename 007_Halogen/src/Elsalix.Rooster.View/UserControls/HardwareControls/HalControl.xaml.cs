@@ -3,6 +3,7 @@ using System.Windows.Controls;
 
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
+using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.View.HardwareControls;
 
@@ -50,6 +51,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             InitializeComponent();
 
             DataContextChanged += HalControl_DataContextChanged;
+            SizeChanged += HalControl_SizeChanged;
         }
 
         #endregion
@@ -72,6 +74,17 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
             }
 
             updateExpansionPort();
+        }
+
+        /// <summary>
+        /// The workspace's HAL is the hardware workspace's payload: its size scales the bird's-eye view
+        /// </summary>
+        private void HalControl_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            if (!IsBirdsEye)
+            {
+                VMLocator.ConfigurationStatic.HardwareWorkspaceVM.NavigationManagerVM.ResizeWorkspacePayloadCommand.Execute(e.NewSize);
+            }
         }
 
         #endregion
