@@ -76,19 +76,8 @@ namespace Elsalix.Rooster.Model
                 {
                     session = openExclusive(host);
                     List<string> statements = session.Download();
-                    closeConfig();
-                    _workingFile = newWorkingFile();
-                    ConfigDump.Restore(statements, _workingFile);
-                    _dbManager = newDBManager();
-                    _dbManager.Open(_workingFile);
-                    if (!readConfig())
-                    {
-                        closeConfig();
+                    if (!openWorkingFile(string.Empty, working => ConfigDump.Restore(statements, working)))
                         throw new ElsalixException(ElsalixException.Severity.ERROR, COMPONENT, CLASSNAME, "Connect", "The HAL's configuration cannot be read", ElsalixException.Cause.ConfigIsUnaccessible);
-                    }
-                    Filename = string.Empty;
-                    IsDirty = false;
-                    ConfigFileState = ConfigFileStatus.Loaded;
                     attach(host, session);
                 }
                 catch (Exception e)
@@ -212,7 +201,7 @@ namespace Elsalix.Rooster.Model
             lock (_meterLock)
             {
                 Dictionary<uint, Meter> meters = new Dictionary<uint, Meter>();
-                foreach (Meter meter in allBlocks().SelectMany(b => b.BlockMeters).Where(m => m.Enabled))
+                foreach (Meter meter in AllBlocks().SelectMany(b => b.BlockMeters).Where(m => m.Enabled))
                     meters[meter.MeterID] = meter;
                 foreach (Meter meter in _activeMeters.Values.Where(m => !meters.ContainsKey(m.MeterID)))
                     meter.Active = false;
@@ -473,7 +462,7 @@ namespace Elsalix.Rooster.Model
                     case OPS.OpsMessage.MessageType.Device:
                     case OPS.OpsMessage.MessageType.PortStatusRequest:
                         foreach (OPS.Device.Control control in message.devices.SelectMany(d => d.controls))
-                            applyHostControl(_dbManager.SyncControl(control.controlId, control.sql), control.sql);
+                            applyHostControl(control);
                         applyPortStatus(message.devices);
                         break;
                 }
@@ -489,7 +478,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         private void applyHostValue(uint blockId, uint parameterId, float value)
         {
-            Parameter parameter = allBlocks().Where(b => b.BlockID == blockId).SelectMany(b => b.Parameters).FirstOrDefault(p => p.Message.parameterId == parameterId);
+            Parameter parameter = AllBlocks().Where(b => b.BlockID == blockId).SelectMany(b => b.Parameters).FirstOrDefault(p => p.Message.parameterId == parameterId);
             if (parameter != null)
                 fromHost(() => parameter.RealValue = value);
         }
@@ -519,15 +508,18 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
-        /// A control's value the HAL changed (a wall remote), read back from the peripheral parameter that keeps it
+        /// A control's value the HAL changed (a wall remote): its SQL runs once, and the value is read back from the peripheral parameter that keeps it
         /// </summary>
-        private void applyHostControl(MSG.Device.Control state, string sql)
+        private void applyHostControl(OPS.Device.Control message)
         {
-            ControlParameter parameter = AllControls().Select(c => c.Value).FirstOrDefault(cp => cp.PeripheralParameter != null &&
-                state.controlParameters.Any(s => s.controlParameterId == cp.ControlParameterID));
-            if (parameter == null)
+            Control control = AllControls().FirstOrDefault(c => c.Message.controlId == message.controlId);
+            ControlParameter parameter = control == null ? null : control.Value;
+            if (parameter == null || parameter.PeripheralParameter == null)
+            {
+                _dbManager.SyncControl(message.controlId, message.sql);
                 return;
-            string value = _dbManager.FastUpdatePeripheralParameter(parameter.PeripheralParameter.peripheralParameterId, sql);
+            }
+            string value = _dbManager.FastUpdatePeripheralParameter(parameter.PeripheralParameter.peripheralParameterId, message.sql);
             fromHost(() => parameter.ValueText = value);
         }
 
@@ -581,21 +573,6 @@ namespace Elsalix.Rooster.Model
                 DevicePort port;
                 if (_devicePorts.TryGetValue(status.portId, out port))
                     port.DetectedDevice.SetStatus(this, port, status.detectedModel, status.statusFlags);
-            }
-        }
-
-        /// <summary>
-        /// Every block, with the blocks inside blocks
-        /// </summary>
-        private IEnumerable<Block> allBlocks()
-        {
-            Stack<Block> pending = new Stack<Block>(_blocks.ToList());
-            while (pending.Count > 0)
-            {
-                Block block = pending.Pop();
-                yield return block;
-                foreach (Block child in block.ChildBlocks)
-                    pending.Push(child);
             }
         }
 

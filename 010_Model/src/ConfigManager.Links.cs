@@ -41,7 +41,8 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         internal IEnumerable<Block> AllBlocks()
         {
-            return _blocks.SelectMany(withChildren);
+            /* a copy of the list: the HAL's thread reads it too */
+            return _blocks.ToList().SelectMany(withChildren);
         }
 
         internal IEnumerable<Parameter> AllParameters()

@@ -238,22 +238,12 @@ namespace Elsalix.Rooster.Model
 
             LoadType = LOAD_TYPE.Open;
             LoadStatus = LOAD_STATUS.OpeningDatabase;
-            closeConfig();
-            _workingFile = newWorkingFile();
-            File.Copy(filename, _workingFile, true);
-            _dbManager = newDBManager();
-            _dbManager.Open(_workingFile);
-
-            if (!readConfig())
+            if (!openWorkingFile(filename, working => File.Copy(filename, working, true)))
             {
-                closeConfig();
                 LoadStatus = LOAD_STATUS.UnableToLoad;
                 return ConfigFileReturn.ConfigReturn_InvalidRoosterConfiguration;
             }
 
-            Filename = filename;
-            IsDirty = false;
-            ConfigFileState = ConfigFileStatus.Loaded;
             LoadStatus = LOAD_STATUS.Done;
             return ConfigFileReturn.NoErrors;
         }
@@ -377,6 +367,27 @@ namespace Elsalix.Rooster.Model
         private static string newWorkingFile()
         {
             return Path.Combine(Path.GetTempPath(), "Halogen." + Guid.NewGuid().ToString("N") + ".cfg");
+        }
+
+        /// <summary>
+        /// Makes the configuration from a working file that fill writes; false (closed) when it cannot be read
+        /// </summary>
+        private bool openWorkingFile(string filename, Action<string> fill)
+        {
+            closeConfig();
+            _workingFile = newWorkingFile();
+            fill(_workingFile);
+            _dbManager = newDBManager();
+            _dbManager.Open(_workingFile);
+            if (!readConfig())
+            {
+                closeConfig();
+                return false;
+            }
+            Filename = filename;
+            IsDirty = false;
+            ConfigFileState = ConfigFileStatus.Loaded;
+            return true;
         }
 
         private ConfigFileReturn checkConfigFile(string filename)
