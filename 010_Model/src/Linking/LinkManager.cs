@@ -70,7 +70,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         public Link CreateLink(ControlLinkType linkType)
         {
-            return createLink(linkType, getNextLinkName(linkType));
+            return createLink(linkType, null);
         }
 
         /// <summary>

@@ -274,15 +274,12 @@ namespace Elsalix.Rooster.Model
             if (blocks != null && blocks.Count > 0)
             {
                 List<Block> members = blocks.Select(topBlock).Distinct().Where(b => _presetBlocks.Contains(b)).ToList();
-                BlockList added = new BlockList();
-                foreach (Block block in blocks.Select(topBlock).Distinct().Where(b => !_presetBlocks.Contains(b)))
-                    added.Add(block);
                 if (members.Count > 0)
                 {
                     Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "UpdatePresetBlocks", Name, members.Count + " blocks");
                     _manager.ConfigManager.Write(db => db.UpdatePresetBlocks(Message, members.Select(b => b.Message).ToArray()));
                 }
-                AddBlocks(added);
+                AddBlocks(blocks);
             }
             if (controls != null)
             {
@@ -301,11 +298,8 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         public void UpdateAllPresetBlocks()
         {
-            BlockList blocks = new BlockList();
-            foreach (Block block in _presetBlocks)
-                blocks.Add(block);
             List<Link> links = _presetLinks.ToList();
-            UpdatePresetBlocks(blocks, _presetControls.ToList(), links, links.Select(l => l.IsActive).ToList());
+            UpdatePresetBlocks(_presetBlocks, _presetControls.ToList(), links, links.Select(l => l.IsActive).ToList());
         }
 
         /// <summary>
@@ -330,22 +324,13 @@ namespace Elsalix.Rooster.Model
             if (IsBaseline)
                 return;
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Delete", Name, "");
-            PresetSelector selector = Selector;
-            if (selector != null && selector.SelectedPreset == this)
-                selector.Select(null);
-            else
-                _manager.Deactivate(this);
+            _manager.TurnOff(this);
             foreach (PresetParameter parameter in parameters())
             {
                 foreach (Link link in parameter.ControlLinks.ToList())
                     link.RemoveParticipant(parameter);
             }
-            foreach (Block block in _presetBlocks.ToList())
-                removeBlock(block);
-            foreach (Control control in _presetControls.ToList())
-                removeControl(control);
-            foreach (Link link in _presetLinks.ToList())
-                removeLink(link);
+            Release();
             _manager.ConfigManager.Write(db => db.DeletePreset(Message));
             _manager.Remove(this);
             foreach (PresetParameter parameter in parameters())
@@ -613,8 +598,6 @@ namespace Elsalix.Rooster.Model
                 else
                     Selector.Select(this);
             }
-            else if (IsActive)
-                ApplyWhereActive();
             else
                 _manager.Activate(this);
         }

@@ -161,11 +161,7 @@ namespace Elsalix.Rooster.Model
             if (targetList.Selector != null && !targetList.Selector.CanAddPreset)
                 throw new ElsalixException(ElsalixException.Severity.WARNING, COMPONENT, CLASSNAME, "MovePresetToGroup", targetList.Selector.Name, ElsalixException.Cause.CantAddPresetToSelector);
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "MovePresetToGroup", preset.Name, targetList.ListType.ToString());
-            PresetSelector selector = preset.Selector;
-            if (selector != null && selector.SelectedPreset == preset)
-                selector.Select(null);
-            else
-                Deactivate(preset);
+            TurnOff(preset);
             PresetList sourceList = preset.ParentList;
             sourceList.Remove(preset);
             Resequence(sourceList);
@@ -248,6 +244,17 @@ namespace Elsalix.Rooster.Model
         /// <summary>
         /// Makes a preset the active one of highest priority and puts its values into its members
         /// </summary>
+        /// <summary>
+        /// Turns a preset off: its selector chooses none, or it is deactivated
+        /// </summary>
+        internal void TurnOff(Preset preset)
+        {
+            if (preset.Selector != null && preset.Selector.SelectedPreset == preset)
+                preset.Selector.Select(null);
+            else
+                Deactivate(preset);
+        }
+
         internal void Activate(Preset preset)
         {
             if (preset.Type == PresetType.Command)
@@ -291,10 +298,7 @@ namespace Elsalix.Rooster.Model
                 return;
             if (priority == 0)
             {
-                if (preset.Selector != null && preset.Selector.SelectedPreset == preset)
-                    preset.Selector.Select(null);
-                else
-                    Deactivate(preset);
+                TurnOff(preset);
                 return;
             }
             if (!preset.IsActive)
@@ -402,10 +406,7 @@ namespace Elsalix.Rooster.Model
                 other.SetPriority(other.Priority + 1);
             baseline.SetPriority(1);
             _activePresets.Add(baseline);
-            BlockList blocks = new BlockList();
-            foreach (Block block in _configManager.Blocks)
-                blocks.Add(block);
-            baseline.AddBlocks(blocks);
+            baseline.AddBlocks(_configManager.Blocks);
             foreach (Link link in _configManager.LinkManager.Links.ToList())
                 baseline.AddLink(link);
         }

@@ -124,7 +124,8 @@ namespace Elsalix.Rooster.Model
         {
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Delete", Name, "");
             Select(null);
-            foreach (Preset preset in _presets.ToList())
+            /* from the last one, so that the others keep their sequence until they go */
+            foreach (Preset preset in _presets.Reverse().ToList())
                 preset.Delete();
             foreach (Link link in Parameter.ControlLinks.ToList())
                 link.RemoveParticipant(Parameter);
