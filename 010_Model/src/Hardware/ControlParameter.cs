@@ -85,10 +85,9 @@ namespace Elsalix.Rooster.Model
             _message.peripheralParameterId = peripheralParameter.peripheralParameterId;
             Func<DBManager, string> join = db =>
             {
-                string sql = "UPDATE ControlParameter SET PeripheralParameterID = " + _message.peripheralParameterId + " WHERE ControlParameterID = " + _message.controlParameterId + ";" +
-                    "UPDATE PeripheralParameter SET Value = NULL WHERE PeripheralParameterID = " + _message.peripheralParameterId + ";";
-                db.ExecuteSQL(sql);
-                return sql;
+                string clear = "UPDATE PeripheralParameter SET Value = NULL WHERE PeripheralParameterID = " + _message.peripheralParameterId + ";";
+                db.ExecuteSQL(clear);
+                return db.UpdateControlParam(_message) + clear;
             };
             /* A control read from the file is joined in the file too, so the HAL it is applied to keeps its value there */
             if (_configManager.IsReading)

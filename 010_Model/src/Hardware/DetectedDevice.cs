@@ -80,15 +80,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         internal void Reset()
         {
-            _configManager = null;
-            _port = null;
-            if (_modelID != 0)
-                ModelID = 0;
-            if (_status != null)
-                Status = null;
-            if (_serialNumber.Length > 0)
-                SerialNumber = string.Empty;
-            setLocate(false);
+            SetStatus(null, null, 0, 0);
         }
 
         private void setLocate(bool on)

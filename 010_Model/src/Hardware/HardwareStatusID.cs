@@ -40,11 +40,6 @@ namespace Elsalix.Rooster.Model
             return new HardwareStatusID(a._value & b._value);
         }
 
-        public static HardwareStatusID operator |(HardwareStatusID a, HardwareStatusID b)
-        {
-            return new HardwareStatusID(a._value | b._value);
-        }
-
         public static bool operator ==(HardwareStatusID a, HardwareStatusID b)
         {
             return a._value == b._value;
@@ -58,11 +53,6 @@ namespace Elsalix.Rooster.Model
         public static implicit operator HOST_STATUS(HardwareStatusID status)
         {
             return (HOST_STATUS)(status._value & ~NOT_HOST_STATUS);
-        }
-
-        public static implicit operator HardwareStatusID(HOST_STATUS status)
-        {
-            return new HardwareStatusID((int)status);
         }
 
         public override bool Equals(object obj)

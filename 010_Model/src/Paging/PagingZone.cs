@@ -19,11 +19,6 @@ namespace Elsalix.Rooster.Model
         private const string COMPONENT = "Model";
         private const string CLASSNAME = "PagingZone";
 
-        /// <summary>
-        /// The block type of the emergency paging zone
-        /// </summary>
-        private const uint EMERGENCY_ZONE_TYPE = 72;
-
         #endregion
 
         #region Private Members
@@ -90,7 +85,7 @@ namespace Elsalix.Rooster.Model
 
         public bool IsEmergency
         {
-            get { return ParentBlock.BlockTypeID == EMERGENCY_ZONE_TYPE; }
+            get { return ParentBlock.BlockTypeID == Block.PAGING_ZONE_EMERGENCY; }
         }
 
         #endregion

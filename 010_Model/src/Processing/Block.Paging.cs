@@ -10,10 +10,10 @@ namespace Elsalix.Rooster.Model
     {
         #region Constants
 
-        private const uint PAGING_STATION = 70;
+        internal const uint PAGING_STATION = 70;
         private const uint PAGING_ZONE = 71;
-        private const uint PAGING_ZONE_EMERGENCY = 72;
-        private const uint ZONE_PROCESSOR = 74;
+        internal const uint PAGING_ZONE_EMERGENCY = 72;
+        internal const uint ZONE_PROCESSOR = 74;
         private const uint PAGING_STATION_PEQ = 78;
         private const uint ZONE_PROCESSOR_PAGING_ZONE = 81;
         private const uint ROOM_PROCESSOR_PAGING_ZONE = 90;

@@ -10,12 +10,12 @@ namespace Elsalix.Rooster.Model
     {
         #region Constants
 
-        private const uint ROOM_COMBINE_PROCESSOR = 75;
-        private const uint BASE_ROOM = 84;
-        private const uint ROOM_PROCESSOR = 85;
+        internal const uint ROOM_COMBINE_PROCESSOR = 75;
+        internal const uint BASE_ROOM = 84;
+        internal const uint ROOM_PROCESSOR = 85;
         private const uint ROOM_PROCESSOR_AUTOMIXER = 86;
         private const uint ROOM_PROCESSOR_MIXER = 87;
-        private const uint ROOM_WALL = 91;
+        internal const uint ROOM_WALL = 91;
 
         #endregion
 
@@ -46,13 +46,5 @@ namespace Elsalix.Rooster.Model
             }
         }
 
-        /// <summary>
-        /// Tells the observers the block's place is what its message now holds
-        /// </summary>
-        internal void RaisePlaceChanged()
-        {
-            RaisePropertyChanged("X");
-            RaisePropertyChanged("Y");
-        }
     }
 }

@@ -393,7 +393,10 @@ namespace Elsalix.Rooster.Model
             foreach (Node node in Nodes)
                 node.Unlink();
             if (ParentBlock != null)
+            {
                 ParentBlock.ChildBlocks.Remove(this);
+                ParentBlock.Message.children.Remove(Message);
+            }
             _configManager.RemoveBlock(this);
             RaiseObjectDeleted();
         }
@@ -433,21 +436,19 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
+        /// Its X and Y are its place in the room combine layout (rooms, walls), apart from its nodes on the workspace
+        /// </summary>
+        protected virtual bool HasLayoutPlace
+        {
+            get { return false; }
+        }
+
+        /// <summary>
         /// Moves the block, its nodes and its child blocks
         /// </summary>
         internal void MoveBy(double dx, double dy)
         {
-            Message.X += dx;
-            Message.Y += dy;
-            if (_configManager == null)
-                return;
-            _configManager.Write(db => db.UpdateBlock(Message));
-            foreach (Node node in Nodes)
-                node.MoveTo(node.X + dx, node.Y + dy);
-            foreach (Block child in ChildBlocks)
-                child.MoveBy(dx, dy);
-            RaisePropertyChanged("X");
-            RaisePropertyChanged("Y");
+            moveBy(dx, dy, false);
         }
 
         /// <summary>
@@ -475,6 +476,33 @@ namespace Elsalix.Rooster.Model
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// A block with a layout place keeps its nodes when moved in the layout, and its place when moved with its parent
+        /// </summary>
+        private void moveBy(double dx, double dy, bool withParent)
+        {
+            bool movePlace = !HasLayoutPlace || !withParent;
+            bool moveNodes = !HasLayoutPlace || withParent;
+            if (movePlace)
+            {
+                Message.X += dx;
+                Message.Y += dy;
+            }
+            if (_configManager == null)
+                return;
+            if (movePlace)
+                _configManager.Write(db => db.UpdateBlock(Message));
+            if (moveNodes)
+            {
+                foreach (Node node in Nodes)
+                    node.MoveTo(node.X + dx, node.Y + dy);
+            }
+            foreach (Block child in ChildBlocks)
+                child.moveBy(dx, dy, true);
+            RaisePropertyChanged("X");
+            RaisePropertyChanged("Y");
+        }
 
         private static bool isInput(MSG.NodeGroup nodeGroup)
         {

@@ -9,8 +9,6 @@ namespace Elsalix.Rooster.Model
     [System.Serializable]
     public class BlockPager : BlockSimpleDeviceLink, IPagingStationBlock
     {
-        private const uint PAGING_STATION = 70;
-
         internal BlockPager(ConfigManager configManager, MSG.Block message, Block parentBlock)
             : base(configManager, message, parentBlock)
         {

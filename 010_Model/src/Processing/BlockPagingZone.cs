@@ -12,7 +12,6 @@ namespace Elsalix.Rooster.Model
     {
         #region Constants
 
-        private const uint EMERGENCY_ZONE_TYPE = 72;
         private const string EMERGENCY_ZONE_NAME = "Emergency";
 
         /// <summary>
@@ -30,7 +29,7 @@ namespace Elsalix.Rooster.Model
         {
             Parameter active = BlockECMParameters.FirstOrDefault(p => p.Name == PAGE_ACTIVE);
             Parameter pageSource = BlockECMParameters.FirstOrDefault(p => p.Name == PAGE_SOURCE);
-            _zones.Add(configManager.PagingManager.AddZone(this, active, pageSource, message.blockTypeId == EMERGENCY_ZONE_TYPE ? EMERGENCY_ZONE_NAME : null));
+            _zones.Add(configManager.PagingManager.AddZone(this, active, pageSource, message.blockTypeId == PAGING_ZONE_EMERGENCY ? EMERGENCY_ZONE_NAME : null));
             OnObjectDeleted += block_OnObjectDeleted;
         }
 

@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.Model
         /// <summary>
         /// The block types whose program inputs come from the bus: zone processor and room combine processor
         /// </summary>
-        private static readonly uint[] BUS_USERS = { 74, 75 };
+        private static readonly uint[] BUS_USERS = { Block.ZONE_PROCESSOR, Block.ROOM_COMBINE_PROCESSOR };
 
         #endregion
 

@@ -31,7 +31,6 @@ namespace Elsalix.Rooster.Model
         #region Private Members
 
         private readonly Dictionary<string, Parameter> _attributes = new Dictionary<string, Parameter>();
-        private readonly LayoutPlace _layoutPlace;
         private ROOM_ID _roomCombinationID;
 
         #endregion
@@ -42,7 +41,11 @@ namespace Elsalix.Rooster.Model
             _roomCombinationID = RoomID;
             foreach (Parameter parameter in _attributes.Values)
                 parameter.PropertyChanged += attribute_PropertyChanged;
-            _layoutPlace = new LayoutPlace(this);
+        }
+
+        protected override bool HasLayoutPlace
+        {
+            get { return true; }
         }
 
         #region Public Properties

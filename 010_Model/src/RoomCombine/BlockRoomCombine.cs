@@ -44,10 +44,6 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         private const uint ROOM_COMBINATION_PARAMETER = 633;
 
-        private const uint ROOM_TYPE = 84;
-        private const uint ROOM_PROCESSOR_TYPE = 85;
-        private const uint WALL_TYPE = 91;
-
         /// <summary>
         /// The inputs a new room processor's automixer and mixer get
         /// </summary>
@@ -155,7 +151,7 @@ namespace Elsalix.Rooster.Model
             MSG.Block message = null;
             ConfigManager.Write(db =>
             {
-                message = db.CreateBlock(BlockID, ROOM_TYPE, db.GetUniqueBlockName(ROOM_TYPE, true), (uint)roomID, X, y);
+                message = db.CreateBlock(BlockID, BASE_ROOM, db.GetUniqueBlockName(BASE_ROOM, true), (uint)roomID, X, y);
                 return message.sql;
             });
             if (message == null)
@@ -175,7 +171,7 @@ namespace Elsalix.Rooster.Model
         {
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "AddWall", Name, combinableRooms.ToString());
             MSG.Block message = null;
-            ConfigManager.Write(db => { message = db.CreateWallBlock(BlockID, WALL_TYPE, x, y, width, height); return message.sql; });
+            ConfigManager.Write(db => { message = db.CreateWallBlock(BlockID, ROOM_WALL, x, y, width, height); return message.sql; });
             if (message == null)
                 return null;
             BlockWall wall = (BlockWall)addChild(message);
@@ -254,7 +250,6 @@ namespace Elsalix.Rooster.Model
             int roomID = (int)room.RoomID;
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "RoomDeleted", Name, room.RoomID.ToString());
             _rooms.Remove(room);
-            Message.children.Remove(room.Message);
             foreach (BlockWall wall in _walls)
                 wall.Combined = (ROOM_ID)((int)wall.Combined & ~roomID);
             UpdateCombinations();
@@ -264,7 +259,6 @@ namespace Elsalix.Rooster.Model
         {
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "WallDeleted", Name, wall.Name);
             _walls.Remove(wall);
-            Message.children.Remove(wall.Message);
             UpdateCombinations();
         }
 
@@ -452,7 +446,7 @@ namespace Elsalix.Rooster.Model
             MSG.Block message = null;
             ConfigManager.Write(db =>
             {
-                message = db.CreateRoomProcessorBlock(BlockID, ROOM_PROCESSOR_TYPE, db.GetUniqueBlockName(ROOM_PROCESSOR_TYPE, true), (uint)rooms,
+                message = db.CreateRoomProcessorBlock(BlockID, ROOM_PROCESSOR, db.GetUniqueBlockName(ROOM_PROCESSOR, true), (uint)rooms,
                     PROCESSOR_AUTO_INPUTS, PROCESSOR_MANUAL_INPUTS, MAX_ROOMS, 0);
                 return message.sql;
             });
@@ -468,7 +462,6 @@ namespace Elsalix.Rooster.Model
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "RemoveRoomProcessor", Name, roomProcessor.RoomID.ToString());
             _roomProcessors.Remove(roomProcessor);
             roomProcessor.Delete();
-            Message.children.Remove(roomProcessor.Message);
         }
 
         /// <summary>
@@ -477,11 +470,9 @@ namespace Elsalix.Rooster.Model
         private Block addChild(MSG.Block message)
         {
             message.parentBlockID = BlockID;
-            message.workspace = false;
             Message.children.Add(message);
             Block child = Create(ConfigManager, message, this);
             ChildBlocks.Add(child);
-            ConfigManager.DSPManager.Update();
             return child;
         }
 

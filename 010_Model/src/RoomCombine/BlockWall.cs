@@ -29,7 +29,6 @@ namespace Elsalix.Rooster.Model
         #region Private Members
 
         private readonly Dictionary<string, Parameter> _attributes = new Dictionary<string, Parameter>();
-        private readonly LayoutPlace _layoutPlace;
 
         #endregion
 
@@ -39,7 +38,11 @@ namespace Elsalix.Rooster.Model
             OpenParameter = BlockECMParameters.FirstOrDefault(p => p.Name == OPEN);
             if (OpenParameter != null)
                 OpenParameter.PropertyChanged += open_PropertyChanged;
-            _layoutPlace = new LayoutPlace(this);
+        }
+
+        protected override bool HasLayoutPlace
+        {
+            get { return true; }
         }
 
         #region Public Properties
