@@ -91,7 +91,10 @@ namespace RoosterDevice
                     switch (request.messageType)
                     {
                         case HostDiscoveryMessage.MessageType.ConnectionRequest:
-                            send(stream, hostRecord());
+                            lock (_writeLock)
+                            {
+                                send(stream, hostRecord());
+                            }
                             break;
                         case HostDiscoveryMessage.MessageType.Rename:
                             _state.Rename(request.rename.displayName);
