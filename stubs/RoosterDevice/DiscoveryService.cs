@@ -20,7 +20,6 @@ namespace RoosterDevice
         private const int _port = 4994;
 
         private DeviceState _state;
-        private IPAddress _address;
         private IPAddress _announceAddress;
         private readonly object _writeLock = new object();
         private TcpListener _listener;
@@ -33,17 +32,16 @@ namespace RoosterDevice
         internal DiscoveryService(DeviceState state, IPAddress announceAddress)
         {
             _state = state;
-            _address = state.Address;
             _announceAddress = announceAddress;
             _state.Changed += sendHostRecords;
         }
 
         internal void Start()
         {
-            _listener = new TcpListener(_address, _port);
+            _listener = new TcpListener(_state.Address, _port);
             Connections.Start(_listener, _clients, serveClient);
 
-            _udpClient = new UdpClient(new IPEndPoint(_address, 0));
+            _udpClient = new UdpClient(new IPEndPoint(_state.Address, 0));
             _announceTimer = new Timer(announce, null, 0, 1000);
         }
 
@@ -93,7 +91,7 @@ namespace RoosterDevice
                         case HostDiscoveryMessage.MessageType.ConnectionRequest:
                             lock (_writeLock)
                             {
-                                send(stream, hostRecord());
+                                send(stream, HostRecordMessage(_state));
                             }
                             break;
                         case HostDiscoveryMessage.MessageType.Rename:
@@ -119,12 +117,21 @@ namespace RoosterDevice
             client.Close();
         }
 
-        private HostDiscoveryMessage hostRecord()
+        internal static HostDiscoveryMessage HostRecordMessage(DeviceState state)
         {
             HostDiscoveryMessage msg = new HostDiscoveryMessage();
             msg.messageType = HostDiscoveryMessage.MessageType.HostRecord;
-            msg.hostRecord = _state.HostRecord();
+            msg.hostRecord = state.HostRecord();
             return msg;
+        }
+
+        internal static Envelope Wrap(HostDiscoveryMessage msg)
+        {
+            Envelope env = new Envelope();
+            env.command = Envelope.Command.WriteResponse;
+            env.messageType = Envelope.MessageType.Discovery;
+            env.discoveryMessage = msg;
+            return env;
         }
 
         private void sendHostRecords()
@@ -137,11 +144,12 @@ namespace RoosterDevice
             // the state is read under the write lock, so the last record a client gets is the latest state
             lock (_writeLock)
             {
+                HostDiscoveryMessage record = HostRecordMessage(_state);
                 foreach (TcpClient client in clients)
                 {
                     try
                     {
-                        send(client.GetStream(), hostRecord());
+                        send(client.GetStream(), record);
                     }
                     catch (Exception)
                     {
@@ -153,13 +161,9 @@ namespace RoosterDevice
 
         private void send(NetworkStream stream, HostDiscoveryMessage msg)
         {
-            Envelope env = new Envelope();
-            env.command = Envelope.Command.WriteResponse;
-            env.messageType = Envelope.MessageType.Discovery;
-            env.discoveryMessage = msg;
             lock (_writeLock)
             {
-                Serializer.SerializeWithLengthPrefix(stream, env, PrefixStyle.Base128);
+                Serializer.SerializeWithLengthPrefix(stream, Wrap(msg), PrefixStyle.Base128);
             }
         }
 

@@ -86,6 +86,7 @@ namespace RoosterDevice
             while (_running)
             {
                 var data = new MeterData();
+                float power = (float)Math.Pow(10, level / 10), peak = (float)Math.Pow(10, (level + 3f) / 20), decay = (float)Math.Pow(10, (level + 1f) / 20);
                 lock (_lock)
                 {
                     data.refId = _refId;
@@ -93,9 +94,9 @@ namespace RoosterDevice
                     {
                         var meter = new MeterData.Meter();
                         meter.meterId = meterId;
-                        meter.values.Add((float)Math.Pow(10, level / 10));
-                        meter.values.Add((float)Math.Pow(10, (level + 3f) / 20));
-                        meter.values.Add((float)Math.Pow(10, (level + 1f) / 20));
+                        meter.values.Add(power);
+                        meter.values.Add(peak);
+                        meter.values.Add(decay);
                         data.meterData.Add(meter);
                     }
                 }

@@ -560,20 +560,17 @@ namespace RoosterDevice
             }
             Console.WriteLine(request.messageType + " " + subject + ": " + (done ? "done" : "refused"));
 
-            var reply = new Envelope();
-            reply.command = Envelope.Command.WriteResponse;
             if (!done)
             {
+                var reply = new Envelope();
+                reply.command = Envelope.Command.WriteResponse;
                 reply.messageType = Envelope.MessageType.Exception;
                 reply.exceptionMessage = Refusal(request.refId, "The device cannot take " + request.messageType + " " + subject);
                 return reply;
             }
-            reply.messageType = Envelope.MessageType.Discovery;
-            reply.discoveryMessage = new HostDiscoveryMessage();
-            reply.discoveryMessage.messageType = HostDiscoveryMessage.MessageType.HostRecord;
-            reply.discoveryMessage.refId = request.refId;
-            reply.discoveryMessage.hostRecord = _state.HostRecord();
-            return reply;
+            HostDiscoveryMessage record = DiscoveryService.HostRecordMessage(_state);
+            record.refId = request.refId;
+            return DiscoveryService.Wrap(record);
         }
         #endregion
 

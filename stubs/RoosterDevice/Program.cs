@@ -38,7 +38,7 @@ namespace RoosterDevice
             ConfigStore store = new ConfigStore();
             _discovery = new DiscoveryService(_state, IPAddress.Parse(args[4]));
             _ops = new OpsService(_state, store);
-            _ops.RebootRequested += () => new Thread(reboot) { IsBackground = true }.Start();
+            _ops.RebootRequested += reboot;
             _meters = new MeterService();
             start();
             Console.WriteLine("Rooster device " + args[0] + " running at " + args[3]);

@@ -5,27 +5,15 @@ namespace System.Windows.Input
 {
     public sealed class CommandManager
     {
-        private static readonly object _lock = new object();
-        private static EventHandler _requerySuggested;
-
         private CommandManager()
         {
         }
 
-        public static event EventHandler RequerySuggested
-        {
-            add { lock (_lock) { _requerySuggested += value; } }
-            remove { lock (_lock) { _requerySuggested -= value; } }
-        }
+        public static event EventHandler RequerySuggested;
 
         public static void InvalidateRequerySuggested()
         {
-            EventHandler handlers;
-            lock (_lock)
-            {
-                handlers = _requerySuggested;
-            }
-
+            EventHandler handlers = RequerySuggested;
             if (handlers != null)
             {
                 handlers(null, EventArgs.Empty);

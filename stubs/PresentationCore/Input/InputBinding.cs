@@ -1,29 +1,16 @@
 // Stand-in for WPF's System.Windows.Input.InputBinding and KeyBinding (PresentationCore, which Mono
-// lacks), written from the view models' calls: a key gesture bound to a command, for the main
-// window's key bindings.
+// lacks), written from the view models' calls: they make the main window's key bindings, which
+// only a WPF window reads, so here a binding keeps nothing.
 namespace System.Windows.Input
 {
     public class InputBinding
     {
-        public InputBinding(ICommand command)
-        {
-            Command = command;
-        }
-
-        public ICommand Command { get; }
     }
 
     public class KeyBinding : InputBinding
     {
         public KeyBinding(ICommand command, Key key, ModifierKeys modifiers)
-            : base(command)
         {
-            Key = key;
-            Modifiers = modifiers;
         }
-
-        public Key Key { get; }
-
-        public ModifierKeys Modifiers { get; }
     }
 }
