@@ -12,7 +12,7 @@ namespace Elsalix.Rooster.View
     /// (opened through GH.StartProcess at the addresses in the settings) and the check for a newer version
     /// at the update address. The update check uses no WPF type unless it shows its result.
     /// </summary>
-    public class HelpManager
+    public abstract class HelpManager
     {
         #region Members
 
@@ -100,10 +100,7 @@ namespace Elsalix.Rooster.View
 
         #region Help Menu
 
-        public virtual void ShowHelpWindowTopic(int topic)
-        {
-            GH.StartProcess(_helpBaseLocation + "#" + topic.ToString());
-        }
+        public abstract void ShowHelpWindowTopic(int topic);
 
         public void SendMail(string applicationVersion)
         {

@@ -25,15 +25,6 @@ namespace Elsalix.Rooster.View
 
         #endregion
 
-        #region Properties
-
-        public bool IsBusy
-        {
-            get { return _busyCount > 0; }
-        }
-
-        #endregion
-
         #region Public Methods
 
         public void StartBusy()

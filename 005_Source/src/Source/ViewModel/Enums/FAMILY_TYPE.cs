@@ -13,9 +13,6 @@ namespace Elsalix.Rooster.ViewModel.Enums
         RELAY,
 		// Values Halogen (007) names that the view models do not produce
 		ADAT = 9,
-		CARD = 10,
-		NETWORK = 11,
-		SOFTCARD = 12,
 		EIO = 13,
 		XMPT = 14,
 		XCVer1T = 15,

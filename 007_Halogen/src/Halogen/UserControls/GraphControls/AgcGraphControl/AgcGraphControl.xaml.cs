@@ -15,8 +15,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
 
             XGrid = new PlotGridLines(PlotArea, PlotsAxis.X, 10.0);
             YGrid = new PlotGridLines(PlotArea, PlotsAxis.Y, 10.0);
-            XGridLabels = new PlotGridLabels(PlotArea, PlotsAxis.X, 10.0);
-            YGridLabels = new PlotGridLabels(PlotArea, PlotsAxis.Y, 10.0);
 
             UnityLine = new PlotScatter(PlotArea, new LineScatter(-100, -100, 0, 0));
             Graph = new AgcPlotScatter(PlotArea);
@@ -31,10 +29,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
         public PlotGridLines XGrid { get; private set; }
 
         public PlotGridLines YGrid { get; private set; }
-
-        public PlotGridLabels XGridLabels { get; private set; }
-
-        public PlotGridLabels YGridLabels { get; private set; }
 
         public PlotScatter UnityLine { get; private set; }
 

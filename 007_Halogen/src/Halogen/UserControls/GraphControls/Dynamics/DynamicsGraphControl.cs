@@ -17,8 +17,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             PlotArea = new PlotArea(DynamicsCurve.Floor, 0.0, DynamicsCurve.Floor, 0.0, PlotScales.Linear, PlotScales.Linear, 400, 200, 10, true);
             XGrid = new PlotGridLines(PlotArea, PlotsAxis.X, 10.0);
             YGrid = new PlotGridLines(PlotArea, PlotsAxis.Y, 10.0);
-            XGridLabels = new PlotGridLabels(PlotArea, PlotsAxis.X, 10.0);
-            YGridLabels = new PlotGridLabels(PlotArea, PlotsAxis.Y, 10.0);
             UnityLine = new PlotScatter(PlotArea, new LineScatter(DynamicsCurve.Floor, DynamicsCurve.Floor, 0, 0));
             Curve = new DynamicsScatter(kind);
             Graph = new PlotScatter(PlotArea, Curve);
@@ -42,10 +40,6 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
         public PlotGridLines XGrid { get; private set; }
 
         public PlotGridLines YGrid { get; private set; }
-
-        public PlotGridLabels XGridLabels { get; private set; }
-
-        public PlotGridLabels YGridLabels { get; private set; }
 
         public PlotScatter UnityLine { get; private set; }
 

@@ -16,7 +16,6 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
 
         public DragDropLinkPanelControl()
         {
-            AllowDrop = true;
             Background = Brushes.Transparent;
             Elsalix.BridaNix.DnD.DragDrop.SetIsDragSource(this, true);
             Elsalix.BridaNix.DnD.DragDrop.SetIsDropTarget(this, true);
