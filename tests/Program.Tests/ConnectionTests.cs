@@ -109,25 +109,10 @@ namespace Program.Tests
             _net = net;
         }
 
-        // Waits up to the given seconds for the condition.
-        private static bool Until(Func<bool> condition, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Thread.Sleep(50);
-            }
-            return true;
-        }
-
         private static Host Listed(HostList list)
         {
             Host host = null;
-            Assert.True(Until(() => (host = list.ToList().FirstOrDefault(h => h.MAC == ConnectionFixture.DEVICE_MAC)) != null, 20), "The device is not listed");
+            Assert.True(DiscoveryRun.Until(() => (host = list.ToList().FirstOrDefault(h => h.MAC == ConnectionFixture.DEVICE_MAC)) != null, 20), "The device is not listed");
             return host;
         }
 
@@ -198,24 +183,24 @@ namespace Program.Tests
                         host.OnHostIPError += (error, address) => refused.Add(Tuple.Create(error, address));
                         // the HAL's new HostRecord comes through the service
                         host.addStaticIP("169.254.7.7");
-                        Assert.True(Until(() => host.StaticAddresses.Contains("169.254.7.7") && host.Addresses.Contains("169.254.7.7"), 10));
+                        Assert.True(DiscoveryRun.Until(() => host.StaticAddresses.Contains("169.254.7.7") && host.Addresses.Contains("169.254.7.7"), 10));
                         host.addStaticIP("255.255.255.255");
                         Assert.Equal(new[] { Tuple.Create(HostIPError.FailedToAddStaticIP, "255.255.255.255") }, refused);
                         Assert.DoesNotContain("255.255.255.255", host.StaticAddresses);
                         host.deleteStaticIP("169.254.7.7");
-                        Assert.True(Until(() => !host.StaticAddresses.Contains("169.254.7.7"), 10));
+                        Assert.True(DiscoveryRun.Until(() => !host.StaticAddresses.Contains("169.254.7.7"), 10));
                         host.deleteStaticIP("169.254.7.7");
                         Assert.Equal(HostIPError.FailedToRemoveStaticIP, refused.Last().Item1);
                         host.DHCPEnabled = true;
-                        Assert.True(Until(() => host.DHCPEnabled, 10));
+                        Assert.True(DiscoveryRun.Until(() => host.DHCPEnabled, 10));
                         host.DHCPEnabled = false;
-                        Assert.True(Until(() => !host.DHCPEnabled, 10));
+                        Assert.True(DiscoveryRun.Until(() => !host.DHCPEnabled, 10));
                         Assert.Equal(2, refused.Count);
 
                         host.Reboot();
                         Assert.Equal(ConnectionStatusID.Rebooting, host.ConnectionStatus);
                         Assert.True(device.WaitFor("rebooting", 10), device.Output);
-                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
+                        Assert.True(DiscoveryRun.Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
                         Assert.Contains(host, list);
 
                         string package = Path.Combine(_net.Dir, "HAL-1.0.0.2.pkg");
@@ -241,7 +226,7 @@ namespace Program.Tests
                         Assert.True(progress.Count(p => p > 0 && p < 100) >= 3, string.Join(" ", progress));
                         Assert.True(host.ConnectionStatus.HasFlag(ConnectionStatusID.Rebooting));
                         Assert.True(device.WaitFor("firmware installed", 10), device.Output);
-                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
+                        Assert.True(DiscoveryRun.Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
                         Assert.Equal(build + 1, host.Version.Build);
                     }
                     finally
@@ -318,7 +303,7 @@ namespace Program.Tests
                         Assert.Equal(-20f, opened.Blocks.Single(b => b.BlockID == compressor.BlockID).BlockECMParameters[1].RealValue);
                         opened.Dispose();
                         device.Send("set " + compressor.BlockID + " " + ParameterID(fromHal, compressor, threshold) + " -30");
-                        Assert.True(Until(() => (float)threshold.RealValue == -30f, 10), "The model has " + threshold.RealValue);
+                        Assert.True(DiscoveryRun.Until(() => (float)threshold.RealValue == -30f, 10), "The model has " + threshold.RealValue);
 
                         // meters: the block window's meter shows the HAL's rising level (-60 to 0 dB, peak 3 dB above)
                         Meter meter = output.BlockMeters[0];
@@ -335,7 +320,7 @@ namespace Program.Tests
                                 }
                             }
                         };
-                        Assert.True(Until(() => { lock (levels) { return meter.Active && levels.Distinct().Count() >= 3; } }, 10), "The meter is not active");
+                        Assert.True(DiscoveryRun.Until(() => { lock (levels) { return meter.Active && levels.Distinct().Count() >= 3; } }, 10), "The meter is not active");
                         lock (levels)
                         {
                             Assert.All(levels, level => Assert.InRange(level, -60.01, 0.01));
@@ -348,7 +333,7 @@ namespace Program.Tests
                         // a second PC finds the HAL locked, and gets it once it is free
                         Assert.True(otherList.StartListening());
                         Host otherHost = Listed(otherList);
-                        Assert.True(Until(() => otherHost.ConnectionStatus == ConnectionStatusID.LockedRemote, 10), otherHost.ConnectionStatus.ToString());
+                        Assert.True(DiscoveryRun.Until(() => otherHost.ConnectionStatus == ConnectionStatusID.LockedRemote, 10), otherHost.ConnectionStatus.ToString());
                         ElsalixException locked = Assert.Throws<ElsalixException>(() => other.Connect(otherHost));
                         Assert.Equal(ElsalixException.Cause.CouldNotConnect, locked.cause);
                         Assert.Equal(ConnectionStatusID.LockedRemote, otherHost.ConnectionStatus);
@@ -359,9 +344,9 @@ namespace Program.Tests
                         Assert.Equal(ConnectionStatus.DisconnectPressed, cm.ConnectionState);
                         Assert.Null(cm.Host);
                         // records the HAL sent while it was held may still be on their way through the service
-                        Assert.True(Until(() => host.ConnectionStatus == ConnectionStatusID.None, 10), host.ConnectionStatus.ToString());
+                        Assert.True(DiscoveryRun.Until(() => host.ConnectionStatus == ConnectionStatusID.None, 10), host.ConnectionStatus.ToString());
                         Assert.Null(radPort.DetectedDevice.Status);
-                        Assert.True(Until(() => otherHost.ConnectionStatus == ConnectionStatusID.None, 10), otherHost.ConnectionStatus.ToString());
+                        Assert.True(DiscoveryRun.Until(() => otherHost.ConnectionStatus == ConnectionStatusID.None, 10), otherHost.ConnectionStatus.ToString());
 
                         other.Connect(otherHost);
                         Assert.Equal(ConnectionStatus.Connected, other.ConnectionState);
@@ -451,7 +436,7 @@ namespace Program.Tests
                         device.Send("selector " + selector.PresetGroupID + " 1");
                         device.Send("link " + IDByName(fromHal, "Link", "Gang") + " 0.5");
                         device.Send("control " + cm.ConfiguredHost.DeviceID + " " + IDByName(fromHal, "Control", logic.Name) + " 1");
-                        Assert.True(Until(() => presetVM.Value && selectorVM.Value == 1 && linkVM.LinkValue == 0.5f && logicVM.BooleanValue, 10),
+                        Assert.True(DiscoveryRun.Until(() => presetVM.Value && selectorVM.Value == 1 && linkVM.LinkValue == 0.5f && logicVM.BooleanValue, 10),
                             presetVM.Value + " " + selectorVM.Value + " " + linkVM.LinkValue + " " + logicVM.BooleanValue + "\n" + device.Output);
                         Assert.Contains(preset, cm.PresetManager.ActivePresets);
                         Assert.Contains(chosen, cm.PresetManager.ActivePresets);
@@ -501,16 +486,16 @@ namespace Program.Tests
                     try
                     {
                         ConnectDevice_VM hal = null;
-                        Assert.True(Until(() => (hal = VMLocator.MainStatic.ConnectWindowVM.FoundDevices.ToArray().FirstOrDefault(d => d.MACAddress == ConnectionFixture.DEVICE_MAC)) != null, 20),
+                        Assert.True(DiscoveryRun.Until(() => (hal = VMLocator.MainStatic.ConnectWindowVM.FoundDevices.ToArray().FirstOrDefault(d => d.MACAddress == ConnectionFixture.DEVICE_MAC)) != null, 20),
                             "The device is not listed");
-                        Assert.True(Until(() => hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Update, 10), hal.FirmwareButtonState.ToString());
+                        Assert.True(DiscoveryRun.Until(() => hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Update, 10), hal.FirmwareButtonState.ToString());
                         Assert.True(hal.IsFirmwareOpEnabled);
                         Assert.Equal(new ElsalixVersion(0, 9, 0, 1), hal.HALVersion);
 
                         VMLocator.MainStatic.PromptWinMessenger.Register<MessagingPayload>(this, "IsItOkToUpdateFirmware", payload => payload.Callback(PROMPT_RESULT.No));
                         Task.Factory.StartNew(() => hal.FirmwareChange.Execute(null), CancellationToken.None, TaskCreationOptions.None, new NetworkNamespace.Scheduler(_net.PcNs)).Wait();
                         Assert.True(device.WaitFor("firmware installed", 30), device.Output);
-                        Assert.True(Until(() => hal.HALVersion == new ElsalixVersion(1, 0, 0, 2) && hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Reboot, 30),
+                        Assert.True(DiscoveryRun.Until(() => hal.HALVersion == new ElsalixVersion(1, 0, 0, 2) && hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Reboot, 30),
                             hal.HALVersion + " " + hal.FirmwareButtonState + "\n" + device.Output);
                     }
                     finally

@@ -46,15 +46,22 @@ namespace Program.Tests
         // Waits up to the given seconds for the text in the output.
         internal bool WaitFor(string text, int seconds)
         {
-            for (int i = 0; i < seconds * 10; i++)
+            return Until(() => Output.Contains(text), seconds);
+        }
+
+        // Waits up to the given seconds for the condition.
+        internal static bool Until(Func<bool> condition, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
             {
-                if (Output.Contains(text))
+                if (DateTime.Now > end)
                 {
-                    return true;
+                    return false;
                 }
-                Thread.Sleep(100);
+                Thread.Sleep(50);
             }
-            return false;
+            return true;
         }
 
         // Closes stdin (the programs stop on that) and kills what has not ended after 10 s.

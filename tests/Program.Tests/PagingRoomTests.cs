@@ -10,43 +10,9 @@ using Xunit;
 
 namespace Program.Tests
 {
-    public class PagingRoomTests : IDisposable
+    public class PagingRoomTests : ConfigTests
     {
-        private const uint HAL1 = 301;
         private const uint STATION = 70, ZONE = 71, EMERGENCY_ZONE = 72, DPB = 73, ZONE_PROCESSOR = 74, ROOM_COMBINE = 75;
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "PagingRoomTests." + Guid.NewGuid().ToString("N"));
-        private readonly ConfigManager _cm = new ConfigManager();
-
-        public PagingRoomTests()
-        {
-            Directory.CreateDirectory(_dir);
-            _cm.New(HAL1);
-            _cm.SaveAs(Path.Combine(_dir, "paging.cfg"), true);
-        }
-
-        public void Dispose()
-        {
-            _cm.Dispose();
-            Directory.Delete(_dir, true);
-        }
-
-        private ConfigManager Reopen(ConfigManager cm)
-        {
-            cm.Save();
-            ConfigManager reopened = new ConfigManager();
-            Assert.Equal(ConfigFileReturn.NoErrors, reopened.Open(cm.Filename, false));
-            return reopened;
-        }
-
-        private Block Place(uint blockTypeID, double x, double y)
-        {
-            return Block.CreateBlock(_cm, blockTypeID, x, y, "", 10);
-        }
-
-        private static void Set(Parameter parameter, float value)
-        {
-            parameter.RealValue = value;
-        }
 
         private static Parameter Active(Block zoneBlock)
         {
@@ -97,7 +63,7 @@ namespace Program.Tests
             zone.Name = "Lobby";
             first.Name = "Evacuate";
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             PagingManager read = reopened.PagingManager;
             PagingStation readStation = read.Stations.Single();
             Assert.Equal("Front Desk", readStation.Name);
@@ -137,7 +103,7 @@ namespace Program.Tests
             Assert.Single(paging.Zones);
             Assert.Empty(first.Zones);
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             Assert.Single(reopened.PagingManager.Zones);
             Assert.Equal(new[] { first.Name }, reopened.PagingManager.Scenarios.Select(s => s.Name));
             Assert.Empty(reopened.PagingManager.Scenarios[0].Zones);
@@ -149,7 +115,7 @@ namespace Program.Tests
             stationBlock.Delete();
             Assert.True(stationDeleted);
             Assert.Empty(paging.Stations);
-            reopened = Reopen(_cm);
+            reopened = Reopen();
             Assert.Empty(reopened.PagingManager.Stations);
             Assert.Single(reopened.PagingManager.Scenarios);
             reopened.Dispose();
@@ -173,7 +139,7 @@ namespace Program.Tests
             station.PropertyChanged += (s, e) => stationChanges.Add(e.PropertyName);
             both.PropertyChanged += (s, e) => scenarioChanges.Add(e.PropertyName);
 
-            Set(Active(hall), 1);
+            Active(hall).RealValue = 1f;
             Assert.True(paging.Zones[1].IsActive);
             Assert.Equal(ScenarioStatus.Caution, both.Status);
             Assert.Equal(ScenarioStatus.Busy, hallOnly.Status);
@@ -181,16 +147,16 @@ namespace Program.Tests
             Assert.Contains("Status", stationChanges);
             Assert.Contains("Status", scenarioChanges);
 
-            Set(stationBlock.BlockPSParameters[0], 1);
+            stationBlock.BlockPSParameters[0].RealValue = 1f;
             Assert.Equal(PagingStationStatus.Busy, station.Status);
-            Set(stationBlock.BlockPSParameters[1], 1);
+            stationBlock.BlockPSParameters[1].RealValue = 1f;
             Assert.Equal(PagingStationStatus.Busy | PagingStationStatus.Override, station.Status);
             Assert.False(hallOnly.CanDelete);
             Assert.False(station.CanRemoveScenario);
-            Set(Active(hall), 0);
+            Active(hall).RealValue = 0f;
             Assert.Equal(PagingStationStatus.Ready | PagingStationStatus.Talk, station.Status);
             Assert.Equal(ScenarioStatus.Ready, both.Status);
-            Set(stationBlock.BlockPSParameters[1], 0);
+            stationBlock.BlockPSParameters[1].RealValue = 0f;
             Assert.Equal(PagingStationStatus.Ready, station.Status);
             Assert.True(hallOnly.CanDelete);
         }
@@ -204,7 +170,7 @@ namespace Program.Tests
             Assert.Throws<ElsalixException>(() => Place(STATION, 2, 400));
             Assert.Equal(32, _cm.Blocks.Count);
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             Assert.Equal(32, reopened.PagingManager.Stations.Count);
             Assert.Equal(32, reopened.Blocks.Count);
             reopened.Dispose();
@@ -223,7 +189,7 @@ namespace Program.Tests
             Assert.Same(station.Station, pager.Station);
             Assert.Contains(pager.Station, _cm.PagingManager.Stations);
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             BlockPager read = (BlockPager)reopened.Blocks.Single();
             Assert.Equal(2, read.ChildBlocks.Count);
             Assert.Contains(read.Station, reopened.PagingManager.Stations);
@@ -295,7 +261,7 @@ namespace Program.Tests
             Assert.Equal(300, roomCombine.Rooms[1].X);
             Assert.Equal(nodeX + 5, node.X);
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             BlockRoomCombine read = (BlockRoomCombine)reopened.Blocks.Single();
             Assert.Equal(Rooms(A, B, C), read.Rooms.Select(r => r.RoomID));
             Assert.Equal(new[] { false, true, false }, read.Rooms.Select(r => r.IsInLayout));
@@ -324,7 +290,7 @@ namespace Program.Tests
             Assert.Equal(1f, wall.OpenParameter.RealValue);
 
             // the room combiner's view model works the combinations out again when it is made
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             BlockRoomCombine read = (BlockRoomCombine)reopened.Blocks.Single();
             read.UpdateCombinations();
             Assert.Equal(1, read.RoomCombinationSelectorParameter.RealValue);
@@ -356,7 +322,7 @@ namespace Program.Tests
             Assert.Equal(Rooms(A, B), roomCombine.RoomProcessors.Select(p => p.RoomID).OrderBy(r => r));
             Assert.Equal(Rooms(A, B), ActiveProcessors(roomCombine));
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             BlockRoomCombine read = (BlockRoomCombine)reopened.Blocks.Single();
             Assert.Equal(2, read.Rooms.Count);
             Assert.Single(read.Walls);
@@ -392,7 +358,7 @@ namespace Program.Tests
             zoneProcessor.Delete();
             Assert.True(manager.CanRemoveDPB);
 
-            ConfigManager reopened = Reopen(_cm);
+            ConfigManager reopened = Reopen();
             Assert.True(reopened.IsDistributedProgramBusPresent);
             Assert.False(reopened.distributedProgramManager.CanAddDPB);
             reopened.Blocks.Single().Delete();

@@ -11,7 +11,6 @@ namespace Program.Tests
     public class PresetLinkTests : IDisposable
     {
         private const uint HAL1 = 301;
-        private const float TOLERANCE = 0.01f;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "PresetLinkTests." + Guid.NewGuid().ToString("N"));
         private readonly List<ConfigManager> _configs = new List<ConfigManager>();
         private readonly ConfigManager _cm;
@@ -54,14 +53,6 @@ namespace Program.Tests
             return Convert.ToSingle(parameter.RealValue);
         }
 
-        private static BlockList Blocks(params Block[] blocks)
-        {
-            BlockList list = new BlockList();
-            foreach (Block block in blocks)
-                list.Add(block);
-            return list;
-        }
-
         private ConfigManager SaveAndReopen()
         {
             _cm.SaveAs(Path.Combine(_dir, Guid.NewGuid().ToString("N") + ".cfg"), true);
@@ -100,7 +91,7 @@ namespace Program.Tests
             _cm.PresetManager.BaselinePreset.UpdateAllPresetBlocks();
             level.RealValue = -10f;
             Preset preset = _cm.PresetManager.CreatePreset(PresetType.Boolean, 0, false, false);
-            preset.AddBlocks(Blocks(_in0));
+            preset.AddBlocks(new BlockList { _in0 });
             Assert.Equal(new[] { _cm.PresetManager.BaselinePreset, preset }, _in0.Presets);
 
             level.RealValue = -30f;
@@ -111,7 +102,7 @@ namespace Program.Tests
             Assert.Equal(2u, preset.Priority);
 
             level.RealValue = -20f;
-            preset.UpdatePresetBlocks(Blocks(_in0), null, null, null);
+            preset.UpdatePresetBlocks(new BlockList { _in0 }, null, null, null);
             level.RealValue = -40f;
             preset.AssertParameter.Value = 1;
             Assert.Equal(-20f, V(level));
@@ -130,7 +121,7 @@ namespace Program.Tests
             Parameter mute = P(_out0, "Mute");
             mute.RealValue = 1f;
             Preset preset = _cm.PresetManager.CreatePreset(PresetType.Command, 0, false, false);
-            preset.AddBlocks(Blocks(_out0));
+            preset.AddBlocks(new BlockList { _out0 });
             mute.RealValue = 0f;
             preset.AssertParameter.Value = 1;
             Assert.Equal(1f, V(mute));
@@ -145,7 +136,7 @@ namespace Program.Tests
             Preset p1 = pm.CreatePreset(PresetType.Boolean, 0, false, false);
             Preset p2 = pm.CreatePreset(PresetType.Boolean, 0, false, false);
             Preset p3 = pm.CreatePreset(PresetType.Boolean, 0, false, false);
-            p1.AddBlocks(Blocks(_in0));
+            p1.AddBlocks(new BlockList { _in0 });
 
             p3.MoveUp();
             Assert.Equal(new[] { pm.BaselinePreset, p1, p3, p2 }, pm.BooleanPresets);
@@ -179,9 +170,9 @@ namespace Program.Tests
             Preset quiet = _cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
             Preset loud = _cm.PresetManager.CreatePreset(PresetType.Selector, selector.PresetGroupID, false, false);
             level.RealValue = -30f;
-            quiet.AddBlocks(Blocks(_in0));
+            quiet.AddBlocks(new BlockList { _in0 });
             level.RealValue = 6f;
-            loud.AddBlocks(Blocks(_in0));
+            loud.AddBlocks(new BlockList { _in0 });
             Assert.Equal(2, selector.Parameter.Value);
 
             selector.Parameter.Value = 0;
@@ -217,7 +208,7 @@ namespace Program.Tests
             level.RealValue = -12f;
             Preset preset = _cm.PresetManager.CreatePreset(PresetType.Boolean, 0, false, false);
             preset.Name = "Evening";
-            preset.AddBlocks(Blocks(_in1, _out0));
+            preset.AddBlocks(new BlockList { _in1, _out0 });
             preset.AddLink(link);
             preset.UpdateLink(link, false);
             preset.ScratchpadEnabledParameter.Value = 1;
@@ -317,7 +308,7 @@ namespace Program.Tests
             Preset command = pm.CreatePreset(PresetType.Command, 0, false, false);
             Parameter level = P(_in0, "Level");
             level.RealValue = -15f;
-            command.AddBlocks(Blocks(_in0));
+            command.AddBlocks(new BlockList { _in0 });
             level.RealValue = 0f;
             recall.AddParticipant(command.AssertParameter);
             recall.Value = true;

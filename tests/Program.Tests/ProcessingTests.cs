@@ -8,38 +8,10 @@ using Xunit;
 
 namespace Program.Tests
 {
-    public class ProcessingTests : IDisposable
+    public class ProcessingTests : ConfigTests
     {
-        private const uint HAL1 = 301, RAD1 = 1;
+        private const uint RAD1 = 1;
         private const uint PEQ = 3, COMPRESSOR = 4, ALL_PASS = 23, DELAY = 26, ROUTER = 36, SELECTOR = 34;
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ProcessingTests." + Guid.NewGuid().ToString("N"));
-        private readonly ConfigManager _cm = new ConfigManager();
-
-        public ProcessingTests()
-        {
-            Directory.CreateDirectory(_dir);
-            _cm.New(HAL1);
-            _cm.SaveAs(Path.Combine(_dir, "processing.cfg"), true);
-        }
-
-        public void Dispose()
-        {
-            _cm.Dispose();
-            Directory.Delete(_dir, true);
-        }
-
-        private ConfigManager Reopen()
-        {
-            _cm.Save();
-            ConfigManager reopened = new ConfigManager();
-            Assert.Equal(ConfigFileReturn.NoErrors, reopened.Open(_cm.Filename, false));
-            return reopened;
-        }
-
-        private Block Place(uint blockTypeID, double x, double y)
-        {
-            return Block.CreateBlock(_cm, blockTypeID, x, y, "", 10);
-        }
 
         private static Node Output(Block block)
         {

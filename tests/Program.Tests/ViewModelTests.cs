@@ -236,12 +236,8 @@ namespace Program.Tests
             ProcessingWorkspace_VM workspace = config.ProcessingWorkspaceVM;
 
             // a Level and a Delay block, dragged from the palette onto the workspace
-            ProcessingPalette_HostProcessing_Block_VM level =
-                config.ProcessingPalette_HostProcessingVM.MiscCategory.Blocks.Single(b => b.Type == BLOCK_TYPE.LEVEL);
-            ProcessingPalette_HostProcessing_Block_VM delay =
-                config.ProcessingPalette_HostProcessingVM.MiscCategory.Blocks.Single(b => b.Type == BLOCK_TYPE.DELAY_SIMPLE);
-            Block_VM levelVM = DragOnto(workspace, level, 200, 100, BLOCK_TYPE.LEVEL);
-            Block_VM delayVM = DragOnto(workspace, delay, 600, 100, BLOCK_TYPE.DELAY_SIMPLE);
+            Block_VM levelVM = DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100);
+            Block_VM delayVM = DragOnto(workspace, BLOCK_TYPE.DELAY_SIMPLE, 600, 100);
             Assert.Equal(new[] { levelVM.Block, delayVM.Block }, Model.Blocks.ToArray());
             Assert.Equal(Model_IDConverters.GetBlockTypeIdFromHostProcessingBlockType(BLOCK_TYPE.LEVEL), levelVM.Block.BlockTypeID);
             Assert.Equal(Model_IDConverters.GetBlockTypeIdFromHostProcessingBlockType(BLOCK_TYPE.DELAY_SIMPLE), delayVM.Block.BlockTypeID);
@@ -305,9 +301,9 @@ namespace Program.Tests
             NewHal1();
             Main.ActivateProcessingWorkspace.Execute(null);
             ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
-            DragOnto(workspace, Palette(BLOCK_TYPE.CUT), 200, 100, BLOCK_TYPE.CUT);
-            DragOnto(workspace, Palette(BLOCK_TYPE.DELAY_VIDEO), 600, 100, BLOCK_TYPE.DELAY_VIDEO);
-            DragOnto(workspace, Palette(BLOCK_TYPE.PAGING_STATION), 200, 400, BLOCK_TYPE.PAGING_STATION);
+            DragOnto(workspace, BLOCK_TYPE.CUT, 200, 100);
+            DragOnto(workspace, BLOCK_TYPE.DELAY_VIDEO, 600, 100);
+            DragOnto(workspace, BLOCK_TYPE.PAGING_STATION, 200, 400);
 
             SaveAsAndOpen("Typed.cfg");
             Assert.Equal(3, Model.Blocks.Count);
@@ -320,8 +316,8 @@ namespace Program.Tests
             NewHal1();
             Main.ActivateProcessingWorkspace.Execute(null);
             ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
-            Block_VM first = DragOnto(workspace, Palette(BLOCK_TYPE.LEVEL), 200, 100, BLOCK_TYPE.LEVEL);
-            Block_VM second = DragOnto(workspace, Palette(BLOCK_TYPE.LEVEL), 600, 100, BLOCK_TYPE.LEVEL);
+            Block_VM first = DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100);
+            Block_VM second = DragOnto(workspace, BLOCK_TYPE.LEVEL, 600, 100);
             workspace.StartWire(first.OutputNodes[0]);
             workspace.WiringEndNode = second.InputNodes[0];
             workspace.EndWire(new Point(0, 0));
@@ -364,10 +360,8 @@ namespace Program.Tests
             Assert.Equal(inSelector + 1, selector.Presets.Count);
 
             // a level link: one Level block's gain dropped on another's, then OK in the create-link window
-            ProcessingPalette_HostProcessing_Block_VM level =
-                config.ProcessingPalette_HostProcessingVM.MiscCategory.Blocks.Single(b => b.Type == BLOCK_TYPE.LEVEL);
-            LevelProperty_VM first = (LevelProperty_VM)DragOnto(workspace, level, 200, 100, BLOCK_TYPE.LEVEL).PropertyVM;
-            LevelProperty_VM second = (LevelProperty_VM)DragOnto(workspace, level, 200, 300, BLOCK_TYPE.LEVEL).PropertyVM;
+            LevelProperty_VM first = (LevelProperty_VM)DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100).PropertyVM;
+            LevelProperty_VM second = (LevelProperty_VM)DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 300).PropertyVM;
             Parameter source = first.BlockVM.Block.BlockECMParameters[0], target = second.BlockVM.Block.BlockECMParameters[0];
             List<MessagingPayload> linkWindows = Listen(Main.OperationWinMessenger, "Create Link Window");
             Assert.True(second.Gain.CoreVM.IsLinkCompatible(source));
@@ -399,7 +393,7 @@ namespace Program.Tests
             NewHal1();
             Main.ActivateProcessingWorkspace.Execute(null);
             ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
-            RoomCombineBlock_VM combine = (RoomCombineBlock_VM)DragOnto(workspace, Palette(BLOCK_TYPE.ROOM_COMBINE_PROCESSOR), 200, 100, BLOCK_TYPE.ROOM_COMBINE_PROCESSOR);
+            RoomCombineBlock_VM combine = (RoomCombineBlock_VM)DragOnto(workspace, BLOCK_TYPE.ROOM_COMBINE_PROCESSOR, 200, 100);
             combine.BaseRooms[0].NameVM.Name = "Ballroom";
 
             SaveAsAndOpen("Rooms.cfg");
@@ -590,10 +584,11 @@ namespace Program.Tests
             Assert.Equal(file, Model.Filename);
         }
 
-        // Drags a palette item onto the processing workspace as the view's drag and drop does: the
+        // Drags a palette block onto the processing workspace as the view's drag and drop does: the
         // source fills the drag information, the workspace is told of the drag over it and the drop.
-        private static Block_VM DragOnto(ProcessingWorkspace_VM workspace, IDragSource item, double x, double y, BLOCK_TYPE hint)
+        private static Block_VM DragOnto(ProcessingWorkspace_VM workspace, BLOCK_TYPE type, double x, double y)
         {
+            IDragSource item = Palette(type);
             DragSourceInfo source = new DragSourceInfo();
             item.StartDrag(source);
             Assert.True(Main.IsDragInProgress);
@@ -606,7 +601,7 @@ namespace Program.Tests
             };
             workspace.DragOver(target);
             Assert.Equal(DragDropOp.Copy, source.Operation);
-            Assert.Equal(hint, workspace.ProcessingDropTargetVM.Type);
+            Assert.Equal(type, workspace.ProcessingDropTargetVM.Type);
             workspace.Drop(target);
             item.EndDrag(source);
             Assert.False(Main.IsDragInProgress);
