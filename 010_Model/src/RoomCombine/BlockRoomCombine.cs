@@ -63,7 +63,7 @@ namespace Elsalix.Rooster.Model
         private readonly ObservableCollection<BlockRoomProcessor> _roomProcessors = new ObservableCollection<BlockRoomProcessor>();
         private readonly ObservableCollection<BlockWall> _walls = new ObservableCollection<BlockWall>();
         private readonly ObservableCollection<RoomCombination> _roomCombinations = new ObservableCollection<RoomCombination>();
-        private readonly Dictionary<int, RoomCombination> _wallCombinations = new Dictionary<int, RoomCombination>();
+        private Dictionary<int, RoomCombination> _wallCombinations = new Dictionary<int, RoomCombination>();
         private Parameter _selector;
         private bool _movingWalls;
 
@@ -188,20 +188,8 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         public void UpdateCombinations()
         {
-            List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
-            List<List<int>> combinations = new List<List<int>>();
             Dictionary<int, int> wallCombinations = new Dictionary<int, int>();
-            for (int wallValue = 0; wallValue < (1 << walls.Count); wallValue++)
-            {
-                List<int> groups = groupsOf(walls, wallValue);
-                int index = combinations.FindIndex(c => c.SequenceEqual(groups));
-                if (index < 0)
-                {
-                    combinations.Add(groups);
-                    index = combinations.Count - 1;
-                }
-                wallCombinations[wallValue] = index;
-            }
+            List<List<int>> combinations = groupings(wallCombinations);
 
             HashSet<int> needed = new HashSet<int>(combinations.SelectMany(c => c));
             bool processorsChanged = false;
@@ -221,8 +209,7 @@ namespace Elsalix.Rooster.Model
                 && _roomCombinations.Select(c => c.Groups).Zip(combinations, (a, b) => a.SequenceEqual(b)).All(same => same);
             if (!unchanged)
                 writeCombinations(combinations, wallCombinations);
-            else
-                mapWalls(wallCombinations.ToDictionary(w => w.Key, w => _roomCombinations[w.Value]));
+            _wallCombinations = wallCombinations.ToDictionary(w => w.Key, w => _roomCombinations[w.Value]);
             followWalls();
         }
 
@@ -313,23 +300,30 @@ namespace Elsalix.Rooster.Model
                     .Where(p => p != null).ToList();
                 _roomCombinations.Add(new RoomCombination(message.roomCombinationId, message.sequence, roomProcessors));
             }
+            Dictionary<int, int> wallIndexes = new Dictionary<int, int>();
+            List<RoomCombination> read = groupings(wallIndexes).Select(g => _roomCombinations.FirstOrDefault(c => c.Groups.SequenceEqual(g))).ToList();
+            _wallCombinations = wallIndexes.Where(w => read[w.Value] != null).ToDictionary(w => w.Key, w => read[w.Value]);
+        }
+
+        /// <summary>
+        /// The groups of rooms each open/closed state of the walls makes, each once; the map takes each wall value to its index
+        /// </summary>
+        private List<List<int>> groupings(Dictionary<int, int> wallIndexes)
+        {
             List<BlockWall> walls = _walls.Take(MAX_WALLS).ToList();
-            Dictionary<int, RoomCombination> wallCombinations = new Dictionary<int, RoomCombination>();
+            List<List<int>> combinations = new List<List<int>>();
             for (int wallValue = 0; wallValue < (1 << walls.Count); wallValue++)
             {
                 List<int> groups = groupsOf(walls, wallValue);
-                RoomCombination combination = _roomCombinations.FirstOrDefault(c => c.Groups.SequenceEqual(groups));
-                if (combination != null)
-                    wallCombinations[wallValue] = combination;
+                int index = combinations.FindIndex(c => c.SequenceEqual(groups));
+                if (index < 0)
+                {
+                    combinations.Add(groups);
+                    index = combinations.Count - 1;
+                }
+                wallIndexes[wallValue] = index;
             }
-            mapWalls(wallCombinations);
-        }
-
-        private void mapWalls(Dictionary<int, RoomCombination> wallCombinations)
-        {
-            _wallCombinations.Clear();
-            foreach (KeyValuePair<int, RoomCombination> wallCombination in wallCombinations)
-                _wallCombinations[wallCombination.Key] = wallCombination.Value;
+            return combinations;
         }
 
         /// <summary>
@@ -370,7 +364,6 @@ namespace Elsalix.Rooster.Model
                     _selector.Message.roomCombos.Add(message);
             }
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "UpdateCombinations", Name, combinations.Count + " combinations, " + _roomProcessors.Count + " room processors");
-            mapWalls(wallCombinations.ToDictionary(w => w.Key, w => _roomCombinations[w.Value]));
         }
 
         private BlockRoomProcessor processorFor(int rooms)
