@@ -165,7 +165,7 @@ namespace Elsalix.Rooster.Model
 
         internal bool IsTalking
         {
-            get { return TalkParameter != null && Convert.ToSingle(TalkParameter.RealValue, CultureInfo.InvariantCulture) != 0; }
+            get { return TalkParameter != null && TalkParameter.FloatValue != 0; }
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace Elsalix.Rooster.Model
             {
                 if (ScenarioIndexParameter == null)
                     return null;
-                int index = (int)Convert.ToSingle(ScenarioIndexParameter.RealValue, CultureInfo.InvariantCulture);
+                int index = (int)ScenarioIndexParameter.FloatValue;
                 return index >= 0 && index < _scenarios.Count ? _scenarios[index] : null;
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using Elsalix.VelveTia.MVVM;
 using Elsalix.VelveTia.Utilities;
@@ -118,7 +117,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         internal uint PageSourceIndex
         {
-            get { return _pageSourceParameter == null ? 0 : (uint)Math.Max(0, Convert.ToSingle(_pageSourceParameter.RealValue, CultureInfo.InvariantCulture)); }
+            get { return _pageSourceParameter == null ? 0 : (uint)Math.Max(0, _pageSourceParameter.FloatValue); }
         }
 
         /// <summary>
@@ -147,7 +146,7 @@ namespace Elsalix.Rooster.Model
 
         private static bool isOn(Parameter parameter)
         {
-            return parameter != null && Convert.ToSingle(parameter.RealValue, CultureInfo.InvariantCulture) != 0;
+            return parameter != null && parameter.FloatValue != 0;
         }
 
         #endregion

@@ -123,19 +123,19 @@ namespace Elsalix.Rooster.Model
 
         bool ILinkParticipant.LinkBoolean
         {
-            get { return Convert.ToSingle(RealValue) != 0; }
+            get { return FloatValue != 0; }
             set { RealValue = value ? 1f : 0f; }
         }
 
         int ILinkParticipant.LinkSelection
         {
-            get { return (int)Math.Round(Convert.ToSingle(RealValue) - minimum()); }
+            get { return (int)Math.Round(FloatValue - minimum()); }
             set { RealValue = minimum() + value; }
         }
 
         bool ILinkParticipant.IsCommandAsserted
         {
-            get { return Convert.ToSingle(RealValue) != 0; }
+            get { return FloatValue != 0; }
         }
 
         /// <summary>

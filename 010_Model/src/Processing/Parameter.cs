@@ -62,6 +62,14 @@ namespace Elsalix.Rooster.Model
             set { setValue(clamp(Convert.ToSingle(value, CultureInfo.InvariantCulture))); }
         }
 
+        /// <summary>
+        /// The value as a number, whatever type RealValue boxes it as
+        /// </summary>
+        internal float FloatValue
+        {
+            get { return Convert.ToSingle(RealValue, CultureInfo.InvariantCulture); }
+        }
+
         public object Min
         {
             get { return toFloat(Message.min); }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.Utilities;
 using MSG = Elsalix.common.messages.model;
@@ -139,7 +138,7 @@ namespace Elsalix.Rooster.Model
         private int attribute(string name)
         {
             Parameter parameter;
-            return _attributes.TryGetValue(name, out parameter) ? (int)Convert.ToSingle(parameter.RealValue, CultureInfo.InvariantCulture) : 0;
+            return _attributes.TryGetValue(name, out parameter) ? (int)parameter.FloatValue : 0;
         }
 
         private void setAttribute(string name, int value)

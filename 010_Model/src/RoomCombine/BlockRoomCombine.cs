@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.Utilities;
@@ -381,7 +380,7 @@ namespace Elsalix.Rooster.Model
             if (_selector != null && _wallCombinations.TryGetValue(wallValue, out combination))
             {
                 float index = _roomCombinations.IndexOf(combination);
-                if (Convert.ToSingle(_selector.RealValue, CultureInfo.InvariantCulture) != index)
+                if (_selector.FloatValue != index)
                     _selector.RealValue = index;
             }
             applySelection();
@@ -401,7 +400,7 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         private void moveWalls()
         {
-            int index = (int)Convert.ToSingle(_selector.RealValue, CultureInfo.InvariantCulture);
+            int index = (int)_selector.FloatValue;
             List<int> wallValues = _wallCombinations.Where(w => _roomCombinations.IndexOf(w.Value) == index).Select(w => w.Key).ToList();
             if (wallValues.Count == 0 || wallValues.Contains(wallsValue()))
                 return;
@@ -420,7 +419,7 @@ namespace Elsalix.Rooster.Model
             RoomCombination selected = null;
             if (_selector != null)
             {
-                int index = (int)Convert.ToSingle(_selector.RealValue, CultureInfo.InvariantCulture);
+                int index = (int)_selector.FloatValue;
                 if (index >= 0 && index < _roomCombinations.Count)
                     selected = _roomCombinations[index];
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.Utilities;
@@ -68,7 +67,7 @@ namespace Elsalix.Rooster.Model
             {
                 Parameter roomID = _attributes.FirstOrDefault(p => p.Message.parameterTypeID == ROOM_ID_PARAMETER);
                 if (roomID != null)
-                    return (ROOM_ID)(int)Convert.ToSingle(roomID.RealValue, CultureInfo.InvariantCulture);
+                    return (ROOM_ID)(int)roomID.FloatValue;
                 MSG.RoomProcessor roomProcessor = Message.roomProcessors.FirstOrDefault();
                 return roomProcessor == null ? ROOM_ID.NONE : (ROOM_ID)roomProcessor.roomId;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Linq;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.VelveTia.Utilities;
@@ -55,7 +54,7 @@ namespace Elsalix.Rooster.Model
             get
             {
                 Parameter parameter;
-                return _attributes.TryGetValue(COMBINED, out parameter) ? (ROOM_ID)(int)Convert.ToSingle(parameter.RealValue, CultureInfo.InvariantCulture) : ROOM_ID.NONE;
+                return _attributes.TryGetValue(COMBINED, out parameter) ? (ROOM_ID)(int)parameter.FloatValue : ROOM_ID.NONE;
             }
             set
             {
@@ -95,7 +94,7 @@ namespace Elsalix.Rooster.Model
 
         internal bool IsOpen
         {
-            get { return OpenParameter != null && Convert.ToSingle(OpenParameter.RealValue, CultureInfo.InvariantCulture) != 0; }
+            get { return OpenParameter != null && OpenParameter.FloatValue != 0; }
         }
 
         #endregion
