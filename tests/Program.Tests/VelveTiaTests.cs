@@ -39,9 +39,10 @@ namespace Program.Tests
         public void TrimsOldestRecordsPastMaxRecords()
         {
             string file = Path.Combine(Path.GetTempPath(), "logger-" + Guid.NewGuid() + ".log");
-            Logger.open(file, true, ElsalixException.Severity.Info, 1000);
+            // Major and above only: threads other tests left running (the ElsalixLink client) log their Info into the same logger
+            Logger.open(file, true, ElsalixException.Severity.Major, 1000);
             for (int i = 1; i <= 1001; i++)
-                Logger.log(ElsalixException.Severity.Info, "C", "K", "M", "T", i.ToString());
+                Logger.log(ElsalixException.Severity.Major, "C", "K", "M", "T", i.ToString());
             List<string> messages = readMessages();
             // the 1001st record drops the oldest 20 % (200 records) before it is written
             Assert.Equal(801, messages.Count);
