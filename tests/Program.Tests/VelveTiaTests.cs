@@ -38,16 +38,31 @@ namespace Program.Tests
         [Fact]
         public void TrimsOldestRecordsPastMaxRecords()
         {
-            string file = Path.Combine(Path.GetTempPath(), "logger-" + Guid.NewGuid() + ".log");
-            // Major and above only: threads other tests left running (the ElsalixLink client) log their Info into the same logger
-            Logger.open(file, true, ElsalixException.Severity.Major, 1000);
-            for (int i = 1; i <= 1001; i++)
-                Logger.log(ElsalixException.Severity.Major, "C", "K", "M", "T", i.ToString());
-            List<string> messages = readMessages();
+            // in a domain of its own: threads other tests left running (the ElsalixLink clients) log into this domain's Logger
+            AppDomain domain = AppDomain.CreateDomain("Logger", null, AppDomain.CurrentDomain.SetupInformation);
+            string[] messages;
+            try
+            {
+                domain.DoCallBack(logPastMaxRecords);
+                messages = (string[])domain.GetData("messages");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
             // the 1001st record drops the oldest 20 % (200 records) before it is written
-            Assert.Equal(801, messages.Count);
+            Assert.Equal(801, messages.Length);
             Assert.Equal("201", messages[0]);
             Assert.Equal("1001", messages[800]);
+        }
+
+        private static void logPastMaxRecords()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "logger-" + Guid.NewGuid() + ".log");
+            Logger.open(file, true, ElsalixException.Severity.Info, 1000);
+            for (int i = 1; i <= 1001; i++)
+                Logger.log(ElsalixException.Severity.Info, "C", "K", "M", "T", i.ToString());
+            AppDomain.CurrentDomain.SetData("messages", readMessages().ToArray());
         }
 
         [Fact]
