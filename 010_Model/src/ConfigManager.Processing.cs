@@ -177,7 +177,7 @@ namespace Elsalix.Rooster.Model
 
         private void dbManager_OnReadWire(MSG.Wire message)
         {
-            _wires.Add(new Wire(this, message));
+            new Wire(this, message);
         }
 
         private void clearProcessing()

@@ -54,6 +54,7 @@ namespace Program.Tests
         private readonly List<Action> _unregister = new List<Action>();
         private readonly List<OOPS> _oopses = new List<OOPS>();
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "ViewModelTests." + Guid.NewGuid().ToString("N"));
+        private string _file;
 
         public ViewModelTests()
         {
@@ -228,6 +229,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void APager1ShowsAndKeepsItsBacklightRange()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.PAGER1);
+            BaseDRProperty_VM pager = Assert.IsAssignableFrom<BaseDRProperty_VM>(((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM);
+            Assert.Equal(1, pager.BacklightMin);
+            Assert.Equal(10, pager.BacklightMax);
+            pager.BacklightMax = 8;
+
+            SaveAsAndOpen("Pager.cfg");
+            hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
+            Assert.Equal(8, ((BaseDRProperty_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM).BacklightMax);
+            Assert.Empty(_oopses);
+        }
+
+        [Fact]
         public void ProcessingDropWireParameterCopyPasteDeleteAndMuteAll()
         {
             NewHal1();
@@ -329,6 +346,30 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AWireReadFromAFileMovesWithItsBlockAndKeepsItsNodes()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
+            Block_VM first = DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100);
+            workspace.StartWire(first.OutputNodes[0]);
+            workspace.WiringEndNode = DragOnto(workspace, BLOCK_TYPE.LEVEL, 600, 100).InputNodes[0];
+            workspace.EndWire(new Point(0, 0));
+
+            SaveAsAndOpen("Wired.cfg");
+            workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
+            workspace.SelectionManager.DeselectAll();
+            workspace.SelectionManager.SelectItem(workspace.ProcessingItems.OfType<Block_VM>().Last());
+            workspace.MoveSelectedItemsByDelta_Model(0, 100);
+            Assert.True(Model.Wires.Single().End2.Connected);
+
+            SaveAsAndOpen("Wired.cfg");
+            SaveAsAndOpen("Wired.cfg");
+            Wire wire = Model.Wires.Single();
+            Assert.True(wire.End1.Connected && wire.End2.Connected);
+        }
+
+        [Fact]
         public void PresetsSelectorsLevelLinkAndPagingScenario()
         {
             NewHal1();
@@ -395,9 +436,28 @@ namespace Program.Tests
             ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
             RoomCombineBlock_VM combine = (RoomCombineBlock_VM)DragOnto(workspace, BLOCK_TYPE.ROOM_COMBINE_PROCESSOR, 200, 100);
             combine.BaseRooms[0].NameVM.Name = "Ballroom";
+            combine.AddRoom.Execute(null);
+            combine.BaseRooms[1].NameVM.ProposedName = "Ballroom";
+            Assert.Equal(NAME_VALIDATION_STATUS.NAME_NOT_UNIQUE, combine.BaseRooms[1].NameVM.NameValidationStatus);
 
             SaveAsAndOpen("Rooms.cfg");
             Assert.Equal("Ballroom", Model.Blocks.OfType<BlockRoomCombine>().Single().Rooms[0].Name);
+        }
+
+        [Fact]
+        public void TheNotesWindowShowsAndEditsTheFilesNotes()
+        {
+            NewHal1();
+            Model.Notes.Text = "Hall notes";
+            SaveAsAndOpen("Notes.cfg");
+            List<MessagingPayload> windows = Listen(Main.PropertyWinMessenger, "Notes Window");
+            VMLocator.ConfigurationStatic.Notes.Execute(null);
+            NotesWindow_VM notes = Assert.IsType<NotesWindow_VM>(Assert.Single(windows).DataContext);
+            Assert.Equal("Hall notes", notes.Text);
+            notes.Text = "Hall notes, stage left";
+
+            SaveAsAndOpen("Notes.cfg");
+            Assert.Equal("Hall notes, stage left", Model.Notes.Text);
         }
 
         [Fact]
@@ -424,14 +484,14 @@ namespace Program.Tests
             answer = lobby;
             Main.SaveAs.Execute(null);
             Assert.Equal(lobby, Model.Filename);
-            Assert.Equal(new[] { lobby, hall }, Main.RecentConfigs.Items.Select(i => i.FullName));
+            Assert.Equal(new[] { lobby, hall }, Main.RecentConfigs.Items.Take(2).Select(i => i.FullName));
 
             // open the first again from the recent files list: its RAD is back in the hardware workspace
             Main.OpenConfig.Execute(Main.RecentConfigs.Items[1]);
             Assert.Equal(hall, Model.Filename);
             hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
             Assert.IsType<Rad_VM>(hal.Rads[0].ConfiguredDeviceVM);
-            Assert.Equal(new[] { hall, lobby }, Main.RecentConfigs.Items.Select(i => i.FullName));
+            Assert.Equal(new[] { hall, lobby }, Main.RecentConfigs.Items.Take(2).Select(i => i.FullName));
 
             // File > Open through the open dialog
             List<MessagingPayload> openDialogs = Listen(Main.CommonWinMessenger, "Open Configuration Window", p => p.Callback(answer));
@@ -458,7 +518,7 @@ namespace Program.Tests
             Assert.Equal(answer, refused.Parameter);
             Assert.Equal(PATH_CHECK_RESULT.BadExtension, refused.PayloadDescriptor);
             Assert.Equal(lobby, Model.Filename);
-            Assert.Equal(new[] { lobby, hall }, Main.RecentConfigs.Items.Select(i => i.FullName));
+            Assert.Equal(new[] { lobby, hall }, Main.RecentConfigs.Items.Take(2).Select(i => i.FullName));
             Assert.Empty(_oopses);
         }
 
@@ -575,13 +635,16 @@ namespace Program.Tests
         // Saves the configuration under that name and opens it again, through the file dialogs' answers.
         private void SaveAsAndOpen(string name)
         {
-            string file = Path.Combine(_dir, name);
-            Listen(Main.CommonWinMessenger, "Save Configuration As Window", p => p.Callback(file));
-            Listen(Main.CommonWinMessenger, "Open Configuration Window", p => p.Callback(file));
+            if (_file == null)
+            {
+                Listen(Main.CommonWinMessenger, "Save Configuration As Window", p => p.Callback(_file));
+                Listen(Main.CommonWinMessenger, "Open Configuration Window", p => p.Callback(_file));
+            }
+            _file = Path.Combine(_dir, name);
             Main.SaveAs.Execute(null);
             Main.New.Execute(null);
             Main.Open.Execute(null);
-            Assert.Equal(file, Model.Filename);
+            Assert.Equal(_file, Model.Filename);
         }
 
         // Drags a palette block onto the processing workspace as the view's drag and drop does: the

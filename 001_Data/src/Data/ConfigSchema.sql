@@ -131,6 +131,7 @@ INSERT INTO PeripheralParameterType VALUES
     (1208, 10, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1209, 10, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1210, 10, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1405, 11, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 1, 0, 0, 0), (1406, 11, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 1, 0, 0, 0),
     (1407, 11, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
+    (1408, 11, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1409, 11, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1410, 11, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1),
     (1605, 12, 65026, NULL, NULL, NULL, NULL, 1, 'Hardware Revision', 0, 0, 0, 0), (1606, 12, 65027, NULL, NULL, NULL, NULL, 3, 'Serial Number', 0, 0, 0, 0),
     (1607, 12, 4352, NULL, 0, 0, 100, 1, 'Backlight', 1, 0, 1, 1),
     (1608, 12, 4353, NULL, 10, 0, 100, 2, 'Backlight Min', 1, 0, 1, 1), (1609, 12, 4354, NULL, 100, 0, 100, 2, 'Backlight Max', 1, 0, 1, 1), (1610, 12, 4355, NULL, 30, 0, 1000000, 1, 'Timeout', 1, 0, 1, 1);

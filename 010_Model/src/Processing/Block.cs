@@ -269,7 +269,7 @@ namespace Elsalix.Rooster.Model
         public override NameValidation NameIsValid(string name)
         {
             NameValidation validation = base.NameIsValid(name);
-            if (validation == NameValidation.OK && _configManager.Blocks.Any(b => b != this && b.Name == name))
+            if (validation == NameValidation.OK && _configManager.AllBlocks().Any(b => b != this && b.Name == name))
                 validation = NameValidation.NOT_UNIQUE;
             return validation;
         }

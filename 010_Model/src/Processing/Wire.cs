@@ -55,6 +55,7 @@ namespace Elsalix.Rooster.Model
             _message = message;
             End1 = new EndPoint(this, message.X1, message.Y1);
             End2 = new EndPoint(this, message.X2, message.Y2);
+            configManager.Wires.Add(this);
             End1.Node = configManager.FindNode(message.X1, message.Y1);
             End2.Node = configManager.FindNode(message.X2, message.Y2);
         }

@@ -12,7 +12,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Framework
         public NotesWindow_VM(ConfigManager configManager)
             : base(WINDOW_OWNER.FRAMEWORK)
         {
-            this._text = string.Empty;
+            this._text = configManager.Notes.Text;
 
             this._configManager = configManager;
 
