@@ -126,6 +126,12 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace.Linking
 		}
 
 
+		// The link's name as NameControl shows and edits it (the NameVM of its DataContext)
+		public Name_VM NameVM
+		{
+			get { return LinkName; }
+		}
+
 		public bool LinkActive
 		{
 			get { return _linkActive; }
