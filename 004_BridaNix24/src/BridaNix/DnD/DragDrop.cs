@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Elsalix.BridaNix.Utilities;
 
@@ -16,7 +17,6 @@ namespace Elsalix.BridaNix.DnD
         private static ElsalixCursorType _preDragCursor;
         private static UIElement _dragSource;
         private static Point _dragStartPoint;
-        private static int _mouseDownTime;
 
         #endregion
 
@@ -68,14 +68,15 @@ namespace Elsalix.BridaNix.DnD
         {
             UIElement element = (UIElement)d;
 
-            element.MouseLeftButtonDown -= dragSource_MouseLeftButtonDown;
-            element.MouseMove -= dragSource_MouseMove;
+            element.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(dragSource_MouseLeftButtonDown));
+            element.RemoveHandler(UIElement.MouseMoveEvent, new MouseEventHandler(dragSource_MouseMove));
             element.GiveFeedback -= dragSource_GiveFeedback;
 
             if ((bool)e.NewValue)
             {
-                element.MouseLeftButtonDown += dragSource_MouseLeftButtonDown;
-                element.MouseMove += dragSource_MouseMove;
+                // Handled too: the press and the moves reach the drag source whatever inside takes them (a button, a selection)
+                element.AddHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(dragSource_MouseLeftButtonDown), true);
+                element.AddHandler(UIElement.MouseMoveEvent, new MouseEventHandler(dragSource_MouseMove), true);
                 element.GiveFeedback += dragSource_GiveFeedback;
             }
         }
@@ -99,17 +100,14 @@ namespace Elsalix.BridaNix.DnD
             }
         }
 
-        // The innermost drag source under the pressed button takes the press (the event bubbles out to the others)
+        // The innermost drag source under the pressed button takes the press (the preview tunnels in from the others),
+        // before an element inside handles it; a press in the text box being edited (it has the keyboard focus) selects its text
         private static void dragSource_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.Timestamp == _mouseDownTime && _dragSource != null)
-            {
-                return;
-            }
+            TextBoxBase editedTextBox = Keyboard.FocusedElement as TextBoxBase;
 
-            _mouseDownTime = e.Timestamp;
-            _dragSource = (UIElement)sender;
-            _dragStartPoint = e.GetPosition(_dragSource);
+            _dragSource = (editedTextBox != null && editedTextBox.IsMouseOver) ? null : (UIElement)sender;
+            _dragStartPoint = e.GetPosition((UIElement)sender);
         }
 
         private static void dragSource_MouseMove(object sender, MouseEventArgs e)
