@@ -2,6 +2,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 
@@ -154,6 +156,18 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         {
           tSelector.IsBirdsEyeView = IsBirdsEye;
         }
+      }
+
+      // A press on a device's title selects it before its name (a text box) takes the press
+      private void titleNameControl_PreviewMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
+      {
+        VMLocator.ConfigurationStatic.HardwareWorkspaceVM.SelectDevice.Execute (((FrameworkElement) sender).DataContext);
+      }
+
+      // MouseDoubleClick is raised though the name took the press
+      private void titleNameControl_MouseDoubleClick (object sender, MouseButtonEventArgs e)
+      {
+        VMLocator.ConfigurationStatic.HardwareWorkspaceVM.PickPortModel.Execute (((FrameworkElement) sender).DataContext);
       }
   }
 }
