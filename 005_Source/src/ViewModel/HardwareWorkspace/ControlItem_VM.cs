@@ -802,7 +802,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
 		private SYSTEMLEVEL_UNITS _units;
 		private SYSTEMLEVEL_UNITS _baseUnits;
 		private uint _displayPrecision;
-		private bool _isEnabled;
+		private bool _isEnabled = true;
 		private RelayCommand _incrementValue;
 		private RelayCommand _decrementValue;
 		private string _controlLabel;
