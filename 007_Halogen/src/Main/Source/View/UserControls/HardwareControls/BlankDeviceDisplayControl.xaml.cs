@@ -27,7 +27,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
         public static readonly DependencyProperty UIDnDHighlightStateProperty =
             DependencyProperty.Register(
                 "UIDnDHighlightState", typeof(UI_DND_HIGHLIGHT_STATE), typeof(BlankDeviceDisplayControl),
-                new FrameworkPropertyMetadata(UI_DND_HIGHLIGHT_STATE.DEFAULT, OnUIDnDHighlightStateChanged));
+                new FrameworkPropertyMetadata(UI_DND_HIGHLIGHT_STATE.NORMAL, OnUIDnDHighlightStateChanged));
 
         /// <summary> Gets or sets the UI hints on the actions allowed if drag-n-drop occurs</summary>
         public UI_DND_HIGHLIGHT_STATE UIDnDHighlightState
@@ -184,7 +184,7 @@ namespace Elsalix.Rooster.View.UserControls.HardwareControls
                         _borderContent.Background = _brushPanelBackground_Hover;
                         break;
 
-                    case UI_DND_HIGHLIGHT_STATE.DEFAULT:
+                    case UI_DND_HIGHLIGHT_STATE.NORMAL:
                     case UI_DND_HIGHLIGHT_STATE.DROP_TARGET_INVALID:
                         _borderContent.BorderBrush = _brushPanelBorder;
                         _borderContent.Background = _brushPanelBackground;
