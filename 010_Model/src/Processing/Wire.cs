@@ -24,14 +24,8 @@ namespace Elsalix.Rooster.Model
         /// Draws a new wire; its ends connect to the nodes at those grid points
         /// </summary>
         public Wire(ConfigManager configManager, double x1, double y1, double x2, double y2)
-            : base(false)
+            : this(configManager, null, x1, y1, x2, y2)
         {
-            _configManager = configManager;
-            End1 = new EndPoint(this, x1, y1);
-            End2 = new EndPoint(this, x2, y2);
-            configManager.Wires.Add(this);
-            End1.Node = configManager.FindNode(x1, y1);
-            End2.Node = configManager.FindNode(x2, y2);
             Node output = new[] { End1.Node, End2.Node }.FirstOrDefault(n => n != null && n.Direction == AudioDirection.OUTPUT);
             Node input = new[] { End1.Node, End2.Node }.FirstOrDefault(n => n != null && n.Direction == AudioDirection.INPUT);
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Wire", "", x1 + "," + y1 + " - " + x2 + "," + y2);
@@ -49,15 +43,23 @@ namespace Elsalix.Rooster.Model
         /// A wire read from the configuration file
         /// </summary>
         internal Wire(ConfigManager configManager, MSG.Wire message)
+            : this(configManager, message, message.X1, message.Y1, message.X2, message.Y2)
+        {
+        }
+
+        /// <summary>
+        /// The wire is in the configuration's list before its ends join their nodes, whose view models look it up there
+        /// </summary>
+        private Wire(ConfigManager configManager, MSG.Wire message, double x1, double y1, double x2, double y2)
             : base(false)
         {
             _configManager = configManager;
             _message = message;
-            End1 = new EndPoint(this, message.X1, message.Y1);
-            End2 = new EndPoint(this, message.X2, message.Y2);
+            End1 = new EndPoint(this, x1, y1);
+            End2 = new EndPoint(this, x2, y2);
             configManager.Wires.Add(this);
-            End1.Node = configManager.FindNode(message.X1, message.Y1);
-            End2.Node = configManager.FindNode(message.X2, message.Y2);
+            End1.Node = configManager.FindNode(x1, y1);
+            End2.Node = configManager.FindNode(x2, y2);
         }
 
         /// <summary>
