@@ -218,27 +218,20 @@ namespace Program.Tests
             Assert.True(logic.BooleanValue);
         }
 
-        [Fact]
-        public void ADr3ShowsItsDefaultBacklightRange()
+        [Theory]
+        [InlineData(DEVICE_MODEL.DR3, typeof(DR3Property_VM))]
+        [InlineData(DEVICE_MODEL.PAGER1, typeof(Elsalix.Rooster.ViewModel.Windows.Property.Hardware.Pager1Property_VM))]
+        public void ADr3AndAPager1ShowAndKeepTheirBacklightRange(DEVICE_MODEL model, Type propertyType)
         {
             Hal1_VM hal = NewHal1();
-            hal.Rads[0].AddDevice(DEVICE_MODEL.DR3);
-            DR3Property_VM dr = Assert.IsType<DR3Property_VM>(((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM);
-            Assert.Equal(1, dr.BacklightMin);
-            Assert.Equal(10, dr.BacklightMax);
-        }
+            hal.Rads[0].AddDevice(model);
+            BaseDRProperty_VM remote = (BaseDRProperty_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM;
+            Assert.IsType(propertyType, remote);
+            Assert.Equal(1, remote.BacklightMin);
+            Assert.Equal(10, remote.BacklightMax);
+            remote.BacklightMax = 8;
 
-        [Fact]
-        public void APager1ShowsAndKeepsItsBacklightRange()
-        {
-            Hal1_VM hal = NewHal1();
-            hal.Rads[0].AddDevice(DEVICE_MODEL.PAGER1);
-            BaseDRProperty_VM pager = Assert.IsAssignableFrom<BaseDRProperty_VM>(((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM);
-            Assert.Equal(1, pager.BacklightMin);
-            Assert.Equal(10, pager.BacklightMax);
-            pager.BacklightMax = 8;
-
-            SaveAsAndOpen("Pager.cfg");
+            SaveAsAndOpen(model + ".cfg");
             hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
             Assert.Equal(8, ((BaseDRProperty_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM).BacklightMax);
             Assert.Empty(_oopses);
@@ -328,7 +321,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ANewWireJoinsTheNodesItsBlocksMoveWith()
+        public void AWireDrawnOrReadFromAFileJoinsTheNodesItsBlocksMoveWith()
         {
             NewHal1();
             Main.ActivateProcessingWorkspace.Execute(null);
@@ -343,19 +336,8 @@ namespace Program.Tests
             EndPointList ends = new EndPointList();
             second.GetEndPointsForMove(ends);
             Assert.Same(Model.Wires.Single().End2, Assert.Single(ends));
-        }
 
-        [Fact]
-        public void AWireReadFromAFileMovesWithItsBlockAndKeepsItsNodes()
-        {
-            NewHal1();
-            Main.ActivateProcessingWorkspace.Execute(null);
-            ProcessingWorkspace_VM workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
-            Block_VM first = DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100);
-            workspace.StartWire(first.OutputNodes[0]);
-            workspace.WiringEndNode = DragOnto(workspace, BLOCK_TYPE.LEVEL, 600, 100).InputNodes[0];
-            workspace.EndWire(new Point(0, 0));
-
+            // read from the file: its block takes it along, and Save and Open keep both its ends on their nodes
             SaveAsAndOpen("Wired.cfg");
             workspace = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM;
             workspace.SelectionManager.DeselectAll();
