@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -196,6 +197,28 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AnExp1DroppedOnTheExp1BehindItChangesPlacesWithIt()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.MyExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
+            Exp1_VM front = (Exp1_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM;
+            front.Rads[0].AddDevice(DEVICE_MODEL.RAD1);
+            front.ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
+            Exp1_VM back = (Exp1_VM)front.ExpansionPortVM.ConfiguredDeviceVM;
+            back.Rads[0].AddDevice(DEVICE_MODEL.DR1);
+            back.ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
+            string[] chain = Chain();
+
+            Assert.Equal(DragDropOp.Swap, Drag(hal.MyExpansionPortVM, front.ExpansionPortVM));
+            string[] swapped = { chain[1], chain[0], chain[2] };
+            Assert.Equal(swapped, Chain());
+            Assert.Same(back.Device, ((Device_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).Device);
+            SaveAsAndOpen("Chain.cfg");
+            Assert.Equal(swapped, Chain());
+            Assert.Empty(_oopses);
+        }
+
+        [Fact]
         public void ADr1ShowsItsLevelControl()
         {
             Hal1_VM hal = NewHal1();
@@ -234,6 +257,29 @@ namespace Program.Tests
             SaveAsAndOpen(model + ".cfg");
             hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
             Assert.Equal(8, ((BaseDRProperty_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM).BacklightMax);
+            Assert.Empty(_oopses);
+        }
+
+        [Theory]
+        [InlineData(DR3_CONTROL_MODE.LevelAndSelect, CONTROL_TYPE.SELECTOR)]
+        [InlineData(DR3_CONTROL_MODE.LevelAndListOfBools, CONTROL_TYPE.BOOLEAN)]
+        [InlineData(DR3_CONTROL_MODE.ListOfLevels, CONTROL_TYPE.LEVEL)]
+        public void ADr3OffersALevelControlAndTheSecondControlOfItsModeAndKeepsThem(DR3_CONTROL_MODE mode, CONTROL_TYPE second)
+        {
+            CONTROL_TYPE[] types = { CONTROL_TYPE.LEVEL, second };
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR3);
+            DR3Property_VM remote = (DR3Property_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM;
+            remote.ControlMode = mode;
+            if (remote.AddControl.CanExecute(null))
+            {
+                remote.AddControl.Execute(null);
+            }
+            Assert.Equal(types, ((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).ControlItemList.Select(c => c.Type).ToArray());
+
+            SaveAsAndOpen(mode + ".cfg");
+            hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
+            Assert.Equal(types, ((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).ControlItemList.Select(c => c.Type).ToArray());
             Assert.Empty(_oopses);
         }
 
@@ -407,6 +453,30 @@ namespace Program.Tests
             paging.AddScenario.Execute(null);
             Assert.Equal(scenarios + 1, Model.PagingManager.Scenarios.Count);
             Assert.Equal(scenarios + 1, paging.ScenarioCollectionVM.ItemVMs.Count);
+            Assert.Empty(_oopses);
+        }
+
+        [Fact]
+        public void OnlyAControlTheTargetLightsUpForIsLinkedWhenDropped()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR3);
+            ((DR3Property_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM).ControlMode = DR3_CONTROL_MODE.LevelAndSelect;
+            ObservableCollection<ControlItem_VM> controls = ((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).ControlItemList;
+            Main.ActivateProcessingWorkspace.Execute(null);
+            Block_VM selector = DragOnto(VMLocator.ConfigurationStatic.ProcessingWorkspaceVM, BLOCK_TYPE.SELECTOR, 200, 100);
+            IDropTarget channels = (IDropTarget)selector.PropertyVM.GetType().GetProperty("InputSelector").GetValue(selector.PropertyVM);
+            List<MessagingPayload> linkWindows = Listen(Main.OperationWinMessenger, "Create Link Window");
+
+            // the level control on the selector's channels, the select control on itself: neither lights up, nothing opens
+            Drag(controls[0], channels);
+            Drag(controls[1], controls[1]);
+            Assert.Empty(linkWindows);
+
+            Assert.Equal(DragDropOp.Scroll, Drag(controls[1], channels));
+            ((CreateLinkWindow_VM)Assert.Single(linkWindows).DataContext).OK.Execute(null);
+            SelectorLink link = Assert.IsType<SelectorLink>(Assert.Single(Model.LinkManager.SelectLinks));
+            Assert.Same(link, controls[1].Control.Value.ActiveLink);
             Assert.Empty(_oopses);
         }
 
@@ -651,6 +721,36 @@ namespace Program.Tests
             item.EndDrag(source);
             Assert.False(Main.IsDragInProgress);
             return workspace.ProcessingItems.OfType<Block_VM>().Last();
+        }
+
+        // Drags one view model onto another as the view's drag and drop does: the drop comes unless the target
+        // refused the drag. Returns the operation the target chose.
+        private static DragDropOp Drag(IDragSource from, IDropTarget onto)
+        {
+            DragSourceInfo source = new DragSourceInfo();
+            from.StartDrag(source);
+            DropTargetInfo target = new DropTargetInfo { Data = source.Data, DragSourceInfo = source, DragEventArgs = DragAt(0, 0), VisualTarget = new UIElement() };
+            onto.DragOver(target);
+            DragDropOp operation = source.Operation;
+            if (operation != DragDropOp.None)
+            {
+                onto.Drop(target);
+            }
+            from.EndDrag(source);
+            return operation;
+        }
+
+        // The expansions chained on the host's expansion port, each as its ID and the model on its first RAD port
+        private static string[] Chain()
+        {
+            List<string> chain = new List<string>();
+            Device device = Model.ConfiguredHost;
+            while ((device = device.DevicePorts.Single(p => p.DevicePortTypeID == 3).ConfiguredDevice) != null)
+            {
+                Device rad = device.DevicePorts.First(p => p.DevicePortTypeID == 1).ConfiguredDevice;
+                chain.Add(device.DeviceID + ":" + (rad == null ? 0 : rad.ModelID));
+            }
+            return chain.ToArray();
         }
 
         // WPF's drag and drop makes a DragEventArgs itself (its constructor is not public): the stand-in's

@@ -145,7 +145,7 @@ INSERT INTO PeripheralParameterType SELECT 2000 + g * 100 + i, g, 8192 + i, NULL
 INSERT INTO ControlType VALUES (1, 'Toggle'), (2, 'Command'), (3, 'Selector'), (4, 'Level');
 INSERT INTO ControlParameterType VALUES (1, 1, 'BooleanValue', 1), (2, 2, 'CommandValue', 1), (3, 3, 'SelectorValue', 1), (4, 4, 'LevelValue', 1), (5, 0, 'Label', 0), (6, 1, 'Enabled', 1);
 INSERT INTO DeviceControlType VALUES (1, 'Relay Outputs', 0), (2, 'Logic Inputs', 0), (3, 'DR1 Controls', 1), (4, 'DR2 Controls', 0), (5, 'DR3 Controls', 0), (6, 'DR4 Controls', 0);
-INSERT INTO DefaultControl VALUES (1, 1), (2, 1), (3, 4), (4, 3), (5, 3), (6, 2);
+INSERT INTO DefaultControl VALUES (1, 1), (2, 1), (3, 4), (4, 3), (5, 4), (6, 2);
 INSERT INTO DeviceControlMap VALUES (1, 1, 1, 0, 1), (1, 2, 1, 1, 2), (2, 1, 1, 0, 1), (2, 2, 1, 1, 2), (3, 1, 1, 0, 1), (3, 2, 1, 1, 2),
     (29, 3, 1, 0, 1), (30, 4, 1, 0, 1), (31, 5, 1, 0, 1), (32, 6, 1, 0, 1);
 

@@ -178,6 +178,11 @@ namespace Elsalix.Rooster.Model
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Swap", Name, device.Name);
             DevicePort port = ParentPort;
             DevicePort otherPort = device.ParentPort;
+            if (port.ParentDevice == device || otherPort.ParentDevice == this)
+            {
+                swapInChain(port.ParentDevice == device ? device : this, port.ParentDevice == device ? this : device);
+                return;
+            }
             _configManager.Write(db => db.SwapDevices(DeviceID, port.PortID, device.DeviceID, otherPort.PortID));
             port.SetConfiguredDevice(device);
             otherPort.SetConfiguredDevice(this);
@@ -269,6 +274,27 @@ namespace Elsalix.Rooster.Model
             _configManager.Write(db => { db.DeleteDevice(_message); return _message.sql; });
             _configManager.RemoveDevice(this);
             RaiseObjectDeleted();
+        }
+
+        /// <summary>
+        /// Exchanges the places of a device and the one on its own port (expansions in a chain): the one behind takes the front's
+        /// port, the front goes on the same port of the one behind, and what was there goes on the front's port
+        /// </summary>
+        private void swapInChain(Device front, Device back)
+        {
+            DevicePort frontPort = front.ParentPort;
+            DevicePort between = back.ParentPort;
+            DevicePort backPort = back.DevicePorts.First(p => p.DevicePortTypeID == between.DevicePortTypeID && p.Sequence == between.Sequence);
+            Device behind = backPort.ConfiguredDevice;
+            _configManager.Write(db => db.MoveDevice(back.DeviceID, frontPort.PortID) + db.MoveDevice(front.DeviceID, backPort.PortID)
+                + (behind == null ? string.Empty : db.MoveDevice(behind.DeviceID, between.PortID)));
+
+            /* The ports behind first, so that no port shows a device on its own port */
+            between.SetConfiguredDevice(behind);
+            backPort.SetConfiguredDevice(front);
+            frontPort.SetConfiguredDevice(back);
+            foreach (Device moving in new[] { behind, front, back }.Where(d => d != null))
+                moving.moved();
         }
 
         /// <summary>

@@ -10,6 +10,12 @@ namespace Elsalix.Rooster.Model
     /// </summary>
     public class DeviceControl : ObservableObject
     {
+        /// <summary>
+        /// A DR3's Level And Select mode, which reads its select control first in the second list
+        /// </summary>
+        private const uint DR3_LEVEL_AND_SELECT = 3;
+        private const uint DR3 = 203;
+
         private readonly ConfigManager _configManager;
         private readonly MSG.Device.DeviceControl _message;
 
@@ -58,6 +64,8 @@ namespace Elsalix.Rooster.Model
                 {
                     _message.mode = value;
                     _configManager.Write(db => db.UpdateDeviceControlMode(DeviceControlID, value));
+                    if (value == DR3_LEVEL_AND_SELECT && ParentDevice.ModelID == DR3 && Controls[1].Count == 0)
+                        Controls[1].AddControl(ControlType.Selector);
                     RaisePropertyChanged("SelectedModeIndex");
                 }
             }

@@ -273,7 +273,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property
         {
             if (dropInfo.DragSourceInfo == null) { return; }
 
-            if (string.Compare(dropInfo.DragSourceInfo.Name, "Controllable Parameter") == 0)
+            if (string.Compare(dropInfo.DragSourceInfo.Name, "Controllable Parameter") == 0 && IsLinkCompatible(dropInfo.DragSourceInfo.Data as IControllable))
             {
                 SourceParamDropped(dropInfo.DragSourceInfo.Data as IControllable);
             }
