@@ -16,6 +16,15 @@ namespace Elsalix.Rooster.View.UserControls.CommonControls
 
     #region Event Handlers
 
+    // A press on the name selects the list row it is in (a preset, selector or link), before the text box takes the press
+    // that the row would select on; the text box still puts its caret there
+    private void _textboxName_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+    {
+      ListBoxItem row = ItemsControl.ContainerFromElement(null, this) as ListBoxItem;
+      if (row != null)
+        row.IsSelected = true;
+    }
+
     private void _textboxName_KeyDown(object sender, KeyEventArgs e)
     {
       Name_VM vm = _textboxName.DataContext as Name_VM;
