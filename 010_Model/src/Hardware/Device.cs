@@ -178,9 +178,10 @@ namespace Elsalix.Rooster.Model
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Swap", Name, device.Name);
             DevicePort port = ParentPort;
             DevicePort otherPort = device.ParentPort;
-            if (port.ParentDevice == device || otherPort.ParentDevice == this)
+            Device front = port.ParentDevice == device ? device : (otherPort.ParentDevice == this ? this : null);
+            if (front != null)
             {
-                swapInChain(port.ParentDevice == device ? device : this, port.ParentDevice == device ? this : device);
+                swapInChain(front, front == this ? device : this);
                 return;
             }
             _configManager.Write(db => db.SwapDevices(DeviceID, port.PortID, device.DeviceID, otherPort.PortID));
