@@ -197,7 +197,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AnExp1DroppedOnTheExp1BehindItChangesPlacesWithIt()
+        public void AnExp1DroppedOnAnExp1BehindItChangesPlacesWithIt()
         {
             Hal1_VM hal = NewHal1();
             hal.MyExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
@@ -207,12 +207,18 @@ namespace Program.Tests
             Exp1_VM back = (Exp1_VM)front.ExpansionPortVM.ConfiguredDeviceVM;
             back.Rads[0].AddDevice(DEVICE_MODEL.DR1);
             back.ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
+            ((Exp1_VM)back.ExpansionPortVM.ConfiguredDeviceVM).ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
             string[] chain = Chain();
 
             Assert.Equal(DragDropOp.Swap, Drag(hal.MyExpansionPortVM, front.ExpansionPortVM));
-            string[] swapped = { chain[1], chain[0], chain[2] };
-            Assert.Equal(swapped, Chain());
+            Assert.Equal(new[] { chain[1], chain[0], chain[2], chain[3] }, Chain());
             Assert.Same(back.Device, ((Device_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).Device);
+
+            // the first dropped on the third: the one between them stays between
+            Exp1_VM second = (Exp1_VM)((Exp1_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).ExpansionPortVM.ConfiguredDeviceVM;
+            Assert.Equal(DragDropOp.Swap, Drag(hal.MyExpansionPortVM, second.ExpansionPortVM));
+            string[] swapped = { chain[2], chain[0], chain[1], chain[3] };
+            Assert.Equal(swapped, Chain());
             SaveAsAndOpen("Chain.cfg");
             Assert.Equal(swapped, Chain());
             Assert.Empty(_oopses);

@@ -178,7 +178,7 @@ namespace Elsalix.Rooster.Model
             Logger.log(ElsalixException.Severity.INFORMATION, COMPONENT, CLASSNAME, "Swap", Name, device.Name);
             DevicePort port = ParentPort;
             DevicePort otherPort = device.ParentPort;
-            Device front = port.ParentDevice == device ? device : (otherPort.ParentDevice == this ? this : null);
+            Device front = portBehind(device) != null ? device : (device.portBehind(this) != null ? this : null);
             if (front != null)
             {
                 swapInChain(front, front == this ? device : this);
@@ -278,24 +278,40 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
-        /// Exchanges the places of a device and the one on its own port (expansions in a chain): the one behind takes the front's
-        /// port, the front goes on the same port of the one behind, and what was there goes on the front's port
+        /// Exchanges the places of two devices in a chain (expansions): the one behind takes the front's port and what followed the
+        /// front goes on its port, the front goes on the port the one behind was on, and what was behind that one on the front's port
         /// </summary>
         private void swapInChain(Device front, Device back)
         {
             DevicePort frontPort = front.ParentPort;
             DevicePort between = back.ParentPort;
+            DevicePort ahead = back.portBehind(front);
             DevicePort backPort = back.DevicePorts.First(p => p.DevicePortTypeID == between.DevicePortTypeID && p.Sequence == between.Sequence);
+            Device next = ahead == between ? front : ahead.ConfiguredDevice;
             Device behind = backPort.ConfiguredDevice;
-            _configManager.Write(db => db.MoveDevice(back.DeviceID, frontPort.PortID) + db.MoveDevice(front.DeviceID, backPort.PortID)
-                + (behind == null ? string.Empty : db.MoveDevice(behind.DeviceID, between.PortID)));
+            _configManager.Write(db => db.MoveDevice(back.DeviceID, frontPort.PortID) + db.MoveDevice(next.DeviceID, backPort.PortID)
+                + (next == front ? string.Empty : db.MoveDevice(front.DeviceID, between.PortID))
+                + (behind == null ? string.Empty : db.MoveDevice(behind.DeviceID, ahead.PortID)));
 
             /* The ports behind first, so that no port shows a device on its own port */
-            between.SetConfiguredDevice(behind);
-            backPort.SetConfiguredDevice(front);
+            ahead.SetConfiguredDevice(behind);
+            if (next != front)
+                between.SetConfiguredDevice(front);
+            backPort.SetConfiguredDevice(next);
             frontPort.SetConfiguredDevice(back);
-            foreach (Device moving in new[] { behind, front, back }.Where(d => d != null))
+            foreach (Device moving in new[] { behind, next, front, back }.Where(d => d != null).Distinct())
                 moving.moved();
+        }
+
+        /// <summary>
+        /// The port of that device that the device, or a device in front of it, is on; null when it is not behind that device
+        /// </summary>
+        private DevicePort portBehind(Device device)
+        {
+            DevicePort port = ParentPort;
+            while (port != null && port.ParentDevice != device)
+                port = port.ParentDevice.ParentPort;
+            return port;
         }
 
         /// <summary>
