@@ -242,9 +242,6 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
-        /// Makes a preset the active one of highest priority and puts its values into its members
-        /// </summary>
-        /// <summary>
         /// Turns a preset off: its selector chooses none, or it is deactivated
         /// </summary>
         internal void TurnOff(Preset preset)
@@ -255,6 +252,9 @@ namespace Elsalix.Rooster.Model
                 Deactivate(preset);
         }
 
+        /// <summary>
+        /// Makes a preset the active one of highest priority and puts its values into its members
+        /// </summary>
         internal void Activate(Preset preset)
         {
             if (preset.Type == PresetType.Command)
