@@ -177,7 +177,8 @@ namespace Program.Tests
                         Assert.True(device.WaitFor("received Locate", 10), device.Output);
                         host.Locate = false;
                         Assert.True(device.WaitFor("received Delocate", 10), device.Output);
-                        Assert.False(host.Locate);
+                        // the HAL's echo of the first request may come back after the second was sent
+                        Assert.True(DiscoveryRun.Until(() => !host.Locate, 10));
 
                         List<Tuple<HostIPError, string>> refused = new List<Tuple<HostIPError, string>>();
                         host.OnHostIPError += (error, address) => refused.Add(Tuple.Create(error, address));
@@ -495,8 +496,9 @@ namespace Program.Tests
                         VMLocator.MainStatic.PromptWinMessenger.Register<MessagingPayload>(this, "IsItOkToUpdateFirmware", payload => payload.Callback(PROMPT_RESULT.No));
                         Task.Factory.StartNew(() => hal.FirmwareChange.Execute(null), CancellationToken.None, TaskCreationOptions.None, new NetworkNamespace.Scheduler(_net.PcNs)).Wait();
                         Assert.True(device.WaitFor("firmware installed", 30), device.Output);
-                        Assert.True(DiscoveryRun.Until(() => hal.HALVersion == new ElsalixVersion(1, 0, 0, 2) && hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Reboot, 30),
-                            hal.HALVersion + " " + hal.FirmwareButtonState + "\n" + device.Output);
+                        // the new version comes before the reboot; the HAL is back once the service has its record again
+                        Assert.True(DiscoveryRun.Until(() => hal.HALVersion == new ElsalixVersion(1, 0, 0, 2) && hal.FirmwareButtonState == FIRMWARE_BUTTON_STATE.Reboot
+                            && hal.ConnectionStatus == CONNECTION_STATUS.Available, 30), hal.HALVersion + " " + hal.FirmwareButtonState + " " + hal.ConnectionStatus + "\n" + device.Output);
                     }
                     finally
                     {
