@@ -187,7 +187,8 @@ namespace Elsalix.Rooster.Model
                 int count = 0;
                 foreach (DevicePort port in _devicePorts.Values)
                 {
-                    if (port.ConfiguredDevice != null && port.ConfiguredDevice.ModelID >= 401 && port.ConfiguredDevice.ModelID <= 404)
+                    /* An expansion's own expansion port: held from the time the expansion is built, before it is set on its port */
+                    if (port.DevicePortTypeID == 3 && port.ParentDevice.ModelID >= 401 && port.ParentDevice.ModelID <= 404)
                         count++;
                 }
                 return count;

@@ -209,10 +209,16 @@ namespace Program.Tests
             back.ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
             ((Exp1_VM)back.ExpansionPortVM.ConfiguredDeviceVM).ExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
             string[] chain = Chain();
+            Assert.False(VMLocator.ConfigurationStatic.CanAddInputEXPs);
+            AudioPort mic = front.Rads[0].Port.ConfiguredDevice.AudioPorts[0];
+            Block.CreateIOBlock(Model, mic, 2, 2, "", 10);
+            Block_VM micVM = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.ProcessingItems.OfType<Block_VM>().Single();
+            Assert.Same(micVM, hal.GetMatchingAudioPortVM(mic).BlockVM);
 
             Assert.Equal(DragDropOp.Swap, Drag(hal.MyExpansionPortVM, front.ExpansionPortVM));
             Assert.Equal(new[] { chain[1], chain[0], chain[2], chain[3] }, Chain());
             Assert.Same(back.Device, ((Device_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).Device);
+            Assert.Same(micVM, hal.GetMatchingAudioPortVM(mic).BlockVM);
 
             // the first dropped on the third: the one between them stays between
             Exp1_VM second = (Exp1_VM)((Exp1_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).ExpansionPortVM.ConfiguredDeviceVM;

@@ -299,7 +299,8 @@ namespace Elsalix.Rooster.Model
                 between.SetConfiguredDevice(front);
             backPort.SetConfiguredDevice(next);
             frontPort.SetConfiguredDevice(back);
-            foreach (Device moving in new[] { behind, next, front, back }.Where(d => d != null).Distinct())
+            /* Each device from the front port on is shown anew, the RADs on the expansions too */
+            foreach (Device moving in _configManager.DevicePorts.Select(p => p.ConfiguredDevice).Where(d => d == back || (d != null && d.portBehind(back) != null)))
                 moving.moved();
         }
 
