@@ -163,6 +163,9 @@ namespace Program.Tests
             Assert.True(r.Devices[0].isHost);
             Assert.Equal(b.Rad.portId, r.Devices[1].portId);
             Assert.Equal(2, r.Devices[1].audioPorts[0].channels.Count);
+            // the RAD's SBR has the address of the HAL's first RAD port
+            Device.Peripheral sbr = r.Devices[1].peripherals.Single(p => p.addressRule == 4);
+            Assert.Equal(new uint[] { 2, 1 }, new[] { sbr.address.network, sbr.address.node });
 
             Block input = r.Blocks.Single(x => x.blockId == b.Input.blockId);
             Assert.Equal(b.Rad.audioPorts[0].audioPortId, input.nodegroups[0].nodes[0].audioPortID);

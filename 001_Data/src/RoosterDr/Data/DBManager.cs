@@ -232,6 +232,8 @@ namespace Elsalix.Rooster.Data
                     port.families.Add(port.portTypeId);
                 }
                 port.sequence = Convert.ToUInt32(row["Sequence"]);
+                port.addressNet = (row["AddressNet"] != DBNull.Value) ? Convert.ToUInt32(row["AddressNet"]) : 0;
+                port.addressNode = (row["AddressNode"] != DBNull.Value) ? Convert.ToUInt32(row["AddressNode"]) : 0;
                 if (row["DeviceID"] != DBNull.Value)
                 {
                     port.childDeviceId = Convert.ToUInt32(row["DeviceID"]);
