@@ -13,6 +13,7 @@ using Elsalix.Rooster.ViewModel.Enums;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
 using Elsalix.Rooster.ViewModel.Messaging;
 using Elsalix.Rooster.ViewModel.ProcessingWorkspace;
+using Elsalix.Rooster.ViewModel.ProcessingWorkspace.Presets;
 using Elsalix.Rooster.ViewModel.Properties;
 using Elsalix.Rooster.ViewModel.Utility;
 using Elsalix.Rooster.ViewModel.Windows.Property;
@@ -439,6 +440,17 @@ namespace Program.Tests
             int inSelector = selector.Presets.Count;
             allPresets.AddPresetCommand.Execute(null);
             Assert.Equal(inSelector + 1, selector.Presets.Count);
+
+            // a second selector with a preset; a click on the first selector's preset makes Delete act on that one
+            allPresets.AddSelectorCommand.Execute(null);
+            allPresets.SelectedPresetSelectorIndex = allPresets.PresetSelectorsList.Count - 1;
+            allPresets.AddPresetCommand.Execute(null);
+            PresetSelector_VM firstSelector = allPresets.PresetSelectorsList[allPresets.PresetSelectorsList.Count - 2];
+            firstSelector.SelectedPresetIndex = inSelector;
+            Assert.Same(firstSelector.PresetsList[inSelector], allPresets.SelectedPresetVM);
+            allPresets.DeleteCommand.Execute(null);
+            Assert.Equal(inSelector, selector.Presets.Count);
+            Assert.Single(presets.PresetSelectors.Last().Presets);
 
             // a level link: one Level block's gain dropped on another's, then OK in the create-link window
             LevelProperty_VM first = (LevelProperty_VM)DragOnto(workspace, BLOCK_TYPE.LEVEL, 200, 100).PropertyVM;

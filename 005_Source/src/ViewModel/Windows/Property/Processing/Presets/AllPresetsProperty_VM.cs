@@ -399,6 +399,9 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.Presets
         /// <param name="selectedPresetVM"></param>
         public void UpdateSelectorPresetSelection(PresetSelector_VM selectorVM, Preset_VM selectedPresetVM)
         {
+            // A preset chosen in another selector's list makes that selector the current one
+            if (selectedPresetVM != null && selectorVM != _currentPresetSelectorVM)
+                SelectedPresetSelectorIndex = PresetSelectorsList.IndexOf(selectorVM);
             updateSelectedPreset();
         }
 

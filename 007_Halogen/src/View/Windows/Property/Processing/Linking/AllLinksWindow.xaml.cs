@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Elsalix.BridaNix.Controls;
@@ -48,6 +49,12 @@ namespace Elsalix.Rooster.View.Windows.Property.Processing.Linking
                 Link_VM selectorVM = e.AddedItems[0] as Link_VM;
                 this._listviewSelectLinks.ScrollIntoView(selectorVM);
             }
+        }
+
+        // A row chosen in a list (its name, its box) makes that list's links the ones Remove and Priority act on; the combo box follows
+        private void _listview_GotFocus(object sender, RoutedEventArgs e)
+        {
+            ((AllLinksProperty_VM)DataContext).SelectedLinkType = Array.IndexOf(new object[] { _listviewLevelLinks, _listviewSelectLinks, _listviewBooleanLinks, _listviewCommandLinks }, sender);
         }
 
         private void _listviewLevelLinks_SizeChanged(object sender, SizeChangedEventArgs e)
