@@ -238,6 +238,18 @@ namespace Program.Tests
             hal.Rads[0].AddDevice(DEVICE_MODEL.DR1);
             DigitalRemote_VM remote = Assert.IsType<DigitalRemote_VM>(hal.Rads[0].ConfiguredDeviceVM);
             Assert.Equal(CONTROL_TYPE.LEVEL, Assert.Single(remote.ControlItemList).Type);
+
+            // copied and pasted on the next port: the copy shows its own control, with the name it was given
+            remote.ControlItemList[0].Control.Name = "Volume";
+            Main.ActivateHardwareWorkspace.Execute(null);
+            VMLocator.ConfigurationStatic.HardwareWorkspaceVM.SelectDevice.Execute(hal.Rads[0]);
+            VMLocator.ConfigurationStatic.Copy.Execute(null);
+            VMLocator.ConfigurationStatic.HardwareWorkspaceVM.SelectDevice.Execute(hal.Rads[1]);
+            VMLocator.ConfigurationStatic.Paste.Execute(null);
+            DigitalRemote_VM pasted = Assert.IsType<DigitalRemote_VM>(hal.Rads[1].ConfiguredDeviceVM);
+            Assert.Same(pasted.Device.DeviceControls[0][0].Controls[0][0], Assert.Single(pasted.ControlItemList).Control);
+            Assert.Equal("Volume", pasted.ControlItemList[0].Control.Name);
+            Assert.Empty(_oopses);
         }
 
         [Fact]

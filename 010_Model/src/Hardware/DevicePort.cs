@@ -74,6 +74,8 @@ namespace Elsalix.Rooster.Model
                     for (int j = 0; j < device.DeviceControls[i].Count && j < _configuredDevice.DeviceControls[i].Count; j++)
                         _configuredDevice.DeviceControls[i][j].CopyFrom(device.DeviceControls[i][j]);
                 }
+                /* Shown again with its copied controls: the ones it was shown with when it was set are gone */
+                RaisePropertyChanged("ConfiguredDevice");
             }
         }
 
