@@ -489,6 +489,12 @@ namespace Program.Tests
             paging.AddScenario.Execute(null);
             Assert.Equal(scenarios + 1, Model.PagingManager.Scenarios.Count);
             Assert.Equal(scenarios + 1, paging.ScenarioCollectionVM.ItemVMs.Count);
+
+            // the second selector's preset chosen in its list: chosen in the reopened file's list too
+            allPresets.PresetSelectorsList.Last().PresetsList[0].IsActive = true;
+            Assert.Equal(0, presets.PresetSelectors.Last().Parameter.Value);
+            SaveAsAndOpen("Presets.cfg");
+            Assert.True(workspace.AllPresetsWindowVM.PresetSelectorsList.Last().PresetsList[0].IsActive);
             Assert.Empty(_oopses);
         }
 

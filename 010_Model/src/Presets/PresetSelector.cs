@@ -173,6 +173,7 @@ namespace Elsalix.Rooster.Model
         internal void ReadSelection()
         {
             _selectedPreset = _presets.FirstOrDefault(p => p.IsActive);
+            Parameter.RaiseValueChanged();
         }
 
         /// <summary>
