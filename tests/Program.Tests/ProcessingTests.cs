@@ -10,7 +10,7 @@ namespace Program.Tests
 {
     public class ProcessingTests : ConfigTests
     {
-        private const uint RAD1 = 1;
+        private const uint RAD1 = 1, AM1 = 901, EXP1 = 401;
         private const uint PEQ = 3, COMPRESSOR = 4, ALL_PASS = 23, DELAY = 26, ROUTER = 36, SELECTOR = 34;
 
         private static Node Output(Block block)
@@ -270,6 +270,20 @@ namespace Program.Tests
 
             port.RemoveDevice();
             Assert.Empty(_cm.Blocks);
+        }
+
+        [Fact]
+        public void AnOutputBlockCountsAsExpansionOutputOnceItsDeviceMovesBehindAnExpansion()
+        {
+            DevicePort expansion = _cm.ConfiguredHost.DevicePorts.First(p => p.DevicePortTypeID == 3);
+            expansion.SetDeviceModel(EXP1);
+            DevicePort port = _cm.ConfiguredHost.DevicePorts.First(p => p.DevicePortTypeID == 1);
+            port.SetDeviceModel(AM1);
+            Block.CreateIOBlock(_cm, port.ConfiguredDevice.AudioPorts[0], 60, 2, "", 10);
+            Assert.Equal(0, _cm.DSPManager.ExpOutputChannelCount);
+
+            port.ConfiguredDevice.Move(expansion.ConfiguredDevice.DevicePorts.First(p => p.DevicePortTypeID == 1), true);
+            Assert.Equal(2, _cm.DSPManager.ExpOutputChannelCount);
         }
         #endregion
     }

@@ -316,12 +316,13 @@ namespace Elsalix.Rooster.Model
         }
 
         /// <summary>
-        /// Keeps the addresses of the device's peripherals with its port
+        /// Keeps the addresses of the device's peripherals with its port, and the count of outputs behind an expansion
         /// </summary>
         private void moved()
         {
             foreach (MSG.Device.Peripheral peripheral in _message.peripherals.Where(p => p.addressRule == 4))
                 _configManager.Write(db => db.MovePeripheral(peripheral.peripheralId, ParentPort.AddressNet, ParentPort.AddressNode));
+            _configManager.DSPManager.Update();
             MoveHandler handler = OnMove;
             if (handler != null)
                 handler();
