@@ -101,7 +101,13 @@ namespace Elsalix.Rooster.Model
             if (blocks != null)
             {
                 foreach (Block block in blocks.Where(b => _blocks.Contains(b) || b.ParentBlock != null).ToList())
-                    block.Delete();
+                {
+                    /* A room leaves its room combiner through its own Delete */
+                    if (block is BlockRoom)
+                        ((BlockRoom)block).Delete();
+                    else
+                        block.Delete();
+                }
             }
         }
 

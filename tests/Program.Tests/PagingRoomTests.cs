@@ -315,8 +315,9 @@ namespace Program.Tests
             Assert.Equal(2, roomCombine.RoomCombinations.Count);
             Assert.Equal(4, _cm.PagingManager.Zones.Count);
 
+            // deleted as the workspace deletes a selected room
             Assert.True(roomC.CanDeleteRoom);
-            roomC.Delete();
+            _cm.DeletePVObjects(new BlockList { roomC }, null);
             Assert.Equal(Rooms(A, B), roomCombine.Rooms.Select(r => r.RoomID));
             Assert.Equal(B, roomCombine.Walls.Single().Combined);
             Assert.Equal(Rooms(A, B), roomCombine.RoomProcessors.Select(p => p.RoomID).OrderBy(r => r));
