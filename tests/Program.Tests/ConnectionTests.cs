@@ -295,13 +295,17 @@ namespace Program.Tests
                         Assert.Equal(RAD1, opened.ConfiguredHost.DevicePorts.First(p => p.PortID == radPort.PortID).ConfiguredDevice.ModelID);
                         opened.Dispose();
 
-                        // a change reaches the HAL; one the HAL makes reaches the model
+                        // a change reaches the HAL, a wire drawn with its Valid; one the HAL makes reaches the model
                         Parameter threshold = compressor.BlockECMParameters[1];
                         threshold.RealValue = -20f;
+                        Node from = input.OutputNodeGroups[0][0], to = compressor.InputNodeGroups[0][0];
+                        Wire wire = new Wire(cm, from.X, from.Y, to.X, to.Y);
                         host.GetConfig(fromHal);
                         opened = new ConfigManager();
                         Assert.Equal(ConfigFileReturn.NoErrors, opened.Open(fromHal, false));
                         Assert.Equal(-20f, opened.Blocks.Single(b => b.BlockID == compressor.BlockID).BlockECMParameters[1].RealValue);
+                        Assert.True(wire.Valid);
+                        Assert.True(opened.Wires.Single().Valid);
                         opened.Dispose();
                         device.Send("set " + compressor.BlockID + " " + ParameterID(fromHal, compressor, threshold) + " -30");
                         Assert.True(DiscoveryRun.Until(() => (float)threshold.RealValue == -30f, 10), "The model has " + threshold.RealValue);

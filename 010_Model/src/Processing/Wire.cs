@@ -33,8 +33,9 @@ namespace Elsalix.Rooster.Model
             {
                 _message = db.CreateWire(input == null ? 0 : input.NodeID, output == null ? 0 : output.NodeID, x1, y1, x2, y2);
                 _message.valid = isValid(input, output);
-                db.ExecuteSQL("UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";");
-                return _message.sql;
+                string valid = "UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";";
+                db.ExecuteSQL(valid);
+                return _message.sql + valid;
             });
             RaisePropertyChanged("Valid");
         }
