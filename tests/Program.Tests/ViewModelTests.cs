@@ -164,7 +164,12 @@ namespace Program.Tests
             Host offline = new Host();
             List<string> refused = new List<string>();
             offline.OnHostIPError += (error, address) => refused.Add(error + " " + address);
+            List<string> changed = new List<string>();
+            hal.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             hardware.SetNewHost(offline);
+            // the HAL control's name and the window its title opens follow the host
+            Assert.Contains("NameVM", changed);
+            Assert.Contains("PropertyVM", changed);
             HALProperty_VM halProperty = Assert.IsType<HALProperty_VM>(hal.PropertyVM);
             halProperty.AddStaticIP.Execute("169.254.7.7");
             Assert.Equal(new[] { HostIPError.FailedToAddStaticIP + " 169.254.7.7" }, refused);

@@ -25,6 +25,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
         IRenamable _nameSource;
         private DEVICE_MODEL _model;
         private DEVICE_STATUS _deviceStatus;
+        private BaseHardwareProperty_VM _propertyVM;
         #endregion Private Variables
 
         #region Constructor(s)
@@ -84,6 +85,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
 
                     _nameSource = value;
                     RaisePropertyChanged("NameSource");
+                    RaisePropertyChanged("NameVM");
                 }
                 else
                 {
@@ -94,6 +96,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
 
                     _nameSource = value;
                     RaisePropertyChanged("NameSource");
+                    RaisePropertyChanged("NameVM");
                 }
             }
         }
@@ -156,7 +159,15 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
 
         public DEVICE_PROPERTYSET PropertySet { get; set; }
 
-        public BaseHardwareProperty_VM PropertyVM { get; set; }
+        public BaseHardwareProperty_VM PropertyVM
+        {
+            get { return _propertyVM; }
+            set
+            {
+                _propertyVM = value;
+                RaisePropertyChanged("PropertyVM");
+            }
+        }
 
         public DEVICE_STATUS DeviceStatus
         {
