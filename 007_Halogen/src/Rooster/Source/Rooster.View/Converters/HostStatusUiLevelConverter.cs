@@ -16,7 +16,12 @@ namespace Elsalix.Rooster.View.Converters
 
             HOST_STATUS status = (HOST_STATUS)value;
 
-            if (ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.READER_RX_LOCK_FAILURE) ||
+            // Unknown (-1, every bit set) matches every flag below: a HAL with no host is not a failed one
+            if (status == HOST_STATUS.UNKNOWN)
+            {
+                ret = DEVICE_STATUS_UI_LEVEL.UNKNOWN;
+            }
+            else if (ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.READER_RX_LOCK_FAILURE) ||
                 ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.READER_TX_LOCK_FAILURE) ||
                 ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.REMOTE_PORT_POWER_LOW) ||
                 ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.REMOTE_POWER_LOW) ||
