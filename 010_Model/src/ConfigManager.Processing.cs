@@ -178,6 +178,9 @@ namespace Elsalix.Rooster.Model
 
         private void dbManager_OnReadBlock(MSG.Block message)
         {
+            /* The devices are read before the blocks: the blocks' view models join the hardware of the file being read */
+            if (_blocks.Count == 0)
+                ConfiguredHost = _configuredHost;
             _blocks.Add(Block.Create(this, message, null));
         }
 

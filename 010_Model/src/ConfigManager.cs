@@ -446,7 +446,8 @@ namespace Elsalix.Rooster.Model
             readCompletePresets();
             readCompletePaging();
             RaisePropertyChanged("InputExpCount");
-            ConfiguredHost = _configuredHost;
+            if (_blocks.Count == 0)
+                ConfiguredHost = _configuredHost;
             DSPManager.Read(_dbManager.ReadDSPProperties());
             return true;
         }

@@ -237,6 +237,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void IOBlocksReadFromAFileJoinTheirHardwarePorts()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.RAD1);
+            hal.MyExpansionPortVM.AddDevice(DEVICE_MODEL.EXP1);
+            ((Exp1_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).Rads[0].AddDevice(DEVICE_MODEL.RAD1);
+            Block.CreateIOBlock(Model, Model.ConfiguredHost.AudioPorts[0], 2, 2, "", 10);
+            Block.CreateIOBlock(Model, hal.Rads[0].Port.ConfiguredDevice.AudioPorts[0], 2, 20, "", 10);
+            Block.CreateIOBlock(Model, ((Exp1_VM)hal.MyExpansionPortVM.ConfiguredDeviceVM).Rads[0].Port.ConfiguredDevice.AudioPorts[0], 2, 40, "", 10);
+
+            // opened, the blocks are built once the file's hardware is: each shows its port's channels and its palette port shows it
+            SaveAsAndOpen("IO.cfg");
+            hal = (Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM;
+            Block_VM[] blocks = VMLocator.ConfigurationStatic.ProcessingWorkspaceVM.ProcessingItems.OfType<Block_VM>().ToArray();
+            Assert.Equal(3, blocks.Length);
+            foreach (Block_VM block in blocks)
+            {
+                AudioPort_VM port = hal.GetMatchingAudioPortVM((block.Category == BLOCK_CATEGORY.INPUT ? block.Block.InputNodeGroups : block.Block.OutputNodeGroups)[0][0].AudioPort);
+                Assert.Same(block, port.BlockVM);
+                Assert.NotEmpty(block.Channels);
+                Assert.Same(port.AudioChannelVMs, block.Channels);
+            }
+            Assert.Empty(_oopses);
+        }
+
+        [Fact]
         public void ADr1ShowsItsLevelControl()
         {
             Hal1_VM hal = NewHal1();
