@@ -340,6 +340,41 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADr3SwitchedBetweenModesShowsOnlyTheControlsOfEach()
+        {
+            Hal1_VM hal = NewHal1();
+            hal.Rads[0].AddDevice(DEVICE_MODEL.DR3);
+            DR3Property_VM remote = (DR3Property_VM)((Device_VM)hal.Rads[0].ConfiguredDeviceVM).PropertyVM;
+            remote.ControlMode = DR3_CONTROL_MODE.LevelAndListOfBools;
+            remote.AddControl.Execute(null);
+            Control toggle = remote.ControlList.Single().Control;
+            Func<CONTROL_TYPE[]> shown = () => ((DigitalRemote_VM)((Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM).Rads[0].ConfiguredDeviceVM).ControlItemList.Select(c => c.Type).ToArray();
+
+            // Level And Select reads a Selector as its select control, whatever the bools' mode added
+            remote.ControlMode = DR3_CONTROL_MODE.LevelAndSelect;
+            Assert.Equal(new[] { CONTROL_TYPE.LEVEL, CONTROL_TYPE.SELECTOR }, shown());
+            Control select = ((DigitalRemote_VM)hal.Rads[0].ConfiguredDeviceVM).ControlItemList[1].Control;
+            PresetSelector presets = Model.PresetManager.CreateSelector();
+            SelectorLink link = (SelectorLink)Model.LinkManager.CreateLink(ControlLinkType.Select);
+            Assert.True(link.AddParticipant(presets.Parameter));
+            Assert.True(link.AddParticipant(select.Value));
+            SaveAsAndOpen("Select.cfg");
+            Assert.Equal(new[] { CONTROL_TYPE.LEVEL, CONTROL_TYPE.SELECTOR }, shown());
+
+            // back to the bools: the bools are kept, the Selector goes with its link; so through the list of levels
+            remote = (DR3Property_VM)((Device_VM)((Hal1_VM)VMLocator.ConfigurationStatic.HardwareWorkspaceVM.HostDeviceVM).Rads[0].ConfiguredDeviceVM).PropertyVM;
+            remote.ControlMode = DR3_CONTROL_MODE.LevelAndListOfBools;
+            Assert.Equal(new[] { CONTROL_TYPE.LEVEL, CONTROL_TYPE.BOOLEAN }, shown());
+            Assert.Equal(toggle.Name, remote.ControlList.Single().NameVM.Name);
+            Assert.Single(Model.LinkManager.SelectLinks.Single().Participants);
+            remote.ControlMode = DR3_CONTROL_MODE.ListOfLevels;
+            remote.ControlMode = DR3_CONTROL_MODE.LevelAndListOfBools;
+            SaveAsAndOpen("Bools.cfg");
+            Assert.Equal(new[] { CONTROL_TYPE.LEVEL, CONTROL_TYPE.BOOLEAN }, shown());
+            Assert.Empty(_oopses);
+        }
+
+        [Fact]
         public void ProcessingDropWireParameterCopyPasteDeleteAndMuteAll()
         {
             NewHal1();

@@ -11,9 +11,11 @@ namespace Elsalix.Rooster.Model
     public class DeviceControl : ObservableObject
     {
         /// <summary>
-        /// A DR3's Level And Select mode, which reads its select control first in the second list
+        /// A DR3's Level And Select mode, which reads its select control first in the second list, and its Level And List Of
+        /// Bools mode, whose second list holds only the controls added in it
         /// </summary>
         private const uint DR3_LEVEL_AND_SELECT = 3;
+        private const uint DR3_LEVEL_AND_LIST_OF_BOOLS = 5;
         private const uint DR3 = 203;
 
         private readonly ConfigManager _configManager;
@@ -64,10 +66,29 @@ namespace Elsalix.Rooster.Model
                 {
                     _message.mode = value;
                     _configManager.Write(db => db.UpdateDeviceControlMode(DeviceControlID, value));
-                    if (value == DR3_LEVEL_AND_SELECT && ParentDevice.ModelID == DR3 && Controls[1].Count == 0)
-                        Controls[1].AddControl(ControlType.Selector);
+                    if (ParentDevice.ModelID == DR3)
+                        takeDR3Mode(value);
                     RaisePropertyChanged("SelectedModeIndex");
                 }
+            }
+        }
+
+        /// <summary>
+        /// The Selector that Level And Select reads goes first in the second list, and leaves it in Level And List Of Bools
+        /// (a list of bools adds only Boolean and Command controls)
+        /// </summary>
+        private void takeDR3Mode(uint mode)
+        {
+            Control selector = Controls[1].FirstOrDefault(c => c.ControlTypeID == (uint)ControlType.Selector);
+            if (mode == DR3_LEVEL_AND_SELECT && selector == null)
+            {
+                Controls[1].AddControl(ControlType.Selector);
+                Controls[1].Move(Controls[1].Count - 1, 0);
+                Controls[1].Resequence();
+            }
+            else if (mode == DR3_LEVEL_AND_LIST_OF_BOOLS && selector != null)
+            {
+                selector.Remove();
             }
         }
 
