@@ -9,9 +9,12 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Elsalix.BridaNix.Prompts;
+using Elsalix.common.messages.discovery;
 using Elsalix.Rooster.Model;
 using Elsalix.Rooster.ViewModel;
 using Elsalix.Rooster.ViewModel.HardwareWorkspace;
@@ -22,6 +25,7 @@ using Elsalix.Rooster.ViewModel.Windows;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.Utilities;
+using ProtoBuf;
 using Xunit;
 
 namespace Program.Tests
@@ -229,6 +233,61 @@ namespace Program.Tests
                         Assert.True(device.WaitFor("firmware installed", 10), device.Output);
                         Assert.True(DiscoveryRun.Until(() => host.ConnectionStatus == ConnectionStatusID.None, 30), "The device did not come back: " + host.ConnectionStatus + "\n" + device.Output + "\n" + _net.ServiceOutput);
                         Assert.Equal(build + 1, host.Version.Build);
+                    }
+                    finally
+                    {
+                        list.Dispose();
+                        cm.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+
+        // A HAL that drops the service's connection before it sends its host record (as one going down does) is tried again
+        // on its next announcement, and listed once it answers.
+        [Fact]
+        public void AHalThatDropsTheServicesFirstConnectionIsListedOnceItAnswers()
+        {
+            NetworkNamespace.Run(_net.DevNs, 30, () =>
+            {
+                HostDiscoveryMessage announcement = new HostDiscoveryMessage();
+                announcement.messageType = HostDiscoveryMessage.MessageType.BroadcastAnnouncement;
+                announcement.broadcastAnnouncement = new BroadcastAnnouncement();
+                announcement.broadcastAnnouncement.mac = ConnectionFixture.DEVICE_MAC;
+                MemoryStream bytes = new MemoryStream();
+                Serializer.Serialize(bytes, announcement);
+                TcpListener listener = new TcpListener(IPAddress.Parse(ConnectionFixture.DEVICE_ADDRESS), 4994);
+                listener.Start();
+                using (UdpClient sender = new UdpClient())
+                {
+                    while (!listener.Pending())
+                    {
+                        sender.Send(bytes.ToArray(), (int)bytes.Length, "169.254.1.1", 4994);
+                        Thread.Sleep(200);
+                    }
+                }
+                using (TcpClient connection = listener.AcceptTcpClient())
+                {
+                    // the service's connection request has arrived: the connection goes before the host record
+                    connection.GetStream().ReadByte();
+                }
+                listener.Stop();
+            });
+            DiscoveryRun device = _net.StartDevice();
+            try
+            {
+                NetworkNamespace.Run(_net.PcNs, 30, () =>
+                {
+                    ConfigManager cm = new ConfigManager();
+                    HostList list = new HostList(cm);
+                    try
+                    {
+                        Assert.True(list.StartListening());
+                        Listed(list);
                     }
                     finally
                     {

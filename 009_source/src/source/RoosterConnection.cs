@@ -151,6 +151,13 @@ namespace Elsalix.NorteVik
             _address = address;
         }
 
+        // A connection to a HAL that announced itself: lost before its host record, it still names the HAL, so the HAL is tried again
+        internal RoosterConnection(IPAddress address, string mac)
+            : this(address)
+        {
+            _mac = mac;
+        }
+
         internal HostRecord Record
         {
             get { return _hostRecord; }

@@ -257,7 +257,7 @@ namespace Elsalix.NorteVik
                         {
                             _activeConnAttempts.Add(mac);
 
-                            RoosterConnection rc = new RoosterConnection(source.Address);
+                            RoosterConnection rc = new RoosterConnection(source.Address, mac);
 
                             rc.OnConnectionComplete += rc_OnConnectionComplete;
                             rc.OnConnectionLost += rc_OnConnectionLost;
