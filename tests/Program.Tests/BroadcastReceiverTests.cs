@@ -12,7 +12,7 @@ namespace Program.Tests
 {
     public class BroadcastReceiverTests
     {
-        private static byte[] message(HostDiscoveryMessage m)
+        internal static byte[] message(HostDiscoveryMessage m)
         {
             MemoryStream stream = new MemoryStream();
             Serializer.Serialize(stream, m);

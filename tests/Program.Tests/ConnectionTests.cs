@@ -25,7 +25,6 @@ using Elsalix.Rooster.ViewModel.Windows;
 using Elsalix.Rooster.ViewModel.Windows.Property;
 using Elsalix.VelveTia.Enums;
 using Elsalix.VelveTia.Utilities;
-using ProtoBuf;
 using Xunit;
 
 namespace Program.Tests
@@ -258,15 +257,14 @@ namespace Program.Tests
                 announcement.messageType = HostDiscoveryMessage.MessageType.BroadcastAnnouncement;
                 announcement.broadcastAnnouncement = new BroadcastAnnouncement();
                 announcement.broadcastAnnouncement.mac = ConnectionFixture.DEVICE_MAC;
-                MemoryStream bytes = new MemoryStream();
-                Serializer.Serialize(bytes, announcement);
+                byte[] bytes = BroadcastReceiverTests.message(announcement);
                 TcpListener listener = new TcpListener(IPAddress.Parse(ConnectionFixture.DEVICE_ADDRESS), 4994);
                 listener.Start();
                 using (UdpClient sender = new UdpClient())
                 {
                     while (!listener.Pending())
                     {
-                        sender.Send(bytes.ToArray(), (int)bytes.Length, "169.254.1.1", 4994);
+                        sender.Send(bytes, bytes.Length, "169.254.1.1", 4994);
                         Thread.Sleep(200);
                     }
                 }
