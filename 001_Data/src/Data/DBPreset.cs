@@ -478,7 +478,7 @@ namespace Elsalix.Rooster.Data
                 // we want to selectively replace the one existing parameter rather than all two.
                 UInt32 presetParameterID = Convert.ToUInt32(obj);
                 sql = @"REPLACE INTO PresetParameter (PresetParameterID, PresetID, ParameterID, Value, Min, Max, OffAtMin, WorkingValue, WMin, WMax, WOffAtMin, BlockID)
-                            SELECT " + presetParameterID.ToString() + ", " + presetID.ToString()
+                            SELECT (SELECT pp.PresetParameterID FROM PresetParameter pp WHERE pp.PresetID = " + presetID.ToString() + " AND pp.ParameterID = p.ParameterID), " + presetID.ToString()
                     + @", p.ParameterID, p.WorkingValue, p.Min, p.Max, p.OffAtMin, p.WorkingValue, p.Min, p.Max, p.OffAtMin, " + blockID.ToString()
                     + @"
                             FROM Parameter p, ParameterType pt
