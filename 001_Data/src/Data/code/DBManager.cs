@@ -3,6 +3,7 @@ using System.Data.SQLite;
 using System.Data;
 using System.Collections;
 using System.Linq;
+using System.Globalization;
 
 using Elsalix.common.messages;
 using Elsalix.common.messages.model;
@@ -261,8 +262,8 @@ namespace Elsalix.Rooster.Data
                 NodeGroupID + ", " +
                 node.sequence + ", " +
                 "'" + (node.Name ?? "").Replace("'", "''") + "', " +
-                X + ", " +
-                Y + ");\n";
+                X.ToString(CultureInfo.InvariantCulture) + ", " +
+                Y.ToString(CultureInfo.InvariantCulture) + ");\n";
 
             this.ExecuteSQL(node.sql);
 
@@ -425,10 +426,10 @@ namespace Elsalix.Rooster.Data
             }
             else
             {
-                height = blockMsg.height.ToString();
+                height = Convert.ToString(blockMsg.height, CultureInfo.InvariantCulture);
             }
 
-            string sql = "UPDATE Block SET X = " + blockMsg.X + ", Y = " + blockMsg.Y + ", Name = '" + (blockMsg.name ?? "").Replace("'", "''") + "', Width = " + blockMsg.width + ", Height = " + height + ", RelativeID = " + blockMsg.relativeID + " WHERE BlockID = " + blockMsg.blockId+";\n";
+            string sql = "UPDATE Block SET X = " + Convert.ToString(blockMsg.X, CultureInfo.InvariantCulture) + ", Y = " + Convert.ToString(blockMsg.Y, CultureInfo.InvariantCulture) + ", Name = '" + (blockMsg.name ?? "").Replace("'", "''") + "', Width = " + Convert.ToString(blockMsg.width, CultureInfo.InvariantCulture) + ", Height = " + height + ", RelativeID = " + blockMsg.relativeID + " WHERE BlockID = " + blockMsg.blockId+";\n";
             this.ExecuteSQL(sql);
 
             return sql;
@@ -436,7 +437,7 @@ namespace Elsalix.Rooster.Data
 
         public string UpdateNode(Elsalix.common.messages.model.Node nodeMsg)
         {
-            string sql = "UPDATE Node SET Name = '" + (nodeMsg.Name ?? "").Replace("'", "''") + "', X = " + nodeMsg.X + ", Y = " + nodeMsg.Y + " , Sequence = " + nodeMsg.sequence + " WHERE NodeID = " + nodeMsg.nodeId+";\n";
+            string sql = "UPDATE Node SET Name = '" + (nodeMsg.Name ?? "").Replace("'", "''") + "', X = " + nodeMsg.X.ToString(CultureInfo.InvariantCulture) + ", Y = " + nodeMsg.Y.ToString(CultureInfo.InvariantCulture) + " , Sequence = " + nodeMsg.sequence + " WHERE NodeID = " + nodeMsg.nodeId+";\n";
             this.ExecuteSQL(sql);
             return sql;
         }
@@ -444,6 +445,8 @@ namespace Elsalix.Rooster.Data
         public void UpdateNodeDspNodeID(Elsalix.common.messages.model.Node nodeMsg)
         {
             _exeMutex.WaitOne();
+            try
+            {
             if (upNodeDspNodeIDCmd == null)
             {
                 upNodeDspNodeIDCmd = _connection.CreateCommand();
@@ -459,11 +462,16 @@ namespace Elsalix.Rooster.Data
             upNodeDspNodeIDParm.Value = nodeMsg.dspNodeID;
             upNodeIDParm.Value = nodeMsg.nodeId;
 
-            SQLiteTransaction t = _connection.BeginTransaction();
-            int rowsAffected = upNodeDspNodeIDCmd.ExecuteNonQuery();
-            t.Commit();
-
-            _exeMutex.ReleaseMutex();
+            using (SQLiteTransaction t = _connection.BeginTransaction())
+            {
+                int rowsAffected = upNodeDspNodeIDCmd.ExecuteNonQuery();
+                t.Commit();
+            }
+            }
+            finally
+            {
+                _exeMutex.ReleaseMutex();
+            }
         }
 
         public string UpdateParameter(Elsalix.common.messages.model.Parameter parameter, bool updateECMIndex, bool execute)
