@@ -464,19 +464,21 @@ namespace Elsalix.Rooster.Data
 
             foreach( DataRow drDC in dcdata )
             {
-                Device.DeviceControl dcMsg = new Device.DeviceControl();
+                uint dcCount = Convert.ToUInt32( drDC["Count"] );
 
-                dcMsg.deviceControlTypeId = Convert.ToUInt32( drDC["DeviceControlTypeID"] );
-                dcMsg.count = Convert.ToUInt32( drDC["Count"] );
-                dcMsg.@readonly = Convert.ToBoolean( drDC["ReadOnly"] );
-                dcMsg.name = Convert.ToString( drDC["Name"] );
-                dcMsg.action = Device.DeviceControl.DeviceControlAction.Create;
-                dcMsg.mode = Convert.ToUInt32( drDC["DefaultMode"] );
-
-                message.deviceControls.Add( dcMsg );
-
-                for( int i = 0; i < dcMsg.count; i++ )
+                for( int i = 0; i < dcCount; i++ )
                 {
+                    Device.DeviceControl dcMsg = new Device.DeviceControl();
+
+                    dcMsg.deviceControlTypeId = Convert.ToUInt32( drDC["DeviceControlTypeID"] );
+                    dcMsg.count = dcCount;
+                    dcMsg.@readonly = Convert.ToBoolean( drDC["ReadOnly"] );
+                    dcMsg.name = Convert.ToString( drDC["Name"] );
+                    dcMsg.action = Device.DeviceControl.DeviceControlAction.Create;
+                    dcMsg.mode = Convert.ToUInt32( drDC["DefaultMode"] );
+
+                    message.deviceControls.Add( dcMsg );
+
                     // Add the SQL for the DeviceControl
                     uint dcId = indices.DeviceControl;
 
