@@ -224,8 +224,8 @@ namespace Elsalix.Rooster.Data
                                                         EscapeSqlText(parameter.value.ToString()) + "', '" +
                                                         parameter.min + "', '" +
                                                         parameter.max + "', '" +
-                                                        parameter.offAtMin + "', " +
-                                                        parameter.parameterIndex.ToString() + ", " +
+                                                        parameter.offAtMin + "', '" +
+                                                        parameter.ecmIndex.ToString() + "', " +
                                                         parameter.activeLinkId.ToString() +
                                                         ");\n"; 
 
@@ -390,6 +390,7 @@ namespace Elsalix.Rooster.Data
         private RoomProcessor CopyRoomProcessor(RoomProcessor rp, Block b, Block parentBlock)
         {
             string sql = "";
+            string mapSql = "";
             RoomProcessor newRoomProcessor = new RoomProcessor();
             newRoomProcessor.roomId = rp.roomId;
             newRoomProcessor.roomProcessorId = b.blockId;
@@ -399,9 +400,12 @@ namespace Elsalix.Rooster.Data
                 RoomCombination newRC = new RoomCombination();
                 foreach (RoomCombination aRoomCombo in parentBlock.roomComboParam.roomCombos)
                 {
-                    if (aRoomCombo.sequence == newRC.sequence)
+                    if (aRoomCombo.sequence == roomCombo.sequence)
                     {
                         newRC.roomCombinationId = aRoomCombo.roomCombinationId;
+                        newRC.sequence = aRoomCombo.sequence;
+                        mapSql += "INSERT INTO RoomCombProcMap(RoomCombinationID, RoomProcessorID) VALUES(" +
+                                  newRC.roomCombinationId.ToString() + ", " + b.blockId.ToString() + ");";
                         sql = "INSERT INTO RoomProcessor (RoomProcessorID, RoomID) Values(" +
                               b.blockId.ToString() + ", " + newRoomProcessor.roomId.ToString() + ");";
                         break;
@@ -411,7 +415,7 @@ namespace Elsalix.Rooster.Data
             }
 
             b.roomProcessors.Add(newRoomProcessor);
-            b.sql += sql;
+            b.sql += sql + mapSql;
 
             return newRoomProcessor;
         }
@@ -471,10 +475,10 @@ namespace Elsalix.Rooster.Data
             sql += "INSERT INTO WireSegment(WireSegmentID, WiringHarnessID, X1, Y1, X2, Y2) VALUES(" +
                                           wire.wireSegmentID.ToString() + ", " +
                                           wire.wiringHarnessID.ToString() + ", " +
-                                          X1.ToString() + ", " +
-                                          Y1.ToString() + ", " +
-                                          X2.ToString() + ", " +
-                                          Y2.ToString() + ");";
+                                          X1.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
+                                          Y1.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
+                                          X2.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
+                                          Y2.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");";
 
             ExecuteSQL(sql);
 
@@ -571,8 +575,8 @@ namespace Elsalix.Rooster.Data
             sql += "UPDATE HarnessToInputNodes SET InputNodeID = " + wire.inputNodeID +
                            " WHERE WiringHarnessID = " + wire.wiringHarnessID + ";";
 
-            sql += "UPDATE WireSegment SET X1 = " + wire.X1 + ", Y1 = " + wire.Y1 + 
-                                        ", X2 = " + wire.X2 + ", Y2 = " + wire.Y2 +
+            sql += "UPDATE WireSegment SET X1 = " + wire.X1.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", Y1 = " + wire.Y1.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
+                                        ", X2 = " + wire.X2.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", Y2 = " + wire.Y2.ToString(System.Globalization.CultureInfo.InvariantCulture) +
                            "  WHERE WireSegmentID = " + wire.wireSegmentID + ";";
 
             ExecuteSQL(sql);
@@ -592,19 +596,23 @@ namespace Elsalix.Rooster.Data
 
         public void ReCreateWire(Wire wire)
         {
-            string sql = "INSERT INTO WiringHarness(WiringHarnessID, OutputNodeID) VALUES(" +
-                                               wire.wiringHarnessID + ", " + wire.outputNodeID + ");";
+            string sql = "INSERT INTO WiringHarness(WiringHarnessID, OutputNodeID, Visible, Valid) VALUES(" +
+                                               wire.wiringHarnessID + ", " + wire.outputNodeID + ", " +
+                                               (wire.visible ? "1" : "0") + ", " + (wire.valid ? "1" : "0") + ");";
 
             sql += "INSERT INTO HarnessToInputNodes(WiringHarnessID, InputNodeID) VALUES(" +
                                           wire.wiringHarnessID + ", " + wire.inputNodeID + ");";
 
-            sql += "INSERT INTO WireSegment(WireSegmentID, WiringHarnessID, X1, Y1, X2, Y2) VALUES(" +
+            if (wire.wireSegmentID != 0)
+            {
+                sql += "INSERT INTO WireSegment(WireSegmentID, WiringHarnessID, X1, Y1, X2, Y2) VALUES(" +
                                           wire.wireSegmentID.ToString() + ", " +
                                           wire.wiringHarnessID.ToString() + ", " +
                                           wire.X1.ToString() + ", " +
                                           wire.Y1.ToString() + ", " +
                                           wire.X2.ToString() + ", " +
                                           wire.Y2.ToString() + ");";
+            }
 
             ExecuteSQL(sql);
         }
