@@ -3,6 +3,7 @@ using System.Linq;
 using System.Data.SQLite;
 using System.Data.Common;
 using System.Data;
+using System.Globalization;
 
 
 
@@ -504,8 +505,8 @@ namespace Elsalix.Rooster.Data {
 
             newBlock.sql = "INSERT INTO Block(BlockID, BlockTypeID, Name, X, Y, Width) VALUES(" +
                         newBlock.blockId + ", " + newBlock.blockTypeId + ", " +
-                        "'" + EscapeSqlText(newBlock.name) + "', " + newBlock.X + ", " + newBlock.Y + ", " +
-                        width + ");\n";
+                        "'" + EscapeSqlText(newBlock.name) + "', " + newBlock.X.ToString(CultureInfo.InvariantCulture) + ", " + newBlock.Y.ToString(CultureInfo.InvariantCulture) + ", " +
+                        width.ToString(CultureInfo.InvariantCulture) + ");\n";
 
             CreateNodes(ref newBlock, headerHeight, (UInt32)0);
             CreateParameters(ref newBlock);
@@ -558,8 +559,8 @@ namespace Elsalix.Rooster.Data {
 
             newBlock.sql = "INSERT INTO Block(BlockID, BlockTypeID, Name, X, Y, Width) VALUES(" +
                         newBlock.blockId + ", " + newBlock.blockTypeId + ", " +
-                        "'" + EscapeSqlText(newBlock.name) + "', " + newBlock.X + ", " + newBlock.Y + ", " +
-                        width + ");\n";
+                        "'" + EscapeSqlText(newBlock.name) + "', " + newBlock.X.ToString(CultureInfo.InvariantCulture) + ", " + newBlock.Y.ToString(CultureInfo.InvariantCulture) + ", " +
+                        width.ToString(CultureInfo.InvariantCulture) + ");\n";
 
             CreateNodes(ref newBlock, headerHeight, AudioPortID);
             CreateParameters(ref newBlock);
