@@ -93,7 +93,7 @@ namespace Elsalix.Rooster.Data
                     }
                     groupOutputs.meters.Add(meterMsg);
                 }
-                blockMsg.sql += "INSERT INTO " + Tables.Meter.Name + "(" + Tables.Meter.COL_MeterID + ", " + Tables.Meter.COL_MeterTypeID + ", " + Tables.Meter.COL_MeterGroupID + ", " + Tables.Meter.COL_MeterIndex + ") VALUES(" + meterMsg.meterId.ToString() + ", " + meterMsg.meterTypeID.ToString() + ", " + meterGroupId.ToString() + ", " + meterMsg.meterIndex.ToString() + ");\n";
+                blockMsg.sql += "INSERT INTO " + Tables.Meter.Name + "(" + Tables.Meter.COL_MeterID + ", " + Tables.Meter.COL_MeterTypeID + ", " + Tables.Meter.COL_MeterGroupID + ", " + Tables.Meter.COL_MeterIndex + ") VALUES(" + meterMsg.meterId.ToString() + ", " + meterMsg.meterTypeID.ToString() + ", " + ((meterMsg.groupingRuleID == 1 || blockMsg.blockTypeId == BlockType.ROOM_COMBINER_BACKGROUND) ? groupInputs : groupOutputs).meterGroupId.ToString() + ", " + meterMsg.meterIndex.ToString() + ");\n";
             }
             if (groupInputs != null)
             {
@@ -197,7 +197,7 @@ namespace Elsalix.Rooster.Data
                 blockMsg.Y = Y;
             }
 
-            blockMsg.sql = "INSERT INTO " + Tables.Block.Name + "(" + Tables.Block.COL_BlockID + ", " + Tables.Block.COL_BlockTypeID + ", " + Tables.Block.COL_Name + ", " + Tables.Block.COL_ParentBlockID + ", " + Tables.Block.COL_X + ", " + Tables.Block.COL_Y + ") VALUES(" + blockMsg.blockId.ToString() + ", " + blockMsg.blockTypeId.ToString() + ", '" + (blockMsg.name ?? "").Replace("'", "''") + "', " + ParentBlockID.ToString() + ", " + X + ", " + Y + ");\n";
+            blockMsg.sql = "INSERT INTO " + Tables.Block.Name + "(" + Tables.Block.COL_BlockID + ", " + Tables.Block.COL_BlockTypeID + ", " + Tables.Block.COL_Name + ", " + Tables.Block.COL_ParentBlockID + ", " + Tables.Block.COL_X + ", " + Tables.Block.COL_Y + ") VALUES(" + blockMsg.blockId.ToString() + ", " + blockMsg.blockTypeId.ToString() + ", '" + (blockMsg.name ?? "").Replace("'", "''") + "', " + ParentBlockID.ToString() + ", " + X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
 
             CreateNodes(ref blockMsg);
             CreateParameters(ref blockMsg);
@@ -277,7 +277,7 @@ namespace Elsalix.Rooster.Data
                 + @"(" + Tables.Block.COL_BlockID + ", " + Tables.Block.COL_BlockTypeID + ", " + Tables.Block.COL_Name + ", " + Tables.Block.COL_ParentBlockID + ", " + Tables.Block.COL_X + ", " + Tables.Block.COL_Y + ", " + Tables.Block.COL_Width + ", " + Tables.Block.COL_Height + @") 
                         VALUES("
                 + blockMsg.blockId.ToString() + ", " + blockMsg.blockTypeId.ToString() + ", '" + blockMsg.name + "', "
-                + ParentBlockID.ToString() + ", " + blockMsg.X.ToString() + ", " + blockMsg.Y.ToString() + ", " + blockMsg.width.ToString() + ", " + blockMsg.height.ToString() + ");\n";
+                + ParentBlockID.ToString() + ", " + blockMsg.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + blockMsg.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + blockMsg.width.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + blockMsg.height.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
 
             CreateParameters(ref blockMsg);
 
@@ -419,7 +419,7 @@ Tables.NodeType.COL_Visible + @"
                 else
                     nodeMsg.Name = dr[Tables.BlockNodeMap.COL_Name].ToString() + " " + (nodeSequence + 1).ToString();
                 if (nodeMsg.nodeTypeID != NodeType.BTI_TRAVERSER_IN && nodeMsg.nodeTypeID != NodeType.BTI_TRAVERSER_OUT && nodeMsg.nodeTypeID != NodeType.AUTOMIXER_PIN)
-                    blockMsg.sql += "INSERT INTO " + Tables.Node.Name + "(" + Tables.Node.COL_NodeID + ", " + Tables.Node.COL_NodeTypeID + ", " + Tables.Node.COL_NodeGroupID + ", " + Tables.Node.COL_Sequence + ", " + Tables.Node.COL_Name + ", " + Tables.Node.COL_X + ", " + Tables.Node.COL_Y + ") VALUES(" + nodeMsg.nodeId.ToString() + ", " + nodeMsg.nodeTypeID.ToString() + ", " + nodeGroupMsg.nodeGroupId.ToString() + ", " + nodeMsg.sequence.ToString() + ", '" + nodeMsg.Name + "', " + nodeMsg.X.ToString() + ", " + nodeMsg.Y.ToString() + ");\n";
+                    blockMsg.sql += "INSERT INTO " + Tables.Node.Name + "(" + Tables.Node.COL_NodeID + ", " + Tables.Node.COL_NodeTypeID + ", " + Tables.Node.COL_NodeGroupID + ", " + Tables.Node.COL_Sequence + ", " + Tables.Node.COL_Name + ", " + Tables.Node.COL_X + ", " + Tables.Node.COL_Y + ") VALUES(" + nodeMsg.nodeId.ToString() + ", " + nodeMsg.nodeTypeID.ToString() + ", " + nodeGroupMsg.nodeGroupId.ToString() + ", " + nodeMsg.sequence.ToString() + ", '" + nodeMsg.Name + "', " + nodeMsg.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + nodeMsg.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
             }
         }
 
