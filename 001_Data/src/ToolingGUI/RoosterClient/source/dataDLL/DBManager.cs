@@ -823,6 +823,7 @@ namespace Elsalix.Rooster.Data
                     catch (Exception e)
                     {
                         Logger.log(new ElsalixException(ElsalixException.Severity.MINOR, COMPONENT, CLASSNAME, "CommitChanges", e));
+                        throw;
                     }
                 }
 			}//if
