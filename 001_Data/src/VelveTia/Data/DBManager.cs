@@ -468,7 +468,7 @@ namespace Elsalix.Rooster.Data
             block.height = originalBlock.height;
             block.width = originalBlock.width;
 
-            block.sql = "INSERT INTO Block(BlockID, BlockTypeID, Name, ParentBlockID, X, Y, Width, Height) VALUES(" + block.blockId.ToString() + ", " + block.blockTypeId.ToString() + ", '" + (block.name ?? "").Replace("'", "''") + "', " + parameter + ", " + block.X.ToString() + ", " + block.Y.ToString() + ", " + block.width.ToString() + ", " + block.height.ToString() + ");\n";
+            block.sql = "INSERT INTO Block(BlockID, BlockTypeID, Name, ParentBlockID, X, Y, Width, Height) VALUES(" + block.blockId.ToString() + ", " + block.blockTypeId.ToString() + ", '" + (block.name ?? "").Replace("'", "''") + "', " + parameter + ", " + block.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + block.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + block.width.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + block.height.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
 
             if (block.blockTypeId == 75)
             {
@@ -615,7 +615,7 @@ namespace Elsalix.Rooster.Data
             node.X = originalNode.X;
             node.Y = originalNode.Y;
 
-            block.sql += "INSERT INTO Node VALUES(" + node.nodeId.ToString() + ", " + node.nodeTypeID.ToString() + ", " + NodeGroupID.ToString() + ", " + node.sequence.ToString() + ", '" + (node.Name ?? "").Replace("'", "''") + "', null, " + node.X.ToString() + ", " + node.Y.ToString() + ");\n";
+            block.sql += "INSERT INTO Node VALUES(" + node.nodeId.ToString() + ", " + node.nodeTypeID.ToString() + ", " + NodeGroupID.ToString() + ", " + node.sequence.ToString() + ", '" + (node.Name ?? "").Replace("'", "''") + "', null, " + node.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + node.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
 
             return node;
         }
