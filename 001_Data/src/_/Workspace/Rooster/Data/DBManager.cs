@@ -504,10 +504,13 @@ namespace Elsalix.Rooster.Data
 
             FUPReturn ret = new FUPReturn();
 
+            SQLiteTransaction tranny = null;
+            SQLiteDataReader reader = null;
+
             try
             {
 
-                SQLiteTransaction tranny = _connection.BeginTransaction();
+                tranny = _connection.BeginTransaction();
 
                 if (fuParmCmd == null)
                 {
@@ -523,7 +526,7 @@ namespace Elsalix.Rooster.Data
 
                 fuParmParm.Value = pID;
 
-                SQLiteDataReader reader = fuParmCmd.ExecuteReader();
+                reader = fuParmCmd.ExecuteReader();
 
                 reader.Read();
 
@@ -559,6 +562,11 @@ namespace Elsalix.Rooster.Data
             catch (Exception e)
             {
                 Logger.log(new ElsalixException(ElsalixException.Severity.Error, COMPONENT, CLASSNAME, "FastUpdateParameter", e));
+            }
+            finally
+            {
+                if (reader != null) { reader.Close(); }
+                if (tranny != null) { tranny.Dispose(); }
             }
 
             _exeMutex.ReleaseMutex();
