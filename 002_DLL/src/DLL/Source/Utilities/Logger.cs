@@ -250,8 +250,8 @@ namespace Elsalix.VelveTia.Utilities
 			int iClasses = Convert.ToInt32 ( reader[2] );
 			int iMethods = Convert.ToInt32 ( reader[3] );
 			int iTags = Convert.ToInt32 ( reader[4] );
-			int iMinIndex = Convert.ToInt32 ( reader[5] );
-			int iMaxIndex = Convert.ToInt32 ( reader[6] );
+			int iMinIndex = reader.IsDBNull ( 5 ) ? 0 : Convert.ToInt32 ( reader[5] );
+			int iMaxIndex = reader.IsDBNull ( 6 ) ? 0 : Convert.ToInt32 ( reader[6] );
 
 			filt.priorities = new int[iPriorities];
 			filt.components = new string[iComponents];
