@@ -92,6 +92,11 @@ namespace Elsalix.Rooster.TestHarness.HostDiscovery
                 return;
             }
 
+            if (_elsalixLinkClient == null)
+            {
+                Console.WriteLine("not listening; use s first");
+                return;
+            }
             _elsalixLinkClient.ManualAdd(ip, timeout);
         }
 
@@ -117,6 +122,11 @@ namespace Elsalix.Rooster.TestHarness.HostDiscovery
             if (sLocateOn == "on")
                 locateOn = true;
 
+            if (_elsalixLinkClient == null)
+            {
+                Console.WriteLine("not listening; use s first");
+                return;
+            }
             _elsalixLinkClient.SendLocate(MAC, locateOn);
         }
 
@@ -138,6 +148,11 @@ namespace Elsalix.Rooster.TestHarness.HostDiscovery
             string MAC = args[1];
             string displayName = args[2];
 
+            if (_elsalixLinkClient == null)
+            {
+                Console.WriteLine("not listening; use s first");
+                return;
+            }
             _elsalixLinkClient.SendDisplayName(MAC, displayName);
         }
 
