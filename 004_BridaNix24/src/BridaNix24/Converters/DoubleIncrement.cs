@@ -11,7 +11,7 @@ namespace Elsalix.BridaNix.Converters
         public override object DoConvert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             Double calcvalue = Double.Parse(value.ToString());
-            Double increment = (parameter != null) ? Double.Parse(parameter.ToString()) : 1.0d;
+            Double increment = (parameter != null) ? Double.Parse(parameter.ToString(), System.Globalization.CultureInfo.InvariantCulture) : 1.0d;
             calcvalue += increment;
             return calcvalue;
         }
