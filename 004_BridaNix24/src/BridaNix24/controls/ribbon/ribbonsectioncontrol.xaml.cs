@@ -71,7 +71,7 @@ namespace Elsalix.BridaNix.Controls
             RibbonSectionControl section = o as RibbonSectionControl;
             if (section != null)
             {
-                bool bShowStatus = (bool)e.NewValue;
+                bool bShowStatus = ((bool?)e.NewValue) ?? false;
                 if (bShowStatus)
                 {
                     VisualStateManager.GoToState(section, "ShowStatusOn", true);
@@ -85,7 +85,7 @@ namespace Elsalix.BridaNix.Controls
 
         public bool ShowStatus
         {
-            get { return (bool)GetValue(ShowStatusProperty); }
+            get { return ((bool?)GetValue(ShowStatusProperty)) ?? false; }
             set { SetValue(ShowStatusProperty, value); }
         }
 
