@@ -38,7 +38,7 @@ namespace Elsalix.BridaNix.Controls
 			HyperlinkControl hyperlink = o as HyperlinkControl;
 			if (hyperlink != null)
 			{
-				hyperlink._textblock.Text = e.NewValue.ToString();
+				hyperlink._textblock.Text = Convert.ToString(e.NewValue);
 			}
 		}
 		#endregion
@@ -85,7 +85,7 @@ namespace Elsalix.BridaNix.Controls
 			HyperlinkControl hyperlink = o as HyperlinkControl;
 			if (hyperlink != null)
 			{
-				hyperlink._textblock.ToolTip = e.NewValue.ToString();
+				hyperlink._textblock.ToolTip = Convert.ToString(e.NewValue);
 			}
 		}
 
