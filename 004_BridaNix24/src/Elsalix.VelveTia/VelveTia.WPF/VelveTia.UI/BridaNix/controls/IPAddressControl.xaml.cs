@@ -35,6 +35,10 @@ namespace Elsalix.BridaNix.Controls
 		private static void OnAddressChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
 		{
 			IPAddressControl control = source as IPAddressControl;
+			if (control._octet1 == null)
+			{
+				return;
+			}
 			control.setFullIP(e.NewValue.ToString());
 		}
 
@@ -84,6 +88,8 @@ namespace Elsalix.BridaNix.Controls
 			_octet4.SetSiblings(_octet3, null);
 
 			setupOctetFocusBindings();
+
+			setFullIP(Address);
 		}
 
 		protected override void OnContentChanged(object oldContent, object newContent)
