@@ -652,7 +652,7 @@ namespace Elsalix.Rooster.ViewModel.Managers {
 
             switch (moveType) {
                 case MOVE_TYPE.LINE:
-                    pageDeltaX = pageDeltaY = 10;
+                    pageDeltaX = pageDeltaY = -10;
                     break;
                 case MOVE_TYPE.PAGE:
                     pageDeltaX = -(int)(Math.Round(WS_ContainerSize.Width / WS_ScaleFactor));
