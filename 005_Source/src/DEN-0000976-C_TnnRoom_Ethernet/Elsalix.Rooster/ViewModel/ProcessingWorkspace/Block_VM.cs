@@ -377,6 +377,9 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
                         }
                     }
 
+                    if (foundNode != null)
+                        break;
+
                     if (foundNode == null && nodeGroup.NodeGroupType != NODE_GROUP_TYPE.DistributedProgramBusChannels
                         && nodeGroup.GhostNodeVM != null && nodeGroup.CanAddNodes)
                     {
@@ -422,6 +425,9 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
                             }
                         }
                     }
+
+                    if (foundNode != null)
+                        break;
 
                     if (foundNode == null && nodeGroup.GhostNodeVM != null && nodeGroup.CanAddNodes)
                     {
@@ -1189,7 +1195,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
                     }
                     else
                     {
-                        processorName = _ioDeviceVM.NameVM.Name;
+                        processorName = _ioDeviceVM != null ? _ioDeviceVM.NameVM.Name : string.Empty;
                     }
                     blockName = SH.Get(SH.Format(SH.Get("String.Processing.Block_Name_Format"), Type.ToString()));
                     _typeName = SH.Format("{0} : {1}", processorName, blockName);
