@@ -83,6 +83,7 @@ namespace Elsalix.Rooster.ViewModel.Windows
                         }
                     }
                 }
+                resetAvailableConnectDevicesFlag();
             });
         }
 
@@ -98,6 +99,7 @@ namespace Elsalix.Rooster.ViewModel.Windows
                         break;
                     }
                 }
+                resetAvailableConnectDevicesFlag();
             });
         }
 
@@ -125,6 +127,7 @@ namespace Elsalix.Rooster.ViewModel.Windows
                         }
                     }
                 }
+                resetAvailableApplyDevicesFlag();
             });
         }
 
@@ -140,6 +143,7 @@ namespace Elsalix.Rooster.ViewModel.Windows
                         break;
                     }
                 }
+                resetAvailableApplyDevicesFlag();
             });
         }
 
