@@ -1679,6 +1679,7 @@ namespace Elsalix.Rooster.ViewModel.ProcessingWorkspace
             if (Clipboard.ContainsData(clipFormat))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new ClipDataBinder();
                 MemoryStream ms = new MemoryStream();
                 ms = (MemoryStream)Clipboard.GetData(clipFormat);
                 if (ms != null)
