@@ -33,7 +33,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
         {
             get
             {
-                return _roomProcessorBlockVM.InUse; 
+                return _roomProcessorBlockVM != null ? _roomProcessorBlockVM.InUse : Meter.IsInUse; 
             }
             private set
             {
