@@ -1362,7 +1362,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
 					{
 						if (item is WorkspaceRoom_VM)
 						{
-							if (item.ItemSize.Contains(point))
+							if (item.ItemSize.IntersectsWith(new Rect(RoomCombineUtil.RoundToClosestRoomUnitBoundry_Horz(point.X), RoomCombineUtil.RoundToClosestRoomUnitBoundry_Vert(point.Y), _xRoomSize, _yRoomSize)))
 							{
 								isValid = false;
 								break;
