@@ -404,6 +404,9 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property
 
             BaseUnits = newBaseUnits;
             Units = newUnits;
+
+            _scaler = ParamUnitsParser.Scaler(_baseUnits, _units);
+            ScaledValue = _realValue * _scaler;
         }
         #endregion Non-VM properties
 
