@@ -108,7 +108,10 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 
             for (int i = 0; i < dpbCore.InputVMs.Length; i++)
             {
-                this.Inputs[i] = new DpbChannelProxy_VM(dpbCore.InputVMs[i]);
+                if (dpbCore.InputVMs[i] != null)
+                {
+                    this.Inputs[i] = new DpbChannelProxy_VM(dpbCore.InputVMs[i]);
+                }
             }
         }
         public DpbChannelProxy_VM[] Inputs { get; private set; }
@@ -161,6 +164,10 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
 
             foreach (DpbChannelProxy_VM vm in this.Inputs)
             {
+                if (vm == null)
+                {
+                    continue;
+                }
                 if (enabled == false)
                 {
                     vm.MeterVM.IsVisible = false;
