@@ -92,7 +92,11 @@ namespace Elsalix.Rooster.ViewModel.Common
         {
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                ItemVMs.Clear();
+                while (ItemVMs.Count > prependCount)
+                    ItemVMs.RemoveAt(ItemVMs.Count - 1);
+                populateItemVMs();
+                if (CurrentItemVM != null && !ItemVMs.Contains(CurrentItemVM))
+                    CurrentItemVM = null;
             }
             else if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
             {
@@ -130,17 +134,30 @@ namespace Elsalix.Rooster.ViewModel.Common
                     }
                 }
             }
+            else if (e.Action == NotifyCollectionChangedAction.Replace && e.NewItems != null)
+            {
+                int index = e.NewStartingIndex + prependCount;
+                foreach (object newItem in e.NewItems)
+                {
+                    IMatchable newVmItem = _createVmItem(newItem);
+                    bool wasCurrent = ItemVMs[index] == CurrentItemVM;
+                    ItemVMs[index] = newVmItem;
+                    if (wasCurrent)
+                        CurrentItemVM = newVmItem;
+                    index++;
+                }
+            }
             else if (e.Action == NotifyCollectionChangedAction.Move && e.NewItems != null)
             {
                 int selectedIndex = ItemVMs.IndexOf(CurrentItemVM);
-                int startNew = e.NewStartingIndex;
-                int startOld = e.OldStartingIndex;
+                int startNew = e.NewStartingIndex + prependCount;
+                int startOld = e.OldStartingIndex + prependCount;
                 foreach (object item in e.NewItems)
                 {
                     ItemVMs.Move(startOld++, startNew++);
                 }
                 if(selectedIndex >= 0)
-                    CurrentItemVM = ItemVMs[selectedIndex];
+                    RaisePropertyChanged("CurrentVmIndex");
             }
 
 
