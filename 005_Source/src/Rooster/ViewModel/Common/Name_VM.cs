@@ -204,6 +204,7 @@ namespace Elsalix.Rooster.ViewModel.Common
         private void doRevertNameCommand()
         {
             Name = _renamableObject.Name;
+            ProposedName = Name;
         }
         private void NameChanged(string name)
         {
