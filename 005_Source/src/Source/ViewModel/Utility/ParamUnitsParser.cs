@@ -299,15 +299,15 @@ namespace Elsalix.Rooster.ViewModel.Utility
                     {
                         if (fromUnits == Enums.SYSTEMLEVEL_UNITS.USEC)
                         {
-                            retVal = -9;
+                            retVal = 9;
                         }
                         else if (fromUnits == Enums.SYSTEMLEVEL_UNITS.MSEC)
                         {
-                            retVal = -6;
+                            retVal = 6;
                         }
                         else if (fromUnits == Enums.SYSTEMLEVEL_UNITS.SEC)
                         {
-                            retVal = -3;
+                            retVal = 3;
                         }
                     }
                     break;
@@ -447,12 +447,12 @@ namespace Elsalix.Rooster.ViewModel.Utility
                     break;
                 case Enums.SYSTEMLEVEL_UNITS.MIN:
                     {
-                        if (((1.0f / value > 60000000) && ((int)maxUnits >= (int)Enums.SYSTEMLEVEL_UNITS.USEC)) ||
+                        if (((1.0f / value > 60000000) && ((int)minUnits <= (int)Enums.SYSTEMLEVEL_UNITS.USEC)) ||
                             (minUnits == Enums.SYSTEMLEVEL_UNITS.USEC))
                         {
                             retVal = Enums.SYSTEMLEVEL_UNITS.USEC;
                         }
-                        else if (((1.0f / value > 60000) && ((int)maxUnits >= (int)Enums.SYSTEMLEVEL_UNITS.MSEC)) ||
+                        else if (((1.0f / value > 60000) && ((int)minUnits <= (int)Enums.SYSTEMLEVEL_UNITS.MSEC)) ||
                                  (minUnits == Enums.SYSTEMLEVEL_UNITS.MSEC))
                         {
                             retVal = Enums.SYSTEMLEVEL_UNITS.MSEC;
@@ -542,7 +542,7 @@ namespace Elsalix.Rooster.ViewModel.Utility
                     if (!char.IsWhiteSpace(c))
                     {
                         c = char.ToLower(c);
-                        if (c != map[i].unitString[unitsIndex++])
+                        if ((unitsIndex >= map[i].unitString.Length) || (c != map[i].unitString[unitsIndex++]))
                         {
                             matched = false;
                         }
