@@ -100,7 +100,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
                     _isInLocate = value;
                     RaisePropertyChanged("IsInLocate");
 
-                    if (_isInLocate != Host.Locate)
+                    if (Host != null && _isInLocate != Host.Locate)
                     {
                         Host.Locate = _isInLocate;
                     }
