@@ -151,7 +151,8 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
 				if (model == DEVICE_MODEL.PAGER1)
 				{
 					updateAudioPortEnableState();
-					_audioPort.ConfigManager.PagingManager.Stations.CollectionChanged += new NotifyCollectionChangedEventHandler(Stations_CollectionChanged);
+					if (_audioPort.ConfigManager != null)
+						_audioPort.ConfigManager.PagingManager.Stations.CollectionChanged += new NotifyCollectionChangedEventHandler(Stations_CollectionChanged);
 				}
 			}
 
