@@ -536,6 +536,7 @@ namespace Elsalix.Rooster.ViewModel.HardwareWorkspace
       if (Clipboard.ContainsData(clipFormat))
       {
         BinaryFormatter deSerializer = new BinaryFormatter();
+        deSerializer.Binder = new ClipDataBinder();
         MemoryStream memData = (MemoryStream)Clipboard.GetData(clipFormat);
 
         if (memData != null)
