@@ -69,12 +69,18 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Hardware
             }
 
             this.StaticIPAddresses = new ObservableCollection<string>();
-            this.populateStaticIPs();
+            if(deviceVM.Host != null)
+            {
+                this.populateStaticIPs();
+            }
             this.SelectedStaticIP = "";
-            deviceVM.Host.StaticAddresses.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler
+            if(deviceVM.Host != null)
+            {
+                deviceVM.Host.StaticAddresses.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler
                         (
                             this.onStaticAddressesCollectionChanged
                         );
+            }
         }
 
         public bool IsOKToDisableDHCP()
