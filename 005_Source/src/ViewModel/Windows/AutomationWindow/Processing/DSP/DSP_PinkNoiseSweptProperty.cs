@@ -212,9 +212,9 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP
         private void updateSweepCommand(int value)
         {
             //Can's must be manually updated for this RelayCommand
-            this._pauseResumeSweepCommand.RaiseCanExecuteChanged();
-            this._stopSweepCommand.RaiseCanExecuteChanged();
-            this._startSweepCommand.RaiseCanExecuteChanged();
+            this._pauseResumeSweepCommand?.RaiseCanExecuteChanged();
+            this._stopSweepCommand?.RaiseCanExecuteChanged();
+            this._startSweepCommand?.RaiseCanExecuteChanged();
         }
     }
 }
