@@ -49,6 +49,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl
                                                                 .RegisterHandler(n => n.Value, n => {
                                                                     SelectionNameVMs.CurrentVmIndex = Convert.ToInt32(n.Value); ;
                                                                 });
+                ActiveLink = _controllable.ActiveLink as SelectorLink;
             }
         }
 
@@ -116,7 +117,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.HardwareControl
         {
             if (value >= 0)
             {
-                if (Convert.ToInt32(_controllable.Value) != value)
+                if (_controllable != null && Convert.ToInt32(_controllable.Value) != value)
                     _controllable.Value = value;     // Write to Model Object
 
                 if(_activeLink != null && _activeLink.Value != value)
