@@ -56,7 +56,7 @@ namespace Elsalix.Rooster.ViewModel.Windows.Property.Processing.DSP.RoomCombine
 
             // Mixer
             count += (MixerNodeGroupVM.Nodes.Count + 1);
-            if (AutomixerNodeGroupVM.CanAddNodes)
+            if (MixerNodeGroupVM.CanAddNodes)
                 ++count;
 
             // Mix Minus
