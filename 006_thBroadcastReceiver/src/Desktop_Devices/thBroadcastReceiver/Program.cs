@@ -116,16 +116,24 @@ namespace thBroadcastReceiver
                         // Determine what type of message it is
                         HostDiscoveryMessage m;
                         MemoryStream ms = new MemoryStream(buf);
-                        m = ProtoBuf.Serializer.Deserialize<HostDiscoveryMessage>(ms);
-                        if (m.broadcastAnnouncement != null)
+                        try
                         {
-                            Console.WriteLine("Broadcast message received from: " + m.broadcastAnnouncement.mac);
+                            m = ProtoBuf.Serializer.Deserialize<HostDiscoveryMessage>(ms);
+                            if (m.broadcastAnnouncement != null)
+                            {
+                                Console.WriteLine("Broadcast message received from: " + m.broadcastAnnouncement.mac);
+                            }
+                        }
+                        catch (Exception pe)
+                        {
+                            Console.WriteLine("Unreadable datagram received from " + e + ": " + pe.Message);
                         }
 
                     }
                 }
                 catch (Exception ex)
                 {
+                    Console.WriteLine("Receiver stopped: " + ex.Message);
                 }
             }
         }
