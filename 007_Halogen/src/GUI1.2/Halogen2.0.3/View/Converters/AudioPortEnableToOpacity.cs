@@ -13,7 +13,7 @@ namespace Elsalix.Rooster.View.Converters
 
             bool IsEnabled = (bool)value[0];
             bool IsConnected = (bool)value[1];
-            if (IsEnabled || !IsConnected)
+            if (!IsEnabled || !IsConnected)
             {
                 opac = 0.25d;
             }
