@@ -88,6 +88,7 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             if (oldValueCollection != null)
             {
                 oldValueCollection.CollectionChanged -= new NotifyCollectionChangedEventHandler(allPassFilterGrapControl.AllPassFiltersItemsSource_CollectionChanged);
+                allPassFilterGrapControl.removeAllAllPassGraphs();
             }
 
             ObservableCollection<AllPassFilterProperty_VM> newValueCollection = e.NewValue as ObservableCollection<AllPassFilterProperty_VM>;
@@ -104,6 +105,15 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
 
         private void AllPassFiltersItemsSource_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                this.removeAllAllPassGraphs();
+                foreach (AllPassFilterProperty_VM filter in (ObservableCollection<AllPassFilterProperty_VM>)sender)
+                {
+                    this.addAllPassGraph(filter);
+                }
+            }
+
             if (e.NewItems != null)
             {
                 foreach (AllPassFilterProperty_VM newFilter in e.NewItems)
@@ -119,6 +129,26 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
                     this.removeAllPassGraph(oldFilter);
                 }
             }
+        }
+
+        private void removeAllAllPassGraphs()
+        {
+            foreach (AllPassGraphControl graph in this.allPassGraphs)
+            {
+                if (this.graphCanvas.Children.Contains(graph))
+                {
+                    this.CompositeBodePlot.RemoveFilter(graph.AllPassBodePlot.Filter);
+                    this.graphCanvas.Children.Remove(graph);
+                }
+            }
+
+            foreach (AllPassHandlesControl handle in this.allPassHandles)
+            {
+                this.graphCanvas.Children.Remove(handle);
+            }
+
+            this.allPassGraphs.Clear();
+            this.allPassHandles.Clear();
         }
 
         private void addAllPassGraph(AllPassFilterProperty_VM allPassFilterParams)
