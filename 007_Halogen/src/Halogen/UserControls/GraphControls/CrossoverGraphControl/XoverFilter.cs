@@ -246,6 +246,13 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
                     lowSecond = FilterType.WIRE_FILTER;
                     break;
                 case FILTER_TYPE_ORDER.FILTER_TYPE_ORDER_BU36:
+                    lowInFreqScale = 1.0;
+                    lowInQ = 1.93185165257814;
+                    lowOutFreqScale = 1.0;
+                    lowOutQ = 1.41421356237310;
+                    lowFirst = FilterType.LP2_FILTER;
+                    lowSecond = FilterType.LP2_FILTER;
+                    break;
                 case FILTER_TYPE_ORDER.FILTER_TYPE_ORDER_BU24:
                     lowInFreqScale = 1.0;
                     lowInQ = 1.84775906502257;
@@ -302,10 +309,10 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             {
                 biQuads[2].filter_type = lowFirst;
                 biQuads[2].freq_Hz = LowFreq * lowInFreqScale;
-                biQuads[2].inverse_Q = lowInQ;
+                biQuads[2].inverse_Q = 0.51763809020504;
                 this.rdesign_IIR_filter(ref biQuads[2]);
 
-                biQuads[3].filter_type = lowSecond;
+                biQuads[3].filter_type = FilterType.WIRE_FILTER;
                 biQuads[3].freq_Hz = LowFreq * lowOutFreqScale;
                 biQuads[3].inverse_Q = lowOutQ;
                 this.rdesign_IIR_filter(ref biQuads[3]);
@@ -355,6 +362,13 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
                     highSecond = FilterType.WIRE_FILTER;
                     break;
                 case FILTER_TYPE_ORDER.FILTER_TYPE_ORDER_BU36:
+                    highInFreqScale = 1.0;
+                    highInQ = 1.93185165257814;
+                    highOutFreqScale = 1.0;
+                    highOutQ = 1.41421356237310;
+                    highFirst = FilterType.HP2_FILTER;
+                    highSecond = FilterType.HP2_FILTER;
+                    break;
                 case FILTER_TYPE_ORDER.FILTER_TYPE_ORDER_BU24:
                     highInFreqScale = 1.0;
                     highInQ = 1.84775906502257;
@@ -411,10 +425,10 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             {
                 biQuads[6].filter_type = highFirst;
                 biQuads[6].freq_Hz = HighFreq * highInFreqScale;
-                biQuads[6].inverse_Q = highInQ;
+                biQuads[6].inverse_Q = 0.51763809020504;
                 this.rdesign_IIR_filter(ref biQuads[6]);
 
-                biQuads[7].filter_type = highSecond;
+                biQuads[7].filter_type = FilterType.WIRE_FILTER;
                 biQuads[7].freq_Hz = HighFreq * highOutFreqScale;
                 biQuads[7].inverse_Q = highOutQ;
                 this.rdesign_IIR_filter(ref biQuads[7]);
