@@ -131,6 +131,17 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             XoverFilterGraphControl xoverGraphControl = sender as XoverFilterGraphControl;
             ObservableCollection<XOverBandProperty_VM> newXoverFilterParams = e.NewValue as ObservableCollection<XOverBandProperty_VM>;
             
+            foreach (XoverGraphControl oldXoverGraph in xoverGraphControl.xoverGraphs)
+            {
+                xoverGraphControl.graphCanvas.Children.Remove(oldXoverGraph);
+            }
+            foreach (XoverHandlesControl oldXoverHandles in xoverGraphControl.xoverHandles)
+            {
+                xoverGraphControl.graphCanvas.Children.Remove(oldXoverHandles);
+            }
+            xoverGraphControl.xoverGraphs.Clear();
+            xoverGraphControl.xoverHandles.Clear();
+
             if (newXoverFilterParams != null)
             {
 				foreach(XOverBandProperty_VM xoverFilterParams in newXoverFilterParams)
