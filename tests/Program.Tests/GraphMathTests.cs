@@ -211,7 +211,7 @@ namespace Program.Tests
         public void GateStepsDownByItsDepthAndDuckerDucksAboveThreshold()
         {
             double[][] gate = curve(DynamicsCurveKind.Gate, -50, 1, 30);
-            Assert.Equal(new[] { -100.0, -50.0, -50.0, 0.0 }, gate[0]);
+            Assert.Equal(new[] { -70.0, -50.0, -50.0, 0.0 }, gate[0]);
             Assert.Equal(new[] { -100.0, -80.0, -50.0, 0.0 }, gate[1]);
 
             double[][] ducker = curve(DynamicsCurveKind.Ducker, -30, 1, -20);

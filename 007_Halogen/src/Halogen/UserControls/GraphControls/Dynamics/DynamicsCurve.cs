@@ -56,7 +56,7 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
                     }
 
                 case DynamicsCurveKind.Gate:
-                    xs = new[] { Floor, threshold, threshold, 0.0 };
+                    xs = new[] { Math.Min(Floor - attenuation, threshold), threshold, threshold, 0.0 };
                     ys = new[] { Math.Max(Floor + attenuation, Floor), Math.Max(threshold + attenuation, Floor), threshold, 0.0 };
                     break;
 
