@@ -119,11 +119,14 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
 
         void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            this.LowShelfBodePlot.ShelfPropertyVM = this.DataContext as ShelfProperty_VM;
-            this.LowShelfBodePlot.ShelfFilterPropertyVM = ((ShelfProperty_VM)this.DataContext).ShelfFilters[0]; // 0
+            ShelfProperty_VM shelfPropertyVM = this.DataContext as ShelfProperty_VM;
+            if (shelfPropertyVM == null) return;
 
-            this.HighShelfBodePlot.ShelfPropertyVM = this.DataContext as ShelfProperty_VM;
-            this.HighShelfBodePlot.ShelfFilterPropertyVM = ((ShelfProperty_VM)this.DataContext).ShelfFilters[1]; // 1
+            this.LowShelfBodePlot.ShelfPropertyVM = shelfPropertyVM;
+            this.LowShelfBodePlot.ShelfFilterPropertyVM = shelfPropertyVM.ShelfFilters[0]; // 0
+
+            this.HighShelfBodePlot.ShelfPropertyVM = shelfPropertyVM;
+            this.HighShelfBodePlot.ShelfFilterPropertyVM = shelfPropertyVM.ShelfFilters[1]; // 1
         }
 
         private void dragHandleLowShelf_HandleMoved(MouseEventArgs mouseEventArgs, HandleType handleType)
