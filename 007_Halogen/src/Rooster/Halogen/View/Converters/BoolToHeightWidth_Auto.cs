@@ -22,7 +22,7 @@ namespace Elsalix.Rooster.View.Converters
 			Boolean _visibility = (Boolean)value;
 			if (_visibility)
 				return Double.NaN;
-			return 0;
+			return 0.0;
 		}
 
 		#endregion ValueConverterBase overrides
