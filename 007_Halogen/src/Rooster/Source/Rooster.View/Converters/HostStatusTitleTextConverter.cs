@@ -16,7 +16,11 @@ namespace Elsalix.Rooster.View.Converters
             String ret = String.Empty;
             HOST_STATUS status = (HOST_STATUS)value;
 
-            if (ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.PERIPHERAL_FAILURE))
+            if (status == HOST_STATUS.UNKNOWN)
+            {
+                ret = SH.Get("String.ConnectWindow.HostStatus_Unknown");
+            }
+            else if (ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.PERIPHERAL_FAILURE))
             {
                 ret = SH.Get("String.ConnectWindow.HostStatus_PeripheralFailure");
             }
