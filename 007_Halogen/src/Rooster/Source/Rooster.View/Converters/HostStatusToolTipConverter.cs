@@ -15,6 +15,7 @@ namespace Elsalix.Rooster.View.Converters
         {
             String ret = String.Empty;
             HOST_STATUS status = (HOST_STATUS)value;
+            if (status == HOST_STATUS.UNKNOWN) return SH.AppendOnNewLine_Dash(ret, SH.Get("String.ConnectWindow.HostStatus_Unknown_Detail"));
 
             if (ConnectDevice_VM.IsHostStatusMatch(status, HOST_STATUS.PERIPHERAL_FAILURE))
             {
