@@ -19,7 +19,7 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
         public FilterShelf Shelf
         {
             get { return shelf; }
-            set { shelf = value; OnPropertyChanged("Shelf"); ComputeFilter(); }
+            set { shelf = value; OnPropertyChanged("Shelf"); OnFilterParamChanged(this, default(DependencyPropertyChangedEventArgs)); }
         }
 
         public static readonly DependencyProperty GainProperty =
