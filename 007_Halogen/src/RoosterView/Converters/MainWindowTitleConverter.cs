@@ -27,7 +27,7 @@ namespace Elsalix.Rooster.View.Converters
 
 			string nameStr = (value[0] != null) && (value[0] != System.Windows.DependencyProperty.UnsetValue) ? value[0].ToString() : string.Empty;
 			string pathStr = (value[1] != null) && (value[1] != System.Windows.DependencyProperty.UnsetValue) ? value[1].ToString() : string.Empty;
-			bool dirty = (bool)value[2];
+			bool dirty = (value[2] is bool) && (bool)value[2];
 
 			if (string.IsNullOrEmpty(nameStr) == false)
 			{
