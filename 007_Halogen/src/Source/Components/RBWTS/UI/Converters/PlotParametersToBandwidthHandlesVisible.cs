@@ -16,9 +16,9 @@ namespace Elsalix.Rooster.View.Converters
 
       public override object DoConvert(object[] value, Type targetType, object parameter, CultureInfo culture)
       {
-         bool bTableDataValid = (bool)value[0];
-         bool bBandwidthSelected = (bool)value[1];
-         float filterFrequency = (float)value[2];
+         bool bTableDataValid = value[0] is bool && (bool)value[0];
+         bool bBandwidthSelected = value[1] is bool && (bool)value[1];
+         float filterFrequency = value[2] is float ? (float)value[2] : 0f;
          Visibility visibility = Visibility.Collapsed;
 
          if (bTableDataValid && bBandwidthSelected)
