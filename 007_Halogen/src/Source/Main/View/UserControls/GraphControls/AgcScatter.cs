@@ -138,7 +138,7 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             YSeries[1] = XSeries[1];
             if (XSeries[1] < -100.0)
             {
-                XSeries[2] = XSeries[1];
+                XSeries[2] = -100.0;
                 YSeries[2] = Target * (1.0 - 1 / Ratio) - (100.0) / Ratio;
                 Stroke[1] = false;
                 Stroke[2] = false;
