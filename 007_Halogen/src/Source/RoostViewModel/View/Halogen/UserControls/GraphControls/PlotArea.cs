@@ -527,6 +527,8 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
             int firstMinValue = (int)Math.Ceiling(min / (Math.Pow(10, mantissaMin)));
             int lastMaxValue = (int)(max / Math.Pow(10, mantissaMax));
             int range = 10 - firstMinValue + lastMaxValue;
+            if (mantissaMax == mantissaMin)
+                range = Math.Max(0, lastMaxValue - firstMinValue + 1);
             if (mantissaMax - mantissaMin > 1)
                 range += 9 * (mantissaMax - mantissaMin - 1);
 
