@@ -395,7 +395,8 @@ namespace Elsalix.Rooster.View.Managers
 					{
 						Source = VMLocator.UserPrefsStatic,
 						Path = new PropertyPath("ShowDisconnectForRecompilePrompt"),
-						Mode = BindingMode.TwoWay
+						Mode = BindingMode.TwoWay,
+						Converter = new InvertBoolConverter()
 					};
 
 					BindingOperations.SetBinding(checkBox, ToggleButton.IsCheckedProperty, b);
@@ -664,6 +665,19 @@ namespace Elsalix.Rooster.View.Managers
 			}
 
 			return modifiedPromptDetail;
+		}
+
+		private class InvertBoolConverter : IValueConverter
+		{
+			public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+			{
+				return !(value is bool && (bool)value);
+			}
+
+			public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+			{
+				return !(value is bool && (bool)value);
+			}
 		}
 
 		string addExceptionDetails(string promptDetail, Exception e)
