@@ -134,7 +134,17 @@ namespace Elsalix.Rooster.Comm
             _synchTimer = new Timer(new TimerCallback(SynchMsgTimeout), null, _synchRequestTimeout, Timeout.Infinite);
 
             //Send the message to Ops
-            Serializer.SerializeWithLengthPrefix(_stream, message, PrefixStyle.Fixed32);
+            try
+            {
+                Serializer.SerializeWithLengthPrefix(_stream, message, PrefixStyle.Fixed32);
+            }
+            catch
+            {
+                _synchTimer.Dispose();
+                _waitObject.Sent = null;
+                _sendMutex.ReleaseMutex();
+                throw;
+            }
 
             //wait forever for the reply because the system is totally useless without a reply
             _ewh.WaitOne(); //forever 
@@ -241,6 +251,10 @@ namespace Elsalix.Rooster.Comm
                 {
                     //blocks here waiting for a message or a forced close of the connection
                     msg = Serializer.DeserializeWithLengthPrefix<Envelope>(_stream, PrefixStyle.Fixed32);
+                    if (msg == null)
+                    {
+                        throw new System.IO.EndOfStreamException("Connection closed");
+                    }
                 }
                 catch (ThreadAbortException)
                 {
@@ -738,7 +752,7 @@ namespace Elsalix.Rooster.Comm
             {
                 ProcessSyncMessage(msg);
             }
-            else if (_waitObject.Sent != null && _waitObject.Sent.messageType == Envelope.MessageType.discovery && msg.exceptionMessage.address != null && _waitObject.Sent.discoveryMessage.refId == msg.exceptionMessage.address.refid)
+            else if (_waitObject.Sent != null && _waitObject.Sent.messageType == Envelope.MessageType.discovery && msg.exceptionMessage != null && msg.exceptionMessage.address != null && _waitObject.Sent.discoveryMessage.refId == msg.exceptionMessage.address.refid)
             {
                 ProcessSyncMessage(msg);
             }
@@ -774,6 +788,7 @@ namespace Elsalix.Rooster.Comm
                 received.exceptionMessage.exception = new common.messages.exception.Exception();
                 received.exceptionMessage.exception.message = "Synchronous Message Timed Out.";
                 received.exceptionMessage.exception.severity = ExceptionSeverity.Error;
+                _waitObject.Sent = null;
                 _waitObject.Received = received;
                 _ewh.Set();
             }
