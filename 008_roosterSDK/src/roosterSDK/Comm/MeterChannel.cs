@@ -38,17 +38,17 @@ namespace Elsalix.Rooster.Comm
         private static int _bufSize = 512;
         private static int _controlPort = 4992;
         private static int _dataPort = 4995;
-        private static int _refID = 0;
+        private int _refID = 0;
         private static int _threadExitTimeout = 500;
-        private static TcpClient _c, _client, _dataClient;
-        private static IPEndPoint _e;
-        private static NetworkStream _stream, _s, _dataStream;
-        private static byte[] _buf;
-        private static Thread _msgReceiveThread, _dataReceiveThread;
+        private TcpClient _c, _client, _dataClient;
+        private IPEndPoint _e;
+        private NetworkStream _stream, _s, _dataStream;
+        private byte[] _buf;
+        private Thread _msgReceiveThread, _dataReceiveThread;
         private static byte[] _inValue = new byte[] { 0x01, 0x00, 0x00, 0x00, 0x30, 0x75, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00 };
         private static byte[] _outvalue = new byte[10];
 
-        private static bool _nSync = false;
+        private bool _nSync = false;
 
         private bool _isConnected = false;
         public bool IsConnected
@@ -110,10 +110,25 @@ namespace Elsalix.Rooster.Comm
             _msgReceiveThread.Start();
 
             _dataClient = new TcpClient();
-            IPEndPoint ep = new IPEndPoint(address, _dataPort);
-            _dataClient.Connect(ep);
-            _dataClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
-            _dataStream = _dataClient.GetStream();
+            try
+            {
+                IPEndPoint ep = new IPEndPoint(address, _dataPort);
+                _dataClient.Connect(ep);
+                _dataClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
+                _dataStream = _dataClient.GetStream();
+            }
+            catch
+            {
+                _isConnected = false;
+                _dataClient.Close();
+                _stream.Close();
+                if (!_msgReceiveThread.Join(_threadExitTimeout))
+                {
+                    _msgReceiveThread.Abort();
+                }
+                _client.Close();
+                throw;
+            }
 
             _dataReceiveThread = new Thread(DataReceiver);
             _dataReceiveThread.Start();
