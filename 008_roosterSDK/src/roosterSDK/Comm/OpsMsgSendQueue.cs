@@ -381,8 +381,9 @@ namespace Elsalix.Rooster.Comm
                 {
                     resp = _adapter.SendSynchMsg(req);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Logger.log(ElsalixException.Severity.Error, COMPONENT, CLASSNAME, FNAME, "comm", ex.ToString());
                 }
                 if (resp != null && resp.exceptionMessage != null)
                 {
