@@ -121,7 +121,8 @@ namespace Elsalix.NorteVik
             internal void WriteLine(string stuff)
             {
                 _mutex.WaitOne();
-
+                try
+                {
                 _lineCount++;
                 if (_lineCount > _cycleLineCount)
                 {
@@ -138,7 +139,11 @@ namespace Elsalix.NorteVik
                 catch
                 {
                 }
+                }
+                finally
+                {
                 _mutex.ReleaseMutex();
+                }
 
             }
 
@@ -290,7 +295,10 @@ namespace Elsalix.NorteVik
             // Clear out the list of stored hosts so any new events will re-trigger the OnAdd events
             try
             {
-                _storedHosts.Clear();
+                lock (_lockObject)
+                {
+                    _storedHosts.Clear();
+                }
             }
             catch (Exception e)
             {
@@ -863,7 +871,7 @@ namespace Elsalix.NorteVik
                 ipb[3] = ipaddr.b4;
                 uint address = BitConverter.ToUInt32(ipb, 0);
                 addAddress(address, interfaceIndex);
-                returnValue = SetupMyLLAddress(interfaceIndex, 0); // start over - by running this function again
+                returnValue = SetupMyLLAddress(interfaceIndex, depth); // start over - by running this function again
             }
             return returnValue;
         }
