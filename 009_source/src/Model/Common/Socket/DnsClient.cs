@@ -38,7 +38,7 @@ namespace Elsalix.NorteVik
     // Type of a query
     public enum QType
     {
-        A, // Host address
+        A = 1, // Host address
         NS,
         [Obsolete("Use MX Instead")]
         MD,
