@@ -195,7 +195,7 @@ namespace Elsalix.NorteVik
         public const Int32 MAX_INTERFACE_NAME_LEN = 256;
         public const Int32 MAXLEN_PHYSADDR = 8;
         public const Int32 MAXLEN_IFDESCR = 256;
-        public const Int32 MIB_IPROUTE_TYPE_INDIRECT = 0x00000003;
+        public const Int32 MIB_IPROUTE_TYPE_INDIRECT = 0x00000004;
         public const Int32 MIB_IPPROTO_NETMGMT = 0x00000003;
         public const Int32 ERROR_GEN_FAILURE = 31;
         public const Int32 ERROR_BAD_NET_NAME = 67;
