@@ -48,16 +48,23 @@ namespace Elsalix.common.messages.discovery
             List<string> labels = new List<string>();
             int position = offset;
             bool jumped = false;
+            int limit = 0;
             while (data[position] != 0)
             {
                 if ((data[position] & 0xC0) == 0xC0)
                 {
+                    int target = ((data[position] & 0x3F) << 8) | data[position + 1];
+                    if (target >= (jumped ? limit : position))
+                    {
+                        throw new System.FormatException("Invalid name compression pointer");
+                    }
                     if (!jumped)
                     {
                         offset = position + 2;
                         jumped = true;
                     }
-                    position = ((data[position] & 0x3F) << 8) | data[position + 1];
+                    limit = target;
+                    position = target;
                 }
                 else
                 {
