@@ -94,7 +94,7 @@ namespace Elsalix.NorteVik
             _udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 1);
             _udpClient.Client.Bind(_localEP);
 
-            _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), null);
+            _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), _udpClient);
 
             _active = true;
         }
@@ -196,25 +196,34 @@ namespace Elsalix.NorteVik
 
         private void startReceiving(IAsyncResult result)
         {
+            UdpClient client = (UdpClient)result.AsyncState;
             try
             {
                 IPEndPoint source = new IPEndPoint(IPAddress.Any, 0);
 
-                byte[] response = _udpClient.EndReceive(result, ref source);
+                byte[] response = client.EndReceive(result, ref source);
 
                 processResponse(response, source);
 
-                _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), null);
+                _asyncResult = client.BeginReceive(new AsyncCallback(startReceiving), client);
             }
             catch (System.ObjectDisposedException ode)
             {
                 NorteVikrary.log(false, "RoosterDetector.startReceiving: UDP socket closed {0}, {1}, {2}, {3}", InterfaceIndex.ToString(), IPAddress.ToString(), ode.Message, ode.StackTrace);
+                if (!_active || client != _udpClient)
+                {
+                    return;
+                }
                 _active = false;
                 _restartDispatcher.BeginInvoke(_restartHandler, new object[0]);
             }
             catch (Exception ex)
             {
                 NorteVikrary.log(true, "RoosterDetector.startReceiving: Exception occurred {0}, {1}, {2}, {3}", InterfaceIndex.ToString(), IPAddress.ToString(), ex.Message, ex.StackTrace);
+                if (client != _udpClient)
+                {
+                    return;
+                }
                 _active = false;
                 _restartDispatcher.BeginInvoke(_restartHandler, new object[0]);
             }
