@@ -50,6 +50,7 @@ namespace Elsalix.NorteVik
         internal void RestartDetector(IPAddress address)
         {
             if (NorteVikrary.Verbose) NorteVikrary.log(false, "MongooseDetector.RestartDetector on {0}", address.ToString());
+            _active = false;
             if (_udpClient != null) _udpClient.Close();
             _localEP = new IPEndPoint(address, 5353);
             StartDetecting();
@@ -63,7 +64,7 @@ namespace Elsalix.NorteVik
             _udpClient.Client.Bind(_localEP);
             _udpClient.MulticastLoopback = true;
             _udpClient.JoinMulticastGroup(_multicastEP.Address, _localEP.Address);
-            _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), null);
+            _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), _udpClient);
             _active = true;
         }
 
@@ -71,10 +72,13 @@ namespace Elsalix.NorteVik
         {
             if (NorteVikrary.Verbose) NorteVikrary.log(false, "MongooseDetector.ClientRemovedMongoose {0} on {1}, {2}", mac, _networkInterface.GetIPProperties().GetIPv4Properties().Index.ToString(), _localEP.Address.ToString());
 
-            if (_macsFound.ContainsKey(mac))
+            lock (_lockObject)
             {
-                _macsFound[mac].Change(-1, -1);
-                _macsFound.Remove(mac);
+                if (_macsFound.ContainsKey(mac))
+                {
+                    _macsFound[mac].Change(-1, -1);
+                    _macsFound.Remove(mac);
+                }
             }
         }
 
@@ -96,15 +100,18 @@ namespace Elsalix.NorteVik
                 if (result != _asyncResult)
                     NorteVikrary.log(false, "MongooseDetector.startReceiving: IASyncResult expected={0} received={1}", _asyncResult.GetHashCode().ToString(), result.GetHashCode().ToString());
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
-                byte[] result_bytes = _udpClient.EndReceive(result, ref ep);
+                byte[] result_bytes = ((UdpClient)result.AsyncState).EndReceive(result, ref ep);
                 _processResponse(result_bytes, ep);
-                _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), null);
+                _asyncResult = _udpClient.BeginReceive(new AsyncCallback(startReceiving), _udpClient);
             }
             catch(ObjectDisposedException oe)
             {
                 NorteVikrary.log(false, "MongooseDetector.startReceiving: UDP socket closed {0}, {1}, {2}, {3}", InterfaceIndex.ToString(), IPAddress.ToString(), oe.Message, oe.StackTrace);
-                _active = false;
-                _restartDispatcher.BeginInvoke(_restartHandler);            
+                if (result.AsyncState == _udpClient && _active)
+                {
+                    _active = false;
+                    _restartDispatcher.BeginInvoke(_restartHandler);
+                }
             }
             catch (Exception e)
             {
@@ -206,12 +213,15 @@ namespace Elsalix.NorteVik
         {
             try
             {
-                string mac = (string) state;
-                NorteVikrary.log(false, "MongooseDetector.TimeoutExpired: Removing {0}", mac);
-                _macsFound[mac] = null;
-                _macsFound.Remove(mac);
-                if (OnMongooseLost != null)
-                    OnMongooseLost.BeginInvoke(mac, null, null);
+                lock (_lockObject)
+                {
+                    string mac = (string) state;
+                    NorteVikrary.log(false, "MongooseDetector.TimeoutExpired: Removing {0}", mac);
+                    _macsFound[mac] = null;
+                    _macsFound.Remove(mac);
+                    if (OnMongooseLost != null)
+                        OnMongooseLost.BeginInvoke(mac, null, null);
+                }
             }
             catch(Exception e)
             {
@@ -247,6 +257,7 @@ namespace Elsalix.NorteVik
                 }
                 if (niFound)
                 {
+                    _active = false;
                     _udpClient.Close();
                     StartDetecting();
                 }
