@@ -78,6 +78,7 @@ namespace Elsalix.NorteVik
                 throw new Exception("Error determining route to host");
 
             bool found = false;
+            lock (_roosterDetectors)
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 if (rd.InterfaceIndex == index)
@@ -119,6 +120,7 @@ namespace Elsalix.NorteVik
         internal void StartDetecting()
         {
             NorteVikrary.log(false, "MasterRoosterDetector.StartDetecting: {0} detectors", new string[] { _roosterDetectors.Count.ToString() });
+            lock (_roosterDetectors)
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 rd.StartDetecting();
@@ -128,6 +130,7 @@ namespace Elsalix.NorteVik
         internal void Rename(string mac, string name)
         {
             NorteVikrary.log(false, "MasterRoosterDetector.Rename: mac={0}, name={1}", new string[] { mac, name });
+            lock (_roosterDetectors)
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 rd.Rename(mac, name);
@@ -137,6 +140,7 @@ namespace Elsalix.NorteVik
         internal void Locate(string mac, bool locateOn)
         {
             NorteVikrary.log(false, "MasterRoosterDetector.Locate: mac={0}, locateOn={1}", new string[] { mac, locateOn.ToString() });
+            lock (_roosterDetectors)
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 rd.Locate(mac, locateOn);
@@ -146,6 +150,7 @@ namespace Elsalix.NorteVik
         internal void Disconnect()
         {
             NorteVikrary.log(false, "MasterRoosterDetector.Disconnect", new string[] { });
+            lock (_roosterDetectors)
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 rd.Disconnect();
@@ -159,6 +164,8 @@ namespace Elsalix.NorteVik
         private void ClearRoosterDetectors()
         {
             NorteVikrary.log(false, "MasterRoosterDetector.ClearRoosterDetectors", new string[] { });
+            lock (_roosterDetectors)
+            {
             foreach (RoosterDetector rd in _roosterDetectors)
             {
                 rd.Shutdown();
@@ -169,6 +176,7 @@ namespace Elsalix.NorteVik
             }
 
             _roosterDetectors.Clear();
+            }
         }
 
         /// <summary>
@@ -218,6 +226,7 @@ namespace Elsalix.NorteVik
             rd.OnRoosterAdded += new RoosterDetector.RoosterAddedHandler(rd_OnRoosterAdded);
             rd.OnRoosterLost += new RoosterDetector.RoosterLostHandler(rd_OnRoosterLost);
             rd.OnRoosterLocate += new RoosterDetector.RoosterLocateHandler(rd_OnRoosterLocate);
+            lock (_roosterDetectors)
             _roosterDetectors.Add(rd);
             return rd;
 
@@ -355,6 +364,8 @@ namespace Elsalix.NorteVik
 
                 NetworkInterface[] nis = NetworkInterface.GetAllNetworkInterfaces();
 
+                lock (_roosterDetectors)
+                {
                 // look for changed or new nics
                 foreach (NetworkInterface ni in nis)
                 {
@@ -420,6 +431,7 @@ namespace Elsalix.NorteVik
                         NorteVikrary.log(false, "MasterRoosterDetector.NetChangeTimeoutExpired: shutting down detector", new string[] { });
                         rd.Shutdown();
                     }
+                }
                 }
 
 
