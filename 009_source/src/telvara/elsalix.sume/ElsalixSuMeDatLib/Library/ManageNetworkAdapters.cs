@@ -24,7 +24,7 @@ namespace Elsalix.NorteVik
             NorteVikrary.log(false, "ManageNetworkAdapters.getAdaptersInfo", new String[0]);
             Int64 buffSize = Marshal.SizeOf(typeof(IP_ADAPTER_INFO)); //Buffer return
             IntPtr buffer = Marshal.AllocHGlobal(new IntPtr(buffSize));
-            IP_ADAPTER_INFO[] retTable = new IP_ADAPTER_INFO[10]; //10 allowed adapters
+            IP_ADAPTER_INFO[] retTable = new IP_ADAPTER_INFO[10]; //Room for 10 adapters, grown as needed
 
            //Call GetAdaptersInfo
             int returned = GetAdaptersInfo(buffer, ref buffSize);
@@ -46,6 +46,7 @@ namespace Elsalix.NorteVik
                 {
                     //Get the adapter Info
                     returnedInfo = (IP_ADAPTER_INFO)Marshal.PtrToStructure(currentBuff, typeof(IP_ADAPTER_INFO));
+                    if (count == retTable.Length) Array.Resize(ref retTable, count + 10);
                     retTable[count] = returnedInfo;
                     count++;
                     
