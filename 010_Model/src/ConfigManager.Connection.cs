@@ -112,6 +112,7 @@ namespace Elsalix.Rooster.Model
             {
                 LoadType = LOAD_TYPE.Apply;
                 LoadStatus = LOAD_STATUS.Unloading;
+                connectedHere = connectedHere && _session != null;
                 HalSession session = connectedHere ? _session : null;
                 try
                 {
