@@ -402,7 +402,10 @@ namespace Elsalix.Rooster.Model
                     return ConfigFileReturn.NoErrors;
                 case ConfigFileReturn.No_Routing_Data:
                     /* Not compiled yet: DBManager stops before it compares the version. */
-                    return ReadConfigVersion(filename) < CONFIG_VERSION ? ConfigFileReturn.VersionTooLow : ConfigFileReturn.NoErrors;
+                    ElsalixVersion version = ReadConfigVersion(filename);
+                    if (CONFIG_VERSION < version)
+                        return ConfigFileReturn.ConfigReturn_TheCodeVersionIsNewer;
+                    return version < CONFIG_VERSION ? ConfigFileReturn.VersionTooLow : ConfigFileReturn.NoErrors;
                 case ConfigFileReturn.File_Old:
                     return ConfigFileReturn.VersionTooLow;
                 case ConfigFileReturn.File_New:
