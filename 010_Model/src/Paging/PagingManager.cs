@@ -293,7 +293,8 @@ namespace Elsalix.Rooster.Model
             int paged = scenario.Zones.Count(z => z.IsActive && (station == null || z.PageSourceIndex != station.BusIndex));
             if (paged == 0)
                 return ScenarioStatus.Ready;
-            return paged == scenario.Zones.Count ? ScenarioStatus.Busy : ScenarioStatus.Caution;
+            int total = scenario.Zones.Count(z => station == null || !(z.IsActive && z.PageSourceIndex == station.BusIndex));
+            return paged == total ? ScenarioStatus.Busy : ScenarioStatus.Caution;
         }
 
         private uint nextBusIndex()
