@@ -177,6 +177,10 @@ namespace Elsalix.Rooster.Model
             Message.max = parameter.Message.max;
             Message.offAtMin = parameter.Message.offAtMin;
             setValue(toFloat(parameter.Message.value));
+            write("Min");
+            RaisePropertyChanged("Max");
+            RaisePropertyChanged("OffAtMin");
+            RaisePropertyChanged("RatioValue");
         }
 
         #endregion
