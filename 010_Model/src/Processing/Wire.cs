@@ -117,16 +117,34 @@ namespace Elsalix.Rooster.Model
         /// </summary>
         internal void EndsMoved()
         {
+            bool disconnected = false;
             foreach (EndPoint end in new[] { End1, End2 })
             {
                 if (end.Node != null && (end.Node.X != end.X || end.Node.Y != end.Y))
+                {
                     end.Node = null;
+                    disconnected = true;
+                }
             }
+            if (disconnected)
+                _message.valid = false;
             _message.X1 = End1.X;
             _message.Y1 = End1.Y;
             _message.X2 = End2.X;
             _message.Y2 = End2.Y;
-            _configManager.Write(db => db.UpdateWire(_message));
+            _configManager.Write(db =>
+            {
+                string sql = db.UpdateWire(_message);
+                if (disconnected)
+                {
+                    string valid = "UPDATE WiringHarness SET Valid = 0 WHERE WiringHarnessID = " + _message.wiringHarnessID + ";";
+                    db.ExecuteSQL(valid);
+                    sql += valid;
+                }
+                return sql;
+            });
+            if (disconnected)
+                RaisePropertyChanged("Valid");
         }
 
         private bool isValid(Node input, Node output)
