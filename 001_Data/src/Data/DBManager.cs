@@ -88,7 +88,7 @@ namespace Elsalix.Rooster.Data
                 }
                 if (tmpNodeMsg.visible)
                 {
-                    blockMsg.sql += "INSERT INTO Node(NodeID, NodeTypeID, NodeGroupID, Sequence, Name, X, Y) VALUES(" + tmpNodeMsg.nodeId.ToString() + ", " + tmpNodeMsg.nodeTypeID.ToString() + ", " + tmpNGMsg.nodeGroupId.ToString() + ", " + tmpNodeMsg.sequence.ToString() + ", '" + SqlText(tmpNodeMsg.Name) + "', " + tmpNodeMsg.X.ToString() + ", " + tmpNodeMsg.Y.ToString() + ");\n";
+                    blockMsg.sql += "INSERT INTO Node(NodeID, NodeTypeID, NodeGroupID, Sequence, Name, X, Y) VALUES(" + tmpNodeMsg.nodeId.ToString() + ", " + tmpNodeMsg.nodeTypeID.ToString() + ", " + tmpNGMsg.nodeGroupId.ToString() + ", " + tmpNodeMsg.sequence.ToString() + ", '" + SqlText(tmpNodeMsg.Name) + "', " + tmpNodeMsg.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + tmpNodeMsg.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");\n";
                 }
                 else if (tmpNodeMsg.nodeTypeID == 3 || tmpNodeMsg.nodeTypeID == 4 || tmpNodeMsg.nodeTypeID == 6 || tmpNodeMsg.nodeTypeID == 8)
                 {
