@@ -670,11 +670,14 @@ namespace Elsalix.NorteVik
             {
                 foreach (DiscoServerInstance dsi in _discoServer.Instances)
                 {
-                    if (_storedHosts.ContainsKey(MAC))
+                    lock (_lockObject)
                     {
-                        StoredHost sh = _storedHosts[MAC];
-                        sh.located = locateOn;
-                        _storedHosts[MAC] = sh;
+                        if (_storedHosts.ContainsKey(MAC))
+                        {
+                            StoredHost sh = _storedHosts[MAC];
+                            sh.located = locateOn;
+                            _storedHosts[MAC] = sh;
+                        }
                     }
                     dsi.SetLocate(MAC, locateOn);
                 }
