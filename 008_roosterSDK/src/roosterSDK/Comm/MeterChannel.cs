@@ -186,6 +186,10 @@ namespace Elsalix.Rooster.Comm
                 while (true)
                 {
                     MeterData md = Serializer.DeserializeWithLengthPrefix<MeterData>(_dataStream, PrefixStyle.Base128);
+                    if (md == null)
+                    {
+                        throw new System.IO.EndOfStreamException("MeterChannel:DataReceiver - Connection closed");
+                    }
                     processData(md);
                 }
             }
