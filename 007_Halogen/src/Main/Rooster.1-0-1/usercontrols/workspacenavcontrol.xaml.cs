@@ -106,7 +106,7 @@ namespace Elsalix.Rooster.View.UserControls
                     break;
 
                 case Key.Left :
-                    MoveMapOnClick(MOVE_DIRECTION.RIGHT, MOVE_TYPE.UNIT);
+                    MoveMapOnClick(MOVE_DIRECTION.LEFT, MOVE_TYPE.UNIT);
                     e.Handled = true;
                     break;
 
@@ -117,7 +117,7 @@ namespace Elsalix.Rooster.View.UserControls
                     }
                     else
                     {
-                        MoveMapOnClick(MOVE_DIRECTION.UP,MOVE_TYPE.PAGE);
+                        MoveMapOnClick(MOVE_DIRECTION.DOWN,MOVE_TYPE.PAGE);
                     }
                      e.Handled = true;
                      break;
@@ -128,13 +128,13 @@ namespace Elsalix.Rooster.View.UserControls
                     }
                     else
                     {
-                        MoveMapOnClick(MOVE_DIRECTION.DOWN,MOVE_TYPE.PAGE);
+                        MoveMapOnClick(MOVE_DIRECTION.UP,MOVE_TYPE.PAGE);
                     }
                     e.Handled = true;
                     break;
 
                 case Key.Right :
-                    MoveMapOnClick(MOVE_DIRECTION.LEFT, MOVE_TYPE.UNIT);
+                    MoveMapOnClick(MOVE_DIRECTION.RIGHT, MOVE_TYPE.UNIT);
                     e.Handled = true;
                     break;
 
@@ -215,7 +215,7 @@ namespace Elsalix.Rooster.View.UserControls
                     if(e.Delta <0) dir = -1;
                     if(System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Shift)
                     {
-                        navigationManager.PanWorkspace(dir > 0 ? MOVE_DIRECTION.RIGHT : MOVE_DIRECTION.LEFT, MOVE_TYPE.UNIT);
+                        navigationManager.PanWorkspace(dir > 0 ? MOVE_DIRECTION.LEFT : MOVE_DIRECTION.RIGHT, MOVE_TYPE.UNIT);
                     }
                     else if(System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control)
                     {
