@@ -287,6 +287,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ParametersAddedBesideOneAlreadyInThePresetAreAllKept()
+        {
+            string file = Path.Combine(_dir, "preset.cfg");
+            DBManager db = NewConfig(file);
+            Built b = Build(db);
+            List<Parameter> inParams = b.Input.parameterGroups[0].parameters;
+
+            db.AddParameterToPreset(b.Input.blockId, new[] { inParams[0].parameterId, inParams[1].parameterId }, b.Preset.presetId);
+
+            Assert.Equal(inParams[0].value, db.ReadParameterValueFromPreset(b.Preset.presetId, inParams[0].parameterId));
+            Assert.Equal(inParams[1].value, db.ReadParameterValueFromPreset(b.Preset.presetId, inParams[1].parameterId));
+        }
+
+        [Fact]
         public void RouteTableAndDspResourcesAreStored()
         {
             string file = Path.Combine(_dir, "route.cfg");
