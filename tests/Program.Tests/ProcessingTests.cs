@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
 using Elsalix.Rooster.Model;
 using Elsalix.VelveTia.Enums;
 using Xunit;
@@ -88,6 +90,30 @@ namespace Program.Tests
 
             _cm.MovePVObjects(null, null, new EndPointList { wire.End2 }, 1, 0);
             Assert.False(wire.End2.Connected);
+        }
+
+        [Fact]
+        public void FractionalPositionsAreSavedUnderACommaDecimalCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Block compressor = Place(COMPRESSOR, 2.5, 2);
+                Wire wire = Connect(compressor, Place(DELAY, 20, 2));
+                _cm.MovePVObjects(new BlockList { compressor }, null, new EndPointList { wire.End1 }, 0, 0.5);
+
+                ConfigManager reopened = Reopen();
+                Block read = reopened.Blocks.Single(b => b.BlockTypeID == COMPRESSOR);
+                Assert.Equal(2.5, read.X);
+                Assert.Equal(2.5, read.Y);
+                Assert.Equal(3.5, reopened.Wires.Single().End1.Y);
+                reopened.Dispose();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
         #endregion
 
