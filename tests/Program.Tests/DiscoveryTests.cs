@@ -151,6 +151,28 @@ namespace Program.Tests
             }
         }
 
+        // Find, locate and rename typed before s: the harness says so and takes the next command.
+        [Fact]
+        public void HarnessCommandsBeforeStartListeningLeaveItRunning()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "eldh" + Process.GetCurrentProcess().Id);
+            Directory.CreateDirectory(dir);
+            DiscoveryRun harness = new DiscoveryRun(null, DiscoveryRun.ProjectOutput("003_HostDiscovery", "HostDiscovery.exe"), "", dir);
+            try
+            {
+                harness.Send("f 169.254.1.3 5");
+                harness.Send("l 00:11:22:33:44:01 on");
+                harness.Send("r 00:11:22:33:44:01 NewName");
+                harness.Send("h");
+                Assert.True(harness.WaitFor("Available commands:", 20), harness.Output);
+            }
+            finally
+            {
+                harness.Dispose();
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static void name(List<byte> packet, params string[] labels)
         {
             foreach (string label in labels)
