@@ -184,6 +184,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DeviceClosingTheConnectionRaisesOnErrorOnce()
+        {
+            var adapter = new RemoteAdapter(_device.Address.ToString());
+            int errors = 0;
+            adapter.OnError += e => Interlocked.Increment(ref errors);
+            try
+            {
+                _device.Ops.Stop();
+                Assert.True(DiscoveryRun.Until(() => errors > 0, 10));
+                Thread.Sleep(1000);
+
+                Assert.Equal(1, errors);
+            }
+            finally
+            {
+                adapter.Disconnect();
+                _device.Ops.Start(_device.Address);
+            }
+        }
+
+        [Fact]
         public void MeterChannelDeliversDataForEnabledMeters()
         {
             var channel = new MeterChannel();
