@@ -162,6 +162,25 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AStationLeavesOutTheZonesItPagesItself()
+        {
+            BlockPagingSource stationBlock = (BlockPagingSource)Place(STATION, 2, 2);
+            Place(STATION, 2, 30);
+            Block lobby = Place(ZONE, 20, 2), hall = Place(ZONE, 40, 2);
+            PagingManager paging = _cm.PagingManager;
+            Scenario both = paging.CreateScenario();
+            both.AddZone(paging.Zones[0]);
+            both.AddZone(paging.Zones[1]);
+            stationBlock.Station.AddScenario(both);
+
+            lobby.BlockECMParameters.Single(p => p.Name == "Page Source").RealValue = 1f;
+            Active(lobby).RealValue = 1f;
+            hall.BlockECMParameters.Single(p => p.Name == "Page Source").RealValue = 2f;
+            Active(hall).RealValue = 1f;
+            Assert.Equal(PagingStationStatus.Busy, stationBlock.Station.Status);
+        }
+
+        [Fact]
         public void AtMost32StationsArePlaced()
         {
             for (int i = 0; i < 32; i++)
