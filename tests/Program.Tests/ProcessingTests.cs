@@ -115,6 +115,18 @@ namespace Program.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void AWireWhoseEndLeavesItsNodeIsNoLongerValid()
+        {
+            Block compressor = Place(COMPRESSOR, 2, 2);
+            Block delay = Place(DELAY, 20, 2);
+            Wire wire = Connect(compressor, delay);
+
+            _cm.MovePVObjects(null, null, new EndPointList { wire.End1 }, 0, 1);
+            Assert.False(wire.Valid);
+            Assert.True(Connect(Place(PEQ, 2, 20), delay).Valid);
+        }
         #endregion
 
         #region parameters
