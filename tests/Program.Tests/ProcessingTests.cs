@@ -188,6 +188,20 @@ namespace Program.Tests
             other.Paste(compressor);
             Assert.Equal(-20f, other.BlockECMParameters[1].RealValue);
         }
+
+        [Fact]
+        public void PastingTheSameValueTakesTheRange()
+        {
+            Block compressor = Place(COMPRESSOR, 2, 2), other = Place(COMPRESSOR, 20, 2);
+            Parameter threshold = compressor.BlockECMParameters[1];
+            threshold.Min = -30f;
+
+            other.Paste(compressor);
+
+            ConfigManager reopened = Reopen();
+            Assert.Equal(-30f, reopened.Blocks[1].BlockECMParameters[1].Min);
+            reopened.Dispose();
+        }
         #endregion
 
         #region nodes and bands
