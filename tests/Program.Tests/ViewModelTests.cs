@@ -458,6 +458,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ASweptPinkNoiseFollowsASweepStartedBeforeItsWindowWasOpened()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            Block_VM noise = DragOnto(VMLocator.ConfigurationStatic.ProcessingWorkspaceVM, BLOCK_TYPE.NOISE_SWEPT, 200, 100);
+
+            // the HAL starts the sweep by itself; the window whose buttons read the sweep commands was never shown
+            noise.Block.BlockECMParameters[8].RealValue = (int)PINK_SWEPT_COMMANDS.START;
+            Assert.Equal((int)PINK_SWEPT_COMMANDS.START, ((PinkNoiseSweptProperty_VM)noise.PropertyVM).SweepCommand.Value);
+        }
+
+        [Fact]
         public void AWireDrawnOrReadFromAFileJoinsTheNodesItsBlocksMoveWith()
         {
             NewHal1();
