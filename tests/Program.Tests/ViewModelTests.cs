@@ -470,6 +470,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AWireEndedOnAnAutomixerWithACascadeInputJoinsItsFirstFreeInput()
+        {
+            NewHal1();
+            Main.ActivateProcessingWorkspace.Execute(null);
+            Block_VM automixer = DragOnto(VMLocator.ConfigurationStatic.ProcessingWorkspaceVM, BLOCK_TYPE.GAINSHARE_AUTO_MIXER, 200, 100);
+            ((IAutomixerBlock)automixer.Block).AddCascadeInput(Model.ConfiguredHost.AudioPorts[0], Model.ConfiguredHost.AudioPorts[1]);
+
+            // the node the canvas joins a wire to when its end is dropped on the block's body
+            Assert.Same(automixer.InputNodes[0], automixer.GetFirstAvailableInputNode());
+        }
+
+        [Fact]
         public void AWireDrawnOrReadFromAFileJoinsTheNodesItsBlocksMoveWith()
         {
             NewHal1();
