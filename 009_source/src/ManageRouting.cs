@@ -316,8 +316,8 @@ namespace Elsalix.NorteVik
                 Route.dwForwardPolicy = 0;
                 Route.dwForwardNextHop = Gateway;
                 Route.dwForwardIfIndex = InterfaceIndex;
-                Route.dwForwardType = 3; // MIB_IPROUTE_TYPE_INDIRECT;
-                Route.dwForwardProto = 3; // MIB_IPPROTO_NETMGMT;
+                Route.dwForwardType = 3; // MIB_IPROUTE_TYPE_DIRECT;
+                Route.dwForwardProto = IPHelperConstants.MIB_IPPROTO_NETMGMT;
                 Route.dwForwardAge = 0;
                 Route.dwForwardNextHopAS = 0;
                 Route.dwForwardMetric1 = 1;
@@ -342,8 +342,8 @@ namespace Elsalix.NorteVik
                 Route.dwForwardPolicy = 0;
                 Route.dwForwardNextHop = Gateway;
                 Route.dwForwardIfIndex = InterfaceIndex;
-                Route.dwForwardType = 3; // MIB_IPROUTE_TYPE_INDIRECT;
-                Route.dwForwardProto = 3; // MIB_IPPROTO_NETMGMT;
+                Route.dwForwardType = 3; // MIB_IPROUTE_TYPE_DIRECT;
+                Route.dwForwardProto = IPHelperConstants.MIB_IPPROTO_NETMGMT;
                 Route.dwForwardAge = 0;
                 Route.dwForwardNextHopAS = 0;
                 Route.dwForwardMetric1 = row.Metric + 1;
