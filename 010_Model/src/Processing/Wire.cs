@@ -33,9 +33,7 @@ namespace Elsalix.Rooster.Model
             {
                 _message = db.CreateWire(input == null ? 0 : input.NodeID, output == null ? 0 : output.NodeID, x1, y1, x2, y2);
                 _message.valid = isValid(input, output);
-                string valid = "UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";";
-                db.ExecuteSQL(valid);
-                return _message.sql + valid;
+                return _message.sql + writeValid(db);
             });
             RaisePropertyChanged("Valid");
         }
@@ -132,19 +130,19 @@ namespace Elsalix.Rooster.Model
             _message.Y1 = End1.Y;
             _message.X2 = End2.X;
             _message.Y2 = End2.Y;
-            _configManager.Write(db =>
-            {
-                string sql = db.UpdateWire(_message);
-                if (disconnected)
-                {
-                    string valid = "UPDATE WiringHarness SET Valid = 0 WHERE WiringHarnessID = " + _message.wiringHarnessID + ";";
-                    db.ExecuteSQL(valid);
-                    sql += valid;
-                }
-                return sql;
-            });
+            _configManager.Write(db => disconnected ? db.UpdateWire(_message) + writeValid(db) : db.UpdateWire(_message));
             if (disconnected)
                 RaisePropertyChanged("Valid");
+        }
+
+        /// <summary>
+        /// Writes the wire's Valid flag to the file
+        /// </summary>
+        private string writeValid(Elsalix.Rooster.Data.DBManager db)
+        {
+            string valid = "UPDATE WiringHarness SET Valid = " + (_message.valid ? 1 : 0) + " WHERE WiringHarnessID = " + _message.wiringHarnessID + ";";
+            db.ExecuteSQL(valid);
+            return valid;
         }
 
         private bool isValid(Node input, Node output)
