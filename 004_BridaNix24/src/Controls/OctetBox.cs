@@ -331,8 +331,8 @@ namespace Elsalix.BridaNix.Controls
 					if (IsValidOctet(testString, _lowerBound, _upperBound))
 					{
 						Text_NoEvent = testString;
-						e.CancelCommand();
 					}
+					e.CancelCommand();
 				}
 			}
 		}
