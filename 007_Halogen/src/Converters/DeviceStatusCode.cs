@@ -382,10 +382,10 @@ namespace Elsalix.Rooster.View.Converters {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.Failure_Detail"));
 					}
 					if((status & DEVICE_STATUS.REMOTE_POWER_LOW) == DEVICE_STATUS.REMOTE_POWER_LOW) {
-						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RemotePortPowerLow_Detail"));
+						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RemotePowerLow_Detail"));
 					}
 					if((status & DEVICE_STATUS.REMOTE_PORT_POWER_LOW) == DEVICE_STATUS.REMOTE_PORT_POWER_LOW) {
-						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RemotePowerLow_Detail"));
+						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RemotePortPowerLow_Detail"));
 					}
 					if((status & DEVICE_STATUS.RAD_RX_LOCK_FAIL) == DEVICE_STATUS.RAD_RX_LOCK_FAIL) {
 						text = SH.AppendOnNewLine_Dash(text, SH.Get("String.Hardware.Status.RADRxFail_Detail"));
