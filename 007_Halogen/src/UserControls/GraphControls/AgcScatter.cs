@@ -133,8 +133,8 @@ namespace Elsalix.Rooster.View.UserControls.GraphControls
         /// </summary>
         public void ComputeScatter()
         {
-            // Left side
-            XSeries[1] = Target - MaxGain / (1.0- 1/Ratio);
+            // Left side (the knee where MaxGain is reached: at a ratio of 1, which adds no gain, it stays finite)
+            XSeries[1] = Target - MaxGain / Math.Max(1.0- 1/Ratio, 1e-6);
             YSeries[1] = XSeries[1];
             if (XSeries[1] < -100.0)
             {
