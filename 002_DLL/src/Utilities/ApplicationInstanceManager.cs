@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -10,7 +11,8 @@ namespace Elsalix.VelveTia.Utilities
 	/// <summary>
 	/// Keeps one instance of an application per user. The first instance listens on a loopback port
 	/// taken from the application's and the user's names; a later start connects to it, hands it its
-	/// command line and is told to end.
+	/// command line and is told to end. A later start shows it runs as the same user by the token the
+	/// first instance keeps in the user's own folder (LocalApplicationData).
 	/// </summary>
 	public static class ApplicationInstanceManager
 	{
@@ -26,6 +28,7 @@ namespace Elsalix.VelveTia.Utilities
 		// How long a later start waits for the first instance to take its command line (ms)
 		private const int HANDOVER_TIMEOUT = 5000;
 		private const string PROTOCOL = "Elsalix.ApplicationInstance.1";
+		private const int TOKEN_LENGTH = 32;
 
 		#endregion
 
@@ -75,7 +78,14 @@ namespace Elsalix.VelveTia.Utilities
 				return true;
 			}
 
-			Thread thread = new Thread(() => listen(listener, instanceName, callback));
+			byte[] token = new byte[TOKEN_LENGTH];
+			using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+			{
+				random.GetBytes(token);
+			}
+			File.WriteAllBytes(getTokenPath(instanceName), token);
+
+			Thread thread = new Thread(() => listen(listener, instanceName, token, callback));
 			thread.IsBackground = true;
 			thread.Name = CLASSNAME + " " + instanceName;
 			thread.Start();
@@ -108,7 +118,7 @@ namespace Elsalix.VelveTia.Utilities
 		#region Private Methods
 
 		// The first instance: takes each later start's command line, acknowledges it and passes it on
-		private static void listen(TcpListener listener, string instanceName, EventHandler<InstanceCallbackEventArgs> callback)
+		private static void listen(TcpListener listener, string instanceName, byte[] token, EventHandler<InstanceCallbackEventArgs> callback)
 		{
 			while (true)
 			{
@@ -123,7 +133,7 @@ namespace Elsalix.VelveTia.Utilities
 						BinaryReader reader = new BinaryReader(stream, Encoding.UTF8);
 						BinaryWriter writer = new BinaryWriter(stream, Encoding.UTF8);
 
-						if (reader.ReadString() != PROTOCOL || reader.ReadString() != instanceName)
+						if (!isToken(reader.ReadBytes(TOKEN_LENGTH), token) || reader.ReadString() != PROTOCOL || reader.ReadString() != instanceName)
 						{
 							continue;
 						}
@@ -178,6 +188,7 @@ namespace Elsalix.VelveTia.Utilities
 					BinaryReader reader = new BinaryReader(stream, Encoding.UTF8);
 					BinaryWriter writer = new BinaryWriter(stream, Encoding.UTF8);
 
+					writer.Write(File.ReadAllBytes(getTokenPath(instanceName)));
 					writer.Write(PROTOCOL);
 					writer.Write(instanceName);
 					writer.Write(commandLineArgs.Length);
@@ -194,6 +205,23 @@ namespace Elsalix.VelveTia.Utilities
 			{
 				return false;
 			}
+		}
+
+		// Where the first instance keeps its token: a folder only this user can read
+		private static string getTokenPath(string instanceName)
+		{
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), instanceName + ".token");
+		}
+
+		// Whether the bytes read are the token, comparing every byte whatever the first difference
+		private static bool isToken(byte[] received, byte[] token)
+		{
+			int difference = received.Length ^ token.Length;
+			for (int i = 0; i < received.Length && i < token.Length; i++)
+			{
+				difference |= received[i] ^ token[i];
+			}
+			return difference == 0;
 		}
 
 		#endregion
