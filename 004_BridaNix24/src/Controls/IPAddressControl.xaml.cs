@@ -87,7 +87,7 @@ namespace Elsalix.BridaNix.Controls
 			_octet3.SetSiblings(_octet2, _octet4);
 			_octet4.SetSiblings(_octet3, null);
 
-			// The octets' own text and paste events (the markup compiler connects no event of a local type in a template)
+			// The octets' own text and paste events (the build connects no event set on an OctetBox in this template)
 			foreach (OctetBox octet in new OctetBox[] { _octet1, _octet2, _octet3, _octet4 })
 			{
 				octet.TextChanged += new TextChangedEventHandler(octet_TextChanged);
